@@ -1,0 +1,6 @@
+namespace Ralmevex.Valronia.Biz.Common.Authentication
+{
+    public abstract class AuthenticateData
+    {
+    }
+}

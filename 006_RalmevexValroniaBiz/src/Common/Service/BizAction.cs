@@ -1,0 +1,12 @@
+using Ralmevex.Valronia.Biz.Service.ServiceLog;
+
+namespace Ralmevex.Valronia.Biz.Common.Service
+{
+    /// <summary>
+    /// IBizService 接口的抽象类
+    /// </summary>
+    [Log]
+    public abstract class BizAction : System.ContextBoundObject
+    {
+    }
+}

@@ -1,0 +1,28 @@
+using Ralmevex.Valronia.Biz.Models;
+using Ralmevex.Valronia.Biz.Common.AccessControl;
+
+namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
+{
+    /// <summary>
+    /// Converts the model to XML and returns the boolean result of the access control component's
+    /// restriction comparison.
+    /// </summary>
+    public class ComparePrinterAccessControlAction : Action
+    {
+        private readonly PrinterAccessControlModel printerAccessModel;
+
+        public ComparePrinterAccessControlAction(PrinterAccessControlModel model)
+        {
+            this.printerAccessModel = model;
+        }
+
+        public override void DoExecute(Common.Setting.Action act)
+        {
+            var ele = printerAccessModel.ToXmlElement();
+            var objAccessCtrlFactory = (AccessControlFactory)AccessControlFactory.GetInstance();
+            var componentAccessCtrl = objAccessCtrlFactory.GetComponent();
+            bool b = componentAccessCtrl.CompareRestriction(ele);
+            act.SetResult(b);
+        }
+    }
+}

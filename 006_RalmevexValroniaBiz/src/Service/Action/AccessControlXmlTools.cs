@@ -1,0 +1,395 @@
+using System;
+using System.Data;
+using System.Xml;
+using System.Globalization;
+using Ralmevex.Valronia.Biz.Service.Action.DataBase;
+using Ralmevex.Valronia.Biz.SystemMonitor;
+using Ralmevex.Valronia.Biz.Common.AccessControl;
+using Ralmevex.Valronia.Biz.Common.Collect;
+using Ralmevex.Valronia.Biz.Common.Printer;
+using Ralmevex.Valronia.Biz.Common.Logger;
+using Ralmevex.Valronia.Biz.Common.Setting;
+using System.Data.SqlClient;
+using Ralmevex.Valronia.Biz.Common.Authentication;
+
+namespace Ralmevex.Valronia.Biz.Service.Action {
+    /// <summary>
+    /// Specifies a class name.
+    /// </summary>
+    public class AccessControlXmlTools
+    {
+        //AccessControl
+        internal static void AccessControlMerge(XmlNode targetNode, XmlNode xmlImportPropertyNode)
+        {
+            try
+            {
+                XmlDocument mxSonganXmlDoc = new XmlDocument();
+                XmlDocument serverXmlDoc = new XmlDocument();
+
+                if (!string.IsNullOrEmpty(xmlImportPropertyNode.InnerText))
+                {
+                    mxSonganXmlDoc.LoadXml(xmlImportPropertyNode.InnerText);
+                }
+
+                if (!string.IsNullOrEmpty(targetNode.InnerText))
+                {
+                    serverXmlDoc.LoadXml(targetNode.InnerText);
+                }
+                else
+                {
+                    targetNode.InnerText = xmlImportPropertyNode.InnerText;
+                    return;
+                }
+
+                XmlNode serverxmlRootNode = serverXmlDoc.SelectSingleNode("/" + targetNode.Name); 
+                XmlNodeList xlmRestrictionNodeList= mxSonganXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                XmlNodeList serverRestrictionNodeList = serverXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                
+                if (xlmRestrictionNodeList != null)
+                {
+                    foreach (XmlNode node in xlmRestrictionNodeList)
+                    {
+                        XmlElement xetime = null;
+                        if (node.Attributes != null)
+                        {
+                            string id = node.Attributes["id"].Value;
+                            if (serverRestrictionNodeList != null)
+                                foreach (XmlNode serverNode in serverRestrictionNodeList)
+                                {
+                                    if (serverNode.Attributes != null && serverNode.Attributes["id"].Value == id)
+                                    {
+                                        xetime = (XmlElement)serverNode;
+                                        break;
+                                    }
+                                }
+                            if (xetime != null)
+                            {
+                                xetime.InnerXml = node.InnerXml;
+                            }
+                            else
+                            {
+                                xetime = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                                xetime.SetAttribute("id", id);
+                                xetime.InnerXml = node.InnerXml;
+                                if (serverxmlRootNode != null)
+                                {
+                                    serverxmlRootNode.AppendChild(xetime);
+                                }
+                            }
+
+
+                        }
+                    }
+                }
+
+                targetNode.InnerText = serverXmlDoc.InnerXml.ToString(CultureInfo.InvariantCulture);
+            }
+            catch (Exception e)
+            {
+                Log.WriteLogByTime("DoImportPrinterSetting", targetNode.Name +"error." , e.Message);
+            }
+
+        }
+        //SupportedpermissionsMerge
+        internal static void AccessControlSupportedpermissionsMerge(XmlNode targetNode, XmlNode xmlImportPropertyNode)
+        {
+            try
+            {
+                XmlDocument mxSonganXmlDoc = new XmlDocument();
+                XmlDocument serverXmlDoc = new XmlDocument();
+
+                if (!string.IsNullOrEmpty(xmlImportPropertyNode.InnerText))
+                {
+                    mxSonganXmlDoc.LoadXml(xmlImportPropertyNode.InnerText);
+                }
+
+                if (!string.IsNullOrEmpty(targetNode.InnerText))
+                {
+                    serverXmlDoc.LoadXml(targetNode.InnerText);
+                }
+                else
+                {
+                    targetNode.InnerText = xmlImportPropertyNode.InnerText;
+                    return;
+                }
+
+                targetNode.InnerText = serverXmlDoc.InnerXml;
+            }
+            catch (Exception e)
+            {
+                Log.WriteLogByTime("DoImportPrinterSetting", targetNode.Name + "error.", e.Message);
+            }
+        }
+        //LDAPMerge
+        internal static void AccessControlLDAPMerge(XmlNode targetNode, XmlNode xmlImportPropertyNode)
+        {
+            try
+            {
+                XmlDocument mxSonganXmlDoc = new XmlDocument();
+                XmlDocument serverXmlDoc = new XmlDocument();
+
+                if (!string.IsNullOrEmpty(xmlImportPropertyNode.InnerText))
+                {
+                    mxSonganXmlDoc.LoadXml(xmlImportPropertyNode.InnerText);
+                }
+
+                if (!string.IsNullOrEmpty(targetNode.InnerText))
+                {
+                    serverXmlDoc.LoadXml(targetNode.InnerText);
+                }
+                else
+                {
+                    targetNode.InnerText = xmlImportPropertyNode.InnerText;
+                    return;
+                }
+                
+                XmlNode xlmRootNode = mxSonganXmlDoc.SelectSingleNode("/" + targetNode.Name + "/" + targetNode.Name);
+                XmlNode serverRootNode = serverXmlDoc.SelectSingleNode("/" + targetNode.Name + "/" + targetNode.Name);
+                XmlNodeList xlmRuleNodeList = xlmRootNode.SelectNodes("rule");
+                //Rule
+                if (xlmRuleNodeList!=null && xlmRuleNodeList.Count>0 )
+                {
+                    serverRootNode.InnerXml = xlmRootNode.InnerXml;
+                }
+                else 
+                {
+                    foreach (XmlNode node in xlmRootNode.ChildNodes)
+                    {
+                        if (node.Name != "rule")
+                        {
+                            XmlNode serverNode = serverRootNode.SelectSingleNode(node.Name);
+                            serverNode.InnerText = node.InnerText;
+                        }
+                        else
+                        {
+                            XmlElement xele = serverXmlDoc.CreateElement(targetNode.Name);
+                            xele.InnerXml = node.InnerXml;
+                            if (serverRootNode != null)
+                            {
+                                serverRootNode.AppendChild(xele);
+                            }
+                        }
+                    }
+                }
+
+                targetNode.InnerText = serverXmlDoc.InnerXml;
+            }
+            catch (Exception e)
+            {
+                Log.WriteLogByTime("DoImportPrinterSetting", targetNode.Name + "error.", e.Message);
+            }
+        }
+        //LocalUsersMerge
+        internal static void AccessControlLocalUsersMerge(XmlNode targetNode, XmlNode xmlImportPropertyNode)
+        {
+            try
+            {
+                XmlDocument mxSonganXmlDoc = new XmlDocument();
+                XmlDocument serverXmlDoc = new XmlDocument();
+
+                if (!string.IsNullOrEmpty(xmlImportPropertyNode.InnerText))
+                {
+                    mxSonganXmlDoc.LoadXml(xmlImportPropertyNode.InnerText);
+                }
+
+                if (!string.IsNullOrEmpty(targetNode.InnerText))
+                {
+                    serverXmlDoc.LoadXml(targetNode.InnerText);
+                }
+                else
+                {
+                    targetNode.InnerText = xmlImportPropertyNode.InnerText;
+                    return;
+                }
+
+                XmlNode serverxmlRootNode = serverXmlDoc.SelectSingleNode("/" + targetNode.Name); 
+                XmlNodeList xlmRestrictionNodeList= mxSonganXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                XmlNodeList serverRestrictionNodeList = serverXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                foreach (XmlNode node in xlmRestrictionNodeList)
+                {
+                    XmlElement xetime = null;
+                    string id = node.Attributes["id"].Value;
+                    foreach (XmlNode serverNode in serverRestrictionNodeList)
+                    {
+                        if (serverNode.Attributes["id"].Value == id)
+                        {
+                            xetime = (XmlElement)serverNode;
+                            break;
+                        }
+                    }
+                    //新旧pin相同
+                    if (xetime != null)
+                    {
+                        XmlNode serverPinNode = xetime.SelectSingleNode("assignedpin");
+                        XmlNode importPinNode = node.SelectSingleNode("assignedpin");
+                        if ((serverPinNode == null ? null : serverPinNode.InnerText) == (importPinNode == null ? null : importPinNode.InnerText))
+                        {
+                            foreach (XmlNode childnode in node.ChildNodes)
+                            {
+                                XmlNode tmpNode = xetime.SelectSingleNode(childnode.Name);
+                                if (tmpNode!=null)
+                                {
+                                    tmpNode.InnerText = childnode.InnerText;
+                                }
+                                else
+                                {
+                                    XmlElement xeNode = serverXmlDoc.CreateElement(childnode.Name);
+                                    xeNode.InnerText = childnode.InnerText;
+                                    xetime.AppendChild(xeNode);
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        bool flag = true;
+                        foreach (XmlNode serverNode in serverRestrictionNodeList)
+                        {
+                            if (serverNode.SelectSingleNode("assignedpin").InnerText == node.SelectSingleNode("assignedpin").InnerText)
+                            {
+                                flag = false;
+                                break;
+                            }
+                        }
+                        if (flag)
+                        {
+                            xetime = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                            xetime.SetAttribute("id", id);
+                            xetime.InnerXml = node.InnerXml;
+                            serverxmlRootNode.AppendChild(xetime);
+                        }
+                    }
+                }
+
+                targetNode.InnerText = serverXmlDoc.InnerXml;
+            }
+            catch (Exception e)
+            {
+                Log.WriteLogByTime("DoImportPrinterSetting", targetNode.Name + "error.", e.Message);
+            }
+        }
+        //RoleMerge
+        internal static void AccessControlRoleMerge(XmlNode targetNode, XmlNode xmlImportPropertyNode)
+        {
+            try
+            {
+                XmlDocument mxSonganXmlDoc = new XmlDocument();
+                XmlDocument serverXmlDoc = new XmlDocument();
+
+                if (!string.IsNullOrEmpty(xmlImportPropertyNode.InnerText))
+                {
+                    mxSonganXmlDoc.LoadXml(xmlImportPropertyNode.InnerText);
+                }
+
+                if (!string.IsNullOrEmpty(targetNode.InnerText))
+                {
+                    serverXmlDoc.LoadXml(targetNode.InnerText);
+                }
+                else
+                {
+                    targetNode.InnerText = xmlImportPropertyNode.InnerText;
+                    return;
+                }
+
+                XmlNode serverxmlRootNode = serverXmlDoc.SelectSingleNode("/" + targetNode.Name);
+                XmlNodeList xlmRestrictionNodeList = mxSonganXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                XmlNodeList serverRestrictionNodeList = serverXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                foreach (XmlNode node in xlmRestrictionNodeList)
+                {
+                    XmlElement xetime = null;
+                    string id = node.Attributes["id"].Value;
+                    foreach (XmlNode serverNode in serverRestrictionNodeList)
+                    {
+                        if (serverNode.Attributes["id"].Value == id)
+                        {
+                            xetime = (XmlElement)serverNode;
+                            break;
+                        }
+                    }
+                    if (xetime != null)
+                    {
+                        xetime.InnerXml = node.InnerXml;
+                    }
+                    else
+                    {
+                        xetime = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                        xetime.SetAttribute("id", id);
+                        xetime.InnerXml = node.InnerXml;
+                        if (serverxmlRootNode != null)
+                        {
+                            serverxmlRootNode.AppendChild(xetime);
+                        }
+                    }
+
+
+                }
+
+                targetNode.InnerText = serverXmlDoc.InnerXml.ToString();
+            }
+            catch (Exception e)
+            {
+                Log.WriteLogByTime("DoImportPrinterSetting", targetNode.Name + "error.", e.Message);
+            }
+
+        }
+        //NamePinsAndNamePasswords
+        internal static void AccessNamePinsAndNamePasswordsMerge(XmlNode targetNode, XmlNode xmlImportPropertyNode)
+        {
+
+            try
+            {
+                XmlDocument mxSonganXmlDoc = new XmlDocument();
+                XmlDocument serverXmlDoc = new XmlDocument();
+
+                if (!string.IsNullOrEmpty(xmlImportPropertyNode.InnerText))
+                {
+                    mxSonganXmlDoc.LoadXml(xmlImportPropertyNode.InnerText);
+                }
+
+                if (!string.IsNullOrEmpty(targetNode.InnerText))
+                {
+                    serverXmlDoc.LoadXml(targetNode.InnerText);
+                }
+                else
+                {
+                    targetNode.InnerText = xmlImportPropertyNode.InnerText;
+                    return;
+                }
+
+                XmlNode serverxmlRootNode = serverXmlDoc.SelectSingleNode("/" + targetNode.Name); 
+                XmlNodeList xlmRestrictionNodeList= mxSonganXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                XmlNodeList serverRestrictionNodeList = serverXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                foreach (XmlNode node in xlmRestrictionNodeList)
+                {
+                    XmlElement xetime = null;
+                    string id = node.Attributes["id"].Value;
+                    foreach (XmlNode serverNode in serverRestrictionNodeList)
+                    {
+                        if (serverNode.Attributes["id"].Value == id)
+                        {
+                            xetime = (XmlElement)serverNode;
+                            break;
+                        }
+                    }
+                    if (xetime != null)
+                    {
+                        xetime.InnerXml = node.InnerXml;
+                    }
+                    else
+                    {
+                        xetime = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                        xetime.SetAttribute("id", id);
+                        xetime.InnerXml = node.InnerXml;
+                        serverxmlRootNode.AppendChild(xetime);
+                    }
+                }
+
+                targetNode.InnerText = serverXmlDoc.InnerXml.ToString();
+            }
+            catch (Exception e)
+            {
+                Log.WriteLogByTime("DoImportPrinterSetting", targetNode.Name + "error.", e.Message);
+            }
+        }
+    }
+}

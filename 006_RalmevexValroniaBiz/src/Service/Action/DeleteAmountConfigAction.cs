@@ -1,0 +1,17 @@
+using System;
+using Ralmevex.Valronia.Biz.Models;
+using Ralmevex.Valronia.Biz.Service.Proxy;
+namespace Ralmevex.Valronia.Biz.Service.Action
+{
+    public class DeleteAmountConfigAction : Action
+    {
+        private readonly BillingAmountModel billingAmountInfo;
+        public DeleteAmountConfigAction(BillingAmountModel model)
+        {
+            billingAmountInfo = model;
+        }
+        public override void DoExecute(Action act)
+        {
+        }
+    }
+}

@@ -1,0 +1,240 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using System.Text.RegularExpressions;
+using System.IO;
+
+namespace Ralmevex.Valronia.Biz.Service.Action
+{
+    public class DoImportConfig : DoImport
+    {
+        XmlDocument xmlImportConfig;
+        XmlDocument xmlSynchConfig;
+        XmlDocument xmlImportConfigTheNew;
+        XmlDocument xmlSynchConfigTheNew;
+        XmlNodeList xmlImportConfigNodeList;
+        XmlNodeList xmlSynchConfigNodeList;
+        XmlNodeList xmlImportConfigTheNewNodeList;
+        XmlNodeList xmlSynchConfigTheNewNodeList;
+
+
+        public DoImportConfig(List<string> importFiles, List<string> synchFiles)
+        {
+            var tmpFile = importFiles.Find(file => Regex.Replace(new FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "Config");
+
+            xmlImportConfig = new XmlDocument();
+            if (tmpFile != null)
+            {
+                xmlImportConfig.Load(tmpFile);
+                this.xmlImportConfigNodeList = this.xmlImportConfig.SelectNodes("/Config/Config");
+            }
+
+            tmpFile = synchFiles.Find(file => Regex.Replace(new FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "Config");
+
+            xmlSynchConfig = new XmlDocument();
+            if (tmpFile != null)
+            {
+                xmlSynchConfig.Load(tmpFile);
+                this.xmlSynchConfigNodeList = this.xmlSynchConfig.SelectNodes("/Config/Config");
+            }
+
+            //20182020147-00 Add Start
+            tmpFile = importFiles.Find(file => Regex.Replace(new FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "ConfigTheNew");
+
+            xmlImportConfigTheNew = new XmlDocument();
+            if (tmpFile != null)
+            {
+                xmlImportConfigTheNew.Load(tmpFile);
+                this.xmlImportConfigTheNewNodeList = this.xmlImportConfigTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
+            }
+
+            tmpFile = synchFiles.Find(file => Regex.Replace(new FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "ConfigTheNew");
+
+            xmlSynchConfigTheNew = new XmlDocument();
+            if (tmpFile != null)
+            {
+                xmlSynchConfigTheNew.Load(tmpFile);
+                this.xmlSynchConfigTheNewNodeList = this.xmlSynchConfigTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
+            }
+            //20182020147-00 Add End
+        }
+
+        /// <summary>
+        /// override DoImport.MergeId
+        /// </summary>
+        /// <param name="importPrinterId"></param>
+        /// <param name="synchPrinterId"></param>
+        public override void MergeID(string importPrinterId, string synchPrinterId)
+        {
+            foreach (XmlElement node in xmlImportConfigNodeList)
+            {
+                var printerIdNode = node.SelectSingleNode("PrinterId");
+                if (printerIdNode != null && (printerIdNode.InnerText == importPrinterId))
+                {
+                    printerIdNode.InnerText = (synchPrinterId + "_S");
+                }
+            }
+
+            //20182020147-00 Add Start
+            foreach (XmlElement node in xmlImportConfigTheNewNodeList)
+            {
+                var printerIdNode = node.SelectSingleNode("PrinterId");
+                if (printerIdNode != null && (printerIdNode.InnerText == importPrinterId))
+                {
+                    printerIdNode.InnerText = (synchPrinterId + "_S");
+                }
+            }
+            //20182020147-00 Add end
+        }
+
+        /// <summary>
+        /// override DoImport.DeleteWithoutS
+        /// </summary>
+        public override void DeleteWithoutS()
+        {
+            var xml21 = new XmlDocument();
+            xml21.LoadXml(xmlImportConfig.InnerXml);
+            var xml11 = xml21.SelectNodes("/Config/Config");
+            for (int i = xml11.Count - 1; i >= 0; i--)
+            {
+                var device = xml11.Item(i);
+                if (!xml11.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
+                {
+                    device.ParentNode.RemoveChild(device);
+                }
+            }
+            xmlImportConfig.InnerXml = xml21.InnerXml;
+            xmlImportConfigNodeList = xmlImportConfig.SelectNodes("/Config/Config");
+
+            //20182020147-00 Add Start
+            var xml22 = new XmlDocument();
+            xml22.LoadXml(xmlImportConfigTheNew.InnerXml);
+            var xml12 = xml22.SelectNodes("/ConfigTheNew/ConfigTheNew");
+            for (int i = xml12.Count - 1; i >= 0; i--)
+            {
+                var device = xml12.Item(i);
+                if (!xml12.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
+                {
+                    device.ParentNode.RemoveChild(device);
+                }
+            }
+            xmlImportConfigTheNew.InnerXml = xml22.InnerXml;
+            xmlImportConfigTheNewNodeList = xmlImportConfigTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
+            //20182020147-00 Add End
+        }
+
+        /// <summary>
+        /// override DoImport.DeleteS
+        /// </summary>
+        public override void DeleteS()
+        {
+            foreach (XmlElement node in xmlImportConfigNodeList)
+            {
+                XmlNode printerIdNode = node.SelectSingleNode("PrinterId");
+                if (printerIdNode != null)
+                {
+                    string a = printerIdNode.InnerText;
+                    string b = a.Replace("_S", string.Empty);
+                    printerIdNode.InnerText = b;
+                }
+            }
+
+            //20182020147-00 Add Start
+            foreach (XmlElement node in xmlImportConfigTheNewNodeList)
+            {
+                XmlNode printerIdNode = node.SelectSingleNode("PrinterId");
+                if (printerIdNode != null)
+                {
+                    string a = printerIdNode.InnerText;
+                    string b = a.Replace("_S", string.Empty);
+                    printerIdNode.InnerText = b;
+                }
+            }
+            //20182020147-00 Add End
+        }
+
+        /// <summary>
+        /// override DoImport.MergeData
+        /// </summary>
+        /// <param name="PrinterID"></param>
+        public override void MergeData(string PrinterID)
+        {
+            //マージ元とマージ先で重複する設定情報は存在しない為、何も処理しない
+            return;
+        }
+
+        /// <summary>
+        /// public override DoImport.Save
+        /// </summary>
+        /// <param name="path"></param>
+        public override void Dosave(string path)
+        {
+
+            foreach (XmlNode importNode in xmlImportConfigNodeList)
+            {
+                bool isExistPrinterInfoName = false;
+                var printerIdNode = importNode.SelectSingleNode("PrinterId");
+                if (printerIdNode != null)
+                {
+                    var printerId = printerIdNode.InnerText;
+
+                    if (!string.IsNullOrEmpty(printerId))
+                    {
+                        var updateTimeNode = importNode.SelectSingleNode("UpdateTime");
+                        if (updateTimeNode != null)
+                        {
+                            var importUpdateTime = updateTimeNode.InnerText;
+                            DateTime updDateTime;
+
+                            if (!string.IsNullOrEmpty(importUpdateTime) && DateTime.TryParse(importUpdateTime, out updDateTime))
+                            {
+                                var nodes = this.xmlSynchConfig.SelectNodes("/Config/Config");
+                                if (nodes != null)
+                                {
+                                    foreach (XmlNode node in nodes)
+                                    {
+                                        var nodePrinterIdNode = node.SelectSingleNode("PrinterId");
+                                        if (nodePrinterIdNode != null)
+                                        {
+                                            var nodeUpdateTimeNode = node.SelectSingleNode("UpdateTime");
+                                            if (nodeUpdateTimeNode != null)
+                                            {
+                                                var nodePrinterId = nodePrinterIdNode.InnerText;
+                                                var nodeUpdateTime = nodeUpdateTimeNode.InnerText;
+                                                DateTime nodeDateTime;
+                                                if (!string.IsNullOrEmpty(nodeUpdateTime) && DateTime.TryParse(nodeUpdateTime, out nodeDateTime)
+                                                    && (printerId == nodePrinterId && updDateTime.Equals(nodeDateTime)))
+                                                {
+                                                    isExistPrinterInfoName = true;
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (!isExistPrinterInfoName)
+                                {
+                                    XmlElement xml = this.xmlSynchConfig.CreateElement(importNode.Name);
+                                    xml.InnerXml = importNode.InnerXml;
+                                    var root = this.xmlSynchConfig.SelectSingleNode("/Config");
+                                    if (root != null)
+                                    {
+                                        root.AppendChild(xml);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }            
+
+            xmlSynchConfig.Save(Path.Combine(path, "Config_X.xml"));
+
+            //20182020147-00 Add Start
+            xmlSynchConfigTheNew.Save(Path.Combine(path, "ConfigTheNew_X.xml"));
+            //20182020147-00 Add End
+        }
+    }
+}

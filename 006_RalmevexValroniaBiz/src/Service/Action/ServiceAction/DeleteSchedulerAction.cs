@@ -1,0 +1,26 @@
+using Ralmevex.Valronia.Biz.Common.Scheduler;
+
+namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
+{
+    public class DeleteSchedulerAction : Action
+    {
+        private readonly string actionName;
+
+        public DeleteSchedulerAction(string actionName)
+        {
+
+            this.actionName = actionName;
+        }
+
+        /// <summary>
+        /// Removes the registered scheduler entry with this action name, such as
+        /// "PrinterSynchScheduler".
+        /// </summary>
+        public override void DoExecute(Action act)
+        {
+            SchedulerFactory schedulerFactory = (SchedulerFactory)SchedulerFactory.GetInstance();
+            ISchedulerRegister schedulerRegister = schedulerFactory.GetComponent();
+            schedulerRegister.Unregister(actionName);
+        }
+    }
+}

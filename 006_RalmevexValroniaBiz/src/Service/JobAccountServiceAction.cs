@@ -1,0 +1,240 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Web;
+using System.Web.Security;
+using System.Web.Mvc;
+using System.ServiceModel;
+using System.ServiceModel.Activation;
+using System.ServiceProcess;
+using System.Collections.Generic;
+using System.Management;
+using System.Printing;
+using System.Xml;
+using System.Xml.XPath;
+using Ralmevex.Valronia.Biz.Common.Aggregate;
+using Ralmevex.Valronia.Biz.Common.AccessControl;
+using Ralmevex.Valronia.Biz.Common.DB;
+using Ralmevex.Valronia.Biz.DatabaseAccess.Data;
+using Ralmevex.Valronia.Biz.User;
+using Ralmevex.Valronia.Biz.Printer;
+using Ralmevex.Valronia.Biz.Setting;
+using Ralmevex.Valronia.Biz.Common.Inform;
+using Ralmevex.Valronia.Biz.Common.AccessControl.Facility;
+using Ralmevex.Valronia.Biz.Common.Collect;
+using Ralmevex.Valronia.Biz.Scheduler;
+using Ralmevex.Valronia.Biz.Common.SystemMonitor;
+using Ralmevex.Valronia.Biz.Common.Estimate;
+using Ralmevex.Valronia.Biz.Models;
+using Ralmevex.Valronia.Biz.Common.Service;
+using Ralmevex.Valronia.Biz.Log;
+using System.Xml.Serialization;
+using Ralmevex.Valronia.Biz.Service.Action;
+using Ralmevex.Valronia.Biz.Service.ServiceLog;
+using Ralmevex.Valronia.Biz.JobAccount;
+using ralmevex.Valronia.skype.sound;
+namespace Ralmevex.Valronia.Biz.Service
+{
+    #region 计数器相关
+    /// <summary>
+    /// 计费器相关服务
+    /// </summary>
+    [GeneratedCode("System.ServiceModel", "3.0.0.0")]
+    [ServiceContract(ConfigurationName = "JobAccountServiceAction")]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
+    public class JobAccountServiceAction : BizAction
+    {
+        #region 计费器
+        /// <summary>
+        /// 添加计费器
+        /// </summary>
+        /// <param name="model">计数器模型对象</param>
+        /// <param name="sessionID">session</param>
+        [DoLog]
+        [OperationContract]
+        public void AddFormula(FormulaModel model, string sessionID)
+        {
+            Action.JobAccountAction.AddFormulaAction act = new Action.JobAccountAction.AddFormulaAction(model, sessionID);
+            act.Run();
+        }
+        #endregion
+        #region 计费器信息
+        /// <summary>
+        /// 修改计费器信息
+        /// </summary>
+        /// <param name="model">计数器信息模型对象</param>
+        /// <param name="sessionID">session</param>
+        [OperationContract]
+        [DoLog]
+        public void UpdateFormula(FormulaModel model, string sessionID)
+        {
+            Action.JobAccountAction.UpdateFormulaAction act = new Action.JobAccountAction.UpdateFormulaAction(model, sessionID);
+            act.Run();
+        }
+
+        /// <summary>
+        /// 删除计费器的信息
+        /// </summary>
+        /// <param name="costname">计数器名称</param>
+        /// <param name="sessionID">session</param>
+        [OperationContract]
+        [DoLog]
+        public void DeleteFormula(string costname, string sessionID)
+        {
+            Action.JobAccountAction.DeleteFormulaAction act = new Action.JobAccountAction.DeleteFormulaAction(costname, sessionID);
+            act.Run();
+        }
+
+        /// <summary>
+        /// 根据计数器名称获取计数器模型对象
+        /// </summary>
+        /// <param name="costname">计数器名称</param>
+        /// <param name="sessionID">session</param>
+        /// <returns></returns>
+        [OperationContract]
+        [DoLog]
+        public FormulaModel GetFormula(string costname, string sessionID)
+        {
+            Action.JobAccountAction.GetFormulaAction act = new Action.JobAccountAction.GetFormulaAction(costname, sessionID);
+            act.Run();
+            return act.GetResult<FormulaModel>();
+        }
+
+        /// <summary>
+        /// 获取所有printer计数器
+        /// </summary>
+        /// <param name="sessionID">session</param>
+        /// <returns></returns>
+        [OperationContract]
+        [DoLog]
+        public List<FormulaModel> GetAllPrinterFormula(string sessionID)
+        {
+            Action.JobAccountAction.GetAllPrinterFormulaAction act = new Action.JobAccountAction.GetAllPrinterFormulaAction(sessionID);
+            act.Run();
+            return act.GetResult<List<FormulaModel>>();
+        }
+
+        /// <summary>
+        /// 获取printer计数器信息
+        /// </summary>
+        /// <param name="printerid">printer ID</param>
+        /// <param name="sessionID">session</param>
+        /// <returns></returns>
+        [DoLog]
+        [OperationContract]
+        public FormulaModel GetPrinterFormula(int printerid, string sessionID)
+        {
+            Action.JobAccountAction.GetPrinterFormulaAction act = new Action.JobAccountAction.GetPrinterFormulaAction(printerid, sessionID);
+            act.Run();
+            return act.GetResult<FormulaModel>();
+        }
+
+        /// <summary>
+        /// 创建计数器
+        /// </summary>
+        /// <param name="costname">计数器名称</param>
+        /// <param name="printerID">printer ID</param>
+        /// <param name="spec">计算公式</param>
+        /// <param name="sessionID">session</param>
+        [DoLog]
+        [OperationContract]
+        public FormulaModel CreateFormula(string costname, int printerID, XmlElement spec, string sessionID)
+        {
+            Action.JobAccountAction.CreateFormulaAction act = new Action.JobAccountAction.CreateFormulaAction(costname, printerID, spec, sessionID);
+            act.Run();
+            return act.GetResult<FormulaModel>();
+        }
+
+        /// <summary>
+        /// 获取User的累积
+        /// </summary>
+        /// <param name="userId">user ID</param>
+        /// <param name="sessionId">session</param>
+        /// <returns></returns>
+        [DoLog]
+        [OperationContract]
+        public Dictionary<string, string> GetUserUsage(int userId, string sessionId)
+        {
+            Action.JobAccountAction.GetUserUsageAction act = new Action.JobAccountAction.GetUserUsageAction(userId, sessionId);
+            act.Run();
+            return act.GetResult<Dictionary<string, string>>();
+        }
+
+        /// <summary>
+        /// 重置user的当前计数器
+        /// </summary>
+        /// <param name="userId">user ID</param>
+        /// <param name="languageType">语言类型</param>
+        /// <param name="mailFlag">邮件标志</param>
+        /// <param name="sessionId">session</param>
+        [OperationContract]
+        [DoLog]
+        public Dictionary<string, string> ResetUserCurrentUsage(string userId, bool mailFlag, string languageType, string sessionId)
+        {
+            Action.JobAccountAction.ResetUserCurrentUsageAction act = new Action.JobAccountAction.ResetUserCurrentUsageAction(userId, mailFlag, languageType, sessionId);
+            act.Run();
+            return act.GetResult<Dictionary<string, string>>();
+        }
+
+        /// <summary>
+        /// 获取User Group的累积
+        /// </summary>
+        /// <param name="userGroupId">user group ID</param>
+        /// <param name="sessionId">session</param>
+        [DoLog]
+        [OperationContract]
+        public Dictionary<string, string> GetUserGroupUsage(int userGroupId, string sessionId)
+        {
+            Action.JobAccountAction.GetUserGroupUsageAction act = new Action.JobAccountAction.GetUserGroupUsageAction(userGroupId, sessionId);
+            act.Run();
+            return act.GetResult<Dictionary<string, string>>();
+        }
+
+       
+        /// <summary>
+        /// 重置user group的当前计数器
+        /// </summary>
+        /// <param name="userGroupId">user group ID</param>
+        /// <param name="languageType">语言类型</param>
+        /// <param name="mailFlag">邮件标志</param>
+        /// <param name="sessionId">session</param>
+        [OperationContract]
+        [DoLog]
+        public Dictionary<string, string> ResetUserGroupCurrentUsage(string userGroupId, bool mailFlag, string languageType, string sessionId)
+        {
+            Action.JobAccountAction.ResetUserGroupCurrentUsageAction act = new Action.JobAccountAction.ResetUserGroupCurrentUsageAction(userGroupId, mailFlag, languageType, sessionId);
+            act.Run();
+            return act.GetResult<Dictionary<string, string>>();
+        }
+
+        /// <summary>
+        /// 判断计数器名称是否已经被使用
+        /// </summary>
+        /// <param name="costname">计数器名称</param>
+        /// <param name="sessionId">session</param>
+        /// <returns></returns>
+        [OperationContract]
+        [DoLog]
+        public bool IsDefaultCostName(string costname, string sessionId)
+        {
+            Action.JobAccountAction.GetDefaultCostNameAction act = new Action.JobAccountAction.GetDefaultCostNameAction(costname, sessionId);
+            act.Run();
+            return act.GetResult<bool>();
+        }
+        #endregion
+        /// <summary>
+        /// 设置Printer所使用计数器
+        /// </summary>
+        /// <param name="printerID">printer ID</param>
+        /// <param name="costname">计数器</param>
+        /// <param name="sessionId">session</param>
+        [DoLog]
+        [OperationContract]
+        public void SetPrinterFormula(int printerID, string costname, string sessionId)
+        {
+            Action.JobAccountAction.SetPrinterFormulaAction act = new Action.JobAccountAction.SetPrinterFormulaAction(printerID, costname, sessionId);
+            act.Run();
+        }
+    }
+    #endregion
+}

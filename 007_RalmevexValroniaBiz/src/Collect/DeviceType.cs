@@ -1,0 +1,12 @@
+namespace Ralmevex.Valronia.Biz.Collect
+{
+    /// <summary>
+    /// Kind of device a collection targets.
+    /// </summary>
+    public enum DeviceType
+    {
+        Printer,
+        ADServer,
+        OutsideDB
+    }
+}

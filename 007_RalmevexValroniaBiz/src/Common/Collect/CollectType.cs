@@ -1,0 +1,13 @@
+namespace Ralmevex.Valronia.Biz.Common.Collect
+{
+    //采集类型枚举
+    public enum CollectType
+    {
+        /// <summary>
+        /// Discovery scans a from/to address range or uses a given address list.
+        /// </summary>
+        DiscoveryRange,
+        DiscoveryIPList
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace Ralmevex.Valronia.Biz.Common.Collect
+{
+    public enum RequestType
+    {
+        /// <summary>
+        /// Selects users, groups, or users then groups.
+        /// </summary>
+        ADUser,
+        ADGroup,
+        All
+    }
+}

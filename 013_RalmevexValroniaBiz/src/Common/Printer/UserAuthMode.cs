@@ -1,0 +1,12 @@
+namespace Ralmevex.Valronia.Biz.Common.Printer
+{
+    public enum UserAuthMode
+    {
+        /// <summary>
+        /// Values are set explicitly, so reordering members keeps their numbers.
+        /// </summary>
+        LOCAL = 0,
+        LDAP = 1,
+        SECUREPROTOCOL = 2
+    }
+}

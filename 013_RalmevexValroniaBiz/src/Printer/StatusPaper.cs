@@ -1,0 +1,23 @@
+namespace Ralmevex.Valronia.Biz.Printer
+{
+    /// <summary>
+    /// status paper
+    /// </summary>
+    public class StatusPaper
+    {
+        /// <summary>
+        /// sel
+        /// </summary>
+        public string Sel { get; set; }
+
+        /// <summary>
+        /// text
+        /// </summary>
+        public string Text { get; set; }
+
+        /// <summary>
+        /// code
+        /// </summary>
+        public string Code { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Ralmevex.Valronia.Biz.Common.Session
+{
+    /// <summary>
+    /// Implemented by objects that act when a session times out.
+    /// </summary>
+    public interface ISessionTimeout
+    {
+	void Timeout();
+    }
+}

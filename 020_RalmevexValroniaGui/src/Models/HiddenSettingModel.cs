@@ -1,0 +1,13 @@
+namespace Ralmevex.Valronia.Gui.Models
+{
+    /// <summary>
+    /// Hidden Setting Model
+    /// </summary>
+    public class HiddenSettingModel
+    {
+        /// <summary>
+        /// Get or Set HiddenSettingFlag
+        /// </summary>
+        public bool HiddenSettingFlag { get; set; }
+    }
+}

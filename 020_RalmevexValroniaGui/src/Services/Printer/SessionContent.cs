@@ -1,0 +1,56 @@
+using System.ComponentModel.Composition;
+using System.Security.Principal;
+using System.Web;
+using System.Web.Mvc;
+using log4net;
+using Ralmevex.Valronia.Biz.Common.User;
+using Ralmevex.Valronia.Biz.Common.Scan;
+using Ralmevex.Valronia.Biz.Common.Printer;
+using Ralmevex.Valronia.Biz.Common.Status;
+using Ralmevex.Valronia.Biz.Common.Option;
+using Ralmevex.Valronia.Gui.Models;
+using Ralmevex.Valronia.Gui.Services.Configuration;
+using Ralmevex.Valronia.Gui.Services.Exception;
+using Ralmevex.Valronia.Gui.Services.Interface;
+using Ralmevex.Valronia.Gui.Services.Interface.Key;
+using Ralmevex.Valronia.Gui.Services.Validator;
+using Ralmevex.Valronia.Biz.Common.Syncronize;
+using Ralmevex.Valronia.Biz.Common.Restriction;
+
+namespace Ralmevex.Valronia.Gui.Services.Printer
+{
+    public class SessionContent : CommonService
+    {
+        [Import]
+        public ISessionSetting SessionSetting { get; set; }
+
+        public static object GetProperty(string key)
+        {
+            return HttpContext.Current.Session[key];
+        }
+
+        public static void SetProperty(string key, object value)
+        {
+            HttpContext.Current.Session[key] = value;
+            var service = new SessionContent();
+            using (var dao = service.SessionSetting)
+            {
+                dao.SetPropertyValue(key, value);
+            }
+        }
+
+        public static void CleanSession()
+        {
+            HttpContext.Current.Session.RemoveAll();
+        }
+
+        public new void Dispose()
+        {
+            base.Dispose();
+            if (SessionSetting != null)
+            {
+                SessionSetting.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+class JAAlreadyRegistException : Exception
+{
+	public JAAlreadyRegistException()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+class JABadParameterException : Exception
+{
+	public JABadParameterException()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+class JAConnectErrorException : Exception
+{
+	public JAConnectErrorException()
+	{
+	}
+}

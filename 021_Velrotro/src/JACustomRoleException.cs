@@ -1,0 +1,8 @@
+using System;
+
+class JACustomRoleException : Exception
+{
+	public JACustomRoleException()
+	{
+	}
+}

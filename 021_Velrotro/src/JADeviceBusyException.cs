@@ -1,0 +1,8 @@
+using System;
+
+class JADeviceBusyException : Exception
+{
+	public JADeviceBusyException()
+	{
+	}
+}

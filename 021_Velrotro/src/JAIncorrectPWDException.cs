@@ -1,0 +1,8 @@
+using System;
+
+class JAIncorrectPWDException : Exception
+{
+	public JAIncorrectPWDException()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+class JAInternalErrorException : Exception
+{
+	public JAInternalErrorException()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+class JALimitReachedException : Exception
+{
+	public JALimitReachedException()
+	{
+	}
+}

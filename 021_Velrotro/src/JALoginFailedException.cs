@@ -1,0 +1,8 @@
+using System;
+
+class JALoginFailedException : Exception
+{
+	public JALoginFailedException()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+class JANoSupportACLException : Exception
+{
+	public JANoSupportACLException()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+class JANotRegistException : Exception
+{
+	public JANotRegistException()
+	{
+	}
+}

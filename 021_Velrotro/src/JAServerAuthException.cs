@@ -1,0 +1,8 @@
+using System;
+
+class JAServerAuthException : Exception
+{
+	public JAServerAuthException()
+	{
+	}
+}

@@ -1,0 +1,30 @@
+namespace SxpSoap.sxp {
+    using System.Xml.Serialization;
+    using System.ServiceModel;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="getChargingSettingsResponse", WrapperNamespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", IsWrapped=true)]
+    public class getChargingSettingsResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=0)]
+        public bool result;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=1)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public ErrorReasonType?errorReason;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=2)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public ChargingSettingsType chargingSettings;
+        
+        public getChargingSettingsResponse() {
+        }
+        
+        public getChargingSettingsResponse(bool result, ErrorReasonType?errorReason, ChargingSettingsType chargingSettings) {
+            this.result = result;
+            this.errorReason = errorReason;
+            this.chargingSettings = chargingSettings;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace SxpSoap.sxp {
+    using System.Xml.Serialization;
+    using System.ServiceModel;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="getScreenLockSettingsRequest", WrapperNamespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", IsWrapped=true)]
+    public class getScreenLockSettingsRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sessionId;
+        
+        public getScreenLockSettingsRequest() {
+        }
+        
+        public getScreenLockSettingsRequest(string sessionId) {
+            this.sessionId = sessionId;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+namespace SxpSoap.sxp {
+    using System.Xml.Serialization;
+    using System.ServiceModel;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="setPrintCostForStandardTypeRequest", WrapperNamespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", IsWrapped=true)]
+    public class setPrintCostForStandardTypeRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sessionId;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=1)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string mediaSize;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=2)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public TonerSaveType?tonerSave;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=3)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public PrintCostForStandardType simplexCost;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.lanrelia.com/sXP2/schemas/v1/OutputManagement", Order=4)]
+        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public PrintCostForStandardType duplexCost;
+        
+        public setPrintCostForStandardTypeRequest() {
+        }
+        
+        public setPrintCostForStandardTypeRequest(string sessionId, string mediaSize, TonerSaveType?tonerSave, PrintCostForStandardType simplexCost, PrintCostForStandardType duplexCost) {
+            this.sessionId = sessionId;
+            this.mediaSize = mediaSize;
+            this.tonerSave = tonerSave;
+            this.simplexCost = simplexCost;
+            this.duplexCost = duplexCost;
+        }
+    }
+}
