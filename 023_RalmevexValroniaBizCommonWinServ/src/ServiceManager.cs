@@ -10,6 +10,7 @@ using System.Threading;
 
 namespace Ralmevex.Valronia.Biz.Common.WinService
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
     public class ServiceManager
     {
         /// <summary>

@@ -21,7 +21,7 @@ namespace Ralmevex.Valronia.Biz.Common.Authentication
         {
         }
 
-        public static AbstractComponentFactory GetInstance()
+        public static new AuthenticationFactory GetInstance()
         {
             try
             {

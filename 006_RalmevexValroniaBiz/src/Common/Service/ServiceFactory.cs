@@ -16,7 +16,7 @@ namespace Ralmevex.Valronia.Biz.Common.Service
         ///     シングルトンパターンによるインスタンス取得処理
         /// </summary>
         /// <returns>ServiceFactoryのインスタンス</returns>
-        public static AbstractComponentFactory GetInstance()
+        public static new ServiceFactory GetInstance()
         {
             if (serviceFactoryInstance == null)
             {

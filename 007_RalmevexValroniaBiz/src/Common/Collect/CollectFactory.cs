@@ -49,7 +49,7 @@ namespace Ralmevex.Valronia.Biz.Common.Collect
         /// get the factory instance
         /// </summary>
         /// <returns>a factory component</returns>
-        public static AbstractComponentFactory GetInstance()
+        public static new CollectFactory GetInstance()
         {
             // Double-checked lazy creation of the single factory instance under mainLock.
             if (collectFactory == null)

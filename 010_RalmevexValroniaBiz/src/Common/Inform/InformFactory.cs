@@ -16,7 +16,7 @@ namespace Ralmevex.Valronia.Biz.Common.Inform
         /// <summary>
         /// Locks on every call, unlike the double-checked managers.
         /// </summary>
-        public static AbstractComponentFactory GetInstance()
+        public static new InformFactory GetInstance()
         {
             lock (objLock)
             {

@@ -23,7 +23,7 @@ namespace Ralmevex.Valronia.Biz.Common.JobAccount
         /// Double-checked locking creates the factory once. Any failure is reported as a serious
         /// CLASSTYPE_ERROR GaiaException.
         /// </summary>
-        public static AbstractComponentFactory GetInstance()
+        public static new JobAccountFactory GetInstance()
         {
             try
             {

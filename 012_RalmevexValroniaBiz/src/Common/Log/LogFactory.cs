@@ -30,7 +30,7 @@ namespace Ralmevex.Valronia.Biz.Common.Log
         /// シングルトン
         /// </summary>
         /// <returns>LogFactory</returns>
-        public static AbstractBasicComponentFactory GetInstance()
+        public static new LogFactory GetInstance()
         {
             if (logFactoryInstance == null)
             {

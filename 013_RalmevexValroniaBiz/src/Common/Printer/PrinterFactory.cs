@@ -16,7 +16,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         {
         }
 
-        public static AbstractComponentFactory GetInstance()
+        public static new PrinterFactory GetInstance()
         {
             if (printerFactory == null)
             {

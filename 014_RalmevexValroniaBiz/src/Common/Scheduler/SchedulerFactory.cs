@@ -51,7 +51,7 @@ namespace Ralmevex.Valronia.Biz.Common.Scheduler
         /// <example> The source code below shows how to use this method.<code>
         /// AbastractComponentFactory abstractComponentFactory = (AbstractComponentFactory)Scheduler.SchedulerFactory.GetInstance();
         ///				 </code></example>
-        public static AbstractBasicComponentFactory GetInstance()
+        public static new SchedulerFactory GetInstance()
         {
             // The unlocked null check skips the lock on every call after the first; the second
             // check under mainLock keeps two racing first callers from building two factories.

@@ -20,7 +20,7 @@ namespace Ralmevex.Valronia.Biz.Common.Session
 		/// <summary>
 		/// Double-checked creation, so only the first caller pays for the lock.
 		/// </summary>
-		public static AbstractComponentFactory GetInstance()
+		public static new SessionFactory GetInstance()
 		{
 			try
 			{

@@ -27,7 +27,7 @@ namespace Ralmevex.Valronia.Biz.Common.Setting
         /// <summary>
         /// GetInstanceメソッド
         /// </summary>
-        public static AbstractBasicComponentFactory GetInstance()
+        public static new SettingFactory GetInstance()
         {
             // Double-checked locking: the outer check skips the lock once the factory exists, and
             // the inner check stops two racing threads from each creating one.

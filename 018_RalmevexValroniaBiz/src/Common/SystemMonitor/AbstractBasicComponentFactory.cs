@@ -1,5 +1,4 @@
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Microsoft.Web.Administration;
 
 namespace Ralmevex.Valronia.Biz.Common.SystemMonitor
 {

@@ -105,6 +105,30 @@ namespace Ralmevex.Valronia.Biz.Common.SystemMonitor
         }
 
         /// <summary>
+        /// An exception with an error and the default level.
+        /// </summary>
+        public GaiaException(string message, GaiaError error)
+            : this(message, error, default(GaiaLevel))
+        {
+        }
+
+        /// <summary>
+        /// An exception with an inner exception, an error and the default level.
+        /// </summary>
+        public GaiaException(string message, Exception e, GaiaError error)
+            : this(message, e, error, default(GaiaLevel))
+        {
+        }
+
+        /// <summary>
+        /// Writes the error message to the log.
+        /// </summary>
+        public void Logger()
+        {
+            Ralmevex.Valronia.Biz.SystemMonitor.Log.WriteLog("GaiaException", "GaiaException----->", GetErrorMsg());
+        }
+
+        /// <summary>
         /// 构造一个只包含异常信息的异常对象
         /// </summary>
         /// <param name="message">异常信息</param>

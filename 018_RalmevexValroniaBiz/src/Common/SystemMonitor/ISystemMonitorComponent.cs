@@ -33,5 +33,9 @@ namespace Ralmevex.Valronia.Biz.Common.SystemMonitor
         /// <param name="serviceName"></param>
         /// <returns></returns>
         ISystemPermission GetSystemPermission(string serviceName);
+        /// <summary>
+        /// Whether the last Initialize succeeded.
+        /// </summary>
+        bool IsInitialize { get; }
     }
 }

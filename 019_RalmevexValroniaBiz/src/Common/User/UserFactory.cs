@@ -26,7 +26,7 @@ namespace Ralmevex.Valronia.Biz.Common.User
         /// 工場クラスのインスタンスを返す
         /// </summary>
         /// <returns>工場クラスのインスタンス</returns>
-        public static AbstractComponentFactory GetInstance()
+        public static new UserFactory GetInstance()
         {
             //初回かどうか
             if (userFactory == null)

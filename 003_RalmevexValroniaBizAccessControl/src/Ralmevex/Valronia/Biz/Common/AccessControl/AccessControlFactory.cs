@@ -14,7 +14,7 @@ namespace Ralmevex.Valronia.Biz.Common.AccessControl
 		private static object instanceLock = new Object();
 		private IComponentProcess instance;
 
-		public static AbstractComponentFactory GetInstance()
+		public static new AccessControlFactory GetInstance()
 		{
 			try
 			{

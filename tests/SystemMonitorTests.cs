@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using Ralmevex.Valronia.Biz.Common.SystemMonitor;
+using Ralmevex.Valronia.Biz.SystemMonitor;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Gaia.Tests
+{
+    public class SystemMonitorTests
+    {
+        private static string ConfigPath
+        {
+            get { return Path.Combine(TestSite.Root, "xml", "SystemConfig.xml"); }
+        }
+
+        [Fact]
+        public void SystemEditorReadsAndWritesSystemConfig()
+        {
+            string original = File.ReadAllText(ConfigPath);
+            try
+            {
+                ISystemEditor editor = new SystemEditorImpl();
+                Assert.Equal("Log", editor.GetValue("SystemMonitor.Log.Path").GetSystemConfigValue());
+                Assert.Equal(TestSite.Root, editor.GetValue("Gaia.AbsPath").GetSystemConfigValue());
+                Assert.Null(editor.GetValue("No.Such.Key"));
+
+                editor.SetValue("DBversion", "2.5");
+                editor.SetValue("Test.New.Key", "added");
+                Assert.Equal("2.5", editor.GetValue("DBversion").GetSystemConfigValue());
+
+                ISystemEditor reread = new SystemEditorImpl();
+                Assert.Equal("2.5", reread.GetValue("DBversion").GetSystemConfigValue());
+                Assert.Equal("added", reread.GetValue("Test.New.Key").GetSystemConfigValue());
+            }
+            finally
+            {
+                File.WriteAllText(ConfigPath, original);
+            }
+        }
+
+        [Fact]
+        public void SystemEditorRejectsEmptyKey()
+        {
+            Assert.NotNull(TestSite.Root);
+            ISystemEditor editor = new SystemEditorImpl();
+            var e = Assert.Throws<GaiaException>(() => editor.GetValue(""));
+            Assert.Equal(GaiaError.Parameter, e.GetError());
+        }
+    }
+}
