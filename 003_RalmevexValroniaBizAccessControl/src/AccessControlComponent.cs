@@ -254,6 +254,20 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             return dicRet;
         }
 
+        /// <summary>
+        /// The properties of every user that is not reserved, in the order of the user list.
+        /// </summary>
+        public Dictionary<string, string>[] GetAllUserPropertys()
+        {
+            AccessRestrictionUnit obj = new AccessRestrictionUnit();
+            List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
+            foreach (Ralmevex.Valronia.Biz.Common.User.IUser user in Ralmevex.Valronia.Biz.Common.User.UserFactory.GetInstance().GetComponent().GetUserNoReserved())
+            {
+                list.Add(obj.GetUserProperty(user.GetUserID()));
+            }
+            return list.ToArray();
+        }
+
         public void SetUserProperty(int uid, Dictionary<string, string> property)
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();

@@ -48,6 +48,14 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             printer = p;
         }
 
+        /// <summary>
+        /// Constructor without a target printer (printer group rules)
+        /// </summary>
+        public AccessRestriction()
+            : this(null)
+        {
+        }
+
         ~AccessRestriction()
         {
         }

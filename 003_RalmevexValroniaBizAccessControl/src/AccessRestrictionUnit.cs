@@ -45,11 +45,14 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         /// <summary>
         /// INIファイル操作用ライブラリ
         /// </summary>
-        [DllImport("KERNEL32.DLL")]
-        public static extern uint
+        public static uint
         WritePrivateProfileString(string lpAppName,
             string lpKeyName, string lpString,
-            string lpFileName);
+            string lpFileName)
+        {
+            // kernel32 cannot be loaded on Linux: the managed stand-in does the same work.
+            return Kernel32Ini.PrivateProfile.WritePrivateProfileString(lpAppName, lpKeyName, lpString, lpFileName);
+        }
         /// <summary>
         /// アクセスレストリクションの設定を反映するプリンターのリスト
         /// </summary>

@@ -4,7 +4,6 @@ using System.Data;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.AccessControl.Util;
 using Ralmevex.Valronia.Biz.AccessControl.Properties;
 using Attribute = Ralmevex.Valronia.Biz.Common.Printer.Attribute;
 

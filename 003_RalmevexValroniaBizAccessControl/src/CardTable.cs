@@ -12,7 +12,6 @@ using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using SystemCallerClass;
 
 
 namespace Ralmevex.Valronia.Biz.AccessControl
@@ -304,6 +303,28 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 				data[3 + i] = rawData[i];
 			}
 			return data;
+		}
+
+
+		/// <summary>
+		/// Save CSV file (the format Load reads), stamped with the current time
+		/// </summary>
+		/// <param name="path">Target file path.</param>
+		public void Save(string path)
+		{
+			UpdateDate = DateTime.Now;
+			using (StreamWriter file = new StreamWriter(path, false, new System.Text.UTF8Encoding(true)))
+			{
+				file.WriteLine(UpdateDate.ToString(Resources.STR_CARDTABLE_DATE_FORMAT, System.Globalization.DateTimeFormatInfo.InvariantInfo));
+				file.WriteLine();
+				file.WriteLine("Name, IDm, Pin");
+				foreach (UserRecord ur in UserRecordList)
+				{
+					file.WriteLine(Resources.STR_DOUBLEQUOTATION + ur.Name + Resources.STR_DOUBLEQUOTATION + "," +
+						Resources.STR_DOUBLEQUOTATION + ur.Cardid + Resources.STR_DOUBLEQUOTATION + "," +
+						Resources.STR_DOUBLEQUOTATION + ur.Pin + Resources.STR_DOUBLEQUOTATION);
+				}
+			}
 		}
 
 

@@ -550,7 +550,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         /// <returns>
         /// The xml element of container.
         /// </returns>
-        public XmlElement GetXmlData(string setting, string key, string value, string name, string id)
+        public XmlElement GetXmlData(string setting, string key, string value, string name = null, string id = null)
         {
             // A missing setting, key or value name gives null before the store is touched.
             if (setting == null ||
@@ -604,7 +604,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         /// <returns>
         /// The xml element of container.
         /// </returns>
-        public XmlElement GetXmlDataForStandardMode(string setting, string key, string value, string name, string id)
+        public XmlElement GetXmlDataForStandardMode(string setting, string key, string value, string name = null, string id = null)
         {
             if (setting == null ||
                 setting == string.Empty ||

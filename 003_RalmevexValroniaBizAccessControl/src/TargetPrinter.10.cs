@@ -414,7 +414,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             {
                 // Calls GetOpenApiMode() here, while the sections below read the OpenApiMode
                 // property.
-                if (!this.IsZenlavoAccessControlSupport() && this.GetOpenApiMode() == string.Empty)
+                if (!this.IsTtecAccessControlSupport() && this.GetOpenApiMode() == string.Empty)
                 {
                     // namepins
                     if (this.IsJaVersionbitEnable(15))
@@ -663,7 +663,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                 string connectionMessage = string.Empty;
                 // With Zenlavo support, all PINs are removed through DeleteAllPin, and this path
                 // does not call Connect or Disconnect itself.
-                if (this.IsZenlavoAccessControlSupport())
+                if (this.IsTtecAccessControlSupport())
                 {
                     try
                     {

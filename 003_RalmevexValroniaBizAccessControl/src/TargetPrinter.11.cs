@@ -473,7 +473,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             {
                 // The flag comes from the printer object. Any exception while reading it is
                 // handled below.
-                isAgent = printer.GetAgentFlag();
+                isAgent = printer.GetAgentFlagP();
             }
             catch (Exception ex)
             {

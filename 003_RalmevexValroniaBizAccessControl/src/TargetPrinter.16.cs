@@ -5,18 +5,9 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.User;
 using System.Globalization;
 using Ralmevex.Valronia.Biz.AccessControl.Properties;
-using Ralmevex.Valronia.Biz.CardReader;
-using Ralmevex.Valronia.Biz.ColorManagement;
 using Ralmevex.Valronia.Biz.JobAccount;
-using Ralmevex.Valronia.Biz.JobStatus;
-using Ralmevex.Valronia.Biz.Language;
-using Ralmevex.Valronia.Biz.PrinterAgent;
-using Ralmevex.Valronia.Biz.PrinterSecurityPolicy;
-using Ralmevex.Valronia.Biz.WebLaucher;
 using Ralmevex.Valronia.Biz.Setting;
 using Ralmevex.Valronia.Biz.SystemMonitor;
-using Ralmevex.Valronia.Biz.PrinterMonitor;
-using Ralmevex.Valronia.Biz.Ssl;
 
 namespace Ralmevex.Valronia.Biz.AccessControl
 {

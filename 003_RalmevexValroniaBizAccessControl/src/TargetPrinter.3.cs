@@ -408,7 +408,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // Runs only when JA version bit 15 is set or the access-control support check passes.
             // Otherwise the entries are left untouched.
             if (IsJaVersionbitEnable(15) ||
-                IsZenlavoAccessControlSupport())
+                IsTtecAccessControlSupport())
             {
                 List<KeyValuePair<string, string>> lsADD_NAMEPIN_LIST = new List<KeyValuePair<string, string>>();
                 KeyValuePair<string, string> nAdditem;

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 
-using Ralmevex.Valronia.Biz.AccessControl.Common;
 using Ralmevex.Valronia.Biz.AccessControl.Properties;
-using Ralmevex.Valronia.Biz.SnmpoidInfo;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;

@@ -6,7 +6,6 @@ using System.Xml;
 using Ralmevex.Valronia.Biz.AccessControl.Properties;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.ManagerServer.Setting;
 
 namespace Ralmevex.Valronia.Biz.AccessControl
 {
@@ -191,17 +190,17 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     {
                         // A reused password is already stored encrypted, so its text is sent as
                         // raw bytes without being encrypted again. Both sides use
-                        // Encoding.Default, so the bytes depend on the server's ANSI code page.
-                        ret = Encoding.Default.GetBytes(setting.InnerText);
+                        // code page 932 (the Japanese ANSI code page, also on Mono).
+                        ret = Encoding.GetEncoding(932).GetBytes(setting.InnerText);
                     }
                     else
                     {
-                        ret = XmlUtility.GetInstance().EncryptedData(Encoding.Default.GetBytes(item.InnerText));
+                        ret = XmlUtility.GetInstance().EncryptedData(Encoding.GetEncoding(932).GetBytes(item.InnerText));
                     }
                 }
                 else
                 {
-                    ret = XmlUtility.GetInstance().EncryptedData(Encoding.Default.GetBytes(item.InnerText));
+                    ret = XmlUtility.GetInstance().EncryptedData(Encoding.GetEncoding(932).GetBytes(item.InnerText));
                 }
 
                 // A null from EncryptedData skips sending entirely, and success stays true, so the

@@ -5,12 +5,8 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Collections.Generic;
 using System.Resources;
-using Ralmevex.Valronia.Biz.Setting.PinManager;
-using Ralmevex.Valronia.Auth.Capm;
 using Ralmevex.Valronia.Biz.Printer;
-using Ralmevex.Valronia.Biz.History;
 using Ralmevex.Valronia.Biz.User;
-using Ralmevex.Valronia.Util.Log;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.AccessControl.Properties;
 

@@ -7,9 +7,7 @@ using Ralmevex.Valronia.Biz.AccessControl.Properties;
 using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.Setting.PrintingSetting;
 using Ralmevex.Valronia.Biz.SystemMonitor;
-using Ralmevex.Valronia.Biz.SystemMonitor.Data;
 using Ralmevex.Valronia.Biz.User;
 
 namespace Ralmevex.Valronia.Biz.AccessControl
@@ -30,7 +28,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // account mode is not the acquire value, reports success without touching the device.
             bool result = true;
             //アクセス制御機能が適用されているか
-            if (IsZenlavoAccessControlSupport())
+            if (IsTtecAccessControlSupport())
             {
                 // The job account mode is only read here, and it is changed only when it equals
                 // the acquire value; any other value, or a missing element, leaves job accounting
@@ -567,7 +565,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             }
 
             //例外情報(セカンダリ認証の利用不可)
-            if (IsZenlavoAccessControlSupport())
+            if (IsTtecAccessControlSupport())
             {
                 //ACLの中に、すべて操作不可ユーザが存在するかどうか確認する。
                 //存在する場合は、ＡＣＬ機能を使用しない。

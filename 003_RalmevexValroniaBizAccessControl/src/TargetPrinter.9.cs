@@ -11,10 +11,8 @@ using gsys = Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.User;
 using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.UserCertificate;
 using Ralmevex.Valronia.Biz.Printer;
 using Ralmevex.Valronia.Biz.Setting;
-using Ralmevex.Valronia.Biz.WebObjects;
 
 
 namespace Ralmevex.Valronia.Biz.AccessControl

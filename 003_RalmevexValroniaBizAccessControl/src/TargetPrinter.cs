@@ -2,21 +2,10 @@ using System.Xml;
 using System.Threading;
 using System.Collections.Generic;
 
-using Ic3.DMP;
-using Ic3.CMP;
-using Ic3.IIF;
-
-using Ralmevex.Common;
-using Ralmevex.Valronia.Common;
-using Ralmevex.Valronia.Printer;
-using Ralmevex.Valronia.Connection.Ssl;
-using Ralmevex.Valronia.Connection.Ssl.MSXML;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.User;
-using Ralmevex.Valronia.Biz.Exception;
 using Ralmevex.Valronia.Biz.Setting;
-using Ralmevex.Valronia.Device.Ews;
 using Ralmevex.Valronia.Biz.JobAccount;
 
 namespace Ralmevex.Valronia.Biz.AccessControl

@@ -5,6 +5,7 @@ using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using SxpSoap;
+using sxp = SxpSoap.sxp;
 
 
 namespace Ralmevex.Valronia.Biz.AccessControl

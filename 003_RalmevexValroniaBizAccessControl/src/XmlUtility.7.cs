@@ -4,7 +4,7 @@ using Ralmevex.Valronia.Biz.AccessControl.Properties;
 
 namespace Ralmevex.Valronia.Biz.AccessControl
 {
-    public class XmlUtility
+    public partial class XmlUtility
     {
         /// <summary>
         /// Builds one entry per function the device supports, in a fixed order, each valued ON or

@@ -93,7 +93,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             do
             {
                 Thread.Sleep(100);
-                results = Encoding.Default.GetString(EncryptedData(Encoding.Default.GetBytes(str)));
+                results = Encoding.GetEncoding(932).GetString(EncryptedData(Encoding.GetEncoding(932).GetBytes(str)));
                 temp = DecryptedData(results);
             }
             while (temp != str);
@@ -106,7 +106,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             {
                 return str;
             }
-            return Encoding.Default.GetString(DecryptedData(Encoding.Default.GetBytes(str)));
+            return Encoding.GetEncoding(932).GetString(DecryptedData(Encoding.GetEncoding(932).GetBytes(str)));
         }
 
         public String GetLogPath()

@@ -2,6 +2,7 @@ using System;
 using System.ServiceModel;
 using Velrotro.ZenroRix.OutputManagement.Proxy;
 using ServiceModel = System.ServiceModel;
+using resultType = Velrotro.ZenroRix.OutputManagement.Proxy.operationResultType;
 
 class ClientAgent : IDisposable
 {

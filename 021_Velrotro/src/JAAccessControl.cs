@@ -1,4 +1,3 @@
-using Velrotro.ZenroRix.OutputManagement.ServiceModel;
 using System.Text.RegularExpressions;
 using System;
 using System.Collections.Generic;

@@ -10,13 +10,16 @@ namespace SxpSoap.sxp {
     public enum PermissionValueType {
         
         /// <remarks/>
-        Allow,
+        [System.Xml.Serialization.XmlEnumAttribute("Allow")]
+        permit,
         
         /// <remarks/>
-        Deny,
+        [System.Xml.Serialization.XmlEnumAttribute("Deny")]
+        deny,
         
         /// <remarks/>
-        DenyFixed,
+        [System.Xml.Serialization.XmlEnumAttribute("DenyFixed")]
+        denyFixed,
     }
     
     /// <remarks/>

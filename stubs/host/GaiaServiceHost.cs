@@ -5,6 +5,7 @@
 // SIGUSR2 continues. It keeps <name>.pid and <name>.state beside the exe for the ServiceController stand-in.
 // Usage: mono GaiaServiceHost.exe [path/to/service.exe]   (default: valroNiaService.exe beside this host)
 using System;
+using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.ServiceProcess;
@@ -32,6 +33,8 @@ namespace GaiaServiceHost
             {
                 agent.Run(exe, new string[0]);
                 state.Write(ServiceControllerStatus.Running);
+                KeyValueConfigurationElement port = ConfigurationManager.OpenExeConfiguration(exe).AppSettings.Settings["EWSPort"];
+                Console.WriteLine(name + " is running" + (port != null ? ", web GUI at http://127.0.0.1:" + port.Value + "/" : string.Empty) + ". Ctrl-C stops it.");
                 var signals = new[] { new UnixSignal(Signum.SIGTERM), new UnixSignal(Signum.SIGINT), new UnixSignal(Signum.SIGUSR1), new UnixSignal(Signum.SIGUSR2) };
                 while (true)
                 {

@@ -14,7 +14,7 @@ using Ralmevex.Valronia.Biz.Common.Setting;
 
 namespace Ralmevex.Valronia.Biz.Common
 {
-    public class Tools
+    public static class Tools
     {
         public static XmlElement ParseToElement(string name, string innerText)
         {
@@ -79,7 +79,7 @@ namespace Ralmevex.Valronia.Biz.Common
         /// element name and may be rewritten to an addX or devicepassword type, so the summary
         /// files the result under a different category.
         /// </summary>
-        public static AccessControlResult ParseToAccessControlResult(XmlElement xmlElement)
+        public static AccessControlResult ParseToAccessControlResult(this XmlElement xmlElement)
         {
             AccessControlResult result = new AccessControlResult
             {
@@ -518,7 +518,7 @@ namespace Ralmevex.Valronia.Biz.Common
         /// entries go under lower-cased names. Duplicate names overwrite earlier ones. Children
         /// with any other type value are dropped.
         /// </summary>
-        public static FormulaModel ParseToFormulaModel(XmlElement xmlElement)
+        public static FormulaModel ParseToFormulaModel(this XmlElement xmlElement)
         {
             FormulaModel formulaModel = new FormulaModel
             {
@@ -572,7 +572,7 @@ namespace Ralmevex.Valronia.Biz.Common
         /// Only the "printer" type is handled. Any other type, null user results, or an unknown
         /// printer gives an empty table.
         /// </summary>
-        public static Dictionary<string, Dictionary<string, string>> ParseToDataTable(PrinterAccessControlResult printerAccessControlResult, string type)
+        public static Dictionary<string, Dictionary<string, string>> ParseToDataTable(this PrinterAccessControlResult printerAccessControlResult, string type)
         {
            Dictionary<string, Dictionary<string, string>> resultTable = new Dictionary<string, Dictionary<string, string>>();
             if ((printerAccessControlResult.UserAccessControlResults != null) && (type == "printer"))
@@ -811,7 +811,7 @@ namespace Ralmevex.Valronia.Biz.Common
         /// one in the list is kept and later ones are dropped. The printergroup argument is not
         /// read.
         /// </summary>
-        public static Dictionary<string, Dictionary<string, string>> ParseToDataTable(List<PrinterAccessControlResult> list, string printergroup)
+        public static Dictionary<string, Dictionary<string, string>> ParseToDataTable(this List<PrinterAccessControlResult> list, string printergroup)
         {
             Dictionary<string, Dictionary<string, string>> resultTable = new Dictionary<string, Dictionary<string, string>>();
             foreach (PrinterAccessControlResult printerAccessControlResult in list)

@@ -1,4 +1,3 @@
-using Ralmevex.Valronia.Biz.Common.Models;
 
 namespace  Ralmevex.Valronia.Biz.Models
 {

@@ -7,7 +7,6 @@ using System.ServiceModel;
 using Ralmevex.Valronia.Biz.Common;
 using System.Data;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.Common.Tool;
 
 namespace Ralmevex.Valronia.Biz.Models
 {

@@ -4,7 +4,6 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using Ralmevex.Valronia.Biz.Common.Service;
 using Ralmevex.Valronia.Biz.Service.Action;
-using Ralmevex.Valronia.Biz.Service.DataContracts.AgentInformation;
 using Ralmevex.Valronia.Biz.Service.ServiceLog;
 
 namespace Ralmevex.Valronia.Biz.Service

@@ -8,22 +8,17 @@ using System.ServiceModel.Activation;
 using System.ServiceProcess;
 using System.Collections.Generic;
 using System.Management;
-using System.Printing;
 using System.Xml;
 using System.Xml.XPath;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
-using Ralmevex.Valronia.Biz.Common.DB;
-using Ralmevex.Valronia.Biz.DatabaseAccess.Data;
 using Ralmevex.Valronia.Biz.User;
 using Ralmevex.Valronia.Biz.Printer;
 using Ralmevex.Valronia.Biz.Setting;
 using Ralmevex.Valronia.Biz.Common.Inform;
-using Ralmevex.Valronia.Biz.Common.AccessControl.Facility;
 using Ralmevex.Valronia.Biz.Common.Collect;
 using Ralmevex.Valronia.Biz.Scheduler;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Common.Estimate;
 using Ralmevex.Valronia.Biz.Models;
 using Ralmevex.Valronia.Biz.Common.Service;
 using Ralmevex.Valronia.Biz.Log;
@@ -31,7 +26,6 @@ using System.Xml.Serialization;
 using Ralmevex.Valronia.Biz.Service.Action;
 using Ralmevex.Valronia.Biz.Service.ServiceLog;
 using Ralmevex.Valronia.Biz.JobAccount;
-using ralmevex.Valronia.skype.sound;
 namespace Ralmevex.Valronia.Biz.Service
 {
     #region 计数器相关

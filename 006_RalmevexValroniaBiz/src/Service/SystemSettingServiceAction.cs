@@ -8,7 +8,6 @@ using Ralmevex.Valronia.Biz.Common.Service;
 using Ralmevex.Valronia.Biz.Service.Action;
 using Ralmevex.Valronia.Biz.Service.ServiceLog;
 using System.Security.Cryptography.X509Certificates;
-using Ralmevex.Valronia.Biz.Models.Settings;
 
 namespace Ralmevex.Valronia.Biz.Service
 {

@@ -6,7 +6,6 @@ using System.ServiceModel.Activation;
 using Ralmevex.Valronia.Biz.Common.Service;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.PersonalInformation.LoginLimitAttempt.Service;
 using Ralmevex.Valronia.Biz.Service.Action;
 using Ralmevex.Valronia.Biz.Service.ServiceLog;
 
@@ -542,7 +541,7 @@ namespace Ralmevex.Valronia.Biz.Service
         [ServiceKnownType(typeof(User.UserGroup))]
         [ServiceKnownType(typeof(LoginAccount))]
         [DoLog]
-        public IUser GetUserByLoginAccount(LoginType loginType, string authIdentify, string sessionID)
+        public IUser GetUserByLoginAccount(Common.User.LoginType loginType, string authIdentify, string sessionID)
         {
             GetUserByLoginTypeAuthIdentifyAction action = new GetUserByLoginTypeAuthIdentifyAction(loginType, authIdentify);
             action.Run();

@@ -29,7 +29,7 @@ namespace Ralmevex.Valronia.Biz.Collect
         {
             //Collect
 
-            if (deviceType == CollectType.DiscoveryIPRange)
+            if (deviceType == CollectType.DiscoveryRange)
             {
                 // Range mode expects at least two entries; only the first two are used.
                 string beginIP = ipList[0];

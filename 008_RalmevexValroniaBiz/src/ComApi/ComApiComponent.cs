@@ -5,6 +5,7 @@ using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Setting;
 
 namespace Ralmevex.Valronia.Biz.ComApi {      
+  using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
   /// <summary>
   /// Lifecycle holder for the communication managers. Initialize and Release only queue work on a
   /// thread-pool thread and return at once, so callers learn the outcome through the observer's

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using Ralmevex.Valronia.Biz.Common.ComApi;
-using Ralmevex.Valronia.Biz.Common.SNMP;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.ComApi

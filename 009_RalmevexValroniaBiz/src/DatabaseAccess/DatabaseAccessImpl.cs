@@ -415,7 +415,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
             {
                 // First start is allowed from a fresh instance (EMPTY) or after a full release
                 // (SecondEnd), which makes the cycle restartable.
-                if (this.level != InitializeLevel.EMPTY && this.level != InitializeLevel.SecondEnd)
+                if (this.level != InitializeLevel.None && this.level != InitializeLevel.SecondEnd)
                 {
                     info = new GaiaException("Exception - InitializeLevel is mismatch, current=" + this.level, GaiaError.UNMATCH_PARAM, GaiaLevel.ERROR);
                 }

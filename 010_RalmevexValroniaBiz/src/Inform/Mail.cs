@@ -7,7 +7,6 @@ using Ralmevex.Valronia.Biz.Common.Inform;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.Log;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Common.SystemMonitor.Resource;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 
 using Ralmevex.Valronia.Biz.Common.Setting;

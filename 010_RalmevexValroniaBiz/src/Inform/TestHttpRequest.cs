@@ -1,3 +1,5 @@
+using Ralmevex.Valronia.Biz.Common.Inform;
+
 namespace Ralmevex.Valronia.Biz.Inform
 {
     /// <summary>

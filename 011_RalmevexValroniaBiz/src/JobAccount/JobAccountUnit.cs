@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Globalization;
-using Ralmevex.Valronia.Biz.DBAccess;
 using Ralmevex.Valronia.Biz.User;
 using Ralmevex.Valronia.Biz.Printer;
 using Ralmevex.Valronia.Biz.AccessControl;
@@ -611,7 +610,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
 						// Printers with version bit 18 or the access-control support use the new
 						// status values as they are. Others have their old codes translated into a
 						// status and detail pair.
-						if (targetPrinter.IsJaVersionbitEnable(18) || targetPrinter.IsZenlavoAccessControlSupport())
+						if (targetPrinter.IsJaVersionbitEnable(18) || targetPrinter.IsTtecAccessControlSupport())
 						{
 							// 新オプション
 							if (((string)allProperties[Properties.Resources.STR_LOG_JOBENDSTATUS] != null && (string)allProperties[Properties.Resources.STR_LOG_JOBENDSTATUS] != string.Empty) ||

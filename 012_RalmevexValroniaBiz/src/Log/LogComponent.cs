@@ -207,7 +207,7 @@ namespace Ralmevex.Valronia.Biz.Log
             {
                 // Restart is allowed after a full release; any other state reports a mismatch and
                 // changes nothing.
-                if (this.level != InitializeLevel.Uninitialize && this.level != InitializeLevel.SecondEnd)
+                if (this.level != InitializeLevel.None && this.level != InitializeLevel.SecondEnd)
                 {
                     tmpObserver.SetEvent(new GaiaException("InitializeLevel is mismatch, current=" + this.level, GaiaError.NotCreatedInstance, GaiaLevel.Exception));
                     return;

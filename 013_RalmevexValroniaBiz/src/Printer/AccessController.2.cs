@@ -91,7 +91,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             // The enum value is formatted by name into the command, so renaming LogMode members
             // changes the text sent to the device.
-            string pjlInfo = PJLInfoGetter.GetPJLInfo(printer.GetBasicProperty("IP"), String.Format(setAcquireLogsModeCommand, mode),false);
+            string pjlInfo = PJLInfoGetter.GetPJLInfo(printer.GetBasicProperty("IP"), String.Format(setAcquireLogsModeCommand, mode == LogMode.ON ? "ON" : "OFF"),false);
 
             if (string.IsNullOrEmpty(pjlInfo))
             {
@@ -101,7 +101,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public void SetAcquireLogsMode(IComPjlSender sender, IPrinter printer, LogMode mode)
         {
             sender.ResetResponse();
-            string pjlInfo = PJLInfoGetter.GetPJLInfo(sender, printer.GetBasicProperty("IP"), String.Format(setAcquireLogsModeCommand, mode), false);
+            string pjlInfo = PJLInfoGetter.GetPJLInfo(sender, printer.GetBasicProperty("IP"), String.Format(setAcquireLogsModeCommand, mode == LogMode.ON ? "ON" : "OFF"), false);
 
             if (string.IsNullOrEmpty(pjlInfo))
             {
@@ -117,7 +117,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="mode"></param>
         public void SetAcquireLogsOnlyMode(IPrinter printer, LogMode mode)
         {
-            string pjlInfo = PJLInfoGetter.GetPJLInfo(printer.GetBasicProperty("IP"), String.Format(setAcquireLogsOnlyModeCommand, mode),false);
+            string pjlInfo = PJLInfoGetter.GetPJLInfo(printer.GetBasicProperty("IP"), String.Format(setAcquireLogsOnlyModeCommand, mode == LogMode.ON ? "ON" : "OFF"),false);
 
             if (string.IsNullOrEmpty(pjlInfo))
             {
@@ -127,7 +127,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public void SetAcquireLogsOnlyMode(IComPjlSender sender, IPrinter printer, LogMode mode)
         {
             sender.ResetResponse();
-            string pjlInfo = PJLInfoGetter.GetPJLInfo(sender, printer.GetBasicProperty("IP"), String.Format(setAcquireLogsOnlyModeCommand, mode), false);
+            string pjlInfo = PJLInfoGetter.GetPJLInfo(sender, printer.GetBasicProperty("IP"), String.Format(setAcquireLogsOnlyModeCommand, mode == LogMode.ON ? "ON" : "OFF"), false);
 
             if (string.IsNullOrEmpty(pjlInfo))
             {
@@ -630,7 +630,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
             // Any value that does not contain "ON" is read as OFF, including unknown or empty
             // values.
-            if (!pjlInfo.Contains(LogMode.ON.ToString()))
+            if (!pjlInfo.Contains("ON"))
             {
                 return LogMode.OFF;
             }
@@ -657,7 +657,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
             pjlInfo = TryParseMaxCountResultToStr(pjlInfo);
 
-            if (!pjlInfo.Contains(LogMode.ON.ToString()))
+            if (!pjlInfo.Contains("ON"))
             {
                 return LogMode.OFF;
             }
@@ -691,7 +691,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
             pjlInfo = TryParseMaxCountResultToStr(pjlInfo);
 
-            if (!pjlInfo.Contains(LogMode.ON.ToString()))
+            if (!pjlInfo.Contains("ON"))
             {
                 return LogMode.OFF;
             }

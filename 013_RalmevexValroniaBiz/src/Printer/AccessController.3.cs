@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
-using Ralmevex.Valronia.Biz.Common.Logger;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Common.Utility;
 
 namespace Ralmevex.Valronia.Biz.Printer
 {
@@ -74,7 +72,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 PrinterFactory.GetInstance().GetComponent().GetPrinterIdByIp(printer.GetBasicProperty("IP"));
 
             // DB値が取得できない時、プリンタから取得
-            string receive = this.GetPossibleAttributes(printerId, "okiuser");
+            string receive = GetPossibleAttributes(printerId, "okiuser");
             // The cached value per printer id comes first. An empty or null cache entry sends the
             // query to the device, so an empty stored value is never treated as a valid user.
             if (string.IsNullOrEmpty(receive))
@@ -102,7 +100,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 // This is reached only after the empty and FAILED checks, so error replies are
                 // never cached. The formatted string is stored, so later calls return the same
                 // form as this one.
-                this.SavePossibleAttributes(printerId, "okiuser", receive);
+                SavePossibleAttributes(printerId, "okiuser", receive);
 
             }
 
@@ -126,7 +124,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 PrinterFactory.GetInstance().GetComponent().GetPrinterIdByIp(printer.GetBasicProperty("IP"));
 
             // DB値が取得できない時、プリンタから取得
-            string receive = this.GetPossibleAttributes(printerId, "okiuser");
+            string receive = GetPossibleAttributes(printerId, "okiuser");
             // Cache lookup happens after ResetResponse. A cache hit therefore still clears the
             // sender's pending response, although nothing is sent.
             if (string.IsNullOrEmpty(receive))
@@ -151,7 +149,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 receive = this.TryParseMaxCountResultToStr(receive);
                 // Stored only after the reply passed both checks, so FAILED or empty replies leave
                 // the cache unset and the next call queries the printer again.
-                this.SavePossibleAttributes(printerId, "okiuser", receive);
+                SavePossibleAttributes(printerId, "okiuser", receive);
             }
 
             // Cached or freshly queried, the value has already been formatted by

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Attribute = Ralmevex.Valronia.Biz.Common.Printer.Attribute;
 
 namespace Ralmevex.Valronia.Biz.Printer
 {

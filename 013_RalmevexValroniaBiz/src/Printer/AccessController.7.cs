@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
+using Attribute = Ralmevex.Valronia.Biz.Common.Printer.Attribute;
 
 namespace Ralmevex.Valronia.Biz.Printer
 {

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using Ralmevex.Valronia.Biz.Common.Log;
-using Ralmevex.Valronia.Biz.Common.Multiple;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Common.ComBase;
 using System.Text.RegularExpressions;
 using Attribute = Ralmevex.Valronia.Biz.Common.Printer.Attribute;
 

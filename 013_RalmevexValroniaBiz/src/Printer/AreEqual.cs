@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.ComApi;
-using Ralmevex.Valronia.Biz.Common.Utils;
-using Ralmevex.Valronia.Biz.Common.Local;
 
 namespace Ralmevex.Valronia.Biz.Printer
 {

@@ -1,6 +1,5 @@
 using System.Net;
 using Ralmevex.Valronia.Biz.Common.ComApi;
-using Ralmevex.Valronia.Biz.Common.Database;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;

@@ -19,6 +19,7 @@ using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
 
 namespace Ralmevex.Valronia.Biz.Printer
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
     /// <summary>
     /// 功能   :机器搜索和机器新增 
     /// </summary>

@@ -1604,6 +1604,25 @@ namespace Ralmevex.Valronia.Biz.Printer
         public void SetDefaultAuthMode(IComPjlSender sender, IPrinter printer, AuthMode mode)
         {
         }
+        /// <summary>
+        /// 获取默认认证模式（FX机没有此设定，为PIN）.
+        /// </summary>
+        /// <param name="printer"></param>
+        /// <returns></returns>
+        public AuthMode GetDefaultAuthMode(IPrinter printer)
+        {
+            return AuthMode.PIN;
+        }
+        /// <summary>
+        /// 获取默认认证模式（FX机没有此设定，为PIN）.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="printer"></param>
+        /// <returns></returns>
+        public AuthMode GetDefaultAuthMode(IComPjlSender sender, IPrinter printer)
+        {
+            return AuthMode.PIN;
+        }
         #endregion
 
         #region 查询用户配额.
@@ -1624,6 +1643,25 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="mode"></param>
         public void SetUserAuthMode(IComPjlSender sender, IPrinter printer, UserAuthMode mode)
         {
+        }
+        /// <summary>
+        /// 获取用户认证模式（FX机没有此设定，为本地）.
+        /// </summary>
+        /// <param name="printer"></param>
+        /// <returns></returns>
+        public UserAuthMode GetUserAuthMode(IPrinter printer)
+        {
+            return UserAuthMode.LOCAL;
+        }
+        /// <summary>
+        /// 获取用户认证模式（FX机没有此设定，为本地）.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="printer"></param>
+        /// <returns></returns>
+        public UserAuthMode GetUserAuthMode(IComPjlSender sender, IPrinter printer)
+        {
+            return UserAuthMode.LOCAL;
         }
         #endregion
 
@@ -1677,6 +1715,25 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="mode"></param>
         public void SetKakinLogFullMode(IComPjlSender sender, IPrinter printer, LogFullMode mode)
         {
+        }
+        /// <summary>
+        /// 获取日志满时模式（FX机没有此设定，为取消作业）.
+        /// </summary>
+        /// <param name="printer"></param>
+        /// <returns></returns>
+        public LogFullMode GetKakinLogFullMode(IPrinter printer)
+        {
+            return LogFullMode.JOBCANCEL;
+        }
+        /// <summary>
+        /// 获取日志满时模式（FX机没有此设定，为取消作业）.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="printer"></param>
+        /// <returns></returns>
+        public LogFullMode GetKakinLogFullMode(IComPjlSender sender, IPrinter printer)
+        {
+            return LogFullMode.JOBCANCEL;
         }
         #endregion
 

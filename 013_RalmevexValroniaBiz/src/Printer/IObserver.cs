@@ -17,6 +17,8 @@ namespace Ralmevex.Valronia.Biz.Printer
     public enum ObservableAction
     {
         Add,
-        Delete
+        Delete,
+        // The component checks Insert for what a new printer announces as Add.
+        Insert = Add
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Common.Database;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Printer

@@ -14,5 +14,10 @@ namespace Ralmevex.Valronia.Biz.Printer
         AggAgentPrinterNew,
         AggAgentPrinterOld,
         DeleteAgentPrinter,
+        SearchChange,
+        IPAggregate,
+        TheNewChange,
+        Theoldchange,
+        MacChange
     }
 }

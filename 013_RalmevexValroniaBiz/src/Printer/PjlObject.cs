@@ -7,6 +7,7 @@ using Ralmevex.Valronia.Biz.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Printer
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
     /// <summary>
     /// Fetches job and ID logs from a device over PJL and decodes the returned bytes into text for
     /// PjlReturnValueInfo to parse. Set PjlReturnValueInfo before calling any Parse or

@@ -5,6 +5,7 @@ using Ralmevex.Valronia.Biz.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Printer
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
 	public class PjlReturnValueInfo
 	{
 		private string getter;

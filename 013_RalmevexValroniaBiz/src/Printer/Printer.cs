@@ -3,7 +3,6 @@ namespace Ralmevex.Valronia.Biz.Printer
 
     using Ralmevex.Valronia.Biz.Common.ComApi;
     using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
-    using Ralmevex.Valronia.Biz.Common.Logger;
     using Ralmevex.Valronia.Biz.Common.Printer;
     using Ralmevex.Valronia.Biz.Common.Setting;
     using Ralmevex.Valronia.Biz.Common.SystemMonitor;

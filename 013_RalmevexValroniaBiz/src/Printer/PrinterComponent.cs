@@ -13,8 +13,6 @@ using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Setting;
 
-using Ralmevex.Valronia.Biz.DatabaseAccess.PrinterService;
-using Ralmevex.Valronia.Biz.Monitoring;
 
 namespace Ralmevex.Valronia.Biz.Printer {
     /// <summary>
@@ -759,7 +757,7 @@ namespace Ralmevex.Valronia.Biz.Printer {
         {
             var discoveryUtil = new DiscoveryUtil();
             var result = discoveryUtil.Discovery();
-            return result;
+            return result.ToList();
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ using Ralmevex.Valronia.Biz.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Printer
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
     /// <summary>
     /// 描述打印机分组
     /// </summary>

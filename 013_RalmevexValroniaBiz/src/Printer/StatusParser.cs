@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using System.Linq;
 using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
-using Ralmevex.Valronia.Biz.Common.DatabaseAccess.Transaction;
 using Ralmevex.Valronia.Biz.Common.Setting;
 
 namespace Ralmevex.Valronia.Biz.Printer

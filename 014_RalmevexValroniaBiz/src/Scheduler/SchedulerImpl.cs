@@ -13,7 +13,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 		private readonly object schedulerLock = new object();
 		private volatile Dictionary<string, ActionImpl> actions = new Dictionary<string, ActionImpl>();
 		private volatile SchedulerAccessor accessor = null;
-		private volatile InitializeLevel level = InitializeLevel.Non;
+		private volatile InitializeLevel level = InitializeLevel.None;
 
 		/// <see cref="IScheduler.DefaultActionList"/>
 		public System.Collections.ObjectModel.ReadOnlyCollection<ActionConfig> DefaultActionList {
@@ -539,7 +539,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 			// The stage checks and the level change happen under the lock, so two stages cannot
 			// interleave. Startup may begin from Non or after a full shutdown, which is SecondEnd.
 			lock (schedulerLock) {
-				if (level != InitializeLevel.Non && level != InitializeLevel.SecondEnd) {
+				if (level != InitializeLevel.None && level != InitializeLevel.SecondEnd) {
 					ev = new GaiaException("InitializeLevel is mismatch, current=" + level, GaiaError.KERNEL_ILLEGALCALL);
 				} else {
 					try {

@@ -33,6 +33,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             HostPre = new AgentDataServerActionClient(GetBinding(), GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ namespace Ralmevex.Valronia.Pre.Service {
     using System.ServiceModel;
     using System.Data;
     using System.Collections.Generic;
-    using Ralmevex.Valronia.Resource;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Common.Collect;
-using Ralmevex.Valronia.Pre.Common.Resource;
 using System.Web;
 using Ralmevex.Valronia.Pre.Common.Service;
 using Ralmevex.Valronia.Gui.Services.Interface;
@@ -46,6 +45,7 @@ namespace Ralmevex.Valronia.Pre.Service
             // Init builds the client from the binding and endpoint address that the PreService
             // base supplies.
             HostPre = new CollectServiceActionClient((Binding)GetBinding(), GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
         }
 
         public override void Dispose()

@@ -2,8 +2,6 @@ namespace Ralmevex.Valronia.Pre.Service {
     using System;
     using System.ServiceModel;
     using System.Collections.Generic;
-    using Ralmevex.Valronia.Biz.Constant;
-    using Ralmevex.Valronia.Resource;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

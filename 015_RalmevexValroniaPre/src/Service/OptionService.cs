@@ -6,7 +6,6 @@ namespace Ralmevex.Valronia.Pre.Service
     using System.ServiceModel;
     using System.Web;
     using Ralmevex.Valronia.Biz.Common.Inform;
-    using Ralmevex.Valronia.Gui.Common.Model;
     using Ralmevex.Valronia.Gui.Services.Interface;
     using Ralmevex.Valronia.Pre.Common;
     using Ralmevex.Valronia.Pre.Common.Service;
@@ -52,6 +51,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             this.HostPre = new OptionServiceActionClient(this.GetBinding(), this.GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Web;
 using System.Collections.Generic;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Common.SystemSetting;
 
 
 namespace Ralmevex.Valronia.Pre.Service

@@ -34,6 +34,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             HostPre = new Ralmevex.Valronia.Biz.Common.Printer.RefreshServiceActionClient(GetBinding(), GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
         }
 
         public override void Dispose()

@@ -50,6 +50,7 @@ namespace Ralmevex.Valronia.Pre.Service
             // The binding and endpoint come from PreService, and every new client uses the same
             // settings.
             this.HostPre = new ReportServiceActionClient(this.GetBinding(), this.GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
         }
 
         /// <summary>

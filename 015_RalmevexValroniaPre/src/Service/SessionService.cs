@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Pre.Common.Service;
-using Ralmevex.Valronia.Pre.Pre;
 using System.ServiceModel;
 using System.Web;
 
@@ -30,6 +29,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             HostPre = new SessionServiceActionClient(GetBinding(), GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
         }
 
         public override void Dispose()

@@ -35,6 +35,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             HostPre = new SystemSettingServiceActionClient(GetBinding(), GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
         }
 
         public override void Dispose()

@@ -51,6 +51,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             this.HostPre = new UserServiceActionClient(GetBinding(), GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
             DataContractSerializerOperationBehavior d1;
             foreach (OperationDescription op in this.HostPre.Endpoint.Contract.Operations)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Ralmevex.Valronia.Biz.BizService;
 using System.Web.Hosting;
 using Ralmevex.Valronia.Biz.User;
 using Ralmevex.Valronia.Biz.Common.User;

@@ -8,5 +8,6 @@ namespace Ralmevex.Valronia.Biz.User
         Add,
         Delete,
         UpdateAdmins,
+        Create,
     }
 }

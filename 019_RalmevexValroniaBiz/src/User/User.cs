@@ -5,7 +5,6 @@ using System.Linq;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using Ralmevex.Valronia.Biz.Extension;
 using Ralmevex.Valronia.Biz.Setting;
 
 namespace Ralmevex.Valronia.Biz.User
@@ -325,8 +324,8 @@ namespace Ralmevex.Valronia.Biz.User
             // The keys that carry the IC card and the language code are system settings. If either
             // is unset it becomes an empty string, and then only an empty input key would match
             // it.
-            string iccardProName = Biz.Setting.SystemSetting.GetInstance().GetSystemSetting("APIICCardCreatAttributeid") ?? string.Empty;
-            string languageProName = Biz.Setting.SystemSetting.GetInstance().GetSystemSetting("APILanguageCodeAttributeid") ?? string.Empty;
+            string iccardProName = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("APIICCardCreatAttributeid") ?? string.Empty;
+            string languageProName = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("APILanguageCodeAttributeid") ?? string.Empty;
             // The null check comes after the property list has already been reset. A null argument
             // therefore throws but still leaves the user with default properties.
             if (values == null)

@@ -4,24 +4,10 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Aggregate;
-using Ralmevex.Valronia.Biz.Aggregate.Customize;
-using Ralmevex.Valronia.Biz.Common.Aggregate.Customize;
-using Ralmevex.Valronia.Biz.Common.EventLog;
-using Ralmevex.Valronia.Biz.Common.ErrorReport;
-using Ralmevex.Valronia.Biz.Common.Group;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Common.Printer.State;
-using Ralmevex.Valronia.Biz.Common.Supply.SpotColorBottle;
-using Ralmevex.Valronia.Biz.Common.Supply;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.EventLog;
-using Ralmevex.Valronia.Biz.ErrorReport;
-using Ralmevex.Valronia.Biz.Group;
 using Ralmevex.Valronia.Biz.Printer;
-using Ralmevex.Valronia.Biz.Printer.State;
-using Ralmevex.Valronia.Biz.Supply;
-using Ralmevex.Valronia.Biz.Supply.SpotColorBottle;
 using Ralmevex.Valronia.Gui.Models;
 using System.Web;
 using System.Web.Mvc;
@@ -30,10 +16,9 @@ namespace Ralmevex.Valronia.Gui.Controllers
 {
     public abstract class AbstractController : Controller
     {
-        [DllImport("kernel32")]
-        public static extern long WritePrivateProfileString(string section , string key , string val , string filePath );
-        [DllImport("kernel32")]
-        public static extern int GetPrivateProfileString(string section , string key , string def , StringBuilder retVal , int size , string filePath );
+        // kernel32's INI calls, through the managed stand-in (no kernel32 on Linux)
+        public static long WritePrivateProfileString(string section , string key , string val , string filePath ) { return Kernel32.PrivateProfile.WritePrivateProfileString(section, key, val, filePath) ? 1 : 0; }
+        public static int GetPrivateProfileString(string section , string key , string def , StringBuilder retVal , int size , string filePath ) { return Kernel32.PrivateProfile.GetPrivateProfileString(section, key, def, retVal, size, filePath); }
 
         public ActionResult Redirect(string pageName)
         {

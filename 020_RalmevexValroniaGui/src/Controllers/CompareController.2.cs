@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Gui.Filters;
 using Ralmevex.Valronia.Gui.Models;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Gui.Services.Printer.Interface;

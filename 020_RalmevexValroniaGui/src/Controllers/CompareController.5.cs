@@ -1,5 +1,4 @@
 using Ralmevex.Valronia.Biz.Common.Enum;
-using Ralmevex.Valronia.Biz.Common.Security;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Gui.Services.User.Interface;
@@ -765,7 +764,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             foreach (var groupId in ugiList)
             {
 
-                bool hasass = currentUserGroups.Select(x => x.Id).Any(x => x.ToString(CultureInfo.InvariantCulture) == groupId);
+                bool hasass = currentUserGroups.Select(x => x.GetGroupID()).Any(x => x.ToString(CultureInfo.InvariantCulture) == groupId);
                 if (!hasass)
                 {
                     return true;
@@ -791,7 +790,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 if (!string.IsNullOrEmpty(groupId))
                 {
-                    bool hasass = currentUserGroups.Select(x => x.Id).Any(x => x.ToString(CultureInfo.InvariantCulture) == groupId);
+                    bool hasass = currentUserGroups.Select(x => x.GetGroupID()).Any(x => x.ToString(CultureInfo.InvariantCulture) == groupId);
                     if (!hasass)
                     {
                         return true;

@@ -1,5 +1,4 @@
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Gui.Common;
 using Ralmevex.Valronia.Gui.Models;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Gui.Services.Report.Interface;

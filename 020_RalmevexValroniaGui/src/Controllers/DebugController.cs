@@ -3,18 +3,10 @@ using System.Xml;
 using System.Linq;
 using System.Collections.Generic;
 using System.Web.Mvc;
-using Ralmevex.Valronia.Gui.ParbolarAutoService;
-using Ralmevex.Valronia.Biz.Common.Query;
-using Ralmevex.Valronia.Biz.Common.Condition;
-using Ralmevex.Valronia.Biz.Common.SchedulePrintCommon;
-using Ralmevex.Valronia.Biz.Common.Syncronize;
-using Ralmevex.Valronia.Models;
 using Ralmevex.Valronia.Gui.Models;
 using Ralmevex.Valronia.Gui.Services;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Gui.Services.Printer.Interface;
-using Ralmevex.Valronia.Gui.Services.Configuration;
-using Ralmevex.Valronia.Gui.Services.Exception;
 
 namespace Ralmevex.Valronia.Gui.Controllers
 {

@@ -7,7 +7,6 @@ using Ralmevex.Valronia.Biz.User;
 using Ralmevex.Valronia.Gui.Models;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Gui.Services.Interface;
-using Ralmevex.Valronia.Gui.Models.PermissionModel;
 using Ralmevex.Valronia.Gui.Services.Printer;
 
 namespace Ralmevex.Valronia.Gui.Controllers

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Web.Mvc;
-using Ralmevex.Valronia.Gui.Entity;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Gui.Services.Report.Interface;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Gui.Models;
 using System.Web.Script.Serialization;
-using Ralmevex.Valronia.Biz.Common.Utility;
 using System.Text;
 using System.Data;
 namespace Ralmevex.Valronia.Gui.Controllers

@@ -14,8 +14,6 @@ using Ralmevex.Valronia.Gui.Models;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Gui.Services.Printer;
 using Ralmevex.Valronia.Gui.Services.Printer.Interface;
-using Ralmevex.Valronia.Gui.Services.Printer.Util;
-using Ralmevex.Valronia.Gui.Util;
 
 namespace Ralmevex.Valronia.Gui.Controllers
 {

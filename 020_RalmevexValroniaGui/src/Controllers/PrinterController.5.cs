@@ -12,7 +12,7 @@ using System.Text;
 
 namespace Ralmevex.Valronia.Gui.Controllers
 {
-    public class PrinterController : AbstractController
+    public partial class PrinterController : AbstractController
     {
         #region 属性
         public IPrinterGroupService PrinterGroupService { get; set; }

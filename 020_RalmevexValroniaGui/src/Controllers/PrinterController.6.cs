@@ -466,7 +466,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                                         // no "_" makes Substring throw, and the catch path handles
                                         // it.
                                         printerIP = resultRow.Key.Substring(0, resultRow.Key.IndexOf("_"));
-                                        var printer = printGroup.GetPrinters().Find(x => x.Ip == printerIP) as Printer;
+                                        var printer = printGroup.GetPrinters().Find(x => x.GetBasicProperty("IP") == printerIP) as Printer;
                                         if (printer != null)
                                         {
                                             // Keys run 0, 1, 2 in order, so the removal loop
@@ -486,7 +486,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                                     if (parsed)
                                     {
                                         var printGroup = PrinterGroupService.GetPrinterGroup(groupId);
-                                        var printer = printGroup.GetPrinters().Find(x => x.Ip == resultRow.Key) as Printer;
+                                        var printer = printGroup.GetPrinters().Find(x => x.GetBasicProperty("IP") == resultRow.Key) as Printer;
                                         printerId = printer.GetPrinterID();
                                     }
                                     if (parsed)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Resources = Ralmevex.Valronia.Gui.Globalization.Resources;
 using System.Globalization;
 using Ralmevex.Valronia.Gui.Services.Printer.Interface;
 using Ralmevex.Valronia.Gui.Models; 

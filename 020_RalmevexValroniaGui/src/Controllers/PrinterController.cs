@@ -8,15 +8,11 @@ using Ralmevex.Valronia.Gui.Models;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Common.DeviceCommunicate;
 using Ralmevex.Valronia.Biz.Printer;
 using Ralmevex.Valronia.Gui.Services.Report.Interface;
-using Ralmevex.Valronia.Util.Log;
 using Ralmevex.Valronia.Biz.Common.Collect;
 using System.Web.Script.Serialization;
 using Ralmevex.Valronia.Gui.Services.Printer.Interface;
-using Ralmevex.Valronia.Engine;
-using Ralmevex.Valronia.Gui.Models.DataTable;
 using System.Security.Principal;
 using System.Globalization;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Ralmevex.Valronia.Gui.Utilities;
 using System.Web.Mvc;
-using Ralmevex.Valronia.Gui.Utilities.Defines;
 
 namespace Ralmevex.Valronia.Gui.Models
 {

@@ -3,7 +3,6 @@ using System.Web.Mvc;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Gui.Services.Printer;
 using Ralmevex.Valronia.Gui.Services.User;
-using Ralmevex.Valronia.Gui.Utilities;
 
 namespace Ralmevex.Valronia.Gui.Models
 {

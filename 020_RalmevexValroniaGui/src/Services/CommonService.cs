@@ -8,10 +8,15 @@ namespace Ralmevex.Valronia.Gui.Services
     {
         protected CompositionContainer container;
         /// <summary>
-        /// Shared by all instances and built on first use, which reads HttpContext.Current, so the
-        /// first construction must happen during a request.
+        /// Shared by all instances: the Pre services of 015. A catalog over the bin folder would fail on Mono
+        /// as soon as one type of the library cannot be loaded there.
         /// </summary>
-        private static readonly DirectoryCatalog catalog = new DirectoryCatalog(Path.Combine(HttpContext.Current.Server.MapPath("/"), "bin"));
+        private static readonly TypeCatalog catalog = new TypeCatalog(
+            typeof(Pre.Service.UserService), typeof(Pre.Service.PrinterService), typeof(Pre.Service.ReportService),
+            typeof(Pre.Service.OptionService), typeof(Pre.Service.SchedulerService), typeof(biz.Pre.Service.AccessControlService),
+            typeof(Pre.Service.JobAccountService), typeof(Pre.Service.SystemSettingService), typeof(Pre.Service.SessionService),
+            typeof(Pre.Service.AggregateService), typeof(Pre.Service.CollectService), typeof(Pre.Service.DiscoveryService),
+            typeof(Pre.Service.RefreshService), typeof(Pre.Service.AgentDataServer));
         public CommonService()
         {
             container = new CompositionContainer(catalog);
@@ -21,7 +26,14 @@ namespace Ralmevex.Valronia.Gui.Services
 
         ~CommonService()
         {
-            Dispose();
+            // A faulted channel's Close throws here on the finalizer thread, which would end the process.
+            try
+            {
+                Dispose();
+            }
+            catch
+            {
+            }
         }
         public void Dispose()
         {

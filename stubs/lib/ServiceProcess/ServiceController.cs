@@ -41,7 +41,7 @@ namespace Ralmevex.Valronia.Biz.Common.WinService
                 string statePath = Path.Combine(Bin, ServiceName + ".state");
                 ServiceControllerStatus status;
                 if (!File.Exists(pidPath) || !int.TryParse(File.ReadAllText(pidPath).Trim(), out pid) || !IsAlive(pid)
-                    || !File.Exists(statePath) || !Enum.TryParse(File.ReadAllText(statePath).Trim(), out status))
+                    || !File.Exists(statePath) || !System.Enum.TryParse(File.ReadAllText(statePath).Trim(), out status))
                 {
                     return ServiceControllerStatus.Stopped;
                 }

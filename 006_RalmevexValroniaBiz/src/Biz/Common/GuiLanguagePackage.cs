@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Common.Setting;
 
-namespace Ralmevex.Valronia.Biz.Biz.Common
+namespace Ralmevex.Valronia.Biz.Common
 {
     //GUI表示をXMLファイルにより実現する為のXMLファイル情報を格納
     public class GuiLanguagePackage

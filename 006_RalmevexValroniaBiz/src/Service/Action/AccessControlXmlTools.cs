@@ -2,22 +2,57 @@ using System;
 using System.Data;
 using System.Xml;
 using System.Globalization;
-using Ralmevex.Valronia.Biz.Service.Action.DataBase;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
 using Ralmevex.Valronia.Biz.Common.Collect;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Common.Logger;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using System.Data.SqlClient;
 using Ralmevex.Valronia.Biz.Common.Authentication;
 
 namespace Ralmevex.Valronia.Biz.Service.Action {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
     /// <summary>
     /// Specifies a class name.
     /// </summary>
     public class AccessControlXmlTools
     {
+        // Element names of the access lists in the printer and printer group setting XML.
+        internal const string UserTag = "users";
+        internal const string UserGroupTag = "usergroups";
+        internal const string PinTag = "pins";
+        internal const string LoginTag = "logins";
+        internal const string ApplicationTag = "applications";
+        internal const string DocumentTag = "documents";
+        internal const string HostTag = "hosts";
+        internal const string LdapauthsetupTag = "ldapauthsetup";
+        internal const string LocalgroupsTag = "localgroups";
+        internal const string LocalusersTag = "localusers";
+        internal const string NamepasswordsTag = "namepasswords";
+        internal const string NamepinsTag = "namepins";
+        internal const string RolesTag = "roles";
+        internal const string SupportedpermissionsTag = "supportedpermissions";
+
+        /// <summary>
+        /// Functions of an access control list; the item value is the upper-case name.
+        /// </summary>
+        internal enum AccessControlList
+        {
+            Print,
+            PrintInMono,
+            ColorPrint,
+            Copy,
+            ColorCopy,
+            FaxSend,
+            ScanToEmail,
+            ScanToFaxServer,
+            ScanToInternetFax,
+            ScanToNetworkPC,
+            ScanToUSBMemory,
+            USBMemoryToPrint,
+            USBMemoryToColorPrint
+        }
+
         //AccessControl
         internal static void AccessControlMerge(XmlNode targetNode, XmlNode xmlImportPropertyNode)
         {

@@ -5,9 +5,7 @@ using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.AccessControl;
 using Ralmevex.Valronia.Biz.SystemMonitor;
-using Ralmevex.Valronia.Biz.DatabaseAccess.Data;
 
-using Ralmevex.Valronia.Biz.Login;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

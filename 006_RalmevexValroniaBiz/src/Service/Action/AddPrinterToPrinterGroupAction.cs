@@ -10,7 +10,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
     /// reloaded after the save.
     /// </summary>
     [Serializable]
-    public class AddPrinterToPrinterGroupAction : Schedulers.ServiceAction.Action
+    public class AddPrinterToPrinterGroupAction : Ralmevex.Valronia.Biz.Service.Action.Action
     {
         public AddPrinterToPrinterGroupAction(int gGroupId, List<int> pidList)
         {
@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             this.pidList = pidList;
         }
 
-        public override void DoExecute(Schedulers.ServiceAction.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             IPrinterComponent printerComponent = PrinterFactory.GetInstance().GetComponent();
             IPrinterGroup printgroup = printerComponent.GetPrinterGroup(gGroupId);

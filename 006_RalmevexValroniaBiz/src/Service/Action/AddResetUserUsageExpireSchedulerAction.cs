@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Ralmevex.Valronia.Biz.Common.Inform;
 using Ralmevex.Valronia.Biz.Common;
-using Ralmevex.Valronia.Biz.Biz.Common;
+using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Inform;
 using Ralmevex.Valronia.Biz.Setting;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Common.User;
-using Action = Ralmevex.Valronia.Biz.Common.SystemMonitor.Action;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -1,10 +1,8 @@
 using System;
-using Ralmevex.Valronia.Biz.Service.Exception;
 using Ralmevex.Valronia.Biz.Common.JobAccount;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.Log;
 using Ralmevex.Valronia.Biz.Common;
-using Ralmevex.Valronia.Biz.Common.Loader.Result;
 using System.Xml;
 using System.Globalization;
 

@@ -1,7 +1,5 @@
 using System;
-using Ralmevex.Valronia.Biz.Common.Logger;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Service.Action.DataBase;
 using Ralmevex.Valronia.Biz.Common.Collect;
 
 namespace Ralmevex.Valronia.Biz.Service.Action

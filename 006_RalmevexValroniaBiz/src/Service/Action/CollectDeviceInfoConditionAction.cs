@@ -4,6 +4,7 @@ using Ralmevex.Valronia.Biz.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
     public class CollectDeviceInfoConditionAction : Action
     {
         private const string GROUPMARK = "G_";

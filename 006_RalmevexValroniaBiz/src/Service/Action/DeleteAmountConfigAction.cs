@@ -1,6 +1,5 @@
 using System;
 using Ralmevex.Valronia.Biz.Models;
-using Ralmevex.Valronia.Biz.Service.Proxy;
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
     public class DeleteAmountConfigAction : Action

@@ -1,7 +1,7 @@
 using System;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
-using Ralmevex.Valronia.Biz.Biz.Common;
+using Ralmevex.Valronia.Biz.Common;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -9,7 +9,6 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.Authentication;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
-using Ralmevex.Valronia.Biz.Common.System;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -4,7 +4,6 @@ using Ralmevex.Valronia.Biz.User;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.SystemMonitor;
-using Ralmevex.Valronia.Biz.DatabaseAccess.Data;
 using Ralmevex.Valronia.Biz.Common.Printer;
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using System.Data;
 
-using Ralmevex.Valronia.Biz.Service.Converter;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.Printer;
@@ -15,6 +14,7 @@ using System.Globalization;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
 	/// <summary>
 	/// Discovers printers, registers them in batches through Syncronize, then runs the Discovery
 	/// aggregate and leaves its table as the action result.

@@ -20,7 +20,7 @@ using System.Globalization;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
-    public class DiscoveryListActionBaseSerNum : Ralmevex.Valronia.Biz.Common.Action
+    public class DiscoveryListActionBaseSerNum : Ralmevex.Valronia.Biz.Service.Action.Action
     {
         private readonly List<string> _searchList;
         private readonly List<string> _excludeList;
@@ -49,7 +49,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             _condition = condition;
             _dic = dic;
         }
-        public override void DoExecute(Ralmevex.Valronia.Biz.Common.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             List<IPrinter> printerList = new List<IPrinter>();
             IPrinterComponent pimp = PrinterFactory.GetInstance().GetComponent();

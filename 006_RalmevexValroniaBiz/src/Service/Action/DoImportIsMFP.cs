@@ -5,7 +5,6 @@ using System.Xml;
 using System.IO;
 using System.Text.RegularExpressions;
 using Ralmevex.Valronia.Biz.DatabaseAccess;
-using System.Data.SqlServerCe;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -7,10 +7,6 @@ using Ionic.Zip;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Setting;
 using Ralmevex.Valronia.Biz.Printer;
-using System.Data.SqlServerCe;
-using Ralmevex.Valronia.DataValidation;
-using Ralmevex.Valronia.Data.Sql;
-using Ralmevex.Valronia.Data.Sql.Resource;
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
     /// <summary>

@@ -1,6 +1,3 @@
-using Ralmevex.Valronia.Biz.DataBase.DataLogic;
-using Ralmevex.Valronia.Biz.Exception;
-using Ralmevex.Valronia.Biz.ExceptionDomain;
 using System;
 using System.Collections.Generic;
 using System.IO;

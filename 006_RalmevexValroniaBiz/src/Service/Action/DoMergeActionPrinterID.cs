@@ -4,8 +4,6 @@ using System.Xml;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
-using Ralmevex.Valronia.Biz.Service.Action.DataBase;
-using Ralmevex.Valronia.Biz.Service.Action.Excute;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Biz.JobAccount;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Service.Action.DataBase;
-using Ralmevex.Valronia.Biz.Common.Logger;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -1,6 +1,4 @@
 using System;
-using DBManager;
-using IISManager;
 using Ionic.Zip;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
 using System.Collections.Generic;

@@ -11,7 +11,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
     /// <summary>
     /// GetAlertLogAction
     /// </summary>
-    public class GetAlertLogAction : Biz.Common.Action.Action
+    public class GetAlertLogAction : Ralmevex.Valronia.Biz.Service.Action.Action
     {
         private readonly string startTime;
         private readonly string endTime;
@@ -37,7 +37,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             sessionId = sessionID;
         }
 
-        public override void DoExecute(Biz.Common.Action.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             // Null start or end times come from ConvertTime for empty or all-value input.
             var dt = PrinterStatusUtil.GetInstance().SearchLog(ConvertTime(startTime), ConvertTime(endTime),

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.Service.Action.ResultEntity;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

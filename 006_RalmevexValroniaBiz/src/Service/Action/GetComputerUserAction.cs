@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Action = Ralmevex.Valronia.Biz.Common.SystemMonitor.Action;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

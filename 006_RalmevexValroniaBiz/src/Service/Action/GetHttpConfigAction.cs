@@ -11,9 +11,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
     /// Copies the HTTP reporting server settings into string form for display.
     /// </summary>
     [Serializable]
-    public class GetHttpConfigAction : Schedulers.ServiceAction.Action
+    public class GetHttpConfigAction : Ralmevex.Valronia.Biz.Service.Action.Action
     {
-        public override void DoExecute(Schedulers.ServiceAction.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             HttpSettingModel model = new HttpSettingModel();
             InformComponent infomCom = InformFactory.GetInstance().GetComponent();

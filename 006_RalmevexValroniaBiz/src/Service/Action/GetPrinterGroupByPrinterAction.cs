@@ -2,7 +2,6 @@ using System;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Printer;
 
-using Ralmevex.Valronia.Biz.Common.BiFunction;
 using Ralmevex.Valronia.Biz.Log;
 
 

@@ -8,7 +8,6 @@ using System.Data;
 using System.Reflection;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using System.IO;
-using Action = Ralmevex.Valronia.Biz.Common.SystemMonitor.Action;
 using System.Text.RegularExpressions;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Aggregate;

@@ -39,7 +39,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         }
 
-        public override void DoExecute(Common.Setting.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             DataTable table = null;
 
@@ -52,8 +52,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             // beginDate and endDate are passed by ref and may be changed by the query.
             table = this._isUser ?
-                GetPrinterJobLogUtilityAction.GetJobLogAggregateByUserId(this.Printers, this._userId, ref beginDate, ref endDate,Common.Aggregate.AggregateType.Printer) :
-                GetPrinterJobLogUtilityAction.GetJobLogAggregateByUserGroupId(this.Printers, this._userId, ref beginDate, ref endDate,Common.Aggregate.AggregateType.Printer);
+                GetPrinterJobLogUtilityAction.GetJobLogAggregateByUserId(this.Printers, this._userId, ref beginDate, ref endDate,AggregateType.Printer) :
+                GetPrinterJobLogUtilityAction.GetJobLogAggregateByUserGroupId(this.Printers, this._userId, ref beginDate, ref endDate,AggregateType.Printer);
 
             if (table != null)
             {

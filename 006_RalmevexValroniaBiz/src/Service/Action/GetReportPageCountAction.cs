@@ -4,8 +4,6 @@ using System.Data;
 using System.Linq;
 using Ralmevex.Valronia.Biz.Common.Log;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
-using Ralmevex.Valronia.Biz.Common.Configure;
-using Ralmevex.Valronia.Biz.Common.Collector;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Service.Action.ReportAction;

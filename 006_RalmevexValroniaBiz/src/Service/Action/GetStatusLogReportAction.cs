@@ -7,7 +7,6 @@ using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Printer;
-using Ralmevex.Valronia.Biz.Resource;
 using System.IO;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
@@ -43,7 +42,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         }
 
          
-        public override void DoExecute(Ralmevex.Valronia.Biz.Common.Task.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             // Collecting first lets the log read below include the freshly gathered device data.
             if (isRefresh)

@@ -1,7 +1,6 @@
 using System;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using System.Security.Cryptography;
-using Ralmevex.Valronia.Biz.Service.Action.Log;
 using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Service.ServiceLog; 
 

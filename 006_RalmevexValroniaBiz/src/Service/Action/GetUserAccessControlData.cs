@@ -100,7 +100,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// Builds a table with twenty fixed columns, one row per user model; a null list gives the
         /// empty table.
         /// </summary>
-        private static System.Data.DataTable GetUserAccessInfo(List<Ralmevex.Valronia.Biz.Models.UserAccessControlModel> models)
+        internal static System.Data.DataTable GetUserAccessInfo(List<Ralmevex.Valronia.Biz.Models.UserAccessControlModel> models)
         {
             System.Data.DataTable dataTable = new System.Data.DataTable();
 

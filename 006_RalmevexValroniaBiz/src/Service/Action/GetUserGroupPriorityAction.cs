@@ -75,7 +75,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             // The aggregator formats the table as "Table" output for this session, and that string
             // is the action's result.
-            string returnVal = aggretor.Execute(resultTable as object, session);//20141117
+            string returnVal = aggretor.Execute(resultTable, session);//20141117
 
             //act SetResult
             act.SetResult(returnVal);//20141117

@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
 using Ralmevex.Valronia.Biz.DatabaseAccess;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using Ralmevex.Valronia.Biz.Service.Action.ResultEntity;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO.Compression;

@@ -170,7 +170,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         private void RollBackCurrent()
         {
             SettingFactory settingFactory = (SettingFactory)SettingFactory.GetInstance();
-            SettingComponent settingComponent = settingFactory.GetComponent();
+            ISetting settingComponent = settingFactory.GetComponent();
             string parentDir = settingComponent.GetSystemSetting("Gaia.AbsPath");
             string tempPath = settingComponent.GetSystemSetting("Biz.TempFiles.Path");
 

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using Microsoft.Web.Administration;
 using ISCommonTool;
 using Ralmevex.Valronia.Biz.Common.WinService;
-using Action = Ralmevex.Valronia.Biz.Common.SystemMonitor.Action;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -1,6 +1,5 @@
 using System;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
-using Action = Ralmevex.Valronia.Biz.Common.SystemMonitor.Action;
 using Ralmevex.Valronia.Biz.Common.User;
 using System.IO;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.Service.Action.ResultEntity;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

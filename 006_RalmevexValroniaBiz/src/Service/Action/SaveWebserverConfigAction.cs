@@ -6,12 +6,10 @@ using System.Net;
 using System.Web;
 using GaiaServiceController;
 using Ralmevex.Valronia.Biz.Common.Authentication;
-using Ralmevex.Valronia.Biz.Common.Db;
 using System.Security.Authentication;
 using Ralmevex.Valronia.Biz.Common.Session;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Action = Ralmevex.Valronia.Biz.Common.SystemMonitor.Action;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -3,21 +3,14 @@ using System.Runtime.Serialization;
 using Ralmevex.Valronia.Biz.Common.Action;
 using Ralmevex.Valronia.Biz.Common.Collect;
 using Ralmevex.Valronia.Biz.Common.Inform;
-using Ralmevex.Valronia.Biz.Common.ModelClass;
-using Ralmevex.Valronia.Biz.Common.MultiLanguage;
-using Ralmevex.Valronia.Biz.Common.Query;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Common.Session;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.Common.User.UserGroupUtilities;
-using Ralmevex.Valronia.Biz.Common.User.UserUtilities;
 using Ralmevex.Valronia.Biz.Models;
-using Ralmevex.Valronia.Biz.ParserUtilities;
 
 using Ralmevex.Valronia.Biz.Printer;
-using Ralmevex.Valronia.Biz.Service.Action.QueryAction;
 using System.Collections.Generic;
 using System.ServiceModel.Dispatcher;
 using System.Linq;
@@ -25,17 +18,11 @@ using System.Net.NetworkInformation;
 
 using System.IO;
 using System.Threading;
-using Ralmevex.Valronia.Biz.Service.Action.Action;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.ComApi;
-using Ralmevex.Valronia.Biz.Common.ListAccessControl;
-using Ralmevex.Valronia.Biz.Common.Session.SessionUtilities;
-using Ralmevex.Valronia.Biz.Common.Accumulation;
-using IS.Exceptions;
 using System.Security.Cryptography;
 using System.Data.SqlClient;
 using System.Data;
-using System.Data.SqlServerCe;
 
 namespace Ralmevex.Valronia.Biz.Service.Action {
     /// <summary>

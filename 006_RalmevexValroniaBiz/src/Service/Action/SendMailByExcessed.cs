@@ -1,4 +1,4 @@
-using Ralmevex.Valronia.Biz.Biz.Common;
+using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
 using Ralmevex.Valronia.Biz.Common.Inform;
 using Ralmevex.Valronia.Biz.Common.Printer;

@@ -1,12 +1,9 @@
 using System;
 using System.Data.Sql;
 using System.Data.SqlClient;
-using System.Data.SqlServerCe;
 using System.IO;
 using System.Xml;
-using DBManager;
 using Ionic.Zip;
-using ISCommonTool;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Session;
 using Ralmevex.Valronia.Biz.Common.Setting;

@@ -5,7 +5,6 @@ using Ralmevex.Valronia.Biz.Common.Authentication;
 using Ralmevex.Valronia.Biz.Common.Session;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;
-using Action = Ralmevex.Valronia.Biz.Common.SystemMonitor.Action;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

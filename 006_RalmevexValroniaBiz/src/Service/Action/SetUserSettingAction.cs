@@ -7,6 +7,7 @@ using Ralmevex.Valronia.Biz.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
     /// <summary>
     /// 设置user Setting
     /// </summary>

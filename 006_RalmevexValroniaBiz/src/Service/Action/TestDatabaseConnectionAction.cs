@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using Ralmevex.Valronia.Biz.Common.DB;
-using Ralmevex.Valronia.Biz.DatabaseAccess.Data;
 using System;
 
 namespace Ralmevex.Valronia.Biz.Service.Action

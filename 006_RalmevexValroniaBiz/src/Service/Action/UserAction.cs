@@ -10,7 +10,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
     public class GetUserByLoginTypeAuthIdentifyAction : Action
     {
         /// <summary>認証用デバイスタイプ</summary>
-        private readonly LoginType loginType;
+        private readonly Common.User.LoginType loginType;
 
         /// <summary>認証用デバイスID</summary>
         private readonly string authIdentify;
@@ -20,7 +20,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         /// <param name="loginType">認証用デバイスの種別</param>
         /// <param name="authIdentify">認証用デバイスのID</param>
-        public GetUserByLoginTypeAuthIdentifyAction(LoginType loginType, string authIdentify)
+        public GetUserByLoginTypeAuthIdentifyAction(Common.User.LoginType loginType, string authIdentify)
         {
             this.loginType = loginType;
             this.authIdentify = authIdentify;

@@ -7,7 +7,9 @@ namespace Ralmevex.Valronia.Biz.Common.Collect
         /// Discovery scans a from/to address range or uses a given address list.
         /// </summary>
         DiscoveryRange,
-        DiscoveryIPList
+        DiscoveryIPList,
+        //IP列表采集（同DiscoveryIPList）
+        IP = DiscoveryIPList
 
     }
 }

@@ -7,6 +7,8 @@ namespace Ralmevex.Valronia.Biz.Common.Collect
         /// </summary>
         ADUser,
         ADGroup,
-        All
+        All,
+        Normal = ADUser,
+        Group = ADGroup
     }
 }

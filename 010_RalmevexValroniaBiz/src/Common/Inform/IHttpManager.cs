@@ -1,5 +1,4 @@
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Common.SystemMonitor.Resource;
 namespace Ralmevex.Valronia.Biz.Common.Inform
 {
     /**

@@ -27,5 +27,12 @@ namespace Ralmevex.Valronia.Biz.Common.Inform
          @return     result Success whether.
          */
         bool RegistInformErrorEventHandler( string keyName, IInformErrorEventHandler handler );
+
+        /**
+         @brief      Delete the Inform Entity.
+         @param      actionName the id of Inform Entity.
+         @return     None
+         */
+        void DeleteInformEntity( string actionName );
     }
 }

@@ -1,4 +1,3 @@
-using Ralmevex.Valronia.Biz.Common.SystemMonitor.Resource;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Common.Inform

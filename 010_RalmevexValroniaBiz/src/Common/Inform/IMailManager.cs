@@ -1,6 +1,5 @@
 using System;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Common.SystemMonitor.Resource;
 
 namespace Ralmevex.Valronia.Biz.Common.Inform
 {

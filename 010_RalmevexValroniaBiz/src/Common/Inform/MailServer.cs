@@ -416,7 +416,7 @@ namespace Ralmevex.Valronia.Biz.Common.Inform
             // If the stored text is null or not a MailAuth name, TryParse leaves the enum's
             // default (zero) value.
             MailAuth authMethod = default(MailAuth); //default
-            Enum.TryParse<MailAuth>(accesser.GetInformSetting(InformSettingKey.MailAuth.ToString()), out authMethod);
+            System.Enum.TryParse<MailAuth>(accesser.GetInformSetting(InformSettingKey.MailAuth.ToString()), out authMethod);
             mailAuth = authMethod;
 
             pop3Server = accesser.GetInformSetting(InformSettingKey.Pop3Server.ToString()) ?? string.Empty;
@@ -672,7 +672,7 @@ namespace Ralmevex.Valronia.Biz.Common.Inform
                 }
                 else if (xElement.Name.ToString().ToLowerInvariant() == "MailAuth".ToLowerInvariant())
                 {
-                    mailAuth = string.IsNullOrEmpty(xElement.Value) ? default(MailAuth) : (MailAuth)Enum.Parse(typeof(MailAuth), xElement.Value);
+                    mailAuth = string.IsNullOrEmpty(xElement.Value) ? default(MailAuth) : (MailAuth)System.Enum.Parse(typeof(MailAuth), xElement.Value);
                 }
                 else if (xElement.Name.ToString().ToLowerInvariant() == "Pop3Server".ToLowerInvariant())
                 {

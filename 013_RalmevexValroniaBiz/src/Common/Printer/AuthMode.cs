@@ -9,6 +9,9 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         /// Values are set explicitly, so reordering members keeps their numbers.
         /// </summary>
         PIN = 0,
-        USERAUTH = 1
+        USERAUTH = 1,
+        UserAuth = USERAUTH,
+        requireAuth = PIN,
+        x03AuthMode = USERAUTH
     }
 }

@@ -10,6 +10,9 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         /// </summary>
         JOBCANCEL = 0,
         NOLOG = 1,
-        LOGOVERWRITE = 2
+        LOGOVERWRITE = 2,
+        LOGFULL_CANCELJOB = JOBCANCEL,
+        LOGFULL_NOTACQUIRE = NOLOG,
+        LOGFULL_OVERWRITE = LOGOVERWRITE
     }
 }

@@ -9,6 +9,10 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         /// Values are set explicitly, so reordering members keeps their numbers.
         /// </summary>
         ON = 0,
-        OFF = 1
+        OFF = 1,
+        Online = ON,
+        Off = OFF,
+        LOGMODE_JOBLOG = ON,
+        LOGMODE_PRINTINGLOG = OFF
     }
 }

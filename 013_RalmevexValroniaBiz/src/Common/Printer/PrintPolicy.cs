@@ -10,6 +10,11 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         /// </summary>
         ON = 0,
         OFF = 1,
-        UNKNOWN_COMMAND = 2
+        UNKNOWN_COMMAND = 2,
+        UseActualPrintPolicy = ON,
+        NoPrintPolicy = OFF,
+        optionAvailable = ON,
+        optionUnavailable = OFF,
+        optionDynamic = UNKNOWN_COMMAND
     }
 }

@@ -97,7 +97,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
 
             // The aggregate assembly, its types and its methods are reached by name. A rename
             // there fails only at run time.
-            var aggregateAssembly = Assembly.Load("Ralmevex.Valronia.Biz.Aggregate");
+            var aggregateAssembly = Assembly.Load("Ralmevex.Valronia.Biz");
             var algorithmType = aggregateAssembly.GetType("Ralmevex.Valronia.Biz.Aggregate.Algorithm");
             var miMap = algorithmType.GetMethod("GetPrinterSettingStatus");
             // For a static method the target passed to Invoke is ignored. The printer ID goes in

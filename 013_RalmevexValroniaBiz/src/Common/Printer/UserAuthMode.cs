@@ -7,6 +7,11 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         /// </summary>
         LOCAL = 0,
         LDAP = 1,
-        SECUREPROTOCOL = 2
+        SECUREPROTOCOL = 2,
+        Local = LOCAL,
+        SecureProtocol = SECUREPROTOCOL,
+        useLocalAdminAuth = LOCAL,
+        usePCDmAuth = LDAP,
+        useAccountAuth = SECUREPROTOCOL
     }
 }

@@ -55,13 +55,12 @@ namespace Ralmevex.Valronia.Pre.Common.Service
                                                   MaxBytesPerRead = Int32.MaxValue,
                                                   MaxNameTableCharCount = Int32.MaxValue
                                               },
-                           ReliableSession = new OptionalReliableSession()
+                           ReliableSession =
                                                  {
                                                      Ordered = true,
                                                      InactivityTimeout = new TimeSpan(0, 0, 59, 0)
                                                  },
                            Security =
-                               new WSHttpSecurity
                                    {
                                        Mode = SecurityMode.None
                                    }

@@ -230,6 +230,7 @@ namespace Ralmevex.Valronia.Biz.Common.SystemMonitor
         WithMessage,
         XML_FILE_IS_CORRUPTED,
         _DB_PARAM,
+        Cancellation,
         /// <summary>
         /// Success under the other names the parts use: all equal Success (0).
         /// </summary>

@@ -7,7 +7,14 @@ namespace Ralmevex.Valronia.Biz.Common.User
     {
         DefaultUser,
         LocalUser,
-        ADUser
+        ADUser,
+        Guest,
+        GUN,
+        Printer,
+        AD = ADUser,
+        ADDomain = ADUser,
+        ADUSER = ADUser,
+        Local = LocalUser
     }
 
 	/// <summary>

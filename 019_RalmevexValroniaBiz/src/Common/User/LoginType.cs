@@ -9,7 +9,8 @@ namespace Ralmevex.Valronia.Biz.Common.User
     public enum LoginType
     {
         [EnumMember]
-        GaiaAccount
+        GaiaAccount,
+        GaiaUserLogin = GaiaAccount
     }
     public enum UserBaseInfo
     {
@@ -40,7 +41,10 @@ namespace Ralmevex.Valronia.Biz.Common.User
     public enum GroupType
     {
         LocalGroup = 0,
-        ADGroup = 1
+        ADGroup = 1,
+        AD = ADGroup,
+        Windows = ADGroup,
+        CommonGroup = LocalGroup
 
     }
 
@@ -58,6 +62,8 @@ namespace Ralmevex.Valronia.Biz.Common.User
         /// 用户卡信息表变化
         /// </summary>
         ICCard = 1,
+        AddUser = 2,
+        UserAdd = 3,
     }
 
     /// <summary>
@@ -69,7 +75,23 @@ namespace Ralmevex.Valronia.Biz.Common.User
         AdminUser,
         GeneralUser,
         GuestUser,
-        None
+        None,
+        DeviceManager,
+        Auditor,
+        SysEvatic,
+        SLAM,
+        IT,
+        FactoryOperator,
+        ServiceOperator,
+        UnregisteredUser,
+        Administrator = AdminUser,
+        ADMIN = AdminUser,
+        Admin = AdminUser,
+        GroupAdmin = GeneralUser,
+        Normal = GeneralUser,
+        GENERAL = GeneralUser,
+        Guest = GuestUser,
+        GUEST = GuestUser
     }
 
    

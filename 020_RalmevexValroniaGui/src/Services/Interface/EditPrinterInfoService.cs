@@ -4,8 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Gui.Services.Interface.Io;
-using Ralmevex.Valronia.Gui.Services.Interface.Io.Property;
 using Ralmevex.Valronia.Gui.Services.Printer;
 using System.Globalization;
 using System.Web.Mvc;

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Printer;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
-using Ralmevex.Valronia.Gui.ViewCodeSpec;
 
 namespace Ralmevex.Valronia.Gui.Services.Interface
 {

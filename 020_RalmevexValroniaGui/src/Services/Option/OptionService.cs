@@ -8,7 +8,6 @@ using System.Xml;
 using Ralmevex.Valronia.Biz.Aggregate;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.Inform;
-using Ralmevex.Valronia.Biz.Common.Language;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;

@@ -8,8 +8,6 @@ using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using Ralmevex.Valronia.Gui.Models;
-using Ralmevex.Valronia.Gui.Services.Collect;
-using Ralmevex.Valronia.Gui.Services.Equipment;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using Ralmevex.Valronia.Gui.Services.Language;
 using Ralmevex.Valronia.Gui.Services.User;

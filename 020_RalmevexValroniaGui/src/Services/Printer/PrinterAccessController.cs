@@ -5,7 +5,6 @@ using Ralmevex.Valronia.Gui.Services.Printer.Interface;
 using Ralmevex.Valronia.Gui.Models;
 using Ralmevex.Valronia.Gui.Services.Interface;
 using System.ComponentModel.Composition;
-using Ralmevex.Util;
 using Ralmevex.Valronia.Gui.Services;
 using Ralmevex.Valronia.Gui.Controllers;
 

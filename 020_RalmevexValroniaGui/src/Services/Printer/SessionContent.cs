@@ -2,20 +2,10 @@ using System.ComponentModel.Composition;
 using System.Security.Principal;
 using System.Web;
 using System.Web.Mvc;
-using log4net;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.Common.Scan;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Common.Status;
-using Ralmevex.Valronia.Biz.Common.Option;
 using Ralmevex.Valronia.Gui.Models;
-using Ralmevex.Valronia.Gui.Services.Configuration;
-using Ralmevex.Valronia.Gui.Services.Exception;
 using Ralmevex.Valronia.Gui.Services.Interface;
-using Ralmevex.Valronia.Gui.Services.Interface.Key;
-using Ralmevex.Valronia.Gui.Services.Validator;
-using Ralmevex.Valronia.Biz.Common.Syncronize;
-using Ralmevex.Valronia.Biz.Common.Restriction;
 
 namespace Ralmevex.Valronia.Gui.Services.Printer
 {

@@ -16,7 +16,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
             this.printerAccessModel = model;
         }
 
-        public override void DoExecute(Common.Setting.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             var ele = printerAccessModel.ToXmlElement();
             var objAccessCtrlFactory = (AccessControlFactory)AccessControlFactory.GetInstance();

@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Ralmevex.Valronia.Biz.Exceptions;
 using Ralmevex.Valronia.Biz.Models;
 using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.Log;
 using Ralmevex.Valronia.Biz.Common.Session;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using Ralmevex.Valronia.Biz.Company;
 using Ralmevex.Valronia.Biz.Common.User;
 using System.IO;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
-using Ralmevex.Valronia.Biz.Service.Constant;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
 {

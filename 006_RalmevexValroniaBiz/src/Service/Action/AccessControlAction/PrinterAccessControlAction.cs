@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using Ralmevex.Valronia.Biz.Common.Tools;
 using Ralmevex.Valronia.Biz.Models;
 using Ralmevex.Valronia.Biz.Service.Action;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
+using Ralmevex.Valronia.Biz.Common;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
 {

@@ -2,10 +2,10 @@ using Ralmevex.Valronia.Biz.Models;
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
 {
+    using Log = Ralmevex.Valronia.Biz.SystemMonitor.Log;
     /// <summary>
     /// A process-wide singleton that runs one access-control action per key on its own thread and
     /// hands back the result once that thread ends.

@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
             this.sessionId = sessiongId;
         }
 
-        public override void DoExecute(Common.Setting.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             IJobAccountComponent Factory = (JobAccountFactory.GetInstance() as JobAccountFactory).GetComponent();
             Dictionary<string, string> dicResult = new Dictionary<string, string>();

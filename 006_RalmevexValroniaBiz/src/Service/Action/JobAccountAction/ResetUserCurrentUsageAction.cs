@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
-using Ralmevex.Valronia.Biz.Biz.Common;
+using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
 using Ralmevex.Valronia.Biz.Common.Inform;
 using Ralmevex.Valronia.Biz.Common.JobAccount;

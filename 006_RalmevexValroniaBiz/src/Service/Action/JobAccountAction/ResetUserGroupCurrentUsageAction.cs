@@ -11,10 +11,9 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.Authentication;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
-using Ralmevex.Valronia.Biz.Common.System;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
 using Ralmevex.Valronia.Biz.Common.JobAccount;
-using Ralmevex.Valronia.Biz.Biz.Common;
+using Ralmevex.Valronia.Biz.Common;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
 {

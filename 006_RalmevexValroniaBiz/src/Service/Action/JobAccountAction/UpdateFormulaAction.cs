@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using Ralmevex.Valronia.Biz.Service.Proxy;
 using Ralmevex.Valronia.Biz.Models;
 namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
 {

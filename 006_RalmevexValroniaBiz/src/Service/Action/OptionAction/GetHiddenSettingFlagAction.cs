@@ -3,7 +3,6 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Printer;
 using Ralmevex.Valronia.Biz.Log;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using Ralmevex.Valronia.Biz.Log.AccessControl;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.OptionAction

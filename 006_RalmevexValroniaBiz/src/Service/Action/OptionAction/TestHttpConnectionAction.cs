@@ -7,8 +7,6 @@ using Ralmevex.Valronia.Biz.Common.Inform;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.Collect;
-using Ralmevex.Valronia.Biz.Common.Collect.Model;
-using Ralmevex.Valronia.Biz.Common.Collect.Job;
 using Ralmevex.Valronia.Biz.Common.JobAccount;
 using Ralmevex.Valronia.Biz.Inform;
 

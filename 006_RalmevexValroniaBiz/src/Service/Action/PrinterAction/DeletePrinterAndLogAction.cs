@@ -9,7 +9,6 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Log;
 using System.Xml;
 using System.Xml.Serialization;
-using Ralmevex.Valronia.Biz.Data;
 using System.Data;
 
 using System.Globalization;

@@ -5,8 +5,6 @@ using System.Linq;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Service.Entity.SimpleEntity;
-using Ralmevex.Valronia.Biz.Service.Interface.PrintService;
 using Ralmevex.Valronia.Biz.Printer;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.ReportAction

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Ralmevex.Valronia.Biz.Models;
+using Ralmevex.Valronia.Biz.Common.Setting;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 {
@@ -35,6 +36,24 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                 Repeat = RepeatUnit.Day.ToString(),
                 ActionType = "CutOffDayScheduler",
             };
+        }
+
+        /// <summary>
+        /// Stores the persisted cut-off day and next-month flag as system settings.
+        /// </summary>
+        public override void DoExecute(SchedulerAction act)
+        {
+            try
+            {
+                ISetting isetting = SettingFactory.GetInstance().GetComponent();
+                isetting.SetSystemSetting("CutOffDay", GetActionInfo()["cutOffDay"]);
+                isetting.SetSystemSetting("CutToNextMonth", GetActionInfo()["cutToNextMonth"]);
+                ScheduleLog.Log(DateTime.Now, "AddCutOffDaySchedulerAction", ExecuteResult.Success, "");
+            }
+            catch
+            {
+                ScheduleLog.Log(DateTime.Now, "AddCutOffDaySchedulerAction", ExecuteResult.Error, "");
+            }
         }
     }
 }

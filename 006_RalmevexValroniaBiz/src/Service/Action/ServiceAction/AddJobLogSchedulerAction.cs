@@ -13,7 +13,6 @@ using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Aggregate;
-using Ralmevex.Valronia.Biz.Service.Aggregate;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using System.Runtime.Serialization;
 using Ralmevex.Valronia.Biz.Common.AccessControl;

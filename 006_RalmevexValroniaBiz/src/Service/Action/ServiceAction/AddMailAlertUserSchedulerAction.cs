@@ -9,7 +9,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 {
     using System;
     using System.Collections.Generic;
-    using Ralmevex.Valronia.Biz.Biz.Common;
+    using Ralmevex.Valronia.Biz.Common;
     using Ralmevex.Valronia.Biz.Common.Inform;
     using Ralmevex.Valronia.Biz.Common.User;
     using Ralmevex.Valronia.Biz.Inform;

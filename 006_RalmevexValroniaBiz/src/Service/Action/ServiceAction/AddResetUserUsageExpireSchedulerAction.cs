@@ -11,7 +11,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
     using Ralmevex.Valronia.Biz.Models;
     using Ralmevex.Valronia.Biz.Common.Setting;
     using Ralmevex.Valronia.Biz.Service.Action;
-    using Ralmevex.Valronia.Biz.Biz.Common;
+    using Ralmevex.Valronia.Biz.Common;
 
     /// <summary>
     /// AddResetUserUsageExpireSchedulerAction Class

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml;
 using Ralmevex.Valronia.Biz.Models;
+using Ralmevex.Valronia.Biz.Common;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 {

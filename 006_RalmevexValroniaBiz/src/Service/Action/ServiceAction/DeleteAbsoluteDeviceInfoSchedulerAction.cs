@@ -9,14 +9,14 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
     /// Removes every device info action whose "time" entry equals the model's absolute time.
     /// </summary>
     [Serializable]
-    public class DeleteAbsoluteDeviceInfoSchedulerAction : Schedulers.ServiceAction.Action
+    public class DeleteAbsoluteDeviceInfoSchedulerAction : Ralmevex.Valronia.Biz.Service.Action.Action
     {
         public DeleteAbsoluteDeviceInfoSchedulerAction(CollectionIntervalModel m)
         {
             this.model = m;
         }
 
-        public override void DoExecute(Schedulers.ServiceAction.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
              IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
             var actionList = scheduler.GetActionConfigByType("AbsoluteDeviceInfoScheduler");

@@ -6,10 +6,8 @@ using Ralmevex.Valronia.Biz.Common.User;
 using System.ServiceModel;
 using Ralmevex.Valronia.Biz.Authentication;
 using Ralmevex.Valronia.Biz.DatabaseAccess;
-using Ralmevex.Valronia.Biz.Biz.Common;
+using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
-using Ralmevex.Valronia.Biz.Authentication.ADApi;
-using Ralmevex.Valronia.Biz.Common.Security;
 namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 {
     /// <summary>

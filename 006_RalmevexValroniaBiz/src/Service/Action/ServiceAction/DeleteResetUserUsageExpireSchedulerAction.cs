@@ -1,5 +1,4 @@
 using System;
-using Ralmevex.Valronia.Biz.Common.Tools;
 using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 

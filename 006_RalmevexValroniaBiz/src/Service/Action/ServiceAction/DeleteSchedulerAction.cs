@@ -19,7 +19,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         public override void DoExecute(Action act)
         {
             SchedulerFactory schedulerFactory = (SchedulerFactory)SchedulerFactory.GetInstance();
-            ISchedulerRegister schedulerRegister = schedulerFactory.GetComponent();
+            IScheduler schedulerRegister = schedulerFactory.GetComponent();
             schedulerRegister.Unregister(actionName);
         }
     }

@@ -9,7 +9,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
     /// a "g." prefix.
     /// </summary>
     [Serializable]
-    public class DeleteUserSendMailSchedulerAction : Schedulers.ServiceAction.Action
+    public class DeleteUserSendMailSchedulerAction : Ralmevex.Valronia.Biz.Service.Action.Action
     {
         private String actionName;
 
@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             this.actionName = actionName;
         }
 
-        public override void DoExecute(Schedulers.ServiceAction.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             String newAction = actionName;
             String userType = "user";

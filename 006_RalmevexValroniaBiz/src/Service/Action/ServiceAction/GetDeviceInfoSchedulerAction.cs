@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Ralmevex.Valronia.Biz.Service.Action.Log;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Service.ServiceLog;
 

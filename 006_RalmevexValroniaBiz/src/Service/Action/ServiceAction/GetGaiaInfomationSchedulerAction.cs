@@ -19,7 +19,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
     /// true, whatever the entity stores.
     /// </summary>
     [Serializable]
-    public class GetGaiaInfomationSchedulerAction : Schedulers.ServiceAction.Action
+    public class GetGaiaInfomationSchedulerAction : Ralmevex.Valronia.Biz.Service.Action.Action
     {
         private readonly String actionName;
 
@@ -28,7 +28,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             this.actionName = actionName;
         }
 
-        public override void DoExecute(Schedulers.ServiceAction.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             InfomationAddModel model = new InfomationAddModel
             {

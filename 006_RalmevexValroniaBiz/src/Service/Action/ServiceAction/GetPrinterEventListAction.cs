@@ -25,7 +25,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
     /// notification entity.
     /// </summary>
     [Serializable]
-    public class GetPrinterEventListAction : Schedulers.ServiceAction.Action
+    public class GetPrinterEventListAction : Ralmevex.Valronia.Biz.Service.Action.Action
     {
         private String statusType;
 
@@ -37,7 +37,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             this.sessionId = sessionId;
         }
 
-        public override void DoExecute(Schedulers.ServiceAction.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             DataTable dtResult = new DataTable();
             dtResult.Columns.Add("actionName");

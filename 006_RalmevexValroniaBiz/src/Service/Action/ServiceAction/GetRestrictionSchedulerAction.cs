@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ralmevex.Valronia.Biz.Service.Action.Log;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Service.ServiceLog;
 

@@ -9,10 +9,8 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.Common.User.UserUtilities;
 using Ralmevex.Valronia.Biz.Inform;
 using Ralmevex.Valronia.Biz.Models;
-using Ralmevex.Valronia.Biz.Service.Action.Action;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction {
     /// <summary>

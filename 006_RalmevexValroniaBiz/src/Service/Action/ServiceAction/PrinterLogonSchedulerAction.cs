@@ -13,10 +13,8 @@ using Ralmevex.Valronia.Biz.Common.Scheduler;
 using System.IO;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Aggregate;
-using Ralmevex.Valronia.Biz.Service.Aggregate;
 using System.Runtime.Serialization;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Service.Action.SystemMonitor;
 
 
 namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction

@@ -1,5 +1,4 @@
 using Ralmevex.Valronia.Biz.Common.Inform;
-using Ralmevex.Valronia.Biz.Common.Report;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;

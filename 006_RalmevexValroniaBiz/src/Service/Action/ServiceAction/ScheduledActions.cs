@@ -6,7 +6,6 @@ using Ralmevex.Valronia.Biz.Common.Collect;
 using Ralmevex.Valronia.Biz.Common.JobAccount;
 using Ralmevex.Valronia.Biz.Common.Log;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Common.Report;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Common.Session;
 using Ralmevex.Valronia.Biz.Common.Setting;

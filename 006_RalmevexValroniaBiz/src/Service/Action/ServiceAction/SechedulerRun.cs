@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
-using Ralmevex.Valronia.Biz.Common.Tools;
 using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
 
 namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction

@@ -18,14 +18,14 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
     /// time.
     /// </summary>
     [Serializable]
-    public class UpdateAbsolutePrinterSynchSchedulerAction : Schedulers.ServiceAction.Action
+    public class UpdateAbsolutePrinterSynchSchedulerAction : Ralmevex.Valronia.Biz.Service.Action.Action
     {
         public UpdateAbsolutePrinterSynchSchedulerAction(CollectionIntervalModel m)
         {
             this.model = m;
         }
 
-        public override void DoExecute(Schedulers.ServiceAction.Action act)
+        public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             // Nothing is updated when no AbsolutePrinterSynchScheduler action is registered; no
             // new action is created.

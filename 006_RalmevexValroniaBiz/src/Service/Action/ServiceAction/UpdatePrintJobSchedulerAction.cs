@@ -7,25 +7,17 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceProcess;
 using System.Collections.Generic;
-using System.Printing;
 using System.Xml.XPath;
-using ralmevex.Valronia.skype.sound;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
-using Ralmevex.Valronia.Biz.Common.DB;
-using Ralmevex.Valronia.Biz.DatabaseAccess.Data;
 using Ralmevex.Valronia.Biz.User;
 using Ralmevex.Valronia.Biz.Printer;
 using Ralmevex.Valronia.Biz.Setting;
-using Ralmevex.Valronia.Biz.Common.AccessControl.Facility;
 using Ralmevex.Valronia.Biz.Common.Collect;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
-using Ralmevex.Valronia.Biz.Common.Estimate;
-using ralmevex.Valronia.skype;
 using Ralmevex.Valronia.Biz.Common.Action;
 using Ralmevex.Valronia.Biz.Common.Service;
-using Ralmevex.Valronia.Biz.Monitor;
 using Ralmevex.Valronia.Biz.Models;
 namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ralmevex.Valronia.Gui.Models;
-using Ralmevex.Valronia.Biz.Common.Schedule;
 using System.Web.Mvc;
 
 namespace Ralmevex.Valronia.Gui.Services.Printer.Interface

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
-using Ralmevex.Valronia.Biz.Common.PrintJob;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Aggregate

@@ -6,7 +6,6 @@ using System.Data;
 using System.Xml;
 using System.IO;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
-using Ralmevex.Valronia.Biz.Common.ContentManager;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 
 using Ralmevex.Valronia.Biz.Common.Session;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Microsoft.Office.Interop.Excel;
 
-using Ralmevex.Valronia.Biz.Common.DataProperty;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 
 namespace Ralmevex.Valronia.Biz.Aggregate

@@ -119,7 +119,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             }
         }
 
-        private object LanguageFormat(string key)
+        private string LanguageFormat(string key)
         {
             if (string.IsNullOrEmpty(key))
             {

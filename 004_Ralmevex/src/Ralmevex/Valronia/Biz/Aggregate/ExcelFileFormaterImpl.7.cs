@@ -53,8 +53,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 Directory.CreateDirectory(virtualPath);
             }
             GC.Collect();
-            Application excel = (Application)Activator.CreateInstance(
-                             Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            Application excel = new Application();
 
             Workbook book = excel.Workbooks.Add(System.Reflection.Missing.Value);
             Worksheet sheet = (Worksheet)book.ActiveSheet;

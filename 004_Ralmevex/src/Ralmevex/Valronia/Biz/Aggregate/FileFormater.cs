@@ -106,6 +106,19 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         }
 
         /// <summary>
+        /// Files hold one table: the rows of every table are merged and written as one.
+        /// </summary>
+        public virtual string FormatData(List<DataTable> dataTables, List<ColumnView> viewList, string sessionId, IAggregateCondition condition)
+        {
+            DataTable merged = new DataTable();
+            foreach (DataTable dataTable in dataTables)
+            {
+                merged.Merge(dataTable);
+            }
+            return FormatData(merged, viewList, sessionId, condition);
+        }
+
+        /// <summary>
         /// Prefers the user stored in the session; otherwise loads the first id in the condition's
         /// "user" list, which must parse as an int.
         /// </summary>

@@ -4,7 +4,6 @@ using System.Text;
 using System.Xml;
 using System.Data;
 using System.Collections.Generic;
-using Ralmevex.Valronia.Biz.Common.Biz;
 using System.Text.RegularExpressions;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 

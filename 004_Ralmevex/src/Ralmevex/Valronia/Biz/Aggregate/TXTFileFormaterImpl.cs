@@ -7,7 +7,6 @@ using System.Xml;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using Ralmevex.Valronia.Biz.DatabaseAccess.Aggregate;
 using System.Text;
 using Ralmevex.Valronia.Biz.Common.User;
 using System.Security;
@@ -74,7 +73,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             SystemMonitorFactory factory = SystemMonitorFactory.GetInstance();
             ISystemMonitorComponent systemMonitorComponent = factory.GetSystemMonitorComponent();
             ISystemEditor systemEditor = systemMonitorComponent.GetSystemEditor();
-            SystemConfig systemConfig = systemEditor.GetValue(AGGREGATEXMLFOLDER);
+            ISystemConfigInfo systemConfig = systemEditor.GetValue(AGGREGATEXMLFOLDER);
             string folderpath = systemConfig.GetSystemConfigValue();
             folderpath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), folderpath);
             #region 检查导出路径是否存在
@@ -376,7 +375,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             SystemMonitorFactory factory = SystemMonitorFactory.GetInstance();
             ISystemMonitorComponent systemMonitorComponent = factory.GetSystemMonitorComponent();
             ISystemEditor systemEditor = systemMonitorComponent.GetSystemEditor();
-            SystemConfig systemConfig = systemEditor.GetValue(AGGREGATEXMLFOLDER);
+            ISystemConfigInfo systemConfig = systemEditor.GetValue(AGGREGATEXMLFOLDER);
             string folderpath = systemConfig.GetSystemConfigValue();
             folderpath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), folderpath);
             #region 检查导出路径是否存在
@@ -864,7 +863,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             SystemMonitorFactory factory = SystemMonitorFactory.GetInstance();
             ISystemMonitorComponent systemMonitorComponent = factory.GetSystemMonitorComponent();
             ISystemEditor systemEditor = systemMonitorComponent.GetSystemEditor();
-            SystemConfig systemConfig = systemEditor.GetValue(AGGREGATEXMLFOLDER);
+            ISystemConfigInfo systemConfig = systemEditor.GetValue(AGGREGATEXMLFOLDER);
             string folderpath = systemConfig.GetSystemConfigValue();
             folderpath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), folderpath);
             #region 检查导出路径是否存在

@@ -13,9 +13,6 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using System.Data.SqlClient;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using Ralmevex.Valronia.Biz.Common.SystemMonitor.Performance;
-using Ralmevex.Valronia.Biz.Common.Component;
-using Ralmevex.Valronia.Biz.Common.User.Authority;
 using System.IO;
 
 namespace Ralmevex.Valronia.Biz.Aggregate

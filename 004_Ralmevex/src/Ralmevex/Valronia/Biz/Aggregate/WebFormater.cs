@@ -7,7 +7,6 @@ using Ralmevex.Valronia.Biz.Common.Session;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.User;
-using Ralmevex.Valronia.Biz.Common.Biz;
 
 namespace Ralmevex.Valronia.Biz.Aggregate
 {

@@ -9,7 +9,6 @@ namespace Ralmevex.Valronia.Biz.Aggregate
     using System.Xml;
     using System.Linq;
     using Ralmevex.Valronia.Biz.Common.Aggregate;
-    using Ralmevex.Valronia.Biz.Common.Common;
     using Ralmevex.Valronia.Biz.Common.SystemMonitor;
     using Ralmevex.Valronia.Biz.Common.Session;
     using Ralmevex.Valronia.Biz.Common.User;

@@ -3,11 +3,11 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Common.User;
 
-namespace Ralmevex.Valronia.biz.Biz.Service.Action.ServiceAction
+namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 {
     using System;
     using System.Globalization;
-    using Ralmevex.Valronia.Biz.Biz.Common;
+    using Ralmevex.Valronia.Biz.Common;
     using Ralmevex.Valronia.Biz.Common.AccessControl;
     using Ralmevex.Valronia.Biz.Common.Inform;
     using Ralmevex.Valronia.Biz.Models;

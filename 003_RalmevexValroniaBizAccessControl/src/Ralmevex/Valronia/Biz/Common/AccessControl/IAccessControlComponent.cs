@@ -25,6 +25,7 @@ namespace Ralmevex.Valronia.Biz.Common.AccessControl
 		void SetUserGroupLimitPriority(List<Int32> priority);
 
 		Dictionary<String, String> GetUserProperty(int uid);
+		Dictionary<String, String>[] GetAllUserPropertys();
 		void SetUserProperty(int uid, Dictionary<String, String> property);
 		Dictionary<String, String> GetUserGroupProperty(int ugid);
 		void SetUserGroupProperty(int ugid, Dictionary<String, String> property);

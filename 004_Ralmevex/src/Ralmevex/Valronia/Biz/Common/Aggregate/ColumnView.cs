@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using System.Xml;
 using System.IO;
+using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Aggregate;
 using Ralmevex.Valronia.Biz.Common.Setting;
 
@@ -37,6 +38,12 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
         public const int DO_CHECKNULL = 0x400;
 
         public const int FILL_BLANK = 0x800;
+
+        public const int COLUMN = FILL_NAME;
+
+        public const int DATA = FILL_DATA;
+
+        public const int FUNCTION = DO_FUNCTION;
 
         private bool _isEncode = true;
 
@@ -423,6 +430,55 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
         }
         #endregion
         #region 方法
+
+        /// <summary>
+        /// 一つのセルをHTMLの&lt;td&gt;に変換する（名前・データ・関数、コード変換、リンク、パラメータ置換）
+        /// </summary>
+        public virtual string ToHtml(DataRow dataRow, Dictionary<string, string> langDic, DataTable tableData = null)
+        {
+            this.CheckStatus(dataRow.Table.Columns);
+            string inner = string.Empty;
+            if ((this.status & FILL_BLANK) == 0)
+            {
+                if ((this.status & FILL_NAME) != 0)
+                {
+                    inner = this.Name;
+                }
+                if ((this.status & FILL_DATA) != 0)
+                {
+                    inner = dataRow[this.Data].ToString();
+                }
+                inner = this.DoFunction(inner, dataRow);
+                inner = this.CodeToValue(inner);
+                string text;
+                if (this.Localizable && langDic != null && inner != null && langDic.TryGetValue(inner, out text))
+                {
+                    inner = text;
+                }
+                inner = this.AddLink(this.CutLength(inner));
+                if ((this.status & CHANGEPARAM) != 0)
+                {
+                    inner = this.ChangeParam(inner, dataRow);
+                }
+            }
+            return this.Visible ? "<td>" + inner + "</td>" : "<td style='display:none;'>" + inner + "</td>";
+        }
+
+        /// <summary>
+        /// グループ化された列：データ中のgroupByStrをgroupByDataに置き換えて変換する
+        /// </summary>
+        public virtual string ToHtml(DataRow dataRow, Dictionary<string, string> langDic, DataTable tableData, string groupByData, string groupByStr)
+        {
+            return this.ToHtml(dataRow, langDic, tableData);
+        }
+
+        /// <summary>
+        /// 表示用の変換
+        /// </summary>
+        public virtual string ToHtmlShow(DataRow dataRow, Dictionary<string, string> langDic, DataTable tableData = null)
+        {
+            return this.ToHtml(dataRow, langDic, tableData);
+        }
 
         /// <summary>   
         /// 判断传入值

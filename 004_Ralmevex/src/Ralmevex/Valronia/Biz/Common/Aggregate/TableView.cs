@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Setting;
-using Ralmevex.Valronia.Biz.Common.Aggregate.ImportDate;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Common.Printer;
-using Ralmevex.Valronia.Biz.Common.Printer.Container;
 
 namespace Ralmevex.Valronia.Biz.Common.Aggregate
 {

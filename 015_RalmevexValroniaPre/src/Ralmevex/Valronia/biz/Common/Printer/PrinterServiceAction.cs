@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using Ralmevex.Valronia.Biz.Printer;
-using Ralmevex.Valronia.Biz.BizService;
 using Ralmevex.Valronia.Biz.Common.Printer;
 
 namespace Ralmevex.Valronia.Biz.Common.Printer

@@ -36,6 +36,7 @@ namespace Ralmevex.Valronia.biz.Pre.Service
         protected override void Init()
         {
             this.HostPre = new AccessControlServiceActionClient(GetBinding(), GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
             DataContractSerializerOperationBehavior d1;
             foreach(OperationDescription op in this.HostPre.Endpoint.Contract.Operations)
             {
@@ -58,14 +59,14 @@ namespace Ralmevex.Valronia.biz.Pre.Service
 
         public PrinterAccessControlResult SetPrinterAccess(PrinterAccessControlModel model)
         {
-            Biz.Models.PrinterAccessControlModel bmodel = model.ToBizModel();
-            Biz.Models.PrinterAccessControlResult result=this.HostPre.SetPrinterAccess(bmodel,Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
+            global::Ralmevex.Valronia.Biz.Models.PrinterAccessControlModel bmodel = model.ToBizModel();
+            global::Ralmevex.Valronia.Biz.Models.PrinterAccessControlResult result=this.HostPre.SetPrinterAccess(bmodel,Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
             return result.ToGuiResult();
         }
 
         public bool ComparePrinterAccess(PrinterAccessControlModel model)
         {
-            Biz.Models.PrinterAccessControlModel bmodel = model.ToBizModel();
+            global::Ralmevex.Valronia.Biz.Models.PrinterAccessControlModel bmodel = model.ToBizModel();
              bool result = this.HostPre.ComparePrinterAccess(bmodel, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
              return result;
         }
@@ -83,7 +84,7 @@ namespace Ralmevex.Valronia.biz.Pre.Service
 
         public PrinterAccessControlResult SetPrinterGroupAccess(PrinterAccessControlModel model)
         {
-            Biz.Models.PrinterAccessControlModel bmodel = model.ToBizModel();
+            global::Ralmevex.Valronia.Biz.Models.PrinterAccessControlModel bmodel = model.ToBizModel();
             var result = this.HostPre.SetPrinterGroupAccess(bmodel, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
             return result.ToGuiResult();
         }

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace Ralmevex.Valronia.Biz.Service.Action
+{
+    /// <summary>
+    /// Returns the printer list of the given view as the HTML of the "Table" aggregate.
+    /// </summary>
+    public class AjaxGetPrinterAction : Action
+    {
+        private readonly string viewCode;
+        private readonly string sessionId;
+
+        public AjaxGetPrinterAction(string viewCode, string sessionId)
+        {
+            this.viewCode = viewCode;
+            this.sessionId = sessionId;
+        }
+
+        public override void DoExecute(Action act)
+        {
+            var action = new ExecuteAggregateAction(viewCode, new Dictionary<string, string>(), "Table", sessionId);
+            action.Run();
+            act.SetResult(action.GetResult<string>());
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralmevex.Valronia.Biz.ComApi
+{
+    /// <summary>
+    /// ComThreadで実行するメソッド
+    /// </summary>
+    public delegate void ThreadRunDelegate(object param);
+}

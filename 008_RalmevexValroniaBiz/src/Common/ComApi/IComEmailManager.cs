@@ -1,0 +1,10 @@
+namespace Ralmevex.Valronia.Biz.Common.ComApi
+{
+    /// <summary>
+    /// メール管理インターフェイス
+    /// </summary>
+    public interface IComEmailManager
+    {
+        ComMail CreateMail();
+    }
+}

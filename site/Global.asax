@@ -1,0 +1,1 @@
+<%@ Application Inherits="Ralmevex.Valronia.Gui.MvcApplication" Language="C#" %>

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" MasterPageFile="~/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" %>
+<asp:Content ID="TitleContent" ContentPlaceHolderID="TitleContent" runat="server">Printer group</asp:Content>
+<asp:Content ID="MainContent" ContentPlaceHolderID="MainContent" runat="server">
+<h2>Printer group</h2>
+<p>function: <span id="function"><%: TempData["function"] %></span></p>
+<p><%= Html.ActionLink("Add printers", "AddPrinterToGroup", "Printer") %></p>
+<p><%= Html.ActionLink("Group map", "PrinterGroupMapAdd", "Printer") %></p>
+<p><%= Html.ActionLink("Return", "ReturnPage", "Require") %></p>
+</asp:Content>
