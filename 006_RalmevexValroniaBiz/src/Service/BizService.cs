@@ -79,7 +79,8 @@ namespace Ralmevex.Valronia.Biz.Service
                         MetadataExchangeBindings.CreateMexHttpBinding(),
                         "mex");
 
-            hostBiz.AddServiceEndpoint(GetActionType(), GetBinding(), this.GetEndpointAddress());
+            var endpoint = hostBiz.AddServiceEndpoint(GetActionType(), GetBinding(), this.GetEndpointAddress());
+            KnownTypesOperationBehavior.Apply(endpoint, 65536000);
             hostBiz.Open();
         }
       

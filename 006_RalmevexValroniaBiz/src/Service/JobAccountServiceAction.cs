@@ -46,9 +46,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionID">session</param>
         [DoLog]
         [OperationContract]
-        public void AddFormula(FormulaModel model, string sessionID)
+        public void AddFormula(FormulaModel model, string sessiongID)
         {
-            Action.JobAccountAction.AddFormulaAction act = new Action.JobAccountAction.AddFormulaAction(model, sessionID);
+            Action.JobAccountAction.AddFormulaAction act = new Action.JobAccountAction.AddFormulaAction(model, sessiongID);
             act.Run();
         }
         #endregion
@@ -60,9 +60,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionID">session</param>
         [OperationContract]
         [DoLog]
-        public void UpdateFormula(FormulaModel model, string sessionID)
+        public void UpdateFormula(FormulaModel model, string sessiongID)
         {
-            Action.JobAccountAction.UpdateFormulaAction act = new Action.JobAccountAction.UpdateFormulaAction(model, sessionID);
+            Action.JobAccountAction.UpdateFormulaAction act = new Action.JobAccountAction.UpdateFormulaAction(model, sessiongID);
             act.Run();
         }
 
@@ -73,9 +73,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionID">session</param>
         [OperationContract]
         [DoLog]
-        public void DeleteFormula(string costname, string sessionID)
+        public void DeleteFormula(string costname, string sessiongID)
         {
-            Action.JobAccountAction.DeleteFormulaAction act = new Action.JobAccountAction.DeleteFormulaAction(costname, sessionID);
+            Action.JobAccountAction.DeleteFormulaAction act = new Action.JobAccountAction.DeleteFormulaAction(costname, sessiongID);
             act.Run();
         }
 
@@ -87,9 +87,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <returns></returns>
         [OperationContract]
         [DoLog]
-        public FormulaModel GetFormula(string costname, string sessionID)
+        public FormulaModel GetFormula(string costname, string sessiongID)
         {
-            Action.JobAccountAction.GetFormulaAction act = new Action.JobAccountAction.GetFormulaAction(costname, sessionID);
+            Action.JobAccountAction.GetFormulaAction act = new Action.JobAccountAction.GetFormulaAction(costname, sessiongID);
             act.Run();
             return act.GetResult<FormulaModel>();
         }
@@ -101,9 +101,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <returns></returns>
         [OperationContract]
         [DoLog]
-        public List<FormulaModel> GetAllPrinterFormula(string sessionID)
+        public List<FormulaModel> GetAllPrinterFormula(string sessiongID)
         {
-            Action.JobAccountAction.GetAllPrinterFormulaAction act = new Action.JobAccountAction.GetAllPrinterFormulaAction(sessionID);
+            Action.JobAccountAction.GetAllPrinterFormulaAction act = new Action.JobAccountAction.GetAllPrinterFormulaAction(sessiongID);
             act.Run();
             return act.GetResult<List<FormulaModel>>();
         }
@@ -116,9 +116,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <returns></returns>
         [DoLog]
         [OperationContract]
-        public FormulaModel GetPrinterFormula(int printerid, string sessionID)
+        public FormulaModel GetPrinterFormula(int printerid, string sessiongID)
         {
-            Action.JobAccountAction.GetPrinterFormulaAction act = new Action.JobAccountAction.GetPrinterFormulaAction(printerid, sessionID);
+            Action.JobAccountAction.GetPrinterFormulaAction act = new Action.JobAccountAction.GetPrinterFormulaAction(printerid, sessiongID);
             act.Run();
             return act.GetResult<FormulaModel>();
         }
@@ -132,9 +132,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionID">session</param>
         [DoLog]
         [OperationContract]
-        public FormulaModel CreateFormula(string costname, int printerID, XmlElement spec, string sessionID)
+        public FormulaModel CreateFormula(string costname, int printerID, XmlElement spec, string sessiongID)
         {
-            Action.JobAccountAction.CreateFormulaAction act = new Action.JobAccountAction.CreateFormulaAction(costname, printerID, spec, sessionID);
+            Action.JobAccountAction.CreateFormulaAction act = new Action.JobAccountAction.CreateFormulaAction(costname, printerID, spec, sessiongID);
             act.Run();
             return act.GetResult<FormulaModel>();
         }
@@ -147,9 +147,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <returns></returns>
         [DoLog]
         [OperationContract]
-        public Dictionary<string, string> GetUserUsage(int userId, string sessionId)
+        public Dictionary<string, string> GetUserUsage(int userId, string sessiongID)
         {
-            Action.JobAccountAction.GetUserUsageAction act = new Action.JobAccountAction.GetUserUsageAction(userId, sessionId);
+            Action.JobAccountAction.GetUserUsageAction act = new Action.JobAccountAction.GetUserUsageAction(userId, sessiongID);
             act.Run();
             return act.GetResult<Dictionary<string, string>>();
         }
@@ -163,9 +163,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionId">session</param>
         [OperationContract]
         [DoLog]
-        public Dictionary<string, string> ResetUserCurrentUsage(string userId, bool mailFlag, string languageType, string sessionId)
+        public Dictionary<string, string> ResetUserCurrentUsage(string userId, bool mailFlag, string languageType, string sessiongID)
         {
-            Action.JobAccountAction.ResetUserCurrentUsageAction act = new Action.JobAccountAction.ResetUserCurrentUsageAction(userId, mailFlag, languageType, sessionId);
+            Action.JobAccountAction.ResetUserCurrentUsageAction act = new Action.JobAccountAction.ResetUserCurrentUsageAction(userId, mailFlag, languageType, sessiongID);
             act.Run();
             return act.GetResult<Dictionary<string, string>>();
         }
@@ -177,9 +177,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionId">session</param>
         [DoLog]
         [OperationContract]
-        public Dictionary<string, string> GetUserGroupUsage(int userGroupId, string sessionId)
+        public Dictionary<string, string> GetUserGroupUsage(int userGroupId, string sessiongId)
         {
-            Action.JobAccountAction.GetUserGroupUsageAction act = new Action.JobAccountAction.GetUserGroupUsageAction(userGroupId, sessionId);
+            Action.JobAccountAction.GetUserGroupUsageAction act = new Action.JobAccountAction.GetUserGroupUsageAction(userGroupId, sessiongId);
             act.Run();
             return act.GetResult<Dictionary<string, string>>();
         }
@@ -194,9 +194,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionId">session</param>
         [OperationContract]
         [DoLog]
-        public Dictionary<string, string> ResetUserGroupCurrentUsage(string userGroupId, bool mailFlag, string languageType, string sessionId)
+        public Dictionary<string, string> ResetUserGroupCurrentUsage(string userGroupId, bool mailFlag, string languageType, string sessiongId)
         {
-            Action.JobAccountAction.ResetUserGroupCurrentUsageAction act = new Action.JobAccountAction.ResetUserGroupCurrentUsageAction(userGroupId, mailFlag, languageType, sessionId);
+            Action.JobAccountAction.ResetUserGroupCurrentUsageAction act = new Action.JobAccountAction.ResetUserGroupCurrentUsageAction(userGroupId, mailFlag, languageType, sessiongId);
             act.Run();
             return act.GetResult<Dictionary<string, string>>();
         }
@@ -209,9 +209,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <returns></returns>
         [OperationContract]
         [DoLog]
-        public bool IsDefaultCostName(string costname, string sessionId)
+        public bool IsDefaultCostName(string costname, string sessiongId)
         {
-            Action.JobAccountAction.GetDefaultCostNameAction act = new Action.JobAccountAction.GetDefaultCostNameAction(costname, sessionId);
+            Action.JobAccountAction.GetDefaultCostNameAction act = new Action.JobAccountAction.GetDefaultCostNameAction(costname, sessiongId);
             act.Run();
             return act.GetResult<bool>();
         }
@@ -224,9 +224,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionId">session</param>
         [DoLog]
         [OperationContract]
-        public void SetPrinterFormula(int printerID, string costname, string sessionId)
+        public void SetPrinterFormula(int printerID, string costname, string sessiongId)
         {
-            Action.JobAccountAction.SetPrinterFormulaAction act = new Action.JobAccountAction.SetPrinterFormulaAction(printerID, costname, sessionId);
+            Action.JobAccountAction.SetPrinterFormulaAction act = new Action.JobAccountAction.SetPrinterFormulaAction(printerID, costname, sessiongId);
             act.Run();
         }
     }

@@ -1057,6 +1057,21 @@ namespace Ralmevex.Valronia.Biz.Service
         }
 
         /// <summary>
+        /// test the Http connection with the given settings
+        /// </summary>
+        /// <param name="model"></param>
+        /// <param name="sessionID"></param>
+        /// <returns></returns>
+        [OperationContract(Name = "TestHttpConnection")]
+        [DoLog]
+        public Dictionary<string, string> TestHttpConnection(HttpSettingModel model, string sessionID)
+        {
+            var action = new TestHttpConnectionAction(model);
+            action.Run();
+            return action.GetResult<Dictionary<string, string>>();
+        }
+
+        /// <summary>
         /// get Http config
         /// </summary>
         /// <param name="sessionID"></param>

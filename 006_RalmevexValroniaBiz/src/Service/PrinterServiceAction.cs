@@ -429,6 +429,19 @@ namespace Ralmevex.Valronia.Biz.Service
         }
 
         /// <summary>
+        /// 删除打印机组层次结构
+        /// </summary>
+        /// <param name="mapId">层次结构的id</param>
+        /// <param name="sessionID"></param>
+        [OperationContract]
+        [ServiceLog.DoLog]
+        public void DeletePrinterGroupMap(int mapId, string sessionID)
+        {
+            DeletePrinterGroupMapAction action = new DeletePrinterGroupMapAction(mapId);
+            action.Run();
+        }
+
+        /// <summary>
         /// 添加打印机到打印机组设置
         /// </summary>
         /// <param name="mapId"></param>

@@ -183,9 +183,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <returns>结果</returns>
         [OperationContract(Name = "GetPrinterErrorLog")]
         [DoLog]
-        public Dictionary<string, string> GetPrinterErrorLog(Dictionary<string, List<string>> condition, string sessionId)
+        public Dictionary<string, string> GetPrinterErrorLog(Dictionary<string, List<string>> condition, string sessionID)
         {
-            return Action.GetActionReportActionAsync.GetInstance().GetResult(Action.ReportActionType.GetPrinterErrorLogAction, condition, sessionId);
+            return Action.GetActionReportActionAsync.GetInstance().GetResult(Action.ReportActionType.GetPrinterErrorLogAction, condition, sessionID);
         }
 
         /// <summary>
@@ -332,9 +332,9 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <returns>结果</returns>
         [OperationContract(Name = "GetPrinterInfo")]
         [DoLog]
-        public Dictionary<string, string> GetPrinterInfo(Dictionary<string, List<string>> condition, string sessionId)
+        public Dictionary<string, string> GetPrinterInfo(Dictionary<string, List<string>> condition, string sessionID)
         {
-            return Action.GetActionReportActionAsync.GetInstance().GetResult(Action.ReportActionType.GetPrinterInfoAction, condition, sessionId);
+            return Action.GetActionReportActionAsync.GetInstance().GetResult(Action.ReportActionType.GetPrinterInfoAction, condition, sessionID);
         }
     }
 }

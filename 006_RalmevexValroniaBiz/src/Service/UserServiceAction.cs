@@ -471,11 +471,11 @@ namespace Ralmevex.Valronia.Biz.Service
         [ServiceKnownType(typeof(User.User))]
         [ServiceKnownType(typeof(User.UserGroup))]
         [DoLog]
-        public void Logout(int userId, string sessionID)
+        public void Logout(int userId, string sessionId)
         {
             //セッション削除
             var sessionCom = ((Common.Session.SessionFactory)Common.Session.SessionFactory.GetInstance()).GetComponent();
-            var session = sessionCom.GetSession(sessionID);
+            var session = sessionCom.GetSession(sessionId);
 
             var userCom = ((UserFactory)UserFactory.GetInstance()).GetComponent();
             IUser user = userCom.GetUser(userId);
@@ -492,7 +492,7 @@ namespace Ralmevex.Valronia.Biz.Service
             
             
 
-            sessionCom.DestroySession(sessionID);
+            sessionCom.DestroySession(sessionId);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         internal const string VariableSuffix = "_V";
 
         [DataMember]
-        private readonly string name;
+        private string name;
 
         /// <summary>
         /// Insertion order is kept, so properties come back in meta file order.

@@ -138,7 +138,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
  
         public void Begin() {
         	lock(actionLock) {
-	            if(this.state != ActionState.Disable) {
+	            if(this.state != ActionState.Initial) {
 	                throw new GaiaException("invalid state="+this.state, GaiaError.InvalidState, GaiaLevel.Critical);
 	            }
 	

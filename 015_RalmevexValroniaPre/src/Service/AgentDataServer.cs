@@ -33,7 +33,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             HostPre = new AgentDataServerActionClient(GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
         }
 
         /// <summary>

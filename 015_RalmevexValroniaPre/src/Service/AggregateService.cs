@@ -43,7 +43,7 @@ namespace Ralmevex.Valronia.Pre.Service
             // Binding and address come from the PreService base, so every client created here
             // targets the same endpoint.
             HostPre = new AggregateServiceActionClient(GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
         }
 
         public override void Dispose()

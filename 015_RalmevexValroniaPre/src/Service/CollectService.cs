@@ -45,7 +45,7 @@ namespace Ralmevex.Valronia.Pre.Service
             // Init builds the client from the binding and endpoint address that the PreService
             // base supplies.
             HostPre = new CollectServiceActionClient((Binding)GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
         }
 
         public override void Dispose()

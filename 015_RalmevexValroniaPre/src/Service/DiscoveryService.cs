@@ -31,7 +31,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             this.HostPre = new DiscoveryServiceActionClient(GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
             DataContractSerializerOperationBehavior d1;
             foreach (OperationDescription op in this.HostPre.Endpoint.Contract.Operations)
             {

@@ -50,7 +50,7 @@ namespace Ralmevex.Valronia.Pre.Service
             // Init assigns through the setter, so the getter's null or faulted check sees the new
             // client straight away.
             HostPre = new JobAccountServiceActionClient(GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             this.HostPre = new OptionServiceActionClient(this.GetBinding(), this.GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
         }
 
         /// <summary>

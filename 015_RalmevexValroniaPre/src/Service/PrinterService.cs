@@ -69,7 +69,7 @@ namespace Ralmevex.Valronia.Pre.Service
             // The proxy must be stored before its operations are configured below, because the
             // loop reads HostPre.
             HostPre = new PrinterServiceActionClient(GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
 
             // Raising the limit on every operation lets large printer and group graphs be
             // deserialized; WCF would otherwise reject a reply that exceeds the default item

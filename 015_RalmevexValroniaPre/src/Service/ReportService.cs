@@ -50,7 +50,7 @@ namespace Ralmevex.Valronia.Pre.Service
             // The binding and endpoint come from PreService, and every new client uses the same
             // settings.
             this.HostPre = new ReportServiceActionClient(this.GetBinding(), this.GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
         }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace Ralmevex.Valronia.Pre.Service
             // Binding and endpoint come from the base class, so every rebuilt client targets the
             // same service as the first one.
             HostPre = new SchedulerServiceActionClient(GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Ralmevex.Valronia.Pre.Service
         protected override void Init()
         {
             HostPre = new SystemSettingServiceActionClient(GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
         }
 
         public override void Dispose()

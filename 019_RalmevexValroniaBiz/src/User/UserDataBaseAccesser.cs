@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Xml;
@@ -139,7 +140,8 @@ namespace Ralmevex.Valronia.Biz.User
             ColumnFormat key = null;
             if (idName != null)
             {
-                key = new ColumnFormat(idName) { DataType = typeof(int), AllowDBNull = false, AutoIncrement = true, AutoIncrementSeed = 1, AutoIncrementStep = 1, Unique = true };
+                // データセット側の採番は負の値（-1, -2, …）とし、DB 側は IDENTITY(1, 1) になる
+                key = new ColumnFormat(idName) { DataType = typeof(int), AllowDBNull = false, AutoIncrement = true, AutoIncrementSeed = -1, AutoIncrementStep = -1, Unique = true };
                 list.Add(key);
             }
             foreach (var column in columns)
@@ -185,6 +187,14 @@ namespace Ralmevex.Valronia.Biz.User
             return rows;
         }
 
+        /// <summary>
+        /// 値の最初に宣言された名前を返す。別名を持つ列挙値でも ToString と違って保存値が一定になる
+        /// </summary>
+        internal static string EnumName(Enum value)
+        {
+            return value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).First(field => field.GetValue(null).Equals(value)).Name;
+        }
+
         private static string Where(string column, int id)
         {
             return string.Format(CultureInfo.InvariantCulture, "{0}={1}", column, id);
@@ -228,7 +238,7 @@ namespace Ralmevex.Valronia.Biz.User
 
         private static Dictionary<string, object> UserValues(string name, UserType type, UserKind kind, bool disable, Dictionary<string, string> properties)
         {
-            var values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { { "UserName", name }, { "UserType", type.ToString() }, { "UserKind", kind.ToString() }, { "Disable", disable } };
+            var values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { { "UserName", name }, { "UserType", EnumName(type) }, { "UserKind", EnumName(kind) }, { "Disable", disable } };
             foreach (var property in properties.Where(p => !values.ContainsKey(p.Key)))
             {
                 values.Add(property.Key, property.Value);
@@ -339,7 +349,7 @@ namespace Ralmevex.Valronia.Biz.User
 
         private static Dictionary<string, object> AccountValues(int userId, LoginAccount loginAccount)
         {
-            return new Dictionary<string, object> { { "UserId", userId }, { "LoginType", loginAccount.LoginType.ToString() }, { "AuthIdentity", loginAccount.AuthIdentity }, { "AuthKey", loginAccount.AuthKey } };
+            return new Dictionary<string, object> { { "UserId", userId }, { "LoginType", EnumName(loginAccount.LoginType) }, { "AuthIdentity", loginAccount.AuthIdentity }, { "AuthKey", loginAccount.AuthKey } };
         }
 
         public void DeleteLoginAccount(LoginAccount loginAccount)
@@ -367,7 +377,7 @@ namespace Ralmevex.Valronia.Biz.User
 
         private static Dictionary<string, object> GroupValues(IUserGroup group)
         {
-            var values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { { "UserGroupName", group.GetGroupName() }, { "UserGroupType", group.GetGroupType().ToString() } };
+            var values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { { "UserGroupName", group.GetGroupName() }, { "UserGroupType", EnumName(group.GetGroupType()) } };
             foreach (var property in group.GetPropertys().Where(p => !values.ContainsKey(p.Key)))
             {
                 values.Add(property.Key, property.Value);

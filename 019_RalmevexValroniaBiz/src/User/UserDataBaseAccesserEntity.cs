@@ -176,8 +176,8 @@ namespace Ralmevex.Valronia.Biz.User
                     Dictionary<string, object> colums = new Dictionary<string, object>()
                     {
                         {USERNAMECOLUMN,user.GetUserName()},
-						{USERTYPECOLUMN,user.GetUserType().ToString()},
-						{USERKINDCOLUMN,user.GetUserKind().ToString()},
+						{USERTYPECOLUMN,UserDataBaseAccesser.EnumName(user.GetUserType())},
+						{USERKINDCOLUMN,UserDataBaseAccesser.EnumName(user.GetUserKind())},
 						{USERDISABLECOLUMN,user.IsDisable()},
                         {USERIDCOLUMN,tempId++}
                     };

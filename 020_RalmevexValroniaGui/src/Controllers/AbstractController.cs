@@ -17,8 +17,8 @@ namespace Ralmevex.Valronia.Gui.Controllers
     public abstract class AbstractController : Controller
     {
         // kernel32's INI calls, through the managed stand-in (no kernel32 on Linux)
-        public static long WritePrivateProfileString(string section , string key , string val , string filePath ) { return Kernel32.PrivateProfile.WritePrivateProfileString(section, key, val, filePath) ? 1 : 0; }
-        public static int GetPrivateProfileString(string section , string key , string def , StringBuilder retVal , int size , string filePath ) { return Kernel32.PrivateProfile.GetPrivateProfileString(section, key, def, retVal, size, filePath); }
+        public static long WritePrivateProfileString(string section , string key , string val , string filePath ) { return Kernel32Ini.PrivateProfile.WritePrivateProfileString(section, key, val, filePath); }
+        public static int GetPrivateProfileString(string section , string key , string def , StringBuilder retVal , int size , string filePath ) { return Kernel32Ini.PrivateProfile.GetPrivateProfileString(section, key, def, retVal, size, filePath); }
 
         public ActionResult Redirect(string pageName)
         {

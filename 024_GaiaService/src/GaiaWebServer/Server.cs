@@ -189,8 +189,6 @@ namespace GaiaWebServer
             }
         }
 
-        public override bool HasEntityBody() { return _context.Request.HasEntityBody; }
-
         public override byte[] GetPreloadedEntityBody() { return null; }
 
         public override bool IsEntireEntityBodyIsPreloaded() { return false; }

@@ -74,7 +74,7 @@ namespace Microsoft.Office.Interop.Excel
             object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution,
             object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
         {
-            File.WriteAllText((string)Filename, sheet.ToSpreadsheetML(), new UTF8Encoding(false));
+            File.WriteAllBytes((string)Filename, sheet.ToSpreadsheetML());
         }
 
         public void Close(object SaveChanges, object Filename, object RouteWorkbook)
@@ -108,7 +108,7 @@ namespace Microsoft.Office.Interop.Excel
             return cell;
         }
 
-        internal string ToSpreadsheetML()
+        internal byte[] ToSpreadsheetML()
         {
             var styles = new List<string>();
             var rows = new SortedDictionary<int, SortedDictionary<int, Cell>>();
@@ -127,38 +127,38 @@ namespace Microsoft.Office.Interop.Excel
                 }
             }
 
-            var sb = new StringBuilder();
+            var stream = new MemoryStream();
             var settings = new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) };
-            using (XmlWriter w = XmlWriter.Create(new StringWriter(sb, CultureInfo.InvariantCulture), settings))
+            using (XmlWriter w = XmlWriter.Create(stream, settings))
             {
                 const string ss = "urn:schemas-microsoft-com:office:spreadsheet";
                 w.WriteStartDocument();
                 w.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
-                w.WriteStartElement("Workbook", ss);
+                w.WriteStartElement("", "Workbook", ss);
                 w.WriteAttributeString("xmlns", "ss", null, ss);
-                w.WriteStartElement("Styles", ss);
+                w.WriteStartElement("", "Styles", ss);
                 for (int i = 0; i < styles.Count; i++)
                 {
-                    w.WriteStartElement("Style", ss);
-                    w.WriteAttributeString("ID", ss, "s" + i);
+                    w.WriteStartElement("", "Style", ss);
+                    w.WriteAttributeString("ss", "ID", ss, "s" + i);
                     w.WriteRaw(styles[i]);
                     w.WriteEndElement();
                 }
                 w.WriteEndElement();
-                w.WriteStartElement("Worksheet", ss);
-                w.WriteAttributeString("Name", ss, "Sheet1");
-                w.WriteStartElement("Table", ss);
+                w.WriteStartElement("", "Worksheet", ss);
+                w.WriteAttributeString("ss", "Name", ss, "Sheet1");
+                w.WriteStartElement("", "Table", ss);
                 foreach (KeyValuePair<int, double> width in new SortedDictionary<int, double>(Widths))
                 {
-                    w.WriteStartElement("Column", ss);
-                    w.WriteAttributeString("Index", ss, width.Key.ToString(CultureInfo.InvariantCulture));
-                    w.WriteAttributeString("Width", ss, width.Value.ToString(CultureInfo.InvariantCulture));
+                    w.WriteStartElement("", "Column", ss);
+                    w.WriteAttributeString("ss", "Index", ss, width.Key.ToString(CultureInfo.InvariantCulture));
+                    w.WriteAttributeString("ss", "Width", ss, width.Value.ToString(CultureInfo.InvariantCulture));
                     w.WriteEndElement();
                 }
                 foreach (KeyValuePair<int, SortedDictionary<int, Cell>> row in rows)
                 {
-                    w.WriteStartElement("Row", ss);
-                    w.WriteAttributeString("Index", ss, row.Key.ToString(CultureInfo.InvariantCulture));
+                    w.WriteStartElement("", "Row", ss);
+                    w.WriteAttributeString("ss", "Index", ss, row.Key.ToString(CultureInfo.InvariantCulture));
                     foreach (Cell cell in row.Value.Values)
                     {
                         Range merge = Merges.Find(m => m.Contains(cell.Row, cell.Col));
@@ -166,27 +166,27 @@ namespace Microsoft.Office.Interop.Excel
                         {
                             continue;
                         }
-                        w.WriteStartElement("Cell", ss);
-                        w.WriteAttributeString("Index", ss, cell.Col.ToString(CultureInfo.InvariantCulture));
+                        w.WriteStartElement("", "Cell", ss);
+                        w.WriteAttributeString("ss", "Index", ss, cell.Col.ToString(CultureInfo.InvariantCulture));
                         if (merge != null && merge.Col2 > merge.Col1)
                         {
-                            w.WriteAttributeString("MergeAcross", ss, (merge.Col2 - merge.Col1).ToString(CultureInfo.InvariantCulture));
+                            w.WriteAttributeString("ss", "MergeAcross", ss, (merge.Col2 - merge.Col1).ToString(CultureInfo.InvariantCulture));
                         }
                         if (merge != null && merge.Row2 > merge.Row1)
                         {
-                            w.WriteAttributeString("MergeDown", ss, (merge.Row2 - merge.Row1).ToString(CultureInfo.InvariantCulture));
+                            w.WriteAttributeString("ss", "MergeDown", ss, (merge.Row2 - merge.Row1).ToString(CultureInfo.InvariantCulture));
                         }
                         string style = cell.StyleXml();
                         if (style.Length > 0)
                         {
-                            w.WriteAttributeString("StyleID", ss, "s" + styles.IndexOf(style));
+                            w.WriteAttributeString("ss", "StyleID", ss, "s" + styles.IndexOf(style));
                         }
                         if (cell.Value != null)
                         {
                             bool number = cell.Value is int || cell.Value is long || cell.Value is short
                                 || cell.Value is double || cell.Value is float || cell.Value is decimal;
-                            w.WriteStartElement("Data", ss);
-                            w.WriteAttributeString("Type", ss, number ? "Number" : "String");
+                            w.WriteStartElement("", "Data", ss);
+                            w.WriteAttributeString("ss", "Type", ss, number ? "Number" : "String");
                             w.WriteString(Convert.ToString(cell.Value, CultureInfo.InvariantCulture));
                             w.WriteEndElement();
                         }
@@ -199,7 +199,7 @@ namespace Microsoft.Office.Interop.Excel
                 w.WriteEndElement();
                 w.WriteEndDocument();
             }
-            return sb.ToString();
+            return stream.ToArray();
         }
     }
 

@@ -50,7 +50,9 @@ namespace System.Data.SqlServerCe
         /// <summary>SQLite connection string for the same file: only the data source is kept.</summary>
         internal string ToSqlite()
         {
-            string path = DataSource.Replace('\\', Path.DirectorySeparatorChar);
+            // |DataDirectory| is the application's DataDirectory, by default its base folder, as in SQL Server Compact.
+            string dataDirectory = System.AppDomain.CurrentDomain.GetData("DataDirectory") as string ?? System.AppDomain.CurrentDomain.BaseDirectory;
+            string path = DataSource.Replace("|DataDirectory|", dataDirectory.TrimEnd('/', '\\') + "/").Replace('\\', Path.DirectorySeparatorChar);
             return "Data Source=" + path + ";Version=3;Journal Mode=WAL;Default Timeout=60";
         }
     }

@@ -9,6 +9,7 @@ using System.IO;
 
 namespace Ralmevex.Valronia.Biz.Common.Action
 {
+    using Enum = System.Enum;
     /// <summary>
     /// The class SchedulerRegister  Registe all Schedule before start VALRONIA.
     /// </summary> 
@@ -120,86 +121,86 @@ namespace Ralmevex.Valronia.Biz.Common.Action
                 switch (repeatUnit)
                 {
                     case RepeatUnit.Munite:
-                        _scheduleConfig.TimerBase = BaseTime.ExcuteNow;
+                        _scheduleConfig.TimerBase = BaseTime.Relative;
                         
                         if (_flag)
                         {
-                            _scheduleConfig.TimerType = TimeCategory.Daily;
+                            _scheduleConfig.TimerType = TimeCategory.Both;
                         }
                         else
                         {
-                            _scheduleConfig.TimerType = TimeCategory.Cyclical;
+                            _scheduleConfig.TimerType = TimeCategory.TimeSpan;
                         }
                         _scheduleConfig.ExecuteTime = new TimeSpan(0, 0, 0, 59, 500);
 
                         break;
                     case RepeatUnit.Hour:
-                        _scheduleConfig.TimerBase = BaseTime.ExcuteNow;
+                        _scheduleConfig.TimerBase = BaseTime.Relative;
                         if (_flag)
                         {
-                            _scheduleConfig.TimerType = TimeCategory.Daily;
+                            _scheduleConfig.TimerType = TimeCategory.Both;
                         }
                         else
                         {
-                            _scheduleConfig.TimerType = TimeCategory.Cyclical;
+                            _scheduleConfig.TimerType = TimeCategory.TimeSpan;
                         }
                         _scheduleConfig.ExecuteTime = new TimeSpan(0, 0, 59, 59, 500);
 
                         break;
                     case RepeatUnit.Day:
                         _scheduleConfig.IntervalType = "Day";
-                        _scheduleConfig.TimerBase = BaseTime.InNextInterval;
+                        _scheduleConfig.TimerBase = BaseTime.Absolute;
 
-                        _scheduleConfig.TimerType = TimeCategory.Cyclical;
+                        _scheduleConfig.TimerType = TimeCategory.TimeSpan;
 
                         _scheduleConfig.ExecuteTime = new TimeSpan(_repeatTime, _execHour, _execMinute, 0);
 
                         break;
                     case RepeatUnit.Week:
                         _scheduleConfig.IntervalType = "Day";
-                        _scheduleConfig.TimerBase = BaseTime.InNextInterval;
+                        _scheduleConfig.TimerBase = BaseTime.Absolute;
                         if (_flag)
                         {
-                            _scheduleConfig.TimerType = TimeCategory.Cyclical;
+                            _scheduleConfig.TimerType = TimeCategory.TimeSpan;
                         }
                         else
                         {
-                            _scheduleConfig.TimerType = TimeCategory.Cyclical;
+                            _scheduleConfig.TimerType = TimeCategory.TimeSpan;
                         }
                         _scheduleConfig.ExecuteTime = new TimeSpan(_repeatTime * 7, _execHour, _execMinute, 0);
                         _scheduleConfig.Interval = 7 * _repeatTime;
                         break;
                     case RepeatUnit.Month:
                         _scheduleConfig.IntervalType = "Month";
-                        _scheduleConfig.TimerBase = BaseTime.InNextInterval;
-                        _scheduleConfig.TimerType = TimeCategory.Cyclical;
+                        _scheduleConfig.TimerBase = BaseTime.Absolute;
+                        _scheduleConfig.TimerType = TimeCategory.TimeSpan;
                         _scheduleConfig.ExecuteTime = new TimeSpan(time.Day, _execHour, _execMinute, 0);
                         break;
                     case RepeatUnit.Custom:
-                        _scheduleConfig.TimerBase = BaseTime.ExcuteNow;
+                        _scheduleConfig.TimerBase = BaseTime.Relative;
                         //TimerType is a config of schedule,we setting a number to it
-                        _scheduleConfig.TimerType = TimeCategory.Cyclical;
+                        _scheduleConfig.TimerType = TimeCategory.TimeSpan;
                         //if the execute time on the actionObject is not a datetime ,we think it is a times.
                         _scheduleConfig.ExecuteTime = new TimeSpan(0, _execHour, _execMinute, 0);
                         break;
                     case RepeatUnit.CutoffDate:
-                        _scheduleConfig.TimerBase = BaseTime.InNextInterval;
-                        _scheduleConfig.TimerType = TimeCategory.CyclicalAbs;
+                        _scheduleConfig.TimerBase = BaseTime.Absolute;
+                        _scheduleConfig.TimerType = TimeCategory.DateTime;
 
                         _scheduleConfig.ExecuteTime = new TimeSpan(_cutoffDateTimePart, _execHour, _execMinute, 0);
                         break;
                     default:
                         _scheduleConfig.IntervalType = "Month";
-                        _scheduleConfig.TimerBase = BaseTime.InNextInterval;
-                        _scheduleConfig.TimerType = TimeCategory.Cyclical;
+                        _scheduleConfig.TimerBase = BaseTime.Absolute;
+                        _scheduleConfig.TimerType = TimeCategory.TimeSpan;
                         _scheduleConfig.ExecuteTime = new TimeSpan(time.Day, _execHour, _execMinute, 0);
                         break;
                 }
             }
             else
             {
-                _scheduleConfig.TimerBase = BaseTime.InNextInterval;
-                _scheduleConfig.TimerType = TimeCategory.CyclicalAbs;
+                _scheduleConfig.TimerBase = BaseTime.Absolute;
+                _scheduleConfig.TimerType = TimeCategory.DateTime;
                 //the execute time is an absolute time ,so we think it is a assign time
                 _scheduleConfig.ExecuteDate = new DateTime(time.Year, time.Month, time.Day, _execHour, _execMinute, 0);
                 if (_scheduleConfig.ExecuteDate < DateTime.Now)
@@ -209,7 +210,7 @@ namespace Ralmevex.Valronia.Biz.Common.Action
             }
 
             _scheduleConfig.Parallelism = false;
-            if (_scheduleConfig.TimerBase == BaseTime.ExcuteNow)
+            if (_scheduleConfig.TimerBase == BaseTime.Relative)
             {
                 _scheduleConfig.ExecuteDate = DateTime.Now;
                 _scheduleConfig.NextExecuteTime = Ralmevex.Valronia.Biz.Scheduler.TimerImpl.CreateFirstExecuteTime((Ralmevex.Valronia.Biz.Scheduler.DateTimeConfig)_scheduleConfig);

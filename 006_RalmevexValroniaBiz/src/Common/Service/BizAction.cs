@@ -5,7 +5,7 @@ namespace Ralmevex.Valronia.Biz.Common.Service
     /// <summary>
     /// IBizService 接口的抽象类
     /// </summary>
-    [Log]
+    [LogAttribute]
     public abstract class BizAction : System.ContextBoundObject
     {
     }

@@ -1,5 +1,4 @@
 using System;
-using Ralmevex.Valronia.Biz.Service.Action.System;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

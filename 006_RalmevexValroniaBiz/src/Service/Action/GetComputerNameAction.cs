@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using ComApi = Ralmevex.Valronia.Biz.Common.ComApi;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
+    using ComApi = Ralmevex.Valronia.Biz.Common.ComApi;
     /// <summary>
     /// 获取计算机名称
     /// </summary>

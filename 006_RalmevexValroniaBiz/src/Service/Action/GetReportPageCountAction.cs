@@ -7,6 +7,7 @@ using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Service.Action.ReportAction;
+using Ralmevex.Valronia.Biz.Aggregate;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {

@@ -29,7 +29,7 @@ namespace Ralmevex.Valronia.Biz.Service.ServiceLog
             if (!string.IsNullOrEmpty(method))
             {
                 string parameter = CovertParameterListToString(parameterList);
-                LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog(string.Format("{0} {1}", method, parameter), DebugLogLevel.Information);
+                LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog(string.Format("{0} {1}", method, parameter), DebugLogLevel.Info);
 
             }
         }
@@ -136,7 +136,7 @@ namespace Ralmevex.Valronia.Biz.Service.ServiceLog
         {
             if (!string.IsNullOrEmpty(method) && !string.IsNullOrEmpty(logMessage))
             {
-                LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog(string.Format("{0} {1}", method, logMessage), DebugLogLevel.Information);
+                LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog(string.Format("{0} {1}", method, logMessage), DebugLogLevel.Info);
             }
         }
 
@@ -150,7 +150,7 @@ namespace Ralmevex.Valronia.Biz.Service.ServiceLog
                 {
                     resultValue = CovertObjectToString(result);
                 }
-                LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog(string.Format("{0} {1}", method, "Method Result:" + resultValue), DebugLogLevel.Information);
+                LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog(string.Format("{0} {1}", method, "Method Result:" + resultValue), DebugLogLevel.Info);
             }
         }
     }

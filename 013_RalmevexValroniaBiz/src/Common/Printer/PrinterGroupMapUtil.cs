@@ -105,6 +105,16 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
             maps.Add(printerGroupMap);
         }
 
+        public void DeleteMap(int mapId)
+        {
+            // The map's printer points go with it, as SaveMap rewrites them with the map.
+            PrinterDataBaseAccesser.GetInstance().DeleteRecordList(PrinterMetaFixedTable.PrinterGroupMapRelationInfo.ToString(),
+                string.Format("{0} = {1}", PrinterMetaFixedColumn.GroupMapId, mapId));
+            PrinterDataBaseAccesser.GetInstance().DeleteRecordList(PrinterMetaFixedTable.PrinterGroupMap.ToString(),
+                string.Format("{0} = {1}", PrinterMetaFixedColumn.GroupMapId, mapId));
+            maps.RemoveAll(printerGroupMap => printerGroupMap.MapId == mapId);
+        }
+
         public PrinterGroupMap CreateMap(string mapName)
         {
             var mapId = PrinterDataBaseAccesser.GetInstance().AddNewMap(mapName);

@@ -87,7 +87,7 @@ namespace Ralmevex.Valronia.Biz.Common.User
         Administrator = AdminUser,
         ADMIN = AdminUser,
         Admin = AdminUser,
-        GroupAdmin = GeneralUser,
+        GroupAdmin = AdminUser,
         Normal = GeneralUser,
         GENERAL = GeneralUser,
         Guest = GuestUser,

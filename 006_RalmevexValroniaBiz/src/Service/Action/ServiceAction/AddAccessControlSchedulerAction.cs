@@ -38,7 +38,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             obj.IsAlive = bool.Parse(model.IsAliveAccessControl);
             obj.Repeat = RepeatUnit.Custom.ToString();
             obj.ActionType = "AccessControlScheduler";
-            obj.TimerBase = BaseTime.This.ToString();
+            obj.TimerBase = BaseTime.Relative.ToString();
             obj.Parallelism = true.ToString();
 	     
 

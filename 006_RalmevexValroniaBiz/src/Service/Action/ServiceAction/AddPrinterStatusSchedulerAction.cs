@@ -40,7 +40,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             obj.IsAlive = Boolean.Parse(model.IsAlivePrinterStatus);
             obj.Repeat = RepeatUnit.Custom.ToString();
             obj.ActionType = "PrinterStatusScheduler";
-            obj.TimerBase = BaseTime.This.ToString();
+            obj.TimerBase = BaseTime.Relative.ToString();
             // Parallelism is set, which marks this job as allowed to run in parallel.
             obj.Parallelism = true.ToString();
 

@@ -318,7 +318,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
                 userTableFormat.SetDataRelation(columnFormat1, columnTable1[0],
                                                 columnFormat2, columnTable2[0], string.Empty,
-                                                join ? JoinType.LeftJoin : JoinType.InnerJoin);
+                                                join ? JoinType.Left : JoinType.Inner);
             }
 
             dataStore.ReadDBRelationDataSet(userTableFormat, "RelationTable");

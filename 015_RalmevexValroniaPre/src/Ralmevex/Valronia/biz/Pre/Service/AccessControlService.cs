@@ -36,7 +36,7 @@ namespace Ralmevex.Valronia.biz.Pre.Service
         protected override void Init()
         {
             this.HostPre = new AccessControlServiceActionClient(GetBinding(), GetEndpointAddress());
-            KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint);
+            Ralmevex.Valronia.Biz.Common.Service.KnownTypesOperationBehavior.Apply(this.HostPre.Endpoint, 65536000);
             DataContractSerializerOperationBehavior d1;
             foreach(OperationDescription op in this.HostPre.Endpoint.Contract.Operations)
             {
