@@ -48,5 +48,27 @@ namespace Gaia.Tests
             var e = Assert.Throws<GaiaException>(() => editor.GetValue(""));
             Assert.Equal(GaiaError.Parameter, e.GetError());
         }
+
+        [Fact]
+        public void StartReportsFailureWhenAComponentCannotBeCreated()
+        {
+            const string key = "SystemMonitor.GaiaStartStopMeta.xml";
+            string original = File.ReadAllText(ConfigPath);
+            // The start reads the metadata path through the running monitor's editor.
+            ISystemEditor editor = SystemMonitorFactory.GetInstance().GetSystemMonitorComponent().GetSystemEditor();
+            string meta = editor.GetValue(key).GetSystemConfigValue();
+            try
+            {
+                editor.SetValue(key, Path.Combine("..", "tests", "data", "FailingStartStopMeta.xml"));
+                var controller = new SystemController();
+                controller.Initialize();
+                Assert.False(controller.IsInitialize);
+            }
+            finally
+            {
+                editor.SetValue(key, meta);
+                File.WriteAllText(ConfigPath, original);
+            }
+        }
     }
 }

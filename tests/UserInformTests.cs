@@ -40,10 +40,6 @@ namespace Gaia.Tests
         public void UsersGroupsAndAccountsPersistAcrossRestart()
         {
             IUserComponent component = Start();
-            Assert.Equal("admin", component.GetDefaultUser().GetUserName());
-            Assert.NotNull(component.GetUser("Guest", UserKind.Guest));
-            Assert.Equal(1, component.GetUser(LoginType.GaiaUserLogin, "admin").GetUserID());
-
             IUser alice = component.AddUser("alice", UserType.GeneralUser);
             alice.SetPropertys(new Dictionary<string, string> { { "email", "alice@127.0.0.1" }, { "description", "first" } });
             alice.Save();
@@ -98,25 +94,38 @@ namespace Gaia.Tests
         }
 
         [Fact]
-        public void MailAndErrorHandlersReachTheSmtpReceiver()
+        public void UsersAreFoundByIdNameLoginAndGroup()
         {
             IUserComponent component = Start();
-            IUser carol = component.AddUser("carol", UserType.GeneralUser);
-            carol.SetPropertys("email", "carol@127.0.0.1");
-            carol.Save();
-            var mails = new List<string>();
-            int port = SmtpReceiver(mails);
+            IUser admin = component.GetDefaultUser();
+            Assert.Equal("admin", admin.GetUserName());
+            Assert.Same(admin, component.GetUser(LoginType.GaiaUserLogin, "admin"));
+            Assert.Equal(UserKind.Guest, component.GetUser("Guest", UserKind.Guest).GetUserKind());
+            IUser frank = component.AddUser("frank", UserType.GeneralUser);
+            frank.AddLoginAccount(new GaiaAccount { AuthIdentity = "frank.login", AuthKey = "key" });
+            IUserGroup finders = component.AddGroup("finders");
+            finders.AddUser(frank);
 
-            InformComponent inform = InformFactory.GetInstance().GetComponent();
-            MailServer server = inform.GetMailManager().GetMailServer();
-            server.SmtpServer = "127.0.0.1";
-            server.SmtpPort = port.ToString();
-            server.DisplayName = "Gaia";
-            server.FromMailAddress = "gaia@127.0.0.1";
-            server.FileLimitedEnabled = true;
-            server.MaxFileSize = 1;
-            server.MaxFileNumber = 1;
-            server.Save();
+            Assert.Same(frank, component.GetUser(frank.GetUserID()));
+            Assert.Same(frank, component.GetUser("frank", UserKind.LocalUser));
+            Assert.Same(frank, component.GetUser(LoginType.GaiaAccount, "frank.login"));
+            Assert.Same(frank, component.GetGroup("finders").GetUser().Single());
+            Assert.Null(component.GetUser("frank", UserKind.ADUser));
+            finders.Delete();
+            frank.Delete();
+        }
+
+        [Fact]
+        public void TemplateMailAndTestMailReachTheSmtpReceiver()
+        {
+            var mails = new List<string>();
+            IUser carol;
+            InformComponent inform = MailServerOnLoopback(mails, out carol);
+            IUser dora = UserFactory.GetInstance().GetComponent().AddUser("dora", UserType.GeneralUser);
+            dora.SetPropertys("email", "dora@127.0.0.1");
+            dora.Save();
+            IUserGroup readers = UserFactory.GetInstance().GetComponent().AddGroup("readers");
+            readers.AddUser(dora);
             string small = Path.GetTempFileName();
             string big = Path.GetTempFileName();
             File.WriteAllText(small, "small");
@@ -126,20 +135,38 @@ namespace Gaia.Tests
             template.Properties["Message"] = "hello";
             IMail mail = template.CreateMail();
             mail.SetTo(carol);
+            mail.SetTo(readers);
             mail.SetMailFile(new List<string> { small, big });
             Assert.Equal(1, mail.Send());
-            Assert.Contains(mails, m => m.Contains("carol@127.0.0.1") && m.Contains(Path.GetFileName(small)) && !m.Contains(Path.GetFileName(big)));
+            Assert.Contains(mails, m => m.Contains("carol@127.0.0.1") && m.Contains("dora@127.0.0.1") && m.Contains(Path.GetFileName(small)) && !m.Contains(Path.GetFileName(big)));
 
-            inform.AddInformEntity(new InformEntity
+            IMail test = inform.GetMailManager().CreateTestMail();
+            test.SetMailTitle("test");
+            Assert.Equal(1, test.Send());
+            Assert.Contains(mails, m => m.Contains("tester@127.0.0.1"));
+            readers.Delete();
+            dora.Delete();
+            File.Delete(small);
+            File.Delete(big);
+        }
+
+        [Fact]
+        public void ErrorHandlersSendTheirMail()
+        {
+            var mails = new List<string>();
+            IUser carol;
+            InformComponent inform = MailServerOnLoopback(mails, out carol);
+            var entity = new InformEntity
             {
                 EntrtyId = Guid.NewGuid().ToString(), EntrtyType = "GaiaStatus", MailTemplate = "GaiaStatus", Protocol = "email",
                 Users = new List<int> { carol.GetUserID() }, Events = new List<string> { "database", "email", "iccard" }
-            });
-            int before = mails.Count;
+            };
+            inform.AddInformEntity(entity);
             new SendMailDbErrorEventHandler().Send("DB-0001", "write");
             inform.GetHandler().Send("INFORM-0001", "send");
             new SendMailAccessControlErrorEventHandler().Send("ACCESS-0001");
-            Assert.Equal(before + 3, mails.Count(m => m.Contains("carol@127.0.0.1")));
+            Assert.Equal(3, mails.Count(m => m.Contains("carol@127.0.0.1")));
+            inform.DeleteInformEntity(entity.EntrtyId);
         }
 
         [Fact]
@@ -186,6 +213,30 @@ namespace Gaia.Tests
             Dictionary<string, string> refused = manager.CreateErrorLogHttpRequest(csv).Send();
             Assert.Equal(DominoExcetion.NotFond.ToString(), refused["RESULTEXCEPTION"]);
             listener.Stop();
+        }
+
+        /// <summary>
+        /// The components, user carol with a mail address, and the mail server pointed at an SMTP receiver on 127.0.0.1
+        /// (attachments limited to 1 KB and one file; test mails to tester@127.0.0.1).
+        /// </summary>
+        private static InformComponent MailServerOnLoopback(List<string> mails, out IUser carol)
+        {
+            IUserComponent component = Start();
+            carol = component.GetUser("carol", UserKind.LocalUser) ?? component.AddUser("carol", UserType.GeneralUser);
+            carol.SetPropertys("email", "carol@127.0.0.1");
+            carol.Save();
+            InformComponent inform = InformFactory.GetInstance().GetComponent();
+            MailServer server = inform.GetMailManager().GetMailServer();
+            server.SmtpServer = "127.0.0.1";
+            server.SmtpPort = SmtpReceiver(mails).ToString();
+            server.DisplayName = "Gaia";
+            server.FromMailAddress = "gaia@127.0.0.1";
+            server.SmtpTestMailAddress = "tester@127.0.0.1";
+            server.FileLimitedEnabled = true;
+            server.MaxFileSize = 1;
+            server.MaxFileNumber = 1;
+            server.Save();
+            return inform;
         }
 
         private static int FreePort()

@@ -3493,7 +3493,10 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // calls on this instance.
             foreach (TargetPrinter targetPrinter in TargetPrinters)
             {
-                Result.AppendChild(document.ImportNode(targetPrinter.Result, true));
+                if (targetPrinter.Result != null)
+                {
+                    Result.AppendChild(document.ImportNode(targetPrinter.Result, true));
+                }
             }
             return Result;
         }

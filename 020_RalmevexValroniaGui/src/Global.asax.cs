@@ -27,10 +27,12 @@ namespace Ralmevex.Valronia.Gui
         public static void RegisterRoutes(RouteCollection routes)
         {
             routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+            routes.MapRoute("Top", string.Empty, new { controller = "Account", action = "Top" });
+            // The agent posts to /AgentData/.
             routes.MapRoute(
                 "Default",
                 "{controller}/{action}/{id}",
-                new { controller = "Account", action = "Top", id = UrlParameter.Optional });
+                new { controller = "Account", action = "Index", id = UrlParameter.Optional });
         }
 
         protected void Application_Start()
@@ -42,6 +44,12 @@ namespace Ralmevex.Valronia.Gui
         protected void Session_Start()
         {
             string language = GetDefaultLanguage();
+            // Biz opens its half of the session at a log-on try (Login); the GUI mirrors session values into it from
+            // the first page on, so a new session starts as the guest, as a failed log-on leaves it.
+            using (var login = new Services.User.LoginService())
+            {
+                login.ValidateUser("Guest", string.Empty);
+            }
             SessionContent.SetProperty("language", language);
             SessionContent.SetProperty("pageLang", language.Substring(LanguagePrefix.Length).ToLower());
         }

@@ -62,11 +62,14 @@ namespace GaiaServiceHost
             catch (Exception e)
             {
                 Console.Error.WriteLine(e);
+                Environment.ExitCode = 1;
                 return 1;
             }
             finally
             {
                 state.Delete();
+                // The service's own threads (timers, WCF, listeners) would keep the process alive.
+                Environment.Exit(Environment.ExitCode);
             }
         }
     }

@@ -396,7 +396,9 @@ namespace StandIns
                     state.BootTime = DateTime.Now;
                     return null;
                 case "checkpassword":
-                    bool right = Encoding.UTF8.GetString(data) == state.AdminPassword;
+                    // 0x01 0x01, the length, then the password in byte pairs (what 003 sends)
+                    bool right = data.Length > 3 && data[0] == 1 && data[1] == 1 && data[2] == data.Length - 3
+                        && PairDecode(data.Skip(3).ToArray()) == state.AdminPassword;
                     return Encoding.UTF8.GetBytes(line + "\r\n").Concat(right ? new byte[] { 1, 1 } : new byte[] { 0, 0 }).Concat(new byte[] { 12 }).ToArray();
                 case "getnampinlistcommand":
                     return PairReply(line, state.NamePins.Select(p => p.Key + "\t" + p.Value + "\r\n"));
@@ -436,8 +438,8 @@ namespace StandIns
         }
 
         /// <summary>
-        /// PIN and card-authentication lists: add (PASSED/FAILED), delete, list ("\tID" lines), attributes
-        /// ("NAME=VALUE" lines), set attributes ("A=B C=D" after the name), possible attributes.
+        /// PIN and card-authentication lists: add, delete and set attributes ("A=B C=D" after the name) answer
+        /// PASSED/FAILED; list ("\tID" lines), attributes ("NAME=VALUE" lines), possible attributes.
         /// </summary>
         private byte[] ListEntry(string verb, string kind, string what, string id, string rest, string line)
         {
@@ -467,8 +469,7 @@ namespace StandIns
                     entries[id] = entry;
                     return Reply(line, "PASSED");
                 case "delete":
-                    entries.Remove(id);
-                    return null;
+                    return Reply(line, entries.Remove(id) ? "PASSED" : "FAILED");
                 case "getall":
                     return Reply(line, entries.Keys.Select(k => "\t" + k));
                 case "get":
@@ -485,7 +486,7 @@ namespace StandIns
                             }
                         }
                     }
-                    return null;
+                    return Reply(line, entry != null ? "PASSED" : "FAILED");
             }
         }
 

@@ -117,6 +117,8 @@ namespace StandIns
         public string SysLocation = "loopback";
         public string SerialNumber = "SN0000000001";
         public byte[] Mac = { 0x00, 0x80, 0x87, 0x12, 0x34, 0x56 };
+        /// <summary>MAC of the wireless LAN interface (the maker's MAC object); discovery on the wired MAC tells the two apart.</summary>
+        public byte[] WirelessMac = { 0x00, 0x80, 0x87, 0x12, 0x34, 0x57 };
         public DateTime BootTime = DateTime.Now;
         public int RebootCount;
 
@@ -268,7 +270,7 @@ namespace StandIns
 
         public string Mib2Mac()
         {
-            return string.Join(":", Mac.Select(b => b.ToString("X2")));
+            return string.Join(":", WirelessMac.Select(b => b.ToString("X2")));
         }
     }
 }

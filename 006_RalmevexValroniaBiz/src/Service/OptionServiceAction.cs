@@ -927,7 +927,7 @@ namespace Ralmevex.Valronia.Biz.Service
 
             var action = new ImportAction(stream);
             action.Run();
-            return action.GetResult<bool>();
+            return !action.GetResult<Dictionary<string, string>>().ContainsKey("status");
         }
 
         /// <summary>

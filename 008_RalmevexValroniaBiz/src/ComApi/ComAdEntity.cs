@@ -58,7 +58,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 // Setting PageSize turns on paged results, so result sets larger than the server's
                 // per-query limit are returned in full. The base clause keeps the search to person
                 // user objects and leaves out computer accounts.
-                DirectorySearcher searcher = new DirectorySearcher { SearchRoot = entry, PageSize = 1000, Filter = string.Format(@"(&(&(objectClass=user)(objectCategory=person)(!objectClass=computer)){0})", filter), SearchScope = SearchScope.Subtree };
+                DirectorySearcher searcher = new DirectorySearcher { SearchRoot = entry, PageSize = 1000, Filter = string.Format(@"(&(&(objectClass=user)(objectCategory=person)(!(objectClass=computer))){0})", filter), SearchScope = SearchScope.Subtree };
                 try
                 {
                     SearchResultCollection userResults = searcher.FindAll();
@@ -124,7 +124,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     entry.AuthenticationType = AuthenticationTypes.None;
                     string filter = GetSearchFilter(conditions);
 
-                    DirectorySearcher searcher = new DirectorySearcher { SearchRoot = entry, PageSize = 1000, Filter = string.Format(@"(&(&(objectClass=user)(objectCategory=person)(!objectClass=computer)){0})", filter), SearchScope = SearchScope.Subtree };
+                    DirectorySearcher searcher = new DirectorySearcher { SearchRoot = entry, PageSize = 1000, Filter = string.Format(@"(&(&(objectClass=user)(objectCategory=person)(!(objectClass=computer))){0})", filter), SearchScope = SearchScope.Subtree };
                     searcher.SearchScope= SearchScope.Subtree;
                     List<ADUser> userSearchResults = new List<ADUser>();
                     SearchResultCollection userResults = searcher.FindAll();
@@ -224,7 +224,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
             string filter = GetSearchNamesFilter(userNames);
 
-            DirectorySearcher searcher = new DirectorySearcher { SearchRoot = entry,  PageSize = 1000, Filter = string.Format(@"(&(&(objectClass=user)(objectCategory=person)(!objectClass=computer)){0})", filter), SearchScope = SearchScope.Subtree };
+            DirectorySearcher searcher = new DirectorySearcher { SearchRoot = entry,  PageSize = 1000, Filter = string.Format(@"(&(&(objectClass=user)(objectCategory=person)(!(objectClass=computer))){0})", filter), SearchScope = SearchScope.Subtree };
             try
             {
                 SearchResultCollection userResults = searcher.FindAll();
@@ -275,7 +275,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
                 DirectorySearcher searcher = new DirectorySearcher(entry);
                 string filter = GetSearchFilter(conditions);
-                searcher.Filter = string.Format(@"(&(&(objectClass=group)(!objectClass=computer)){0})", filter);
+                searcher.Filter = string.Format(@"(&(&(objectClass=group)(!(objectClass=computer))){0})", filter);
                 searcher.SearchScope = SearchScope.Subtree;
                 try
                 {
@@ -330,7 +330,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
                 DirectorySearcher searcher = new DirectorySearcher(entry);
                 string filter = GetSearchFilter(conditions);
-                searcher.Filter = string.Format(@"(&(&(objectClass=group)(!objectClass=computer)){0})", filter);
+                searcher.Filter = string.Format(@"(&(&(objectClass=group)(!(objectClass=computer))){0})", filter);
                 searcher.SearchScope = SearchScope.Subtree;
                 try
                 {
@@ -423,7 +423,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
             DirectorySearcher searcher = new DirectorySearcher(entry);
             string filter = GetSearchNamesFilter(groupNames);
-            searcher.Filter = string.Format(@"(&(&(objectClass=group)(!objectClass=computer)){0})", filter);
+            searcher.Filter = string.Format(@"(&(&(objectClass=group)(!(objectClass=computer))){0})", filter);
             searcher.SearchScope = SearchScope.Subtree;
             try
             {
@@ -779,7 +779,15 @@ namespace Ralmevex.Valronia.Biz.ComApi
         private bool IsAccountLocked(DirectoryEntry oDe)
         {
             if (oDe == null) throw new ArgumentNullException("oDe");
-            return System.Convert.ToBoolean(oDe.InvokeGet("IsAccountLocked"));
+            try
+            {
+                return System.Convert.ToBoolean(oDe.InvokeGet("IsAccountLocked"));
+            }
+            catch (NotImplementedException)
+            {
+                // Mono's LDAP-only DirectoryEntry has no ADSI; lockoutTime is the attribute the lock is kept in.
+                return oDe.Properties.Contains("lockoutTime") && Convert.ToInt64(oDe.Properties["lockoutTime"].Value) > 0;
+            }
         }
 
         /// <summary>

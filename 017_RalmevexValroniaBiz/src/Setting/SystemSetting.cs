@@ -17,6 +17,7 @@ namespace Ralmevex.Valronia.Biz.Setting
     {
         private const string SYSTEMSETTING = "SystemSetting";
         private const string SETTINGKEYFIELD = "SettingKey";
+        private const string DEFAULTFILE = "xml\\SettingTablePath\\SystemSettingDefault.xml";
 
         private static volatile SystemSetting systemSetting;
         private static readonly object mainLock = new object();
@@ -49,7 +50,7 @@ namespace Ralmevex.Valronia.Biz.Setting
         }
 
         /// <summary>
-        /// SystemSettingテーブルを読み込む（SettingDataAccesserの初期化後に呼ぶ）
+        /// SystemSettingテーブルを読み込み、ないキーには既定値を登録する（SettingDataAccesserの初期化後に呼ぶ）
         /// </summary>
         public void Initializer()
         {
@@ -59,6 +60,18 @@ namespace Ralmevex.Valronia.Biz.Setting
             foreach (var row in dataAccesser.GetAll(SYSTEMSETTING))
             {
                 loaded[row.Key] = row.Value[valueField];
+            }
+            // 既定値（xml\SettingTablePath\SystemSettingDefault.xml）のうちDBにないキーを追加する
+            XmlDocument defaults = new XmlDocument();
+            defaults.Load(Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), DEFAULTFILE));
+            foreach (XmlElement element in defaults.DocumentElement.ChildNodes)
+            {
+                string key = element.GetAttribute("key");
+                if (!loaded.ContainsKey(key))
+                {
+                    dataAccesser.Insert(SYSTEMSETTING, key, new Dictionary<string, string> { { valueField, element.GetAttribute("value") } });
+                    loaded[key] = element.GetAttribute("value");
+                }
             }
             lock (systemLock)
             {

@@ -12,7 +12,7 @@ namespace GaiaWebServer
     /// The embedded web server (EWS) that serves the web GUI when UseEWS is true: an HttpListener on the port,
     /// whose requests run through ASP.NET in an application domain rooted at the web root.
     /// </summary>
-    public class Server
+    public class Server : MarshalByRefObject
     {
         private readonly int _port;
         private readonly string _virtualPath;
@@ -27,18 +27,50 @@ namespace GaiaWebServer
             _physicalPath = physicalPath.EndsWith(Path.DirectorySeparatorChar.ToString()) ? physicalPath : physicalPath + Path.DirectorySeparatorChar;
         }
 
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
         public void Start()
         {
+            // A request runs on a pool thread and waits there for its WCF calls, whose replies need pool threads too,
+            // while the service's WCF listeners hold many: let the pool start enough threads at once.
+            int workers, completionPorts;
+            ThreadPool.GetMinThreads(out workers, out completionPorts);
+            ThreadPool.SetMinThreads(Math.Max(workers, 128), Math.Max(completionPorts, 128));
             _host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), _virtualPath, _physicalPath);
-            _host.Start(_port, _virtualPath, _physicalPath);
+            _host.Start(_port, _virtualPath, _physicalPath, this);
+        }
+
+        /// <summary>
+        /// ASP.NET unloads the application domain when bin or a config file changes: serve on from a new one.
+        /// </summary>
+        public void Restart()
+        {
+            ThreadPool.QueueUserWorkItem(state =>
+            {
+                if (_host != null)
+                {
+                    Start();
+                }
+            });
         }
 
         public void Stop()
         {
-            if (_host != null)
+            Host host = _host;
+            _host = null;
+            if (host != null)
             {
-                _host.Stop();
-                _host = null;
+                try
+                {
+                    host.Stop();
+                }
+                catch (AppDomainUnloadedException)
+                {
+                    // ASP.NET already unloaded the application (a change in bin or Web.config), listener included.
+                }
             }
         }
     }
@@ -57,8 +89,18 @@ namespace GaiaWebServer
             return null;
         }
 
-        public void Start(int port, string virtualPath, string physicalPath)
+        public void Start(int port, string virtualPath, string physicalPath, Server server)
         {
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) =>
+            {
+                HttpListener listener = _listener;
+                _listener = null;
+                if (listener != null)
+                {
+                    listener.Close();
+                    server.Restart();
+                }
+            };
             _virtualPath = virtualPath;
             _physicalPath = physicalPath;
             _listener = new HttpListener();
@@ -69,10 +111,11 @@ namespace GaiaWebServer
 
         public void Stop()
         {
-            if (_listener != null)
+            HttpListener listener = _listener;
+            _listener = null;
+            if (listener != null)
             {
-                _listener.Close();
-                _listener = null;
+                listener.Close();
             }
             HttpRuntime.UnloadAppDomain();
         }

@@ -1,22 +1,40 @@
 // Stand-in for Microsoft Office Excel's object model (Microsoft.Office.Interop.Excel: Application,
 // Workbooks, Workbook, Worksheet, Range, Font, Interior, Borders), which needs Excel over COM.
-// Only the members that 004 ExcelFileFormaterImpl calls. The cells live in memory; Workbook.SaveAs
+// Only the members that 004 ExcelFileFormaterImpl calls, early- or late-bound (InvokeMember). 004's own
+// interfaces Range, Workbooks and _Workbook are implemented by RangeClass, WorkbooksClass and
+// WorkbookClass (Workbook : _Workbook as in Excel). The cells live in memory; Workbook.SaveAs
 // writes the sheet as XML Spreadsheet 2003 (SpreadsheetML) text, with merges, alignment, colours,
 // borders and column widths. The enums XlHAlign, XlVAlign, XlLineStyle, XlBorderWeight and
 // XlSaveAsAccessMode come from 004_Ralmevex/src/Microsoft/Office/Interop/Excel.
 namespace Microsoft.Office.Interop.Excel
 {
     using System;
+    using System.Collections;
     using System.Collections.Generic;
     using System.Drawing;
     using System.Globalization;
     using System.IO;
+    using System.Reflection;
+    using System.Runtime.CompilerServices;
     using System.Text;
     using System.Xml;
 
-    public class Application
+    /// <summary>
+    /// Range as Excel's indexed property for late-bound calls:
+    /// InvokeMember("Range", BindingFlags.GetProperty, null, excel, new object[] { cell1, cell2 }).
+    /// </summary>
+    public class ApplicationClass
     {
-        private readonly Workbooks workbooks = new Workbooks();
+        [IndexerName("Range")]
+        public RangeClass this[object Cell1, object Cell2]
+        {
+            get { return RangeIndexer.Span(Cell1, Cell2); }
+        }
+    }
+
+    public class Application : ApplicationClass
+    {
+        private readonly WorkbooksClass workbooks = new WorkbooksClass();
 
         public Workbooks Workbooks { get { return workbooks; } }
 
@@ -35,27 +53,34 @@ namespace Microsoft.Office.Interop.Excel
 
     public class RangeIndexer
     {
-        public Range this[object cell1, object cell2]
+        public RangeClass this[object Cell1, object Cell2]
         {
-            get
-            {
-                Range a = (Range)cell1;
-                Range b = (Range)cell2;
-                return new Range(a.Sheet, Math.Min(a.Row1, b.Row1), Math.Min(a.Col1, b.Col1),
-                    Math.Max(a.Row2, b.Row2), Math.Max(a.Col2, b.Col2));
-            }
+            get { return Span(Cell1, Cell2); }
+        }
+
+        internal static RangeClass Span(object cell1, object cell2)
+        {
+            RangeClass a = (RangeClass)cell1;
+            RangeClass b = (RangeClass)cell2;
+            return new RangeClass(a.Sheet, Math.Min(a.Row1, b.Row1), Math.Min(a.Col1, b.Col1),
+                Math.Max(a.Row2, b.Row2), Math.Max(a.Col2, b.Col2));
         }
     }
 
-    public class Workbooks
+    public class WorkbooksClass : Workbooks
     {
         private readonly List<Workbook> books = new List<Workbook>();
 
         public Workbook Add(object Template)
         {
-            Workbook book = new Workbook();
+            Workbook book = new WorkbookClass();
             books.Add(book);
             return book;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return books.GetEnumerator();
         }
 
         internal void Clear()
@@ -64,7 +89,11 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    public class Workbook
+    public interface Workbook : _Workbook
+    {
+    }
+
+    public class WorkbookClass : Workbook
     {
         private readonly Worksheet sheet = new Worksheet();
 
@@ -85,14 +114,14 @@ namespace Microsoft.Office.Interop.Excel
     public class Worksheet
     {
         internal readonly Dictionary<long, Cell> Cells_ = new Dictionary<long, Cell>();
-        internal readonly List<Range> Merges = new List<Range>();
+        internal readonly List<RangeClass> Merges = new List<RangeClass>();
         internal readonly Dictionary<int, double> Widths = new Dictionary<int, double>();
 
-        /// <summary>Cells[row, column], both 1-based.</summary>
-        public CellIndexer Cells { get { return new CellIndexer(this); } }
+        /// <summary>Cells[row, column], both 1-based: the range of every cell.</summary>
+        public RangeClass Cells { get { return new RangeClass(this, 1, 1, RangeClass.MaxRow, RangeClass.MaxCol); } }
 
         /// <summary>Columns[i] (or Columns[i, missing]): the whole column i.</summary>
-        public ColumnIndexer Columns { get { return new ColumnIndexer(this); } }
+        public RangeClass Columns { get { return new RangeClass(this, 1, 1, RangeClass.MaxRow, RangeClass.MaxCol, true); } }
 
         public RangeIndexer Range { get { return new RangeIndexer(); } }
 
@@ -161,7 +190,7 @@ namespace Microsoft.Office.Interop.Excel
                     w.WriteAttributeString("ss", "Index", ss, row.Key.ToString(CultureInfo.InvariantCulture));
                     foreach (Cell cell in row.Value.Values)
                     {
-                        Range merge = Merges.Find(m => m.Contains(cell.Row, cell.Col));
+                        RangeClass merge = Merges.Find(m => m.Contains(cell.Row, cell.Col));
                         if (merge != null && (merge.Row1 != cell.Row || merge.Col1 != cell.Col))
                         {
                             continue;
@@ -200,50 +229,6 @@ namespace Microsoft.Office.Interop.Excel
                 w.WriteEndDocument();
             }
             return stream.ToArray();
-        }
-    }
-
-    public class CellIndexer
-    {
-        private readonly Worksheet sheet;
-
-        internal CellIndexer(Worksheet sheet)
-        {
-            this.sheet = sheet;
-        }
-
-        public Range this[object row, object col]
-        {
-            get
-            {
-                int r = Convert.ToInt32(row);
-                int c = Convert.ToInt32(col);
-                return new Range(sheet, r, c, r, c);
-            }
-        }
-    }
-
-    public class ColumnIndexer
-    {
-        private readonly Worksheet sheet;
-
-        internal ColumnIndexer(Worksheet sheet)
-        {
-            this.sheet = sheet;
-        }
-
-        public Range this[object index]
-        {
-            get { return this[index, null]; }
-        }
-
-        public Range this[object index, object unused]
-        {
-            get
-            {
-                int c = Convert.ToInt32(index);
-                return new Range(sheet, 1, c, Range.MaxRow, c);
-            }
         }
     }
 
@@ -317,23 +302,62 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    public class Range
+    /// <summary>A rectangle of cells; implements 004's Range interface.</summary>
+    public class RangeClass : Range
     {
         internal const int MaxRow = 1048576;
+        internal const int MaxCol = 16384;
 
         internal readonly Worksheet Sheet;
         internal readonly int Row1;
         internal readonly int Col1;
         internal readonly int Row2;
         internal readonly int Col2;
+        private readonly bool columns;
 
-        internal Range(Worksheet sheet, int row1, int col1, int row2, int col2)
+        internal RangeClass(Worksheet sheet, int row1, int col1, int row2, int col2, bool columns = false)
         {
             Sheet = sheet;
             Row1 = row1;
             Col1 = col1;
             Row2 = row2;
             Col2 = col2;
+            this.columns = columns;
+        }
+
+        /// <summary>
+        /// [row, column], 1-based from the top-left cell; on Columns, [i] (column missing) is the
+        /// whole i-th column.
+        /// </summary>
+        public object this[object RowIndex, object ColumnIndex = null]
+        {
+            get
+            {
+                int r = Convert.ToInt32(RowIndex);
+                if (ColumnIndex == null || ColumnIndex is Missing)
+                {
+                    return columns ? new RangeClass(Sheet, Row1, Col1 + r - 1, Row2, Col1 + r - 1)
+                        : new RangeClass(Sheet, Row1 + (r - 1) / (Col2 - Col1 + 1), Col1 + (r - 1) % (Col2 - Col1 + 1),
+                            Row1 + (r - 1) / (Col2 - Col1 + 1), Col1 + (r - 1) % (Col2 - Col1 + 1));
+                }
+                int c = Convert.ToInt32(ColumnIndex);
+                return new RangeClass(Sheet, Row1 + r - 1, Col1 + c - 1, Row1 + r - 1, Col1 + c - 1);
+            }
+            set
+            {
+                ((RangeClass)this[RowIndex, ColumnIndex]).Value2 = value;
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            for (int r = Row1; r <= Row2; r++)
+            {
+                for (int c = Col1; c <= Col2; c++)
+                {
+                    yield return new RangeClass(Sheet, r, c, r, c);
+                }
+            }
         }
 
         internal bool Contains(int row, int col)
@@ -409,7 +433,7 @@ namespace Microsoft.Office.Interop.Excel
         public Font Font { get { return new Font(this); } }
 
         /// <summary>The whole columns the range covers.</summary>
-        public Range EntireColumn { get { return new Range(Sheet, 1, Col1, MaxRow, Col2); } }
+        public RangeClass EntireColumn { get { return new RangeClass(Sheet, 1, Col1, MaxRow, Col2); } }
 
         public void Merge()
         {
@@ -428,7 +452,7 @@ namespace Microsoft.Office.Interop.Excel
                 int longest = 0;
                 foreach (Cell cell in Sheet.Cells_.Values)
                 {
-                    Range merge = Sheet.Merges.Find(m => m.Contains(cell.Row, cell.Col));
+                    RangeClass merge = Sheet.Merges.Find(m => m.Contains(cell.Row, cell.Col));
                     if (cell.Col != c || cell.Row < Row1 || cell.Row > Row2 || cell.Value == null
                         || (merge != null && merge.Col2 > merge.Col1))
                     {
@@ -456,9 +480,9 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Interior
     {
-        private readonly Range range;
+        private readonly RangeClass range;
 
-        internal Interior(Range range)
+        internal Interior(RangeClass range)
         {
             this.range = range;
         }
@@ -471,9 +495,9 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Font
     {
-        private readonly Range range;
+        private readonly RangeClass range;
 
-        internal Font(Range range)
+        internal Font(RangeClass range)
         {
             this.range = range;
         }
@@ -486,9 +510,9 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Borders
     {
-        private readonly Range range;
+        private readonly RangeClass range;
 
-        internal Borders(Range range)
+        internal Borders(RangeClass range)
         {
             this.range = range;
         }

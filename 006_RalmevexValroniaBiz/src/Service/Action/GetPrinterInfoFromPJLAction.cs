@@ -66,11 +66,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         {
                             case "IsAcquireLogsOnlyMode":
                                 result[type] =
-                                    PrinterEx.GetAcquireLogsOnlyMode(printer).ToString();
+                                    PrinterEx.GetAcquireLogsOnlyMode(printer) == LogMode.ON ? "ON" : "OFF";
                                 break;
                             case "IsAcquireLogsMode":
                                 result[type] =
-                                    PrinterEx.GetAcquireLogsMode(printer).ToString();
+                                    PrinterEx.GetAcquireLogsMode(printer) == LogMode.ON ? "ON" : "OFF";
                                 break;
                             default:
                                 // Any type not handled here is reported as "OFF".

@@ -80,9 +80,11 @@ namespace Ralmevex.Valronia.Biz.Common.DatabaseAccess
         /// <returns>IBasicComponentProcess</returns>
         public new IBasicComponentProcess GetBasicComponent(string concreteName)
         {
+            // The component is released to SecondEnd and started again from there (a pause and continue of the
+            // service), so the one instance is handed out again.
             if (databaseAccessInstance != null)
             {
-                throw new GaiaException("事前条件が満たさない", GaiaError.FAIL_CREATE, GaiaLevel.FATAL);
+                return databaseAccessInstance;
             }
 
             if (String.IsNullOrEmpty(concreteName))

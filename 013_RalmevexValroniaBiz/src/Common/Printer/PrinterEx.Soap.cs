@@ -103,17 +103,29 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
             }
         }
 
+        /// <summary>
+        /// The printer's session. 003's TargetPrinter shares one operation counter between its PJL Connect and its
+        /// WSConnect, so a SOAP call can come while only the PJL session was opened: it logs in then, and the session
+        /// lasts until the next logout.
+        /// </summary>
         private static SoapSession GetSoapSession(IPrinter printer)
         {
             string ip = printer.GetBasicProperty("IP");
+            SoapSession session;
             lock (soapSessions)
             {
-                SoapSession session;
-                if (!soapSessions.TryGetValue(ip, out session))
+                if (soapSessions.TryGetValue(ip, out session))
                 {
-                    throw new InvalidOperationException("No Open-API session for printer " + ip + ": login first.");
+                    return session;
                 }
-                return session;
+            }
+            if (!login(printer))
+            {
+                throw new InvalidOperationException("The Open-API login of printer " + ip + " was refused.");
+            }
+            lock (soapSessions)
+            {
+                return soapSessions[ip];
             }
         }
 

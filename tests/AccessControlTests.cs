@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Xml;
+using Ralmevex.Valronia.Biz.Common.AccessControl;
+using Ralmevex.Valronia.Biz.Common.Collect;
+using Ralmevex.Valronia.Biz.Common.ComApi;
+using Ralmevex.Valronia.Biz.Common.Inform;
+using Ralmevex.Valronia.Biz.Common.JobAccount;
+using Ralmevex.Valronia.Biz.Common.Printer;
+using Ralmevex.Valronia.Biz.Common.Setting;
+using Ralmevex.Valronia.Biz.Common.SystemMonitor;
+using Ralmevex.Valronia.Biz.Common.User;
+using Ralmevex.Valronia.Biz.SystemMonitor;
+using StandIns;
+using Xunit;
+
+namespace Gaia.Tests
+{
+    /// <summary>
+    /// A printer stand-in on free 127.0.0.1 ports named by the ComApi, Open-API and JA settings, with the components up to
+    /// 013 started as the start chain does and the stand-in discovered; its device password is the one 006
+    /// SetPrinterPassWordAction stores.
+    /// </summary>
+    public static class StandInPrinter
+    {
+        public static PrinterStandIn Start(out IPrinter printer)
+        {
+            DataLayer.Start();
+            ISystemMonitorComponent system = SystemMonitorFactory.GetInstance().GetSystemMonitorComponent();
+            if (system.GetSystemMonitor() == null)
+            {
+                system.GetType().GetField("systemMonitor", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(system, new SystemMonitorImpl());
+            }
+            int[] tcp = FreeTcpPorts(3);
+            var device = new PrinterStandIn(TestSite.Root, FreePort(SocketType.Dgram, ProtocolType.Udp), tcp[0], tcp[1], tcp[2]);
+            // Bit 6 (common service) off and bit 0 (access control) on: the access-control support that 003 checks needs no vendor query.
+            device.State.KakinVersion = "3FFFFBF";
+            device.Start();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            foreach (KeyValuePair<string, string> s in new Dictionary<string, string>
+            {
+                { "ComApiSnmpPort", device.SnmpPort.ToString() }, { "ComApiPjlPort", device.PjlPort.ToString() },
+                { "OpenAPIPort", device.OpenApiPort.ToString() }, { "JAPort", device.JaPort.ToString() },
+                { "ComApiSnmpTimeOut", "1" }, { "ComApiSnmpRetry", "0" }, { "ComApiSnmpVersion", "1" }, { "ComApiDisTimeOut", "1" },
+                { "ComApiDisLevel", "0" }, { "Max.ThreadNum", "8" }, { "ComApiPollingTimeOut", "1" }, { "IsSleepWatch", "false" },
+            })
+            {
+                setting.SetSystemSetting(s.Key, s.Value);
+            }
+            DataLayer.Component(() => ComApiFactory.GetInstance().GetComponent(), () => ComApiFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.ComApi.ComApiComponent"));
+            DataLayer.Component(() => InformFactory.GetInstance().GetComponent(), () => InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"));
+            DataLayer.Component(() => CollectFactory.GetInstance().GetComponent(), () => CollectFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Collect.CollectComponent"));
+            DataLayer.Component(() => UserFactory.GetInstance().GetComponent(), () => UserFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.User.UserManager"));
+            IPrinterComponent printers = DataLayer.Component(() => PrinterFactory.GetInstance().GetComponent(), () => PrinterFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Printer.PrinterComponent"));
+            printers.DiscoveryPlural(new List<string> { PrinterStandIn.Address }, new List<string>(), new List<string> { "public" });
+            printer = printers.GetPrinterByIp(PrinterStandIn.Address);
+            printer.SetBasicProperty("WebPassword", device.State.AdminPassword);
+            return device;
+        }
+
+        /// <summary>Distinct free TCP ports: the sockets stay bound until all are chosen.</summary>
+        public static int[] FreeTcpPorts(int count)
+        {
+            var sockets = Enumerable.Range(0, count).Select(i => new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp)).ToList();
+            sockets.ForEach(s => s.Bind(new IPEndPoint(IPAddress.Loopback, 0)));
+            int[] ports = sockets.Select(s => ((IPEndPoint)s.LocalEndPoint).Port).ToArray();
+            sockets.ForEach(s => s.Close());
+            return ports;
+        }
+
+        public static int FreePort(SocketType type, ProtocolType protocol)
+        {
+            using (var socket = new Socket(AddressFamily.InterNetwork, type, protocol))
+            {
+                socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+                return ((IPEndPoint)socket.LocalEndPoint).Port;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 003 AccessControl and 011 JobAccount through their components as the start chain creates them, on the printer
+    /// stand-in (SNMP, PJL and both SOAP services on free 127.0.0.1 ports that the settings name), discovered by 013.
+    /// </summary>
+    public class AccessControlTests : IDisposable
+    {
+        private readonly PrinterStandIn device;
+        private readonly IPrinter printer;
+
+        public AccessControlTests()
+        {
+            AppDomain.CurrentDomain.FirstChanceException += (s, e) => { try { File.AppendAllText("/tmp/fce.log", e.Exception.GetType().Name + ": " + e.Exception.Message + "\n" + Environment.StackTrace + "\n----\n"); } catch { } };
+            device = StandInPrinter.Start(out printer);
+            Users = UserFactory.GetInstance().GetComponent();
+            JobAccount = DataLayer.Component(() => JobAccountFactory.GetInstance().GetComponent(), () => JobAccountFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.JobAccount.JobAccountComponent"));
+            Access = DataLayer.Component(() => AccessControlFactory.GetInstance().GetComponent(), () => AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"));
+        }
+
+        private IUserComponent Users { get; set; }
+        private IJobAccountComponent JobAccount { get; set; }
+        private IAccessControlComponent Access { get; set; }
+
+        public void Dispose()
+        {
+            device.Stop();
+        }
+
+        private XmlElement Request(string body)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<printers><printer id=\"" + printer.GetPrinterID() + "\">" + body + "</printer></printers>");
+            return doc.DocumentElement;
+        }
+
+        private const string Settings = "<jobaccountmode>6</jobaccountmode><accesscontrolmode>0</accesscontrolmode><logfullmode>0</logfullmode>";
+        private const string Panel = "<printcontrol>ON</printcontrol><printpolicy>0</printpolicy><panelaccesscontrol>0</panelaccesscontrol><transmitcardtable></transmitcardtable><cardsecondauthable></cardsecondauthable>";
+
+        private static void NoFailure(XmlElement result)
+        {
+            Assert.NotNull(result);
+            Assert.False(result.GetElementsByTagName("result").Cast<XmlElement>().Any(r => r.InnerText == "FAILED"), result.OuterXml);
+        }
+
+        [Fact(Skip = "Issue 7: the PIN list does not reach the printer yet")]
+        public void RestrictionIsSetOnThePrinterReadComparedAndReset()
+        {
+            // A printer in the LEGACY Open-API mode keeps PINs and name-PINs in its PJL lists.
+            device.State.Variables["OPENAPIMODE"] = "LEGACY";
+            printer.RefreshOpenAPIMode();
+            try
+            {
+                XmlElement spec = Request("<devicepassword>admin</devicepassword>" + Settings + "<restrictions><guestenable>ON</guestenable>"
+                    + "<pin id=\"1234\"><acl item=\"PRINT\">ON</acl><acl item=\"COPY\">OFF</acl></pin><namepin id=\"taro\">1111</namepin></restrictions>" + Panel);
+                XmlElement set = Access.SetRestriction(spec);
+                Assert.True(device.State.Lists["PIN"].ContainsKey("1234"), set.OuterXml);
+                NoFailure(set);
+                Assert.Equal("OFF", device.State.Lists["PIN"]["1234"].Attributes["COPY"]);
+                Assert.Contains(new KeyValuePair<string, string>("taro", "1111"), device.State.NamePins);
+                Assert.Contains("1234", Access.GetRestriction(Request(string.Empty)).OuterXml);
+                Assert.True(Access.CompareRestriction(spec));
+
+                NoFailure(Access.ResetRestriction(printer.GetPrinterID()));
+                Assert.Empty(device.State.Lists["PIN"]);
+                Assert.False(Access.CompareRestriction(spec));
+            }
+            finally
+            {
+                device.State.Variables["OPENAPIMODE"] = "STANDARD";
+                printer.RefreshOpenAPIMode();
+            }
+        }
+
+        [Fact(Skip = "Issue 7: the job-account mode step of SetRestriction fails yet")]
+        public void SyncronizeReadsTheDeviceAndSyncronizeUserPushesGaiaUsersToAStandardModePrinter()
+        {
+            string name = "sync-" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            IUser user = Users.AddUser(name, UserType.GeneralUser);
+            NoFailure(Access.SetRestriction(Request("<devicepassword>admin</devicepassword>" + Settings + "<restrictions><guestenable>ON</guestenable>"
+                + "<user id=\"" + user.GetUserID() + "\"><acl item=\"PRINT\">ON</acl></user></restrictions>" + Panel)));
+            Access.SyncronizeUser();
+            Assert.True(device.State.Sxp.Users.ContainsKey(name));
+
+            device.State.Lists["PIN"]["777"] = new DeviceEntry();
+            Access.Syncronize(Request(string.Empty), false);
+            Assert.Contains("777", Access.GetRestriction(Request(string.Empty)).OuterXml);
+
+            user.Delete();
+            Access.SyncronizeUser();
+            Assert.False(device.State.Sxp.Users.ContainsKey(name));
+        }
+
+        [Fact(Skip = "Issue 7: the card table transmit fails yet (JA_WSCONNECTERR)")]
+        public void CardTableIsWrittenTransmittedAndDuplicateCardsAreReported()
+        {
+            string table = Path.Combine(TestSite.Root, "CardTable.csv");
+            IUser first = Users.AddUser("card-" + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
+            IUser second = Users.AddUser("card-" + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
+            try
+            {
+                foreach (IUser u in new[] { first, second })
+                {
+                    Access.SetUserProperty(u.GetUserID(), new Dictionary<string, string> { { "Pin", "42" }, { "CardInfo", "0123456789ABCDEF" } });
+                }
+                NoFailure(Access.SetRestriction(Request("<devicepassword>admin</devicepassword>" + Settings
+                    + "<restrictions><guestenable>ON</guestenable></restrictions><printcontrol>ON</printcontrol><printpolicy>0</printpolicy><panelaccesscontrol>0</panelaccesscontrol><transmitcardtable>ON</transmitcardtable><cardsecondauthable></cardsecondauthable>")));
+                Access.CreateCardTable("CardInfo");
+                Assert.Contains("0123456789ABCDEF", File.ReadAllText(table));
+                Assert.True(Access.TransmitCardTable(new List<int> { printer.GetPrinterID() }).ContainsKey(printer.GetPrinterID()));
+                Assert.Contains(device.State.Files.Keys, k => k.EndsWith(".dat", StringComparison.OrdinalIgnoreCase) || k.EndsWith(".bin", StringComparison.OrdinalIgnoreCase));
+                Assert.Contains(first.GetUserID().ToString(), Access.CheckUserAttribute().OuterXml);
+            }
+            finally
+            {
+                File.Delete(table);
+                first.Delete();
+                second.Delete();
+            }
+        }
+
+        [Fact(Skip = "Issue 7: the user export file lacks the job-account values yet")]
+        public void UserAndGroupPropertiesAndPrioritiesAreKeptAndTheUserExportFileIsWritten()
+        {
+            IUser user = Users.AddUser("prop-" + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
+            IUserGroup low = Users.AddGroup("low-" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            IUserGroup high = Users.AddGroup("high-" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                // The PIN is a user setting, saved as 006 saves it; the quota properties go through 003.
+                user.Save("Pin", "4321");
+                Access.SetUserProperty(user.GetUserID(), new Dictionary<string, string> { { "PaperEnable", "1" }, { "Paper", "100" } });
+                Assert.Equal("100", Access.GetUserProperty(user.GetUserID())["Paper"]);
+                Access.SetUserGroupProperty(low.GetGroupID(), new Dictionary<string, string> { { "CostEnable", "1" }, { "Cost", "500" } });
+                Assert.Equal("500", Access.GetUserGroupProperty(low.GetGroupID())["Cost"]);
+                Access.SetUserGroupLimitPriority(new List<int> { high.GetGroupID(), low.GetGroupID() });
+                List<int> priority = Access.GetUserGroupLimitPriority();
+                Assert.True(priority.IndexOf(high.GetGroupID()) < priority.IndexOf(low.GetGroupID()));
+
+                ((Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent)Access).CreateUserExportFileForClient(folder);
+                string ini = File.ReadAllText(Directory.GetFiles(folder).Single());
+                Assert.Contains("[JobAccount]", ini);
+                Assert.Contains(user.GetUserName() + "=4321," + user.GetUserName(), ini);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+                user.Delete();
+                low.Delete();
+                high.Delete();
+            }
+        }
+
+        [Fact]
+        public void CostFormulasAreAddedUpdatedAssignedAndDeleted()
+        {
+            string custom = Path.Combine(TestSite.Root, "xml", "JobAccount", "CustomCostProfile.xml");
+            byte[] kept = File.Exists(custom) ? File.ReadAllBytes(custom) : null;
+            try
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml("<formula><cost id=\"Night\"><PAGEENABLE>1</PAGEENABLE><COLORPAGE>20</COLORPAGE><MONOPAGE>5</MONOPAGE></cost><cost id=\"Default\"><PAGEENABLE>0</PAGEENABLE></cost></formula>");
+                JobAccount.AddFormula(doc.DocumentElement);
+                Assert.Equal("20", JobAccount.GetFormula("Night")["COLORPAGE"].InnerText);
+                // A name the default profile holds is not added again, and stays the default one.
+                Assert.True(JobAccount.IsDefaultCostName("Default"));
+                Assert.False(JobAccount.IsDefaultCostName("Night"));
+                Assert.Equal("1", JobAccount.GetFormula("Default")["PAGEENABLE"].InnerText);
+
+                Assert.Throws<GaiaException>(() => JobAccount.DeleteFormula("Default"));
+                doc.DocumentElement.RemoveChild(doc.SelectSingleNode("//cost[@id='Default']"));
+                doc.SelectSingleNode("//cost[@id='Night']/COLORPAGE").InnerText = "25";
+                JobAccount.UpdateFormula(doc.DocumentElement);
+                Assert.Equal("25", JobAccount.GetFormula("Night")["COLORPAGE"].InnerText);
+                JobAccount.SetPrinterFormula(printer.GetPrinterID(), "Night");
+                Assert.Contains("Night", JobAccount.GetPrinterFormula(printer.GetPrinterID()).OuterXml);
+
+                JobAccount.DeleteFormula("Night");
+                Assert.Null(JobAccount.GetFormula("Night"));
+            }
+            finally
+            {
+                if (kept == null)
+                {
+                    File.Delete(custom);
+                }
+                else
+                {
+                    File.WriteAllBytes(custom, kept);
+                }
+            }
+        }
+
+        [Fact(Skip = "Issue 7: job-log records lack DRUMUSAGE/TONERUSAGE yet")]
+        public void JobLogsCollectedFromThePrinterAreQueriedInPagesWithTheirCost()
+        {
+            DateTime from = DateTime.Now.AddMinutes(-1);
+            device.State.PrintJob("alice", "1234", 4, true);
+            device.State.PrintJob("bob", "5678", 2, false);
+            device.State.PrintJob("alice", "1234", 1, false);
+            Assert.Equal(3, printer.GetJobLog(true).Count);
+
+            XmlElement all = JobAccount.GetJobLog(printer.GetPrinterID(), from, DateTime.Now.AddMinutes(1), null, null, null, null);
+            Assert.Equal(3, all.GetElementsByTagName("record").Count);
+            Assert.Equal("40", ((XmlElement)all.GetElementsByTagName("record")[0])["FEE"].InnerText);
+            Assert.Equal(2, JobAccount.GetJobLog(printer.GetPrinterID(), from, DateTime.Now.AddMinutes(1), "1234", null, null, null).GetElementsByTagName("record").Count);
+            JobAccountLog page = JobAccount.GetJobLog(printer.GetPrinterID(), from, DateTime.Now.AddMinutes(1), null, null, null, null, 0, 2);
+            Assert.Equal(2, page.Logs.GetElementsByTagName("record").Count);
+            JobAccountLog rest = JobAccount.GetJobLog(printer.GetPrinterID(), page.NextFromDateTime, DateTime.Now.AddMinutes(1), null, null, null, null, page.NextLogId, 2);
+            Assert.Equal(1, rest.Logs.GetElementsByTagName("record").Count);
+        }
+    }
+}

@@ -1,0 +1,124 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.ServiceProcess;
+using Ralmevex.Valronia.Biz.Common.WinService;
+using Xunit;
+
+namespace Gaia.Tests
+{
+    /// <summary>
+    /// The service as the service manager runs it: 023's ServiceManager starts valroNiaService.exe through the
+    /// service host stand-in, whose OnStart runs the whole component chain, the 14 WCF services and the web GUI.
+    /// </summary>
+    public class StartTests
+    {
+        private const string ServiceName = "valroNiaService";
+
+        /// <summary>The service moves to the next free port when its configured one is taken, and writes it back.</summary>
+        private static string Wsdl
+        {
+            get
+            {
+                var config = new System.Xml.XmlDocument();
+                config.Load(Path.Combine(TestSite.Root, "xml", "BizServerXML", "Configuration.xml"));
+                string port = config.SelectSingleNode("//*[@key='Port']/@value").Value;
+                return "http://127.0.0.1:" + port + "/GaiaService/SessionService?wsdl";
+            }
+        }
+        private const string Gui = "http://127.0.0.1:8080/";
+
+        private static int Status(string url)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(url);
+            request.Timeout = 60000;
+            try
+            {
+                using (var response = (HttpWebResponse)request.GetResponse())
+                {
+                    return (int)response.StatusCode;
+                }
+            }
+            catch (WebException e)
+            {
+                return e.Response == null ? 0 : (int)((HttpWebResponse)e.Response).StatusCode;
+            }
+        }
+
+        [Fact]
+        public void ServiceStartsServesPausesContinuesAndStops()
+        {
+            Assert.NotNull(TestSite.Root);
+            Assert.True(ServiceManager.IsServiceExisted(ServiceName));
+            ServiceManager.StartService(ServiceName);
+            try
+            {
+                Assert.Equal(ServiceControllerStatus.Running, ServiceManager.GetSvcStatus(ServiceName));
+                Assert.Equal(200, Status(Wsdl));
+                Assert.NotEqual(0, Status(Gui));
+                string startLog = File.ReadAllText(Path.Combine(TestSite.Root, "Log", "StartLog", "StartLog.txt"));
+                Assert.EndsWith("初期化処理成功", startLog.TrimEnd());
+
+                // Pause releases every component (the WCF services close), continue initializes them again.
+                Assert.Equal(ServiceControllerStatus.Running, ServiceManager.RestartGaiaService(ServiceName));
+                Assert.Equal(ServiceControllerStatus.Running, ServiceManager.GetSvcStatus(ServiceName));
+                Assert.Equal(200, Status(Wsdl));
+            }
+            finally
+            {
+                ServiceManager.StopService(ServiceName, "null");
+            }
+            Assert.Equal(ServiceControllerStatus.Stopped, ServiceManager.GetSvcStatus(ServiceName));
+            Assert.Equal(0, Status(Gui));
+        }
+
+        private static int Controller(params string[] args)
+        {
+            var info = new ProcessStartInfo("mono", "ServiceController.exe " + string.Join(" ", args))
+            {
+                UseShellExecute = false,
+                WorkingDirectory = Path.Combine(TestSite.Root, "bin")
+            };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process process = Process.Start(info))
+            {
+                process.WaitForExit();
+                return process.ExitCode;
+            }
+        }
+
+        [Fact]
+        public void ControllerCommandsWorkThroughTheServiceManager()
+        {
+            string config = Path.Combine(TestSite.Root, "bin", "valroNiaService.exe.config");
+            string original = File.ReadAllText(config);
+            string url = Path.Combine(TestSite.Root, "valroNia.url");
+            try
+            {
+                Assert.Equal(0, Controller("updateconfig"));
+                Assert.Contains("SSCE:Max Database Size=3584", File.ReadAllText(config));
+
+                // change: stop, convert the database, start the service again through sc, write the GUI shortcut.
+                File.Delete(url);
+                Assert.Equal(0, Controller("change"));
+                Assert.Equal("[InternetShortcut]\r\nURL=http://localhost:8080", File.ReadAllText(url));
+                for (int i = 0; i < 180 && ServiceManager.GetSvcStatus(ServiceName) != ServiceControllerStatus.Running; i++)
+                {
+                    System.Threading.Thread.Sleep(1000);
+                }
+                Assert.Equal(200, Status(Wsdl));
+                Assert.Equal(0, Controller("stop"));
+                Assert.Equal(ServiceControllerStatus.Stopped, ServiceManager.GetSvcStatus(ServiceName));
+
+                Assert.Equal(0, Controller("nosuchcommand"));
+                Assert.NotEqual(0, Controller());
+            }
+            finally
+            {
+                ServiceManager.StopService(ServiceName, "null");
+                File.WriteAllText(config, original);
+            }
+        }
+    }
+}
