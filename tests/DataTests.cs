@@ -381,7 +381,7 @@ namespace Gaia.Tests
             Assert.Contains(sessions.GetSession(), x => x.GetSessionID() == "data-test");
             sessions.DestroySession("data-test");
             Assert.True(destroyed);
-            Assert.Null(sessions.GetSession("data-test"));
+            Assert.Null(sessions.GetSession("data-test").GetProperty("Lang"));
         }
 
         private class AuthenticateObserver : IAuthenticateObserver

@@ -70,7 +70,14 @@ namespace Gaia.Tests
                 ServiceManager.StopService(ServiceName, "null");
             }
             Assert.Equal(ServiceControllerStatus.Stopped, ServiceManager.GetSvcStatus(ServiceName));
-            Assert.Equal(0, Status(Gui));
+            // The host reports Stopped just before its process ends.
+            int gui = Status(Gui);
+            for (int i = 0; i < 30 && gui != 0; i++)
+            {
+                System.Threading.Thread.Sleep(1000);
+                gui = Status(Gui);
+            }
+            Assert.Equal(0, gui);
         }
 
         private static int Controller(params string[] args)

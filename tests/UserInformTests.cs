@@ -55,22 +55,7 @@ namespace Gaia.Tests
             ISetting setting = SettingFactory.GetInstance().GetComponent();
             setting.SetSystemSetting("User.Limited.Number", (component.GetUser().Count + 1).ToString());
 
-            DataLayer.Check(((IComponentProcess)component).Release);
-            // The release reports before it clears the factory, so creating again may have to wait for it.
-            IComponentProcess users = null;
-            for (int i = 0; users == null && i < 100; i++)
-            {
-                try
-                {
-                    users = UserFactory.GetInstance().GetComponent(UserManagerClass);
-                }
-                catch (GaiaException)
-                {
-                    Thread.Sleep(50);
-                }
-            }
-            DataLayer.Check(users.Initialize);
-            component = UserFactory.GetInstance().GetComponent();
+            component = Restart(component);
 
             IUser reloaded = component.GetUser(LoginType.GaiaAccount, "alice");
             Assert.Equal(alice.GetUserID(), reloaded.GetUserID());
@@ -91,6 +76,28 @@ namespace Gaia.Tests
             dave.Delete();
             component.DeleteUserChangeEventHandler(UserChangeEventType.UserAdd);
             setting.SetSystemSetting("User.Limited.Number", string.Empty);
+            // The component reads the limit when it starts: start it again so the other tests see none.
+            Restart(component);
+        }
+
+        private static IUserComponent Restart(IUserComponent component)
+        {
+            DataLayer.Check(((IComponentProcess)component).Release);
+            // The release reports before it clears the factory, so creating again may have to wait for it.
+            IComponentProcess users = null;
+            for (int i = 0; users == null && i < 100; i++)
+            {
+                try
+                {
+                    users = UserFactory.GetInstance().GetComponent(UserManagerClass);
+                }
+                catch (GaiaException)
+                {
+                    Thread.Sleep(50);
+                }
+            }
+            DataLayer.Check(users.Initialize);
+            return UserFactory.GetInstance().GetComponent();
         }
 
         [Fact]

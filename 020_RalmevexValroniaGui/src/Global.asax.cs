@@ -44,12 +44,6 @@ namespace Ralmevex.Valronia.Gui
         protected void Session_Start()
         {
             string language = GetDefaultLanguage();
-            // Biz opens its half of the session at a log-on try (Login); the GUI mirrors session values into it from
-            // the first page on, so a new session starts as the guest, as a failed log-on leaves it.
-            using (var login = new Services.User.LoginService())
-            {
-                login.ValidateUser("Guest", string.Empty);
-            }
             SessionContent.SetProperty("language", language);
             SessionContent.SetProperty("pageLang", language.Substring(LanguagePrefix.Length).ToLower());
         }

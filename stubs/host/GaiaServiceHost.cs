@@ -89,7 +89,9 @@ namespace GaiaServiceHost
 
         public void Write(ServiceControllerStatus status)
         {
-            File.WriteAllText(StatePath, status.ToString());
+            // Renamed into place, so a reader never sees the file half written.
+            File.WriteAllText(StatePath + ".new", status.ToString());
+            Syscall.rename(StatePath + ".new", StatePath);
         }
 
         public void Delete()

@@ -469,6 +469,12 @@ namespace StandIns
                     entries[id] = entry;
                     return Reply(line, "PASSED");
                 case "delete":
+                    // The list's all-entries name (PIN 0, AllLoginNames, AllApplications, AllUrls, AllHostNames) empties it.
+                    if (entry == null && (listName == "PIN" ? id == "0" : id.StartsWith("All", StringComparison.Ordinal)))
+                    {
+                        entries.Clear();
+                        return Reply(line, "PASSED");
+                    }
                     return Reply(line, entries.Remove(id) ? "PASSED" : "FAILED");
                 case "getall":
                     return Reply(line, entries.Keys.Select(k => "\t" + k));
@@ -509,7 +515,8 @@ namespace StandIns
                 {
                     lines.Add(logStart);
                 }
-                lines.AddRange(job.Select(f => f.Key + "=" + f.Value));
+                // A table field (rows of tab-separated cells) goes out as "NAME [lines]", its title row and its rows.
+                lines.AddRange(job.Select(f => f.Value.Contains("\t") ? f.Key + " [" + f.Value.Split('\n').Length + "]\r\n" + f.Value.Replace("\n", "\r\n") : f.Key + "=" + f.Value));
                 lines.Add(logEnd);
             }
             if (all.Count > page.Count)

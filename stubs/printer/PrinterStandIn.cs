@@ -238,6 +238,12 @@ namespace StandIns
                 job["COPIES"] = "1";
                 job["HOSTNAME"] = hostName;
                 job["PRINTTIME"] = ((long)(DateTime.Now - new DateTime(2000, 1, 1)).TotalSeconds).ToString();
+                job["NUMPAGE"] = pages.ToString();
+                job["NUMPAPER"] = (duplex ? (pages + 1) / 2 : pages).ToString();
+                job["PAGEDETAIL"] = "KEY\tNUMPAPER\tCOLORNUMPAGE\tMONONUMPAGE\n" + paperSize + "\tPLAIN\tNORMAL\t" + job["DUPLEX"] + "\t" + job["NUMPAPER"] + "\t" + (color ? pages : 0) + "\t" + (color ? 0 : pages);
+                string[] colours = color ? new[] { "BLACK", "CYAN", "MAGENTA", "YELLOW" } : new[] { "BLACK" };
+                job["TONERUSAGE"] = "KEY\tUSAGE\n" + string.Join("\n", colours.Select(c => c + "\t" + ((pages + 9) / 10)));
+                job["DRUMUSAGE"] = "KEY\tUSAGE\n" + string.Join("\n", colours.Select(c => c + "\t" + pages));
                 Jobs.Add(job);
             }
         }

@@ -475,7 +475,8 @@ namespace StandIns
             List<RoleInfoType> page = null;
             ErrorReasonType? error = Check(request.sessionId, () =>
             {
-                page = Page(s.Roles.Keys.Select(RoleInfo).ToList(), request.fromIndex, request.count, out info);
+                // The guest and print-service roles are only given by name (getRoleInfo), not in the list.
+                page = Page(s.Roles.Keys.Except(new[] { ".GuestRole", ".NetPrintRole", ".CloudPrintRole" }).Select(RoleInfo).ToList(), request.fromIndex, request.count, out info);
                 return null;
             });
             return new getRoleInfoListResponse(error == null, error, info, page == null ? null : page.ToArray());

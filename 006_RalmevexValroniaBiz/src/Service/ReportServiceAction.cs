@@ -299,7 +299,7 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionID">The session ID.</param>
         [OperationContract(Name = "GetTonerLimit")]
         [DoLog]
-        private Dictionary<string, string> GetTonerLimit(int printerid, string sessionID)
+        public Dictionary<string, string> GetTonerLimit(int printerid, string sessionID)
         {
             Action.GetTonerLimitAction getTonerLimitAction = new Action.GetTonerLimitAction(printerid);
             getTonerLimitAction.Run();

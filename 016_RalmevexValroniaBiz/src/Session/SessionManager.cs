@@ -45,14 +45,21 @@ namespace Ralmevex.Valronia.Biz.Session
 		}
 
 		/// <summary>
-		/// セッションを取得する（ないならnull）
+		/// セッションを取得する（ないなら作成する）
 		/// </summary>
 		public ISession GetSession(string sessionID)
 		{
 			lock(sessions)
 			{
+				// The GUI keeps values in its session before log-on and after log-off too, and every caller uses
+				// the session it gets: an unknown ID gets a new session.
 				Session session;
-				return sessions.TryGetValue(sessionID, out session) ? session : null;
+				if (!sessions.TryGetValue(sessionID, out session))
+				{
+					session = new Session(sessionID);
+					sessions[sessionID] = session;
+				}
+				return session;
 			}
 		}
 

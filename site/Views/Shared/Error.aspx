@@ -15,6 +15,6 @@
   <% if (info != null) { %>
   <p><%: info.ControllerName %>/<%: info.ActionName %></p>
   <% } %>
-  <p><a href="/Account/Top">Top</a></p><pre id="dbg"><%: error == null ? "" : error.ToString() %></pre>
+  <p><a href="/Account/Top">Top</a></p>
 </body>
 </html>

@@ -333,29 +333,31 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
             return Call(printer, s => printer.GetAccessController().GetCapmLoginNameMaxCount(s, printer), () => printer.GetAccessController().GetCapmLoginNameMaxCount(printer));
         }
 
+        // The whole-list readers take the per-entry overloads: the sender overloads send one batch even for an empty
+        // list, and a device leaves an empty batch unanswered.
         public static List<Pin> GetPin(this IPrinter printer)
         {
-            return Call(printer, s => printer.GetAccessController().GetPin(s, printer), () => printer.GetAccessController().GetPin(printer));
+            return printer.GetAccessController().GetPin(printer);
         }
 
         public static List<CapmApplication> GetCapmApplication(this IPrinter printer)
         {
-            return Call(printer, s => printer.GetAccessController().GetCapmApplication(s, printer), () => printer.GetAccessController().GetCapmApplication(printer));
+            return printer.GetAccessController().GetCapmApplication(printer);
         }
 
         public static List<CapmDocument> GetCapmDocument(this IPrinter printer)
         {
-            return Call(printer, s => printer.GetAccessController().GetCapmDocument(s, printer), () => printer.GetAccessController().GetCapmDocument(printer));
+            return printer.GetAccessController().GetCapmDocument(printer);
         }
 
         public static List<CapmHostName> GetCapmHostName(this IPrinter printer)
         {
-            return Call(printer, s => printer.GetAccessController().GetCapmHostName(s, printer), () => printer.GetAccessController().GetCapmHostName(printer));
+            return printer.GetAccessController().GetCapmHostName(printer);
         }
 
         public static List<CapmLoginName> GetCapmLoginName(this IPrinter printer)
         {
-            return Call(printer, s => printer.GetAccessController().GetCapmLoginName(s, printer), () => printer.GetAccessController().GetCapmLoginName(printer));
+            return printer.GetAccessController().GetCapmLoginName(printer);
         }
 
         public static List<Attribute> GetAllPinPossibleValues(this IPrinter printer)

@@ -1,0 +1,315 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using Ralmevex.Valronia.Biz.Common.AccessControl;
+using Ralmevex.Valronia.Biz.Common.Aggregate;
+using Ralmevex.Valronia.Biz.Common.Authentication;
+using Ralmevex.Valronia.Biz.Common.Collect;
+using Ralmevex.Valronia.Biz.Common.ComApi;
+using Ralmevex.Valronia.Biz.Common.Inform;
+using Ralmevex.Valronia.Biz.Common.JobAccount;
+using Ralmevex.Valronia.Biz.Common.Printer;
+using Ralmevex.Valronia.Biz.Common.Scheduler;
+using Ralmevex.Valronia.Biz.Common.Service;
+using Ralmevex.Valronia.Biz.Common.Session;
+using Ralmevex.Valronia.Biz.Common.SystemMonitor;
+using Ralmevex.Valronia.Biz.Common.User;
+using Ralmevex.Valronia.Biz.Service;
+using Xunit;
+
+namespace Gaia.Tests
+{
+    /// <summary>
+    /// The web GUI (020) as a browser reaches it: HTTP with cookies to the embedded web server (024 GaiaWebServer.Server
+    /// on site/), whose controllers call 015's WCF clients, which reach the 14 Biz services of 006 started in this
+    /// process by the service component, on the components of the start chain.
+    /// </summary>
+    public class WebTests
+    {
+        private static readonly object startLock = new object();
+        private static string site;
+        private static readonly Dictionary<string, byte[]> portFiles = new Dictionary<string, byte[]>();
+
+        /// <summary>The base address of the GUI, started once: components in start order, Biz services, web server.</summary>
+        private static string Site()
+        {
+            lock (startLock)
+            {
+                if (site != null)
+                {
+                    return site;
+                }
+                DataLayer.Start();
+                // The scheduler's second step runs after the components, as in the start metadata.
+                IBasicComponentProcess scheduler = null;
+                try
+                {
+                    SchedulerFactory.GetInstance().GetComponent();
+                }
+                catch (GaiaException)
+                {
+                    scheduler = SchedulerFactory.GetInstance().GetBasicComponent("Ralmevex.Valronia.Biz.Scheduler.SchedulerImpl");
+                    DataLayer.Check(scheduler.FirstInitialize);
+                }
+                DataLayer.Component(() => ComApiFactory.GetInstance().GetComponent(), () => ComApiFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.ComApi.ComApiComponent"));
+                DataLayer.Component(() => InformFactory.GetInstance().GetComponent(), () => InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"));
+                DataLayer.Component(() => CollectFactory.GetInstance().GetComponent(), () => CollectFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Collect.CollectComponent"));
+                DataLayer.Component(() => UserFactory.GetInstance().GetComponent(), () => UserFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.User.UserManager"));
+                DataLayer.Component(() => PrinterFactory.GetInstance().GetComponent(), () => PrinterFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Printer.PrinterComponent"));
+                DataLayer.Component(() => JobAccountFactory.GetInstance().GetComponent(), () => JobAccountFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.JobAccount.JobAccountComponent"));
+                DataLayer.Component(() => SessionFactory.GetInstance().GetComponent(), () => SessionFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Session.SessionComponent"));
+                DataLayer.Component(() => AuthenticationFactory.GetInstance().GetComponent(), () => AuthenticationFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Authentication.AuthenticationComponent"));
+                DataLayer.Component(() => AccessControlFactory.GetInstance().GetComponent(), () => AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"));
+                DataLayer.Component(() => AggregateFactory.GetInstance().GetComponent(), () => AggregateFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Aggregate.AggregateComponent"));
+                if (scheduler != null)
+                {
+                    DataLayer.Check(scheduler.SecondInitialize);
+                }
+                // The service component's factory hands out a new one on every first call: start it unless the services
+                // already run in this process, on a free port written into both port files (put back below).
+                if (typeof(BizSerivceManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) == null)
+                {
+                    int bizPort = FreePort();
+                    foreach (string file in new[] { Path.Combine(TestSite.Root, "xml", "BizServerXML", "Configuration.xml"), Path.Combine(TestSite.Root, "xml", "PreServerXML", "Configuration.xml") })
+                    {
+                        portFiles.Add(file, File.ReadAllBytes(file));
+                        File.WriteAllText(file, Regex.Replace(Regex.Replace(File.ReadAllText(file), "(key=\"Port\" value=\")\\d+", "${1}" + bizPort), "(127\\.0\\.0\\.1:)\\d+", "${1}" + bizPort));
+                    }
+                    DataLayer.Check(((IComponentProcess)ServiceFactory.GetInstance().GetComponent()).Initialize);
+                }
+                int port = FreePort();
+                Type server = Assembly.LoadFrom(Path.Combine(TestSite.Root, "bin", "valroNiaService.exe")).GetType("GaiaWebServer.Server");
+                server.GetMethod("Start").Invoke(Activator.CreateInstance(server, port, "/", TestSite.Root), null);
+                site = "http://127.0.0.1:" + port + "/";
+                // The GUI reads the port file at its first session.
+                try
+                {
+                    new Browser().Get("Account/Top");
+                }
+                finally
+                {
+                    foreach (var file in portFiles)
+                    {
+                        File.WriteAllBytes(file.Key, file.Value);
+                    }
+                }
+                return site;
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>A browser: one cookie jar, redirects followed.</summary>
+        private class Browser
+        {
+            private readonly CookieContainer cookies = new CookieContainer();
+
+            public HttpStatusCode Status;
+            public Uri Address;
+
+            public string Get(string path)
+            {
+                return Send("GET", path, null);
+            }
+
+            public string Post(string path, NameValueCollection form)
+            {
+                var body = new StringBuilder();
+                foreach (string key in form)
+                {
+                    body.Append(body.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(key)).Append('=').Append(Uri.EscapeDataString(form[key]));
+                }
+                return Send("POST", path, body.ToString());
+            }
+
+            private string Send(string method, string path, string body)
+            {
+                var request = (HttpWebRequest)WebRequest.Create(Site() + path.TrimStart('/'));
+                request.Method = method;
+                request.CookieContainer = cookies;
+                request.Timeout = 60000;
+                if (body != null)
+                {
+                    request.ContentType = "application/x-www-form-urlencoded";
+                    byte[] data = Encoding.UTF8.GetBytes(body);
+                    using (Stream stream = request.GetRequestStream())
+                    {
+                        stream.Write(data, 0, data.Length);
+                    }
+                }
+                HttpWebResponse response;
+                try
+                {
+                    response = (HttpWebResponse)request.GetResponse();
+                }
+                catch (WebException e)
+                {
+                    response = (HttpWebResponse)e.Response;
+                    if (response == null)
+                    {
+                        throw;
+                    }
+                }
+                using (response)
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                {
+                    Status = response.StatusCode;
+                    Address = response.ResponseUri;
+                    return reader.ReadToEnd();
+                }
+            }
+        }
+
+        private static NameValueCollection Form(params string[] pairs)
+        {
+            var form = new NameValueCollection();
+            for (int i = 0; i < pairs.Length; i += 2)
+            {
+                form.Add(pairs[i], pairs[i + 1]);
+            }
+            return form;
+        }
+
+        private static string Text(string page, string id)
+        {
+            return Regex.Match(page, "id=\"" + id + "\">([^<]*)<").Groups[1].Value;
+        }
+
+        [Fact]
+        public void LogOnWithRightAndWrongPasswordAndLogOff()
+        {
+            var browser = new Browser();
+            Assert.Contains("Not logged on", browser.Get("Account/Top"));
+            browser.Get("Account/Index");
+            Assert.Equal(HttpStatusCode.OK, browser.Status);
+
+            string page = browser.Post("Account/Index", Form("UserName", "admin", "Password", "admin"));
+            Assert.Equal("True", Text(page, "logOnFlag"));
+            Assert.Equal("admin", Text(page, "user"));
+            page = browser.Get("Account/Top");
+            Assert.Contains("Logged on: admin", page);
+            Assert.Contains("/Main/PrintersMain", page);
+
+            page = browser.Get("Account/LogOff");
+            Assert.Contains("Not logged on", page);
+
+            page = browser.Post("Account/Index", Form("UserName", "admin", "Password", "wrong"));
+            Assert.Equal("False", Text(page, "logOnFlag"));
+            Assert.Equal("Guest", Text(page, "user"), StringComparer.OrdinalIgnoreCase);
+        }
+
+        [Fact]
+        public void MainHelpReferenceToolAndErrorPagesRender()
+        {
+            var browser = new Browser();
+            browser.Post("Account/Index", Form("UserName", "admin", "Password", "admin"));
+            foreach (string path in new[] { "Main/LinkList", "Main/PrintersMain", "Main/ServicesMain", "Main/ReportsMain", "Main/OptionsMain", "Main/HelpMain",
+                "Main/WelCome", "Main/ReportsShow", "Main/NoticeSettings", "Main/EnvironmentSetting", "Main/HeaderBar?title=x", "Main/Error", "Help/Version",
+                "Reference/PrinterListFunction", "Tool/Index", "Error/LightBox", "Error/LoginError", "Error/PrinterSearchError" })
+            {
+                string page;
+                try { page = browser.Get(path); } catch (WebException e) { throw new Exception(path, e); }
+                Assert.True(browser.Status == HttpStatusCode.OK && page.Contains("</html>"), path + ": " + page);
+            }
+        }
+
+        /// <summary>GETs and POSTs that must each answer 200 with no error page.</summary>
+        private static void Answers(Browser browser, params string[] requests)
+        {
+            foreach (string request in requests)
+            {
+                string[] parts = request.Split(' ');
+                string page;
+                try
+                {
+                    page = parts[0] == "POST" ? browser.Post(parts[1], Form(parts.Skip(2).SelectMany(p => p.Split('=')).ToArray())) : browser.Get(parts[0]);
+                }
+                catch (WebException e)
+                {
+                    throw new Exception(request, e);
+                }
+                Assert.True(browser.Status == HttpStatusCode.OK && !page.Contains("<title>Error</title>"), request + ": " + page);
+            }
+        }
+
+        private static Browser Admin()
+        {
+            var browser = new Browser();
+            browser.Post("Account/Index", Form("UserName", "admin", "Password", "admin"));
+            return browser;
+        }
+
+        [Fact(Skip = "Issue 9 job 3: the printer-list view is not in xml/Aggregate/FileMapping.xml yet")]
+        public void PrinterListRefreshesAndPrinterPagesLoad()
+        {
+            Answers(Admin(), "Printer/PrinterList", "POST Printer/PrinterListCore pagekind=1", "Printer/AjaxGetPrinterList?viewCode=1", "POST Printer/PrinterListRefresh",
+                "Printer/GetPrinterDeleteFlag?printerIdList=&joblogflag=0", "Printer/SetPrinterIP", "Printer/DeviceSettingMain", "Printer/TimeOfGetJobLog?printerId=1&type=0",
+                "Printer/TimeOfGetRestriction?printerId=1&type=0");
+        }
+
+        [Fact]
+        public void PrinterGroupPagesLoad()
+        {
+            Answers(Admin(), "Require/PrinterGroupEdit", "Require/PrinterGroup", "Printer/PrinterGroupMapAdd");
+        }
+
+        [Fact(Skip = "Issue 9 job 5: Printer/SizeChange fails; not found yet")]
+        public void BillingAmountPagesAndFormulasAnswer()
+        {
+            Answers(Admin(), "Printer/BillingAmount", "Printer/BillingAmountCore", "Printer/GetTonerLimit?printerid=1", "POST Printer/TonerAutoCalculate",
+                "POST Printer/SizeChange", "POST Printer/TrayChange", "POST Printer/MediaTypeChange");
+        }
+
+        [Fact(Skip = "Issue 9 job 6: the printer-list view is not in xml/Aggregate/FileMapping.xml yet")]
+        public void CustomizePageLoads()
+        {
+            Answers(Admin(), "Printer/Customize");
+        }
+
+        [Fact(Skip = "Issue 9 job 7: Printer/AddAppAccessControll depends on the printers earlier tests leave; not made independent yet")]
+        public void AccessControlPagesLoad()
+        {
+            Answers(Admin(), "Printer/AddUserAccessControll", "Printer/AddRoleAccessControll", "Printer/AddAppAccessControll", "Printer/AddDocAccessControll",
+                "Printer/AddHostAccessControll", "Printer/LDAPauthset", "Printer/GuestPermisionSet?printerId=1&type=0", "Printer/AccessControlResult");
+        }
+
+        [Fact]
+        public void RequirePagesAndCompareEndpointsAnswer()
+        {
+            Answers(Admin(), "Require/ADSearch", "Require/ServerConfig", "Require/LinkView?viewId=1", "Require/SendMail", "Require/PrintView", "Require/Discovery",
+                "Require/SetupView", "Require/MailTemplate?templateName=a", "Require/ReportColumn", "Require/OtherSetting", "Require/AddInformation",
+                "POST Compare/SendMailCoreCompare", "POST Compare/OtherSettingCoreCompare", "POST Compare/LogDeleteCompare");
+        }
+
+        [Fact]
+        public void AgentDataTestUploadAndDebugPagesAnswer()
+        {
+            var browser = new Browser();
+            Assert.Equal("OK", browser.Get("AgentData/?mode=test"));
+            Answers(Admin(), "Debug/Index", "Debug/AccessControlDebug");
+        }
+
+        [Fact]
+        public void ExceptionInAnActionShowsTheErrorPage()
+        {
+            var browser = new Browser();
+            // A new session has no user: the environment page reads its name.
+            string page = browser.Get("Main/EnvironmentSetting");
+            Assert.Contains("<title>Error</title>", page);
+        }
+    }
+}
