@@ -34,11 +34,6 @@ namespace GaiaWebServer
 
         public void Start()
         {
-            // A request runs on a pool thread and waits there for its WCF calls, whose replies need pool threads too,
-            // while the service's WCF listeners hold many: let the pool start enough threads at once.
-            int workers, completionPorts;
-            ThreadPool.GetMinThreads(out workers, out completionPorts);
-            ThreadPool.SetMinThreads(Math.Max(workers, 128), Math.Max(completionPorts, 128));
             _host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), _virtualPath, _physicalPath);
             _host.Start(_port, _virtualPath, _physicalPath, this);
         }
