@@ -1,8 +1,10 @@
 using System;
+using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.ServiceProcess;
+using System.Data.SqlServerCe;
 using Ralmevex.Valronia.Biz.Common.WinService;
 using Xunit;
 
@@ -46,11 +48,35 @@ namespace Gaia.Tests
             }
         }
 
+        /// <summary>The service's database (SQLite through the SQL Server Compact stand-in); one value of a query.</summary>
+        private static object Scalar(string sql, string key = null)
+        {
+            using (var connection = new SqlCeConnection("Data Source=" + Path.Combine(TestSite.Root, "bin", "Gaia.sdf")))
+            {
+                connection.Open();
+                DbCommand command = connection.CreateCommand();
+                command.CommandText = sql;
+                if (key != null)
+                {
+                    DbParameter parameter = command.CreateParameter();
+                    parameter.ParameterName = "@key";
+                    parameter.Value = key;
+                    command.Parameters.Add(parameter);
+                }
+                return command.ExecuteScalar();
+            }
+        }
+
         [Fact]
         public void ServiceStartsServesPausesContinuesAndStops()
         {
             Assert.NotNull(TestSite.Root);
             Assert.True(ServiceManager.IsServiceExisted(ServiceName));
+            // A first start: the service creates its database anew.
+            File.Delete(Path.Combine(TestSite.Root, "bin", "Gaia.sdf"));
+            string serviceLog = Path.Combine(TestSite.Root, "Log", "Service_Log", "Service_Log.txt");
+            long logStart = File.Exists(serviceLog) ? new FileInfo(serviceLog).Length : 0;
+            const string countSchedules = "select count(*) from ActionInfo";
             ServiceManager.StartService(ServiceName);
             try
             {
@@ -59,6 +85,21 @@ namespace Gaia.Tests
                 Assert.NotEqual(0, Status(Gui));
                 string startLog = File.ReadAllText(Path.Combine(TestSite.Root, "Log", "StartLog", "StartLog.txt"));
                 Assert.EndsWith("初期化処理成功", startLog.TrimEnd());
+
+                // DBversion of SystemConfig.xml is stored in the settings, the five default schedules are registered,
+                // and the printer-list columns are synchronized without error.
+                var config = new System.Xml.XmlDocument();
+                config.Load(Path.Combine(TestSite.Root, "xml", "SystemConfig.xml"));
+                Assert.Equal(config.SelectSingleNode("//Property[@name='DBversion']/@value").Value,
+                    Scalar("select SettingValue from SystemSetting where SettingKey = @key", "DBversion"));
+                Assert.Equal(5L, Convert.ToInt64(Scalar(countSchedules)));
+                using (var log = new FileStream(serviceLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    log.Seek(logStart, SeekOrigin.Begin);
+                    string started = new StreamReader(log).ReadToEnd();
+                    Assert.Contains("Biz Service initialize end.", started);
+                    Assert.DoesNotContain("defult schedule Creat Error", started);
+                }
 
                 // Pause releases every component (the WCF services close), continue initializes them again.
                 Assert.Equal(ServiceControllerStatus.Running, ServiceManager.RestartGaiaService(ServiceName));
@@ -78,6 +119,18 @@ namespace Gaia.Tests
                 gui = Status(Gui);
             }
             Assert.Equal(0, gui);
+
+            // A second start adds no schedules.
+            ServiceManager.StartService(ServiceName);
+            try
+            {
+                Assert.Equal(ServiceControllerStatus.Running, ServiceManager.GetSvcStatus(ServiceName));
+                Assert.Equal(5L, Convert.ToInt64(Scalar(countSchedules)));
+            }
+            finally
+            {
+                ServiceManager.StopService(ServiceName, "null");
+            }
         }
 
         private static int Controller(params string[] args)
