@@ -100,6 +100,9 @@ namespace Gaia.Tests
                     Assert.Contains("Biz Service initialize end.", started);
                     Assert.DoesNotContain("defult schedule Creat Error", started);
                 }
+                object allPrinters = Scalar("select AllPrinterList_Custom from UserSetting where SettingKey = @key", "1");
+                Assert.Contains("<name>IP</name>", Convert.ToString(allPrinters));
+                Assert.Equal(allPrinters, Scalar("select PrinterList_Custom from UserSetting where SettingKey = @key", "1"));
 
                 // Pause releases every component (the WCF services close), continue initializes them again.
                 Assert.Equal(ServiceControllerStatus.Running, ServiceManager.RestartGaiaService(ServiceName));
