@@ -167,23 +167,44 @@ namespace Gaia.Tests
             }
         }
 
-        [Fact(Skip = "Issue 7 job 2: SetRestriction on a STANDARD printer stops after logfullmode; not found yet")]
+        [Fact]
         public void SyncronizeReadsTheDeviceAndSyncronizeUserPushesGaiaUsersToAStandardModePrinter()
         {
-            string name = "sync-" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            IUser user = Users.AddUser(name, UserType.GeneralUser);
-            NoFailure(Access.SetRestriction(Request("<devicepassword>admin</devicepassword>" + Settings + "<restrictions><guestenable>ON</guestenable>"
-                + "<user id=\"" + user.GetUserID() + "\"><acl item=\"PRINT\">ON</acl></user></restrictions>" + Panel)));
-            Access.SyncronizeUser();
-            Assert.True(device.State.Sxp.Users.ContainsKey(name));
+            // A user goes to the device with the PIN and the login account that 006 saves for it.
+            Func<string, IUser> add = prefix =>
+            {
+                IUser u = Users.AddUser(prefix + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
+                u.Save("Pin", "2468");
+                u.AddLoginAccount(new GaiaAccount { AuthIdentity = u.GetUserName(), AuthKey = "secret" });
+                return u;
+            };
+            Func<IUser, string> restriction = u => "<user id=\"" + u.GetUserID() + "\"><acl item=\"PRINT\">ON</acl></user>";
+            IUser user = add("sync-");
+            IUserGroup group = Users.AddGroup("desk-" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            group.AddUser(user);
+            NoFailure(Access.SetRestriction(Request("<devicepassword>admin</devicepassword>" + Settings + "<restrictions><guestenable>ON</guestenable>" + restriction(user)
+                + "<usergroup id=\"" + group.GetGroupID() + "\"><acl item=\"PRINT\">ON</acl></usergroup></restrictions>" + Panel)));
+            Assert.Contains(".DefaultRole", device.State.Sxp.Users[user.GetUserName()].Roles);
+            Assert.Contains(user.GetUserName(), device.State.Sxp.Groups[group.GetGroupName()].Users);
 
-            device.State.Lists["PIN"]["777"] = new DeviceEntry();
-            Access.Syncronize(Request(string.Empty), false);
-            Assert.Contains("777", Access.GetRestriction(Request(string.Empty)).OuterXml);
+            // A local user made on the panel is read back by Syncronize.
+            device.State.Sxp.Users["panel"] = new SxpUser { Password = "pw" };
+            Access.Syncronize(Request("<localusers/>"), false);
+            Assert.Contains("<localuser id=\"panel\">", Access.GetRestriction(Request("<localusers/>")).OuterXml);
 
+            // Users and groups removed from Gaia leave the device.
+            group.Delete();
             user.Delete();
             Access.SyncronizeUser();
-            Assert.False(device.State.Sxp.Users.ContainsKey(name));
+            Assert.False(device.State.Sxp.Users.ContainsKey(user.GetUserName()));
+            Assert.False(device.State.Sxp.Groups.ContainsKey(group.GetGroupName()));
+
+            // A device that refuses gives its reason in the result.
+            IUser late = add("late-");
+            device.State.Sxp.MaxUsers = 0;
+            XmlElement full = Access.SetRestriction(Request(Settings + "<restrictions>" + restriction(late) + "</restrictions>" + Panel));
+            Assert.Contains("exception_name_add=\"MaximumNumberExceeded\">FAILED", full.OuterXml);
+            late.Delete();
         }
 
         [Fact]

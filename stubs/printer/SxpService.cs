@@ -207,8 +207,8 @@ namespace StandIns
             List<UserInfoType> page = null;
             ErrorReasonType? error = Check(request.sessionId, () =>
             {
-                bool roles = request.filters != null && request.filters.userTypeSpecified && request.filters.userType == UserType.ROLE;
-                List<UserInfoType> all = roles ? new List<UserInfoType>() : s.Users.Select(u => new UserInfoType
+                // Every user here is a local user, which 003 names with the ROLE type where roles are given (its list filter).
+                List<UserInfoType> all = s.Users.Select(u => new UserInfoType
                 {
                     userId = new UserIDType { userName = u.Key, userType = UserType.LOCALUSER },
                     personalInfo = u.Value.PersonalInfo,
