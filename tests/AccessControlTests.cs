@@ -218,11 +218,13 @@ namespace Gaia.Tests
             IUser second = Users.AddUser("card-" + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
             try
             {
-                // Card data are user settings, saved as 006 saves them; a printer without Open-API takes the card table.
+                // Card data are user settings, saved as 006 saves them with the login account 003 sends; a printer without Open-API takes the card table.
                 first.Save("Pin", "42");
                 first.SetPropertys("description", "0123456789ABCDEF");
                 second.Save("Pin", "43");
                 second.SetPropertys("description", "FEDCBA9876543210");
+                first.AddLoginAccount(new GaiaAccount { AuthIdentity = first.GetUserName(), AuthKey = "secret" });
+                second.AddLoginAccount(new GaiaAccount { AuthIdentity = second.GetUserName(), AuthKey = "secret" });
                 device.State.Variables["OPENAPIMODE"] = "ERRSNMP_NOTSUPPORT";
                 printer.RefreshOpenAPIMode();
                 SettingFactory.GetInstance().GetComponent().SetSystemSetting("ICCardCreateStatus", "TRUE");
@@ -232,17 +234,22 @@ namespace Gaia.Tests
                     + "<restrictions><guestenable>ON</guestenable><user id=\"" + first.GetUserID() + "\"><acl item=\"PRINT\">ON</acl></user><user id=\"" + second.GetUserID() + "\"><acl item=\"PRINT\">ON</acl></user></restrictions><printcontrol>ON</printcontrol><printpolicy>0</printpolicy><panelaccesscontrol>0</panelaccesscontrol><transmitcardtable>ON</transmitcardtable><cardsecondauthable></cardsecondauthable>")));
                 Dictionary<int, string> sent = Access.TransmitCardTable(new List<int> { printer.GetPrinterID() });
                 Assert.Equal("SUCEEDED", sent[printer.GetPrinterID()]);
-                Assert.Contains(device.State.Files.Keys, k => k.EndsWith(".dat", StringComparison.OrdinalIgnoreCase) || k.EndsWith(".bin", StringComparison.OrdinalIgnoreCase));
+                Assert.Contains(device.State.Files, f => f.Key.EndsWith(".dat", StringComparison.OrdinalIgnoreCase) && System.Text.Encoding.UTF8.GetString(f.Value).Contains("FEDCBA9876543210"));
+                // Two users holding one card are refused.
+                second.SetPropertys("description", "0123456789ABCDEF");
+                Access.CreateCardTable("description");
+                Assert.Equal("OVERLAP_CARDID", Access.TransmitCardTable(new List<int> { printer.GetPrinterID() })[printer.GetPrinterID()]);
             }
             finally
             {
                 SettingFactory.GetInstance().GetComponent().SetSystemSetting("ICCardCreateStatus", "FALSE");
-                device.State.Variables["OPENAPIMODE"] = "STANDARD";
-                printer.RefreshOpenAPIMode();
                 File.Delete(table);
                 File.Delete(program);
                 first.Delete();
                 second.Delete();
+                Access.SyncronizeUser();
+                device.State.Variables["OPENAPIMODE"] = "STANDARD";
+                printer.RefreshOpenAPIMode();
             }
         }
 
@@ -321,7 +328,7 @@ namespace Gaia.Tests
         }
 
         [Fact]
-        public void JobLogsCollectedFromThePrinterAreQueriedInPagesWithTheirCost()
+        public void JobLogsAreQueriedInPagesAndGiveUsageCostAndQuotasPerUserAndGroup()
         {
             DateTime from = DateTime.Now.AddMinutes(-1);
             device.State.PrintJob("alice", "1234", 4, true);
@@ -337,6 +344,42 @@ namespace Gaia.Tests
             Assert.Equal(2, page.Logs.GetElementsByTagName("record").Count);
             JobAccountLog rest = JobAccount.GetJobLog(printer.GetPrinterID(), page.NextFromDateTime, DateTime.Now.AddMinutes(1), null, null, null, null, page.NextLogId, 2);
             Assert.Equal(1, rest.Logs.GetElementsByTagName("record").Count);
+
+            // Usage, cost and quotas of a Gaia user and its group: the jobs its name or PIN carries on the printers its restriction names.
+            IUser user = Users.AddUser("ja-" + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
+            IUserGroup group = Users.AddGroup("jag-" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            group.AddUser(user);
+            user.Save("Pin", "8642");
+            user.AddLoginAccount(new GaiaAccount { AuthIdentity = user.GetUserName(), AuthKey = "secret" });
+            NoFailure(Access.SetRestriction(Request(Settings + "<restrictions><user id=\"" + user.GetUserID() + "\"><acl item=\"PRINT\">ON</acl></user><usergroup id=\""
+                + group.GetGroupID() + "\"><acl item=\"PRINT\">ON</acl></usergroup></restrictions>" + Panel)));
+            // The first quota setting starts the usage period.
+            Access.SetUserProperty(user.GetUserID(), new Dictionary<string, string> { { "PaperEnable", "1" }, { "Paper", "100" }, { "CarryOver", "1" } });
+            Access.SetUserGroupProperty(group.GetGroupID(), new Dictionary<string, string> { { "PaperEnable", "1" }, { "Paper", "50" }, { "CarryOver", "1" } });
+            device.State.PrintJob(user.GetUserName(), "8642", 6, true);
+            device.State.PrintJob(user.GetUserName(), "8642", 4, false);
+            printer.GetJobLog(true);
+            var target = new XmlDocument();
+            target.LoadXml("<users><user id=\"" + user.GetUserID() + "\"><printer id=\"" + printer.GetPrinterID() + "\"/></user></users>");
+            Assert.Equal("10", JobAccount.GetUsage(target.DocumentElement, null, null).SelectSingleNode("user/summation/PAPER").InnerText);
+            // 6 colour pages at 10 and 4 mono pages at 3 (the default formula).
+            Assert.Equal("72", JobAccount.GetJobAccountResult(target.DocumentElement, null, null).SelectSingleNode("summation").InnerText);
+            Assert.Equal("72", JobAccount.GetUserCurrentUsage(user.GetUserID())["cost"].InnerText);
+            Assert.Equal("10", JobAccount.GetUserGroupCurrentUsage(group.GetGroupID())["paper"].InnerText);
+
+            // The rest is limit + carry-over - usage; while its group has a quota, the user is reset with the group.
+            Func<string> rests = () => JobAccount.GetUserRestUsage(user.GetUserID())["paper"].InnerText + "/" + JobAccount.GetUserGroupRestUsage(group.GetGroupID())["paper"].InnerText;
+            Assert.Equal("90/40", rests());
+            Assert.False(JobAccount.ResetUserCurrentUsage(user.GetUserID()));
+            // Usage counts from the reset second on.
+            System.Threading.Thread.Sleep(1100);
+            Assert.Equal(2, JobAccount.ResetUserGroupCurrentUsageExpire(group.GetGroupID()).Count);
+            Assert.Equal("190/90", rests());
+            JobAccount.ResetUserGroupCurrentUsage(group.GetGroupID());
+            Assert.Equal("100/50", rests());
+            group.Delete();
+            user.Delete();
+            Access.SyncronizeUser();
         }
     }
 }

@@ -1,13 +1,16 @@
 using System;
 using System.Linq;
+using System.Xml;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using Ralmevex.Valronia.Biz.AccessControl;
+using Ralmevex.Valronia.Biz.Common.AccessControl;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.Setting;
+using Ralmevex.Valronia.Biz.Common.User;
 using SxpSoap.sxp;
 using Xunit;
 
@@ -94,41 +97,45 @@ namespace Gaia.Tests
         }
 
         [Fact]
-        public void StandardModeRolesPermissionsGroupsAndLdapMapsReachTheDeviceAndReadBack()
+        public void StandardModeRolesPermissionsAndLdapMapsGoThroughAccessControlToTheDeviceAndReadBack()
         {
             IPrinter printer;
             StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
+            IAccessControlComponent access = DataLayer.Component(() => AccessControlFactory.GetInstance().GetComponent(), () => AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"));
+            IUserComponent users = UserFactory.GetInstance().GetComponent();
+            IUser user = users.AddUser("role-" + Guid.NewGuid().ToString("N").Substring(0, 6), Ralmevex.Valronia.Biz.Common.User.UserType.GeneralUser);
             try
             {
-                Assert.True(PrinterEx.login(printer));
-                var allow = new PermissionType { permissionName = "print", value = PermissionValueType.permit };
-                Assert.True(PrinterEx.createRole(printer, "Night", "night shift", new[] { allow }).result);
-                Assert.True(PrinterEx.changePermission(printer, "Night", "print", PermissionValueType.deny).result);
-                Assert.True(PrinterEx.addPermission(printer, "Night", "copy", PermissionValueType.denyFixed).result);
-                RoleInfoType role = PrinterEx.getRoleInfo(printer, "Night").roleInfo;
-                Assert.Equal("night shift", role.description);
-                Assert.Equal(PermissionValueType.deny, role.permissions.Single(p => p.permissionName == "print").value);
-                Assert.Equal(PermissionValueType.denyFixed, role.permissions.Single(p => p.permissionName == "copy").value);
+                user.Save("Pin", "1357");
+                user.AddLoginAccount(new GaiaAccount { AuthIdentity = user.GetUserName(), AuthKey = "secret" });
+                var doc = new XmlDocument();
+                doc.LoadXml("<printers><printer id=\"" + printer.GetPrinterID() + "\"><jobaccountmode>0</jobaccountmode><accesscontrolmode>0</accesscontrolmode><restrictions>"
+                    + "<role id=\"Night\"><description>night shift</description><permission id=\"print\">Deny</permission><permission id=\"copy\">DenyFixed</permission></role>"
+                    + "<user id=\"" + user.GetUserID() + "\"><acl item=\"PRINT\">ON</acl><assignedrole id=\"Night\"/></user>"
+                    + "<ldapauthsetup><mailaddress>mail</mailaddress><rule><ldapkey>department</ldapkey><ldapvalue>night</ldapvalue><assignedrole id=\"Night\"/></rule></ldapauthsetup>"
+                    + "</restrictions></printer></printers>");
+                Assert.DoesNotContain("FAILED", access.SetRestriction(doc.DocumentElement).OuterXml);
+                StandIns.SxpRole night = device.State.Sxp.Roles["Night"];
+                Assert.Equal("night shift", night.Description);
+                // A permission the role leaves out is allowed.
+                Assert.Equal(new[] { PermissionValueType.deny, PermissionValueType.denyFixed, PermissionValueType.permit },
+                    new[] { night.Permissions["print"], night.Permissions["copy"], night.Permissions["scan"] });
+                Assert.Contains("Night", device.State.Sxp.Users[user.GetUserName()].Roles);
+                Assert.Equal("mail", device.State.Sxp.LdapAttrMap[UserInternalAttrType.mail]);
+                Assert.Contains(device.State.Sxp.LdapRoleMappings, m => m.ldapAttrKey == "department" && m.ldapAttrValue == "night" && m.roleName == "Night");
 
-                var hana = new UserIDType { userName = "hana", userType = UserType.LOCALUSER };
-                Assert.True(PrinterEx.createLocalUsers(printer, new[] { new UserAttributeType { userName = "hana", password = "pw", personalInfo = new PersonalInfoType { displayName = "Hana" }, roleNameList = new string[0] } }).result);
-                Assert.True(PrinterEx.addUsersToRole(printer, new[] { hana }, "Night").result);
-                Assert.True(PrinterEx.createGroup(printer, "desk", "front desk", new[] { hana }).result);
-                Assert.Equal("hana", PrinterEx.getGroupInfo(printer, "desk").groupInfo.userIdList.Single().userName);
-                Assert.Contains("Night", PrinterEx.getUserInfoList(printer, 1, 100, new UserInfoFiltersType()).userInfoList.Single(u => u.userId.userName == "hana").roleNameList);
-
-                Assert.True(PrinterEx.setLdapInternalAttrMap(printer, UserInternalAttrType.mail, "mail").result);
-                Assert.Contains(PrinterEx.getLdapInternalAttrMap(printer).map, e => e.internalAttribute == UserInternalAttrType.mail && e.ldapAttribute == "mail");
-                var mapping = new LdapRoleMappingEntryType { ldapAttrKey = "department", ldapAttrValue = "night", roleName = "Night" };
-                Assert.True(PrinterEx.addLdapRoleMappingInfo(printer, mapping).result);
-                Assert.Contains(PrinterEx.getLdapRoleMappingList(printer, 1, 100).ldapRoleMappingList, e => e.ldapAttrValue == "night" && e.roleName == "Night");
-                Assert.True(PrinterEx.deleteLdapRoleMappingInfo(printer, mapping).result);
-                Assert.True(PrinterEx.deleteRole(printer, "Night").result);
-                Assert.False(PrinterEx.getRoleInfo(printer, "Night").result);
-                PrinterEx.logout(printer);
+                // Read back from the device.
+                doc.LoadXml("<printers><printer id=\"" + printer.GetPrinterID() + "\"><roles/><ldapauthsetup/></printer></printers>");
+                access.Syncronize(doc.DocumentElement, false);
+                string read = access.GetRestriction(doc.DocumentElement).OuterXml;
+                Assert.Contains("<permission id=\"copy\">DenyFixed</permission>", read);
+                Assert.Contains("<mailaddress>mail</mailaddress>", read);
+                Assert.Contains("<ldapvalue>night</ldapvalue><assignedrole id=\"Night\" />", read);
             }
             finally
             {
+                user.Delete();
+                access.SyncronizeUser();
                 device.Stop();
             }
         }

@@ -642,7 +642,11 @@ namespace StandIns
             LdapInternalAttrMapEntryType[] map = null;
             ErrorReasonType? error = Check(request.sessionId, () =>
             {
-                map = s.LdapAttrMap.Select(m => new LdapInternalAttrMapEntryType { internalAttribute = m.Key, ldapAttribute = m.Value }).ToArray();
+                // Every internal attribute is in the map; an unmapped one has no LDAP attribute.
+                map = Enum.GetValues(typeof(UserInternalAttrType)).Cast<UserInternalAttrType>().Select(a => new LdapInternalAttrMapEntryType
+                {
+                    internalAttribute = a, ldapAttribute = s.LdapAttrMap.ContainsKey(a) ? s.LdapAttrMap[a] : null
+                }).ToArray();
                 return null;
             });
             return new getLdapInternalAttrMapResponse(error == null, error, map);
