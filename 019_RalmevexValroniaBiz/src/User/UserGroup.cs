@@ -432,6 +432,7 @@ namespace Ralmevex.Valronia.Biz.User
                 } 
                 // The user joins the list only after the database insert has committed.
                 userList.Add(user);
+                ((Observable)user).AttachObserver(this);
             }
         }
 
@@ -469,6 +470,7 @@ namespace Ralmevex.Valronia.Biz.User
                     throw new GaiaException("DBAction of saving group error", GaiaError.DataAccessError, GaiaLevel.Error);
                 }
                 userList.Remove(user);
+                ((Observable)user).DetachObserver(this);
             }
 
         }
