@@ -11,12 +11,15 @@ using Ralmevex.Valronia.Biz.Common.AccessControl;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.Authentication;
 using Ralmevex.Valronia.Biz.Common.ComApi;
+using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
 using Ralmevex.Valronia.Biz.Common.Inform;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Common.Session;
+using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;
+using Ralmevex.Valronia.Biz.DatabaseAccess;
 using Ralmevex.Valronia.Biz.Inform;
 using Ralmevex.Valronia.Biz.Models;
 using Ralmevex.Valronia.Biz.Service;
@@ -120,6 +123,40 @@ namespace Gaia.Tests
             finally
             {
                 schedules.DeleteScheduler(name, sessionId);
+            }
+        }
+
+        [Fact]
+        public void SettingsAreExportedAndImported()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
+            Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
+            string timeout = setting.GetSystemSetting("SendTimeout");
+            try
+            {
+                setting.SetSystemSetting("SendTimeout", "11");
+                byte[] export = options.ExportConfigSettings(sessionId);
+                Assert.Equal(new byte[] { 0x1f, 0x8b }, export.Take(2));
+                setting.SetSystemSetting("SendTimeout", "12");
+                Assert.True(options.ImportConfigSettings(export, sessionId));
+                // The import writes the tables; the running components take them up at the service restart that follows.
+                IDataStore store = DatabaseAccessFactory.Instance.DatabaseAccess.CreateDataStore();
+                AbstractUserTableFormat table = store.CreateUserTableFormat("SystemSetting", Path.Combine(TestSite.Root, "xml", "SettingTablePath", "SystemSetting.xml"));
+                store.ReadDBDataSet(table);
+                Assert.Equal("11", store.GetDataRecordList(table).GetDataRecordCollection("SettingKey='SendTimeout'").Single().GetDataObject("SettingValue"));
+                store.DeleteUserTableFormat(table);
+                Assert.False(options.ImportConfigSettings(new byte[] { 1, 2, 3 }, sessionId));
+            }
+            finally
+            {
+                setting.SetSystemSetting("SendTimeout", timeout);
+                foreach (KeyValuePair<string, byte[]> file in shipped)
+                {
+                    File.WriteAllBytes(file.Key, file.Value);
+                }
             }
         }
 
