@@ -160,6 +160,60 @@ namespace Gaia.Tests
             }
         }
 
+        [Fact]
+        public void CommunicationSettingsRescheduleTheCollectionAndTheSchedulerRestarts()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string execute = setting.GetSystemSetting("DeviceInfoExecute");
+            IActionConfig before = scheduler.GetActionConfigByType("DeviceInfoScheduler").FirstOrDefault();
+            // The settings page posts back what it read (empty fields bind as null); the other collections stay as they are.
+            Func<string, string, CommunicateSettingModel> model = (mode, minutes) =>
+            {
+                CommunicateSettingModel page = options.GetCommunicationSetting(sessionId);
+                foreach (var field in typeof(CommunicateSettingModel).GetProperties().Where(p => p.CanWrite && p.PropertyType == typeof(string)))
+                {
+                    if ((string)field.GetValue(page) == string.Empty)
+                    {
+                        field.SetValue(page, null);
+                    }
+                }
+                page.PrinterStatusExecute = page.PrinterSynchExecute = page.ADRefreshExecute = page.PrintJobExecute = string.Empty;
+                page.DeviceInfoExecute = mode;
+                page.TimeDeviceInfo = minutes;
+                page.IsAliveDeviceInfo = "true";
+                page.TimerBaseDeviceInfo = "0";
+                return page;
+            };
+            options.SaveCommunicationSetting(model(before == null ? "add" : "update", "17"), sessionId);
+            IActionConfig added = scheduler.GetActionConfigByType("DeviceInfoScheduler").Single();
+            try
+            {
+                Assert.Equal(TimeSpan.FromMinutes(17), added.DateTimeConfig.ExecuteTime);
+                options.SaveCommunicationSetting(model("update", "29"), sessionId);
+                Assert.Equal("update", setting.GetSystemSetting("DeviceInfoExecute"));
+                options.RestartScheduler(sessionId);
+                IActionConfig updated = scheduler.GetActionConfigByType("DeviceInfoScheduler").Single();
+                Assert.Equal(added.ActionName, updated.ActionName);
+                Assert.Equal(TimeSpan.FromMinutes(29), updated.DateTimeConfig.ExecuteTime);
+                Assert.True(updated.IsAlive);
+            }
+            finally
+            {
+                if (before == null)
+                {
+                    scheduler.Unregister(added.ActionName);
+                }
+                else
+                {
+                    options.SaveCommunicationSetting(model("update", before.DateTimeConfig.ExecuteTime.Minutes.ToString()), sessionId);
+                }
+                setting.SetSystemSetting("DeviceInfoExecute", execute);
+            }
+        }
+
         /// <summary>A caller's run of a stored schedule through the scheduler (the timer passes its own event).</summary>
         private class RunNow : AbstractActionEvent
         {
