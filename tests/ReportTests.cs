@@ -81,6 +81,8 @@ namespace Gaia.Tests
         public void ReportScheduleRunsThroughTheSchedulerAndIsMailed()
         {
             string sessionId = Login();
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
             var mails = new List<string>();
             IUser dora = UserFactory.GetInstance().GetComponent().GetUser("dora-r", UserKind.LocalUser)
                 ?? UserFactory.GetInstance().GetComponent().AddUser("dora-r", UserType.GeneralUser);
@@ -116,13 +118,15 @@ namespace Gaia.Tests
                 Assert.Contains("Subject: Device information report", mail);
                 string body = Regex.Match(mail, "text/plain[^\n]*\n[^\n]*base64\n([A-Za-z0-9+/=\n]+)").Groups[1].Value;
                 Assert.Contains("weekly devices", Encoding.UTF8.GetString(Convert.FromBase64String(body.Replace("\n", string.Empty))));
-                string report = Regex.Match(mail, "filename=(ReportPrinterInfoStandardCSV[-0-9a-f]+\\.csv)").Groups[1].Value;
-                File.Delete(Path.Combine(TestSite.Root, "Aggregate", report));
-                Assert.NotEmpty(report);
+                Match report = Regex.Match(mail, "filename=(ReportPrinterInfoStandardCSV[-0-9a-f]+\\.csv)\n([A-Za-z0-9+/=\n]+)");
+                File.Delete(Path.Combine(TestSite.Root, "Aggregate", report.Groups[1].Value));
+                string csv = Encoding.ASCII.GetString(Convert.FromBase64String(report.Groups[2].Value.Replace("\n", string.Empty)));
+                Assert.Contains("\"" + StandIns.PrinterStandIn.Address + "\",\"" + printer.GetProperty("ModelClass") + "\"", csv);
             }
             finally
             {
                 schedules.DeleteScheduler(name, sessionId);
+                device.Stop();
             }
         }
 
@@ -211,6 +215,55 @@ namespace Gaia.Tests
                     options.SaveCommunicationSetting(model("update", before.DateTimeConfig.ExecuteTime.Minutes.ToString()), sessionId);
                 }
                 setting.SetSystemSetting("DeviceInfoExecute", execute);
+            }
+        }
+
+        [Fact]
+        public void EachReportTheSchedulePageOffersIsWritten()
+        {
+            string sessionId = Login();
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
+            var reports = new ReportServiceAction();
+            string model = "\"" + printer.GetProperty("ModelClass") + "\"";
+            string id = "\"" + printer.GetPrinterID() + "\",";
+            // Report type and id as the schedule page names them, the service operation, and what the collected stand-in
+            // shows in it (the log reports have no rows for it: their header).
+            var runs = new List<Tuple<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>>
+            {
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("devoiceinfo ReportPrinterInfoAll", c => reports.GetPrinterInfo(c, sessionId), model),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("devoiceinfo ReportPrinterInfoConsumables", c => reports.GetPrinterInfo(c, sessionId), id),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("consumables ReportSupplyUsage", c => reports.GetSuppliesUsage(c, sessionId), id),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("evaticReport EvaticReport", c => reports.GetEvaticReport(c, sessionId), id),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("amountInfoReport AmountInfoReportStandard", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, sessionId), "\"Status\""),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog")
+            };
+            try
+            {
+                foreach (var run in runs)
+                {
+                    string[] type = run.Item1.Split(' ');
+                    Dictionary<string, List<string>> condition = Condition(sessionId, type[0], type[1], "CSV");
+                    condition["ConnetFlag"] = new List<string> { Guid.NewGuid().ToString() };
+                    condition["collectFlag"] = new List<string> { "True" };
+                    condition["catLogs"] = new List<string> { "Warning" };
+                    Dictionary<string, string> result;
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while ((result = run.Item2(condition))["ISCOMPLETED"] != "1" && watch.ElapsedMilliseconds < 20000)
+                    {
+                        Thread.Sleep(50);
+                    }
+                    string file = Path.Combine(TestSite.Root, "Aggregate", result["File"]);
+                    string text = File.ReadAllText(file);
+                    File.Delete(file);
+                    Assert.True(text.Contains(run.Item3), run.Item1 + ": " + text);
+                }
+            }
+            finally
+            {
+                device.Stop();
             }
         }
 
