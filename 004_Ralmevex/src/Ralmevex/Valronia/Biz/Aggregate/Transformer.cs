@@ -104,10 +104,17 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             return resultString;
         }
 
+        /// <summary>
+        /// One page of a paged report: the file goes to Joblog\Table in the aggregate folder (which
+        /// the callers clear, then copy or zip the pages from); the result is its full path.
+        /// </summary>
         public string TransformStringNum(DataTable data, Dictionary<string, string> options, string language)
         {
             Transform2String(data, options, new Dictionary<string, string>(), language);
-            return GetResultHtmlPath();
+            string page = Path.Combine(GetOutputTableFullPath(), "Joblog", "Table", resultFile);
+            Directory.CreateDirectory(Path.GetDirectoryName(page));
+            File.Move(Path.Combine(GetOutputTableFullPath(), resultFile), page);
+            return page;
         }
 
         public string TransformJobLogString(DataTable data, Dictionary<string, string> options, string language)
