@@ -13,6 +13,7 @@ using Ralmevex.Valronia.Biz.Common.Authentication;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
 using Ralmevex.Valronia.Biz.Common.Inform;
+using Ralmevex.Valronia.Biz.Common.Log;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Common.Session;
@@ -238,17 +239,24 @@ namespace Gaia.Tests
                 Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
                 Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("amountInfoReport AmountInfoReportStandard", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
                 Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, sessionId), "\"Status\""),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog")
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog"),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("reportlog ScheduleLog", c => reports.GetScheduleLog(c, sessionId), "ReportTests"),
+                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("reportlog LoginLog", c => reports.GetLoginLog(c, sessionId), "LocalUser")
             };
+            LogFactory.GetInstance().GetBasicComponent().AddLog("ScheduleLog", new Dictionary<string, object>
+            {
+                { "ExecuteTime", DateTime.Now }, { "ScheduleType", "AddSchedulerAction(devoiceinfo)" }, { "Status", "Success" }, { "Message", "ReportTests" }
+            });
             try
             {
                 foreach (var run in runs)
                 {
                     string[] type = run.Item1.Split(' ');
-                    Dictionary<string, List<string>> condition = Condition(sessionId, type[0], type[1], "CSV");
+                    Dictionary<string, List<string>> condition = Condition(sessionId, type[0], type[1], type[0] == "reportlog" ? "Table" : "CSV");
                     condition["ConnetFlag"] = new List<string> { Guid.NewGuid().ToString() };
                     condition["collectFlag"] = new List<string> { "True" };
                     condition["catLogs"] = new List<string> { "Warning" };
+                    condition["scheduleType"] = new List<string> { "AddSchedulerAction(devoiceinfo)", "AddSchedulerAction(pagecount)" };
                     Dictionary<string, string> result;
                     var watch = System.Diagnostics.Stopwatch.StartNew();
                     while ((result = run.Item2(condition))["ISCOMPLETED"] != "1" && watch.ElapsedMilliseconds < 20000)
