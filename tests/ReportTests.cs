@@ -249,6 +249,11 @@ namespace Gaia.Tests
             });
             try
             {
+                var alerts = new Dictionary<string, string>
+                {
+                    { "startTime", string.Empty }, { "endTime", string.Empty }, { "printer", string.Empty }, { "eventType", string.Empty }, { "comment", string.Empty }
+                };
+                Assert.Contains(">Event</th>", reports.GetAlertLog(alerts, sessionId));
                 foreach (var run in runs)
                 {
                     string[] type = run.Item1.Split(' ');
