@@ -230,18 +230,18 @@ namespace Gaia.Tests
             string id = "\"" + printer.GetPrinterID() + "\",";
             // Report type and id as the schedule page names them, the service operation, and what the collected stand-in
             // shows in it (the log reports have no rows for it: their header).
-            var runs = new List<Tuple<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>>
+            var runs = new List<(string Report, Func<Dictionary<string, List<string>>, Dictionary<string, string>> Call, string Shows)>
             {
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("devoiceinfo ReportPrinterInfoAll", c => reports.GetPrinterInfo(c, sessionId), model),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("devoiceinfo ReportPrinterInfoConsumables", c => reports.GetPrinterInfo(c, sessionId), id),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("consumables ReportSupplyUsage", c => reports.GetSuppliesUsage(c, sessionId), id),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("evaticReport EvaticReport", c => reports.GetEvaticReport(c, sessionId), id),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("amountInfoReport AmountInfoReportStandard", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, sessionId), "\"Status\""),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog"),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("reportlog ScheduleLog", c => reports.GetScheduleLog(c, sessionId), "ReportTests"),
-                Tuple.Create<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>, string>("reportlog LoginLog", c => reports.GetLoginLog(c, sessionId), "LocalUser")
+                ("devoiceinfo ReportPrinterInfoAll", c => reports.GetPrinterInfo(c, sessionId), model),
+                ("devoiceinfo ReportPrinterInfoConsumables", c => reports.GetPrinterInfo(c, sessionId), id),
+                ("consumables ReportSupplyUsage", c => reports.GetSuppliesUsage(c, sessionId), id),
+                ("evaticReport EvaticReport", c => reports.GetEvaticReport(c, sessionId), id),
+                ("amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
+                ("amountInfoReport AmountInfoReportStandard", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
+                ("statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, sessionId), "\"Status\""),
+                ("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog"),
+                ("reportlog ScheduleLog", c => reports.GetScheduleLog(c, sessionId), "ReportTests"),
+                ("reportlog LoginLog", c => reports.GetLoginLog(c, sessionId), "LocalUser")
             };
             LogFactory.GetInstance().GetBasicComponent().AddLog("ScheduleLog", new Dictionary<string, object>
             {
@@ -256,7 +256,7 @@ namespace Gaia.Tests
                 Assert.Contains(">Event</th>", reports.GetAlertLog(alerts, sessionId));
                 foreach (var run in runs)
                 {
-                    string[] type = run.Item1.Split(' ');
+                    string[] type = run.Report.Split(' ');
                     Dictionary<string, List<string>> condition = Condition(sessionId, type[0], type[1], type[0] == "reportlog" ? "Table" : "CSV");
                     condition["ConnetFlag"] = new List<string> { Guid.NewGuid().ToString() };
                     condition["collectFlag"] = new List<string> { "True" };
@@ -264,14 +264,14 @@ namespace Gaia.Tests
                     condition["scheduleType"] = new List<string> { "AddSchedulerAction(devoiceinfo)", "AddSchedulerAction(pagecount)" };
                     Dictionary<string, string> result;
                     var watch = System.Diagnostics.Stopwatch.StartNew();
-                    while ((result = run.Item2(condition))["ISCOMPLETED"] != "1" && watch.ElapsedMilliseconds < 20000)
+                    while ((result = run.Call(condition))["ISCOMPLETED"] != "1" && watch.ElapsedMilliseconds < 20000)
                     {
                         Thread.Sleep(50);
                     }
                     string file = Path.Combine(TestSite.Root, "Aggregate", result["File"]);
                     string text = File.ReadAllText(file);
                     File.Delete(file);
-                    Assert.True(text.Contains(run.Item3), run.Item1 + ": " + text);
+                    Assert.True(text.Contains(run.Shows), run.Report + ": " + text);
                 }
             }
             finally
