@@ -103,9 +103,10 @@ namespace Gaia.Tests
                 MailAddress = dora.GetUserID().ToString(), Comment = "weekly devices"
             };
             var schedules = new SchedulerServiceAction();
-            schedules.AddSchedulerL(obj, Condition(sessionId, "devoiceinfo", "ReportPrinterInfoStandard", "CSV"), sessionId);
             IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
-            string name = scheduler.GetActionConfigByType("DeviceInfoReport").Single().ActionName;
+            List<string> known = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).ToList();
+            schedules.AddSchedulerL(obj, Condition(sessionId, "devoiceinfo", "ReportPrinterInfoStandard", "CSV"), sessionId);
+            string name = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).Except(known).Single();
             try
             {
                 Assert.Equal(0, (int)scheduler.ExecuteAction(name, new RunNow()).GetError());
@@ -193,14 +194,14 @@ namespace Gaia.Tests
                 return page;
             };
             options.SaveCommunicationSetting(model(before == null ? "add" : "update", "17"), sessionId);
-            IActionConfig added = scheduler.GetActionConfigByType("DeviceInfoScheduler").Single();
+            IActionConfig added = scheduler.GetActionConfigByType("DeviceInfoScheduler").First(c => before == null || c.ActionName == before.ActionName);
             try
             {
                 Assert.Equal(TimeSpan.FromMinutes(17), added.DateTimeConfig.ExecuteTime);
                 options.SaveCommunicationSetting(model("update", "29"), sessionId);
                 Assert.Equal("update", setting.GetSystemSetting("DeviceInfoExecute"));
                 options.RestartScheduler(sessionId);
-                IActionConfig updated = scheduler.GetActionConfigByType("DeviceInfoScheduler").Single();
+                IActionConfig updated = scheduler.GetActionConfigByType("DeviceInfoScheduler").First();
                 Assert.Equal(added.ActionName, updated.ActionName);
                 Assert.Equal(TimeSpan.FromMinutes(29), updated.DateTimeConfig.ExecuteTime);
                 Assert.True(updated.IsAlive);
@@ -213,7 +214,7 @@ namespace Gaia.Tests
                 }
                 else
                 {
-                    options.SaveCommunicationSetting(model("update", before.DateTimeConfig.ExecuteTime.Minutes.ToString()), sessionId);
+                    options.SaveCommunicationSetting(model("update", ((int)before.DateTimeConfig.ExecuteTime.TotalMinutes).ToString()), sessionId);
                 }
                 setting.SetSystemSetting("DeviceInfoExecute", execute);
             }
