@@ -11,12 +11,16 @@ using Ralmevex.Valronia.Biz.Common.AccessControl;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.Authentication;
 using Ralmevex.Valronia.Biz.Common.ComApi;
+using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
 using Ralmevex.Valronia.Biz.Common.Inform;
+using Ralmevex.Valronia.Biz.Common.Log;
 using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Scheduler;
 using Ralmevex.Valronia.Biz.Common.Session;
+using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;
+using Ralmevex.Valronia.Biz.DatabaseAccess;
 using Ralmevex.Valronia.Biz.Inform;
 using Ralmevex.Valronia.Biz.Models;
 using Ralmevex.Valronia.Biz.Service;
@@ -78,6 +82,8 @@ namespace Gaia.Tests
         public void ReportScheduleRunsThroughTheSchedulerAndIsMailed()
         {
             string sessionId = Login();
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
             var mails = new List<string>();
             IUser dora = UserFactory.GetInstance().GetComponent().GetUser("dora-r", UserKind.LocalUser)
                 ?? UserFactory.GetInstance().GetComponent().AddUser("dora-r", UserType.GeneralUser);
@@ -97,9 +103,10 @@ namespace Gaia.Tests
                 MailAddress = dora.GetUserID().ToString(), Comment = "weekly devices"
             };
             var schedules = new SchedulerServiceAction();
-            schedules.AddSchedulerL(obj, Condition(sessionId, "devoiceinfo", "ReportPrinterInfoStandard", "CSV"), sessionId);
             IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
-            string name = scheduler.GetActionConfigByType("DeviceInfoReport").Single().ActionName;
+            List<string> known = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).ToList();
+            schedules.AddSchedulerL(obj, Condition(sessionId, "devoiceinfo", "ReportPrinterInfoStandard", "CSV"), sessionId);
+            string name = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).Except(known).Single();
             try
             {
                 Assert.Equal(0, (int)scheduler.ExecuteAction(name, new RunNow()).GetError());
@@ -113,13 +120,164 @@ namespace Gaia.Tests
                 Assert.Contains("Subject: Device information report", mail);
                 string body = Regex.Match(mail, "text/plain[^\n]*\n[^\n]*base64\n([A-Za-z0-9+/=\n]+)").Groups[1].Value;
                 Assert.Contains("weekly devices", Encoding.UTF8.GetString(Convert.FromBase64String(body.Replace("\n", string.Empty))));
-                string report = Regex.Match(mail, "filename=(ReportPrinterInfoStandardCSV[-0-9a-f]+\\.csv)").Groups[1].Value;
-                File.Delete(Path.Combine(TestSite.Root, "Aggregate", report));
-                Assert.NotEmpty(report);
+                Match report = Regex.Match(mail, "filename=(ReportPrinterInfoStandardCSV[-0-9a-f]+\\.csv)\n([A-Za-z0-9+/=\n]+)");
+                File.Delete(Path.Combine(TestSite.Root, "Aggregate", report.Groups[1].Value));
+                string csv = Encoding.ASCII.GetString(Convert.FromBase64String(report.Groups[2].Value.Replace("\n", string.Empty)));
+                Assert.Contains("\"" + StandIns.PrinterStandIn.Address + "\",\"" + printer.GetProperty("ModelClass") + "\"", csv);
             }
             finally
             {
                 schedules.DeleteScheduler(name, sessionId);
+                device.Stop();
+            }
+        }
+
+        [Fact]
+        public void SettingsAreExportedAndImported()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
+            Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
+            string timeout = setting.GetSystemSetting("SendTimeout");
+            try
+            {
+                setting.SetSystemSetting("SendTimeout", "11");
+                byte[] export = options.ExportConfigSettings(sessionId);
+                Assert.Equal(new byte[] { 0x1f, 0x8b }, export.Take(2));
+                setting.SetSystemSetting("SendTimeout", "12");
+                Assert.True(options.ImportConfigSettings(export, sessionId));
+                // The import writes the tables; the running components take them up at the service restart that follows.
+                IDataStore store = DatabaseAccessFactory.Instance.DatabaseAccess.CreateDataStore();
+                AbstractUserTableFormat table = store.CreateUserTableFormat("SystemSetting", Path.Combine(TestSite.Root, "xml", "SettingTablePath", "SystemSetting.xml"));
+                store.ReadDBDataSet(table);
+                Assert.Equal("11", store.GetDataRecordList(table).GetDataRecordCollection("SettingKey='SendTimeout'").Single().GetDataObject("SettingValue"));
+                store.DeleteUserTableFormat(table);
+                Assert.False(options.ImportConfigSettings(new byte[] { 1, 2, 3 }, sessionId));
+            }
+            finally
+            {
+                setting.SetSystemSetting("SendTimeout", timeout);
+                foreach (KeyValuePair<string, byte[]> file in shipped)
+                {
+                    File.WriteAllBytes(file.Key, file.Value);
+                }
+            }
+        }
+
+        [Fact]
+        public void CommunicationSettingsRescheduleTheCollectionAndTheSchedulerRestarts()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string execute = setting.GetSystemSetting("DeviceInfoExecute");
+            IActionConfig before = scheduler.GetActionConfigByType("DeviceInfoScheduler").FirstOrDefault();
+            // The settings page posts back what it read (empty fields bind as null); the other collections stay as they are.
+            Func<string, string, CommunicateSettingModel> model = (mode, minutes) =>
+            {
+                CommunicateSettingModel page = options.GetCommunicationSetting(sessionId);
+                foreach (var field in typeof(CommunicateSettingModel).GetProperties().Where(p => p.CanWrite && p.PropertyType == typeof(string)))
+                {
+                    if ((string)field.GetValue(page) == string.Empty)
+                    {
+                        field.SetValue(page, null);
+                    }
+                }
+                page.PrinterStatusExecute = page.PrinterSynchExecute = page.ADRefreshExecute = page.PrintJobExecute = string.Empty;
+                page.DeviceInfoExecute = mode;
+                page.TimeDeviceInfo = minutes;
+                page.IsAliveDeviceInfo = "true";
+                page.TimerBaseDeviceInfo = "0";
+                return page;
+            };
+            options.SaveCommunicationSetting(model(before == null ? "add" : "update", "17"), sessionId);
+            IActionConfig added = scheduler.GetActionConfigByType("DeviceInfoScheduler").First(c => before == null || c.ActionName == before.ActionName);
+            try
+            {
+                Assert.Equal(TimeSpan.FromMinutes(17), added.DateTimeConfig.ExecuteTime);
+                options.SaveCommunicationSetting(model("update", "29"), sessionId);
+                Assert.Equal("update", setting.GetSystemSetting("DeviceInfoExecute"));
+                options.RestartScheduler(sessionId);
+                IActionConfig updated = scheduler.GetActionConfigByType("DeviceInfoScheduler").First();
+                Assert.Equal(added.ActionName, updated.ActionName);
+                Assert.Equal(TimeSpan.FromMinutes(29), updated.DateTimeConfig.ExecuteTime);
+                Assert.True(updated.IsAlive);
+            }
+            finally
+            {
+                if (before == null)
+                {
+                    scheduler.Unregister(added.ActionName);
+                }
+                else
+                {
+                    options.SaveCommunicationSetting(model("update", ((int)before.DateTimeConfig.ExecuteTime.TotalMinutes).ToString()), sessionId);
+                }
+                setting.SetSystemSetting("DeviceInfoExecute", execute);
+            }
+        }
+
+        [Fact]
+        public void EachReportTheSchedulePageOffersIsWritten()
+        {
+            string sessionId = Login();
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
+            var reports = new ReportServiceAction();
+            string model = "\"" + printer.GetProperty("ModelClass") + "\"";
+            string id = "\"" + printer.GetPrinterID() + "\",";
+            // Report type and id as the schedule page names them, the service operation, and what the collected stand-in
+            // shows in it (the log reports have no rows for it: their header).
+            var runs = new List<(string Report, Func<Dictionary<string, List<string>>, Dictionary<string, string>> Call, string Shows)>
+            {
+                ("devoiceinfo ReportPrinterInfoAll", c => reports.GetPrinterInfo(c, sessionId), model),
+                ("devoiceinfo ReportPrinterInfoConsumables", c => reports.GetPrinterInfo(c, sessionId), id),
+                ("consumables ReportSupplyUsage", c => reports.GetSuppliesUsage(c, sessionId), id),
+                ("evaticReport EvaticReport", c => reports.GetEvaticReport(c, sessionId), id),
+                ("amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
+                ("amountInfoReport AmountInfoReportStandard", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
+                ("statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, sessionId), "\"Status\""),
+                ("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog"),
+                ("reportlog ScheduleLog", c => reports.GetScheduleLog(c, sessionId), "ReportTests"),
+                ("reportlog LoginLog", c => reports.GetLoginLog(c, sessionId), "LocalUser")
+            };
+            LogFactory.GetInstance().GetBasicComponent().AddLog("ScheduleLog", new Dictionary<string, object>
+            {
+                { "ExecuteTime", DateTime.Now }, { "ScheduleType", "AddSchedulerAction(devoiceinfo)" }, { "Status", "Success" }, { "Message", "ReportTests" }
+            });
+            try
+            {
+                var alerts = new Dictionary<string, string>
+                {
+                    { "startTime", string.Empty }, { "endTime", string.Empty }, { "printer", string.Empty }, { "eventType", string.Empty }, { "comment", string.Empty }
+                };
+                Assert.Contains(">Event</th>", reports.GetAlertLog(alerts, sessionId));
+                foreach (var run in runs)
+                {
+                    string[] type = run.Report.Split(' ');
+                    Dictionary<string, List<string>> condition = Condition(sessionId, type[0], type[1], type[0] == "reportlog" ? "Table" : "CSV");
+                    condition["ConnetFlag"] = new List<string> { Guid.NewGuid().ToString() };
+                    condition["collectFlag"] = new List<string> { "True" };
+                    condition["catLogs"] = new List<string> { "Warning" };
+                    condition["scheduleType"] = new List<string> { "AddSchedulerAction(devoiceinfo)", "AddSchedulerAction(pagecount)" };
+                    Dictionary<string, string> result;
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while ((result = run.Call(condition))["ISCOMPLETED"] != "1" && watch.ElapsedMilliseconds < 20000)
+                    {
+                        Thread.Sleep(50);
+                    }
+                    string file = Path.Combine(TestSite.Root, "Aggregate", result["File"]);
+                    string text = File.ReadAllText(file);
+                    File.Delete(file);
+                    Assert.True(text.Contains(run.Shows), run.Report + ": " + text);
+                }
+            }
+            finally
+            {
+                device.Stop();
             }
         }
 
