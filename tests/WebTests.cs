@@ -253,12 +253,28 @@ namespace Gaia.Tests
             return browser;
         }
 
-        [Fact(Skip = "Issue 9 job 3: the printer-list view is not in xml/Aggregate/FileMapping.xml yet")]
+        /// <summary>The stand-in printer, discovered, shows in the list; a refresh reads it again; its pages answer; it is deleted.</summary>
+        [Fact]
         public void PrinterListRefreshesAndPrinterPagesLoad()
         {
-            Answers(Admin(), "Printer/PrinterList", "POST Printer/PrinterListCore pagekind=1", "Printer/AjaxGetPrinterList?viewCode=1", "POST Printer/PrinterListRefresh",
-                "Printer/GetPrinterDeleteFlag?printerIdList=&joblogflag=0", "Printer/SetPrinterIP", "Printer/DeviceSettingMain", "Printer/TimeOfGetJobLog?printerId=1&type=0",
-                "Printer/TimeOfGetRestriction?printerId=1&type=0");
+            Browser browser = Admin();
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
+            try
+            {
+                string id = printer.GetPrinterID().ToString();
+                Assert.Contains("<pre>127.0.0.1</pre>", browser.Get("Printer/PrinterList"));
+                device.State.SysLocation = "refreshed-" + id;
+                Assert.Contains("<pre>refreshed-" + id + "</pre>", browser.Post("Printer/PrinterListRefresh", Form("GroupId", "0")));
+                Answers(browser, "Printer/PrinterInfo?printerID=" + id, "Printer/PrinterManagerSet?printerID=" + id, "Printer/SetPrinterIP", "Printer/DeviceSettingMain",
+                    "Printer/TimeOfGetJobLog?printerId=" + id + "&type=0", "Printer/TimeOfGetRestriction?printerId=" + id + "&type=0",
+                    "Printer/GetPrinterDeleteFlag?printerIdList=" + id + ",&joblogflag=false");
+                Assert.DoesNotContain("<pre>127.0.0.1</pre>", browser.Get("Printer/DeletePrinter?printerId=" + id + "&groupId=0"));
+            }
+            finally
+            {
+                device.Stop();
+            }
         }
 
         [Fact]
@@ -274,10 +290,11 @@ namespace Gaia.Tests
                 "POST Printer/SizeChange", "POST Printer/TrayChange", "POST Printer/MediaTypeChange");
         }
 
-        [Fact(Skip = "Issue 9 job 6: the printer-list view is not in xml/Aggregate/FileMapping.xml yet")]
+        [Fact]
         public void CustomizePageLoads()
         {
-            Answers(Admin(), "Printer/Customize");
+            Browser browser = Admin();
+            Answers(browser, "Printer/Customize?aggCode=AllPrinterList_Custom");
         }
 
         [Fact(Skip = "Issue 9 job 7: Printer/AddAppAccessControll depends on the printers earlier tests leave; not made independent yet")]

@@ -12,7 +12,8 @@ namespace Ralmevex.Valronia.Biz.Collect
     /// Runs the collection of one condition file. Each condition (PropertyInfo) names its source in
     /// the property DeviceType (Printer, ADServer, OutsideDB):
     /// Printer: CollectType (DiscoveryRange or DiscoveryIPList) and IPList (comma separated, a
-    /// range is "from,to");
+    /// range is "from,to"), or SeachMode.SearchSetting Refresh with PrinterType.OperationMode
+    /// (AllPrinter) to refresh the printers in the database;
     /// ADServer: RequestType (ADUser, ADGroup, All), DomainName, LogonName, Password, Port, BaseDN;
     /// every other property is a search condition (e.g. searchname).
     /// Optional for all: TimeOut (seconds), and TableName with PrimaryKey to store the data.
@@ -31,6 +32,8 @@ namespace Ralmevex.Valronia.Biz.Collect
         private const string TABLENAME = "TableName";
         private const string PRIMARYKEY = "PrimaryKey";
         private const string TIMEOUT = "TimeOut";
+        private const string OPERATIONMODE = "PrinterType.OperationMode";
+        private const string SEARCHSETTING = "SeachMode.SearchSetting";
 
         private static readonly string[] reservedNames =
         {
@@ -98,6 +101,10 @@ namespace Ralmevex.Valronia.Biz.Collect
             switch ((DeviceType)Enum.Parse(typeof(DeviceType), deviceType, true))
             {
                 case DeviceType.Printer:
+                    if (GetValue(propertyInfo, SEARCHSETTING) == "Refresh")
+                    {
+                        return new RefreshDeviceObject((PrinterType)Enum.Parse(typeof(PrinterType), GetValue(propertyInfo, OPERATIONMODE), true));
+                    }
                     List<string> ipList = (GetValue(propertyInfo, IPLIST) ?? string.Empty)
                         .Split(',', ';').Select(ip => ip.Trim()).Where(ip => ip.Length > 0).ToList();
                     return new DiscoveryDeviceObject((CollectType)Enum.Parse(typeof(CollectType), GetValue(propertyInfo, COLLECTTYPE), true), ipList);
