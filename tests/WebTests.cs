@@ -290,11 +290,27 @@ namespace Gaia.Tests
                 "POST Printer/SizeChange", "POST Printer/TrayChange", "POST Printer/MediaTypeChange");
         }
 
+        /// <summary>The admin's printer-list layout saved on the customize page is the column set of the list (layouts put back).</summary>
         [Fact]
         public void CustomizePageLoads()
         {
             Browser browser = Admin();
-            Answers(browser, "Printer/Customize?aggCode=AllPrinterList_Custom");
+            IUser admin = UserFactory.GetInstance().GetComponent().GetUser("admin", UserKind.DefaultUser);
+            var layouts = new[] { "PrinterList_Custom", "AllPrinterList_Custom" }.ToDictionary(key => key, key => admin.GetUserSetting(key));
+            try
+            {
+                Assert.Contains("Location", browser.Get("Printer/Customize?aggCode=AllPrinterList_Custom"));
+                Answers(browser, "POST Printer/SaveCustomize SelKeys=SerialNumber,ModelClass, DefaultFlag=false");
+                string list = Regex.Match(browser.Get("Printer/PrinterList"), "<div id=\"result\"><table[^>]*><tr>(.*?)</tr>").Groups[1].Value;
+                Assert.Equal("<th width='100px' >IP</th><th width='100px' >SerialNumber</th><th width='100px' >ModelClass</th>", list);
+            }
+            finally
+            {
+                foreach (var layout in layouts)
+                {
+                    admin.SetUserSetting(layout.Key, layout.Value);
+                }
+            }
         }
 
         [Fact(Skip = "Issue 9 job 7: Printer/AddAppAccessControll depends on the printers earlier tests leave; not made independent yet")]
