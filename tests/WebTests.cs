@@ -22,6 +22,7 @@ using Ralmevex.Valronia.Biz.Common.Session;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Service;
+using StandIns;
 using Xunit;
 
 namespace Gaia.Tests
@@ -267,11 +268,22 @@ namespace Gaia.Tests
             Answers(Admin(), "Require/PrinterGroupEdit", "Require/PrinterGroup", "Printer/PrinterGroupMapAdd");
         }
 
-        [Fact(Skip = "Issue 9 job 5: Printer/SizeChange fails; not found yet")]
+        [Fact]
         public void BillingAmountPagesAndFormulasAnswer()
         {
-            Answers(Admin(), "Printer/BillingAmount", "Printer/BillingAmountCore", "Printer/GetTonerLimit?printerid=1", "POST Printer/TonerAutoCalculate",
-                "POST Printer/SizeChange", "POST Printer/TrayChange", "POST Printer/MediaTypeChange");
+            Browser browser = Admin();
+            Answers(browser, "Printer/BillingAmount", "Printer/BillingAmountCore", "Printer/GetTonerLimit?printerid=1", "POST Printer/TonerAutoCalculate",
+                "Printer/SizeChange", "Printer/TrayChange", "Printer/MediaTypeChange");
+
+            // A cost formula is added, shown, updated and deleted; its values are kept with four decimals.
+            string name = "web-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Func<string> monoPage = () => Regex.Match(browser.Get("Printer/BillingAmountCore?costname=" + name), "name=\"MonoPage\" type=\"text\" value=\"([^\"]*)\"").Groups[1].Value;
+            browser.Post("Printer/AddAmount", Form("CostName", name, "MonoPage", "2", "PageenAble", "true"));
+            Assert.Equal("2.0000", monoPage());
+            browser.Post("Printer/UpdateAmount", Form("CostName", name, "MonoPage", "3.5", "PageenAble", "true"));
+            Assert.Equal("3.5000", monoPage());
+            browser.Post("Printer/DeleteAmount", Form("CostName", name));
+            Assert.DoesNotContain(name, browser.Get("Printer/BillingAmountCore"));
         }
 
         [Fact(Skip = "Issue 9 job 6: the printer-list view is not in xml/Aggregate/FileMapping.xml yet")]
@@ -280,11 +292,68 @@ namespace Gaia.Tests
             Answers(Admin(), "Printer/Customize");
         }
 
-        [Fact(Skip = "Issue 9 job 7: Printer/AddAppAccessControll depends on the printers earlier tests leave; not made independent yet")]
-        public void AccessControlPagesLoad()
+        /// <summary>Posts a save until its result is there: the service runs it on a thread of its own.</summary>
+        private static string Save(Browser browser, string path, NameValueCollection settings)
         {
-            Answers(Admin(), "Printer/AddUserAccessControll", "Printer/AddRoleAccessControll", "Printer/AddAppAccessControll", "Printer/AddDocAccessControll",
-                "Printer/AddHostAccessControll", "Printer/LDAPauthset", "Printer/GuestPermisionSet?printerId=1&type=0", "Printer/AccessControlResult");
+            string saved = browser.Post(path, settings);
+            for (int i = 0; i < 60 && saved.Contains("\"ResultIsNull\":\"1\""); i++)
+            {
+                System.Threading.Thread.Sleep(500);
+                saved = browser.Post(path, settings);
+            }
+            return saved;
+        }
+
+        [Fact(Skip = "Issue 9 job 7: needs the aggregate ids UserAccessControl, AppAccessControl, DocAccessControl and HostAccessControl in xml/Aggregate/FileMapping.xml (H1)")]
+        public void AccessControlPagesLoadSaveAndCompare()
+        {
+            Browser browser = Admin();
+            IPrinter printer;
+            PrinterStandIn device = StandInPrinter.Start(out printer);
+            IPrinterGroup group = null;
+            try
+            {
+                string id = printer.GetPrinterID().ToString();
+                Answers(browser, "Printer/AddUserAccessControll?PrinterID=" + id, "Printer/AddRoleAccessControll?PrinterID=" + id, "Printer/AddAppAccessControll?PrinterID=" + id,
+                    "Printer/AddDocAccessControll?PrinterID=" + id, "Printer/AddHostAccessControll?PrinterID=" + id, "Printer/EditAppAccessControll?PrinterID=" + id + "&AppName=a",
+                    "Printer/EditDocAccessControll?PrinterID=" + id + "&DocName=a", "Printer/EditHostAccessControll?PrinterID=" + id + "&HostName=a",
+                    "Printer/UserAuthentication?printerID=" + id, "Printer/LDAPauthset", "Printer/GuestPermisionSet?printerId=" + id + "&type=0",
+                    "POST Printer/PrinterInfoSelcet SelectPrinterID=" + id, "Printer/AccessControlResult");
+
+                // A printer in the LEGACY Open-API mode keeps PINs in its PJL lists; the page posts every function of an entry.
+                device.State.Variables["OPENAPIMODE"] = "LEGACY";
+                printer.RefreshOpenAPIMode();
+                string pin = "[{\"UserID\":\"p.1234\",\"Print\":\"ON\",\"Copy\":\"OFF\"" + string.Concat(new[] { "ColorPrint", "PrintInMono", "ColorCopy", "USBMemoryToPrint",
+                    "USBMemoryToColorPrint", "ScanToEmail", "ScanToNetworkPC", "ScanToUSBMemory", "FaxSend", "ScanToInternetFax", "ScanToFaxServer" }.Select(f => ",\"" + f + "\":\"DISABLE\"")) + "}]";
+                string saved = Save(browser, "Printer/SavePrinterAccessControl", Form("SelectPrinterID", id, "OpenAPIMode", "LEGACY", "JobaccountMode", "0", "AccessControlMode", "0",
+                    "DevicePassword", device.State.AdminPassword, "UserAccessControlSettings", pin,
+                    "AppAccessControlSettings", "[{\"AppName\":\"calc\",\"Print\":\"OFF\",\"ColorPrint\":\"ON\",\"PrintInMono\":\"OFF\"}]"));
+                Assert.Contains("\"Connection\":\"SUCEEDED\"", saved);
+                Assert.Contains("{\"ItemType\":\"pin\",\"ID\":\"1234\",\"Process\":\"add\",\"Result\":\"SUCEEDED\"}", saved);
+                Assert.Equal("OFF", device.State.Lists["PIN"]["1234"].Attributes["SCANTOPRN"]);
+                // Only groups are compared: a printer never counts as changed.
+                Assert.Equal("false", browser.Post("Printer/ComparePrinterAccessControl", Form("SelectPrinterID", id, "UserAccessControlSettings", pin.Replace("\"Copy\":\"OFF", "\"Copy\":\"ON"))));
+
+                group = PrinterFactory.GetInstance().GetComponent().AddPrinterGroup("web-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+                group.AddPrinter(printer);
+                NameValueCollection settings = Form("GroupId", group.GetGroupId().ToString(), "JobaccountMode", "0", "AccessControlMode", "0", "WebPassword", device.State.AdminPassword,
+                    "UserAccessControlSettings", pin);
+                Assert.Contains("\"Connection\":\"SUCEEDED\"", Save(Admin(), "Printer/SavePrinterGroupAccessControl", settings));
+                // True when a printer of the group holds other settings than the group's.
+                Assert.Equal("false", browser.Post("Printer/ComparePrinterGroupAccessControl", settings));
+                settings["UserAccessControlSettings"] = pin.Replace("\"Copy\":\"OFF", "\"Copy\":\"ON");
+                Assert.Equal("true", browser.Post("Printer/ComparePrinterGroupAccessControl", settings));
+            }
+            finally
+            {
+                if (group != null)
+                {
+                    group.Delete();
+                }
+                device.State.Variables["OPENAPIMODE"] = "STANDARD";
+                printer.RefreshOpenAPIMode();
+                device.Stop();
+            }
         }
 
         [Fact]
