@@ -254,12 +254,30 @@ namespace Gaia.Tests
             return browser;
         }
 
-        [Fact(Skip = "Issue 9 job 3: the printer-list view is not in xml/Aggregate/FileMapping.xml yet")]
+        [Fact(Skip = "Issue 9 job 3: Printer/PrinterListRefresh runs the collect condition CollectComponent.RefreshAll (PrinterType.OperationMode=AllPrinter, SeachMode.SearchSetting=Refresh), which 007 Collecter cannot run and which has no condition file")]
         public void PrinterListRefreshesAndPrinterPagesLoad()
         {
-            Answers(Admin(), "Printer/PrinterList", "POST Printer/PrinterListCore pagekind=1", "Printer/AjaxGetPrinterList?viewCode=1", "POST Printer/PrinterListRefresh",
-                "Printer/GetPrinterDeleteFlag?printerIdList=&joblogflag=0", "Printer/SetPrinterIP", "Printer/DeviceSettingMain", "Printer/TimeOfGetJobLog?printerId=1&type=0",
-                "Printer/TimeOfGetRestriction?printerId=1&type=0");
+            Browser browser = Admin();
+            IPrinter printer;
+            PrinterStandIn device = StandInPrinter.Start(out printer);
+            try
+            {
+                string id = printer.GetPrinterID().ToString();
+                Answers(browser, "Printer/PrinterList", "POST Printer/PrinterListCore pagekind=1", "POST Printer/PrinterListRefresh", "Printer/PrinterInfo?printerID=" + id,
+                    "Printer/PrinterManagerSet?printerID=" + id, "Printer/SetPrinterIP", "Printer/DeviceSettingMain", "Printer/TimeOfGetJobLog?printerId=" + id + "&type=0",
+                    "Printer/TimeOfGetRestriction?printerId=" + id + "&type=0");
+                // Each printer is a row of the list whose first (hidden) cell holds its ID.
+                string row = "<tr><td realValue='" + id + "' ";
+                Assert.Contains(row, browser.Get("Printer/PrinterList"));
+                // A printer with no job log asks no question before it is deleted; the list then no longer holds it.
+                Assert.Equal("false", browser.Get("Printer/GetPrinterDeleteFlag?printerIdList=" + id + ",&joblogflag=false"));
+                Assert.Equal("\"allowdel\"", browser.Post("Printer/DeletePrinterList", Form("printerIdList", id + ",", "userFlag", "", "printerFlag", "true")));
+                Assert.DoesNotContain(row, browser.Get("Printer/PrinterList"));
+            }
+            finally
+            {
+                device.Stop();
+            }
         }
 
         [Fact]
@@ -286,10 +304,25 @@ namespace Gaia.Tests
             Assert.DoesNotContain(name, browser.Get("Printer/BillingAmountCore"));
         }
 
-        [Fact(Skip = "Issue 9 job 6: the printer-list view is not in xml/Aggregate/FileMapping.xml yet")]
-        public void CustomizePageLoads()
+        [Fact]
+        public void CustomizeShowsAndSavesThePrinterListColumns()
         {
-            Answers(Admin(), "Printer/Customize");
+            Browser browser = Admin();
+            Func<string> shown = () => Regex.Match(browser.Get("Printer/Customize?aggCode=PrinterList_Custom"), "<th>ShowItems</th>\\s*<td>\\s*<ul>(.*?)</ul>", RegexOptions.Singleline).Groups[1].Value;
+            string before = shown();
+            Assert.Contains("[ModelClass,", before);
+            Assert.DoesNotContain("[Mac,", before);
+            try
+            {
+                browser.Post("Printer/SaveCustomize", Form("SelKeys", "Mac,SerialNumber,"));
+                Assert.Equal(HttpStatusCode.OK, browser.Status);
+                string after = shown();
+                Assert.True(after.IndexOf("[Mac,") >= 0 && after.IndexOf("[Mac,") < after.IndexOf("[SerialNumber,") && !after.Contains("[ModelClass,"), after);
+            }
+            finally
+            {
+                browser.Post("Printer/SaveCustomize", Form("SelKeys", string.Concat(Regex.Matches(before, "\\[(\\w+),").Cast<Match>().Select(m => m.Groups[1].Value + ","))));
+            }
         }
 
         /// <summary>Posts a save until its result is there: the service runs it on a thread of its own.</summary>
@@ -304,7 +337,7 @@ namespace Gaia.Tests
             return saved;
         }
 
-        [Fact(Skip = "Issue 9 job 7: needs the aggregate ids UserAccessControl, AppAccessControl, DocAccessControl and HostAccessControl in xml/Aggregate/FileMapping.xml (H1)")]
+        [Fact(Skip = "Issue 9 job 7: the printer's access page formats its user table with the aggregate id UserAccessControl, which xml/Aggregate/FileMapping.xml lacks (H1)")]
         public void AccessControlPagesLoadSaveAndCompare()
         {
             Browser browser = Admin();
