@@ -337,7 +337,7 @@ namespace Gaia.Tests
             return saved;
         }
 
-        [Fact(Skip = "Issue 9 job 7: the printer's access page formats its user table with the aggregate id UserAccessControl, which xml/Aggregate/FileMapping.xml lacks (H1)")]
+        [Fact]
         public void AccessControlPagesLoadSaveAndCompare()
         {
             Browser browser = Admin();
