@@ -91,7 +91,7 @@ namespace Gaia.Tests
             dora.Save();
             MailServer server = InformFactory.GetInstance().GetComponent().GetMailManager().GetMailServer();
             server.SmtpServer = "127.0.0.1";
-            server.SmtpPort = SmtpReceiver(mails).ToString();
+            server.SmtpPort = UserInformTests.SmtpReceiver(mails).ToString();
             server.DisplayName = "Gaia";
             server.FromMailAddress = "gaia@127.0.0.1";
             server.FileLimitedEnabled = false;
@@ -296,58 +296,6 @@ namespace Gaia.Tests
         /// <summary>A caller's run of a stored schedule through the scheduler (the timer passes its own event).</summary>
         private class RunNow : AbstractActionEvent
         {
-        }
-
-        /// <summary>A minimal SMTP receiver on 127.0.0.1 that keeps each message's recipients and DATA.</summary>
-        private static int SmtpReceiver(List<string> mails)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    using (TcpClient client = listener.AcceptTcpClient())
-                    using (var reader = new StreamReader(client.GetStream()))
-                    using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
-                    {
-                        writer.WriteLine("220 127.0.0.1");
-                        string line;
-                        var data = new StringBuilder();
-                        while ((line = reader.ReadLine()) != null)
-                        {
-                            string command = line.ToUpperInvariant();
-                            if (command.StartsWith("RCPT"))
-                            {
-                                data.AppendLine(line);
-                            }
-                            if (command.StartsWith("DATA"))
-                            {
-                                writer.WriteLine("354 go");
-                                while ((line = reader.ReadLine()) != null && line != ".")
-                                {
-                                    data.AppendLine(line);
-                                }
-                                lock (mails)
-                                {
-                                    mails.Add(data.ToString());
-                                }
-                                data.Clear();
-                                writer.WriteLine("250 ok");
-                            }
-                            else
-                            {
-                                writer.WriteLine(command.StartsWith("QUIT") ? "221 bye" : "250 ok");
-                                if (command.StartsWith("QUIT"))
-                                {
-                                    break;
-                                }
-                            }
-                        }
-                    }
-                }
-            }) { IsBackground = true }.Start();
-            return ((IPEndPoint)listener.LocalEndpoint).Port;
         }
     }
 }

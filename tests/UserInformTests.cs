@@ -190,7 +190,16 @@ namespace Gaia.Tests
             {
                 while (listener.IsListening)
                 {
-                    HttpListenerContext context = listener.GetContext();
+                    HttpListenerContext context;
+                    try
+                    {
+                        context = listener.GetContext();
+                    }
+                    catch (HttpListenerException)
+                    {
+                        // Stop at the end of the test ends the wait.
+                        return;
+                    }
                     var form = System.Web.HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
                     parts.Add(form["kakin"]);
                     context.Response.StatusCode = context.Request.Url.AbsolutePath.StartsWith("/refused") ? 404 : 200;
@@ -258,7 +267,7 @@ namespace Gaia.Tests
         /// <summary>
         /// A minimal SMTP receiver on 127.0.0.1 that keeps each message's recipients and DATA.
         /// </summary>
-        private static int SmtpReceiver(List<string> mails)
+        internal static int SmtpReceiver(List<string> mails)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
