@@ -53,7 +53,9 @@ namespace System.Data.SqlServerCe
             // |DataDirectory| is the application's DataDirectory, by default its base folder, as in SQL Server Compact.
             string dataDirectory = System.AppDomain.CurrentDomain.GetData("DataDirectory") as string ?? System.AppDomain.CurrentDomain.BaseDirectory;
             string path = DataSource.Replace("|DataDirectory|", dataDirectory.TrimEnd('/', '\\') + "/").Replace('\\', Path.DirectorySeparatorChar);
-            return "Data Source=" + path + ";Version=3;Journal Mode=WAL;Default Timeout=60";
+            // Enlist=N: Mono's WCF client leaves an ambient transaction on its calling thread, which would hold a
+            // connection opened there in a transaction (and its write lock) that nothing completes.
+            return "Data Source=" + path + ";Version=3;Journal Mode=WAL;Default Timeout=60;Enlist=N";
         }
     }
 
