@@ -239,6 +239,8 @@ namespace Gaia.Tests
             IPrinter printer;
             StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
             var reports = new ReportServiceAction();
+            // Toner low: a status code of the client's supplies-warning category.
+            device.State.TonerLevel[0] = 5;
             string model = "\"" + printer.GetProperty("ModelClass") + "\"";
             string id = "\"" + printer.GetPrinterID() + "\",";
             // Report type and id as the schedule page names them, the service operation, and what the collected stand-in
@@ -252,6 +254,8 @@ namespace Gaia.Tests
                 ("amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
                 ("amountInfoReport AmountInfoReportStandard", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
                 ("statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, sessionId), "\"Status\""),
+                ("statuslog PrinterStatusLog SuppliesWarning", c => reports.GetStatusLogReport(c, sessionId), "\"Toner low\""),
+                ("pagecount ReportMaxPage", c => reports.GetPrintPageCountReportChart(c, sessionId), id),
                 ("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog"),
                 ("reportlog ScheduleLog", c => reports.GetScheduleLog(c, sessionId), "ReportTests"),
                 ("reportlog LoginLog", c => reports.GetLoginLog(c, sessionId), "LocalUser")
@@ -273,7 +277,10 @@ namespace Gaia.Tests
                     Dictionary<string, List<string>> condition = Condition(sessionId, type[0], type[1], type[0] == "reportlog" ? "Table" : "CSV");
                     condition["ConnetFlag"] = new List<string> { Guid.NewGuid().ToString() };
                     condition["collectFlag"] = new List<string> { "True" };
-                    condition["catLogs"] = new List<string> { "Warning" };
+                    condition["catLogs"] = type.Skip(2).DefaultIfEmpty("Warning").ToList();
+                    condition["pageCountTypes"] = new List<string> { "ColorPage", "MonoPage", "Extra1", "Extra2" };
+                    condition["aggUnit"] = new List<string> { "Month" };
+                    condition["pageCountCulumns"] = new List<string> { "LC" };
                     condition["scheduleType"] = new List<string> { "AddSchedulerAction(devoiceinfo)", "AddSchedulerAction(pagecount)" };
                     Dictionary<string, string> result;
                     var watch = System.Diagnostics.Stopwatch.StartNew();
