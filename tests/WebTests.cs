@@ -264,9 +264,22 @@ namespace Gaia.Tests
             try
             {
                 string id = printer.GetPrinterID().ToString();
-                Assert.Contains("<pre>127.0.0.1</pre>", browser.Get("Printer/PrinterList"));
+                string page = browser.Get("Printer/PrinterList");
+                Assert.Contains("<pre>127.0.0.1</pre>", page);
+                // The view-type and status choices come from the code mapping.
+                Assert.Contains("<option value=\"PrinterList_Custom\">", page);
+                Assert.Contains("<option value=\"Warning\">", page);
                 device.State.SysLocation = "refreshed-" + id;
-                Assert.Contains("<pre>refreshed-" + id + "</pre>", browser.Post("Printer/PrinterListRefresh", Form("GroupId", "0")));
+                string list = browser.Post("Printer/PrinterListRefresh", Form("GroupId", "0"));
+                // One row per printer, whose cells hold what its info page shows.
+                Assert.Single(Regex.Matches(list, "<pre>127.0.0.1</pre>").Cast<Match>());
+                string info = browser.Post("Printer/PrinterInfoSelcet", Form("SelectPrinterID", id));
+                Assert.Contains("\"SerialNumber\":\"" + device.State.SerialNumber + "\"", info);
+                Assert.Contains("\"Location\":\"refreshed-" + id + "\"", info);
+                Assert.Contains("<pre>" + device.State.SerialNumber + "</pre>", list);
+                Assert.Contains("<pre>refreshed-" + id + "</pre>", list);
+                // The list of a view without filters, as the page reloads it when the view type changes.
+                Assert.Contains("<pre>127.0.0.1</pre>", browser.Get("Printer/AjaxGetPrinterList?viewCode=AllPrinterList"));
                 Answers(browser, "Printer/PrinterInfo?printerID=" + id, "Printer/PrinterManagerSet?printerID=" + id, "Printer/SetPrinterIP", "Printer/DeviceSettingMain",
                     "Printer/TimeOfGetJobLog?printerId=" + id + "&type=0", "Printer/TimeOfGetRestriction?printerId=" + id + "&type=0",
                     "Printer/GetPrinterDeleteFlag?printerIdList=" + id + ",&joblogflag=false");

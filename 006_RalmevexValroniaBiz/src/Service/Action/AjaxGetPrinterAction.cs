@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
     /// <summary>
-    /// Returns the printer list of the given view as the HTML of the "Table" aggregate.
+    /// Returns the printer list of the given view, unfiltered, as the HTML of the "Table" aggregate.
     /// </summary>
     public class AjaxGetPrinterAction : Action
     {
@@ -18,7 +19,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DoExecute(Action act)
         {
-            var action = new ExecuteAggregateAction(viewCode, new Dictionary<string, string>(), "Table", sessionId);
+            var action = new ExecuteAggregateAction(viewCode, new Dictionary<string, string> { { "ModelClass", SystemCode.ALLVALUE }, { "StatusText", SystemCode.ALLVALUE }, { "GroupId", SystemCode.ALLVALUE } }, "Table", sessionId);
             action.Run();
             act.SetResult(action.GetResult<string>());
         }
