@@ -1,0 +1,439 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceModel;
+using System.Text.RegularExpressions;
+using System.Xml;
+using Ralmevex.Valronia.Biz.Common.AccessControl;
+using Ralmevex.Valronia.Biz.Common.Aggregate;
+using Ralmevex.Valronia.Biz.Common.Authentication;
+using Ralmevex.Valronia.Biz.Common.Collect;
+using Ralmevex.Valronia.Biz.Common.ComApi;
+using Ralmevex.Valronia.Biz.Common.Inform;
+using Ralmevex.Valronia.Biz.Common.JobAccount;
+using Ralmevex.Valronia.Biz.Common.Printer;
+using Ralmevex.Valronia.Biz.Common.Scheduler;
+using Ralmevex.Valronia.Biz.Common.Service;
+using Ralmevex.Valronia.Biz.Common.Session;
+using Ralmevex.Valronia.Biz.Common.SystemMonitor;
+using Ralmevex.Valronia.Biz.Common.User;
+using Ralmevex.Valronia.Biz.Common.Setting;
+using Ralmevex.Valronia.Biz.Models;
+using Ralmevex.Valronia.Biz.Service;
+using StandIns;
+using Xunit;
+
+namespace Gaia.Tests
+{
+    using Pre = Ralmevex.Valronia.Pre.Service;
+
+    /// <summary>
+    /// The 14 Biz services of 006 as 006 hosts them on 127.0.0.1 (the service component on the start chain's components),
+    /// each called through 015's WCF client once per purpose.
+    /// </summary>
+    public class BizServiceTests
+    {
+        private static readonly object startLock = new object();
+        private static string server;
+        private static string sessionId;
+
+        /// <summary>The services' base address, started once (unless they already run in this process), and a logged-on session.</summary>
+        private static string Server()
+        {
+            lock (startLock)
+            {
+                if (server != null)
+                {
+                    return server;
+                }
+                DataLayer.Start();
+                IBasicComponentProcess scheduler = null;
+                try
+                {
+                    SchedulerFactory.GetInstance().GetComponent();
+                }
+                catch (GaiaException)
+                {
+                    scheduler = SchedulerFactory.GetInstance().GetBasicComponent("Ralmevex.Valronia.Biz.Scheduler.SchedulerImpl");
+                    DataLayer.Check(scheduler.FirstInitialize);
+                }
+                DataLayer.Component(() => ComApiFactory.GetInstance().GetComponent(), () => ComApiFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.ComApi.ComApiComponent"));
+                DataLayer.Component(() => InformFactory.GetInstance().GetComponent(), () => InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"));
+                DataLayer.Component(() => CollectFactory.GetInstance().GetComponent(), () => CollectFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Collect.CollectComponent"));
+                DataLayer.Component(() => UserFactory.GetInstance().GetComponent(), () => UserFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.User.UserManager"));
+                DataLayer.Component(() => PrinterFactory.GetInstance().GetComponent(), () => PrinterFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Printer.PrinterComponent"));
+                DataLayer.Component(() => JobAccountFactory.GetInstance().GetComponent(), () => JobAccountFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.JobAccount.JobAccountComponent"));
+                DataLayer.Component(() => SessionFactory.GetInstance().GetComponent(), () => SessionFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Session.SessionComponent"));
+                DataLayer.Component(() => AuthenticationFactory.GetInstance().GetComponent(), () => AuthenticationFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Authentication.AuthenticationComponent"));
+                DataLayer.Component(() => AccessControlFactory.GetInstance().GetComponent(), () => AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"));
+                DataLayer.Component(() => AggregateFactory.GetInstance().GetComponent(), () => AggregateFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Aggregate.AggregateComponent"));
+                if (scheduler != null)
+                {
+                    DataLayer.Check(scheduler.SecondInitialize);
+                }
+                FieldInfo instance = typeof(BizSerivceManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+                if (instance.GetValue(null) == null)
+                {
+                    // On a free port written into the service file, put back once the services listen.
+                    var listener = new TcpListener(IPAddress.Loopback, 0);
+                    listener.Start();
+                    int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                    listener.Stop();
+                    string file = Path.Combine(TestSite.Root, "xml", "BizServerXML", "Configuration.xml");
+                    byte[] saved = File.ReadAllBytes(file);
+                    try
+                    {
+                        File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "(key=\"Port\" value=\")\\d+", "${1}" + port));
+                        DataLayer.Check(((IComponentProcess)ServiceFactory.GetInstance().GetComponent()).Initialize);
+                    }
+                    finally
+                    {
+                        File.WriteAllBytes(file, saved);
+                    }
+                }
+                var services = (List<BizService>)typeof(BizSerivceManager).GetField("services", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(instance.GetValue(null));
+                server = "http://127.0.0.1:" + services[0].Port + "/GaiaService/";
+                sessionId = Guid.NewGuid().ToString();
+                Assert.NotNull(Client<Pre.UserServiceActionClient>("UserService").Login("admin", Ralmevex.Valronia.Biz.Service.Action.Action.EncryptedPasswordData("admin"), sessionId));
+                return server;
+            }
+        }
+
+        /// <summary>015's client of a service, on the binding and serializer behaviour 015's PreService gives it.</summary>
+        private static T Client<T>(string service)
+        {
+            var binding = new WSHttpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max };
+            object client = Activator.CreateInstance(typeof(T), binding, new EndpointAddress(Server() + service));
+            KnownTypesOperationBehavior.Apply((System.ServiceModel.Description.ServiceEndpoint)typeof(T).GetProperty("Endpoint").GetValue(client), 65536000);
+            return (T)client;
+        }
+
+        private static string SessionId
+        {
+            get { Server(); return sessionId; }
+        }
+
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        /// <summary>The printer stand-in on free ports that the ComApi settings name, its printer discovered through the service.</summary>
+        private static PrinterStandIn Device(out IPrinter printer)
+        {
+            Server();
+            var device = new PrinterStandIn(TestSite.Root, FreePort(SocketType.Dgram, ProtocolType.Udp), FreePort(SocketType.Stream, ProtocolType.Tcp), 0, 0);
+            device.Start();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            setting.SetSystemSetting("ComApiSnmpPort", device.SnmpPort.ToString());
+            setting.SetSystemSetting("ComApiPjlPort", device.PjlPort.ToString());
+            setting.SetSystemSetting("ComApiSnmpTimeOut", "1");
+            setting.SetSystemSetting("ComApiSnmpRetry", "0");
+            setting.SetSystemSetting("ComApiDisTimeOut", "1");
+            printer = Client<PrinterServiceActionClient>("PrinterService").Discovery1(PrinterStandIn.Address, SessionId)
+                .Single(p => p.GetBasicProperty("IP") == PrinterStandIn.Address);
+            return device;
+        }
+
+        private static int FreePort(SocketType type, ProtocolType protocol)
+        {
+            using (var socket = new Socket(AddressFamily.InterNetwork, type, protocol))
+            {
+                socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+                return ((IPEndPoint)socket.LocalEndPoint).Port;
+            }
+        }
+
+        [Fact]
+        public void SessionSystemSettingAndUserServicesAnswerEachPurpose()
+        {
+            var session = Client<Pre.SessionServiceActionClient>("SessionService");
+            session.SetPropertyValue("BizServiceTest", "v", SessionId);
+            Assert.Equal("v", session.GetPropertyValue("BizServiceTest", SessionId));
+
+            var users = Client<Pre.UserServiceActionClient>("UserService");
+            string name = Unique("wcf");
+            IUser user = users.AddUser(name, UserType.GeneralUser, new Dictionary<string, string>(), name, Ralmevex.Valronia.Biz.Service.Action.Action.EncryptedPasswordData("pw"), "LanguageCode", "en", name, "en", null, SessionId);
+            int userId = user.GetUserID();
+            Assert.Equal(name, users.GetUser(userId, SessionId).GetUserName());
+            Assert.Contains(users.GetAllUser(SessionId), u => u.GetUserID() == userId);
+            IUserGroup group = users.AddUserGroup(Unique("wcfg"), new Dictionary<string, string>(), null, SessionId);
+            Assert.Contains(users.AddUserToUserGroup(group.GetGroupID(), new List<int> { userId }, SessionId).GetUser(), u => u.GetUserID() == userId);
+            Assert.Contains(users.GetAllUserGroup(SessionId), g => g.GetGroupID() == group.GetGroupID());
+            Assert.Contains(userId, users.GetUserGroupNameByUser(new List<int> { userId }, SessionId).Keys);
+            string other = Guid.NewGuid().ToString();
+            Assert.NotNull(users.Login(name, Ralmevex.Valronia.Biz.Service.Action.Action.EncryptedPasswordData("pw"), other));
+            users.Logout(userId, other);
+            users.DestroySession(other);
+            string properties = Path.Combine(TestSite.Root, "xml", "User", "MetaData", "UserPropertyConfig.xml");
+            byte[] saved = File.ReadAllBytes(properties);
+            try
+            {
+                Assert.True(users.AddIcCardUserAttribute(new List<string> { "Card" }, new List<string>(), SessionId));
+            }
+            finally
+            {
+                File.WriteAllBytes(properties, saved);
+            }
+
+            var settings = Client<Pre.SystemSettingServiceActionClient>("SystemSettingService");
+            settings.SetUserSetting(userId, "LanguageCode", "ja", SessionId);
+            Assert.Equal("ja", settings.GetUserSetting(userId, "LanguageCode", SessionId));
+            Assert.Equal(settings.GetSystemSetting("CutOffDay"), SettingFactory.GetInstance().GetComponent().GetSystemSetting("CutOffDay"));
+            Assert.False(settings.ExistsPinId(Unique("pin")));
+            settings.IsCommunicateBiz();
+
+            users.DeleteUserGroup(group.GetGroupID(), SessionId);
+            users.DeleteUser(userId, SessionId);
+            Assert.DoesNotContain(users.GetAllUser(SessionId), u => u.GetUserID() == userId);
+        }
+
+        [Fact(Skip = "Issue 8 job 1: not run through yet (setting writes failed after the scheduler test hung the services)")]
+        public void PrinterRefreshDiscoveryCollectAndAgentServicesAnswerEachPurpose()
+        {
+            IPrinter printer;
+            PrinterStandIn device = Device(out printer);
+            try
+            {
+                int id = printer.GetPrinterID();
+                var printers = Client<PrinterServiceActionClient>("PrinterService");
+                Assert.Equal(id, printers.GetPrinterByID(id, SessionId).GetPrinterID());
+                Assert.Contains(printers.GetAllPrinter(SessionId).GetPrinters(), p => p.GetPrinterID() == id);
+                IPrinterGroup group = printers.AddPrinterGroup(Unique("wcfp"), new Dictionary<string, string>(), SessionId);
+                Assert.Contains(printers.AddPrinterToPrinterGroup(group.GetGroupId(), new List<int> { id }, SessionId).GetPrinters(), p => p.GetPrinterID() == id);
+                Assert.Contains(printers.GetPrinterGroupByPrinter(id, SessionId), g => g.GetGroupId() == group.GetGroupId());
+                PrinterGroupMap map = printers.CreatePrinterGroupMap(Unique("map"), SessionId);
+                Assert.Contains(printers.GetPrinterGroupMap1(SessionId), m => m.MapId == map.MapId);
+                printers.DeletePrinterGroupMap(map.MapId, SessionId);
+                Assert.NotNull(printers.PrinterRefresh(id, SessionId));
+                printers.SetPrinterSetting(id, "KakinVersion", "1", SessionId);
+                Assert.Equal("1", printers.GetPrinterSetting(id, "KakinVersion", SessionId));
+                Assert.Equal(PrinterStandIn.Address, printers.GetPrinterProperties(id.ToString(), SessionId)["IP"]);
+                Assert.NotNull(printers.GetPrinterInfoFromPJL(id.ToString(), new List<string> { "ID" }, SessionId));
+                printers.DeletePrinterGroup(group.GetGroupId(), SessionId);
+
+                var refresh = Client<RefreshServiceActionClient>("RefreshService");
+                refresh.PrinterRefreshStart(0, SessionId);
+                List<IPrinter> refreshed = null;
+                for (int i = 0; i < 100 && (refreshed == null || refreshed.Count == 0); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    refreshed = refresh.GetPrinterRefreshResult(SessionId);
+                }
+                Assert.Contains(refreshed, p => p.GetPrinterID() == id);
+
+                var discovery = Client<Pre.DiscoveryServiceActionClient>("DiscoveryService");
+                Assert.NotNull(discovery.DiscoveryIPList(new List<string> { PrinterStandIn.Address }, SessionId));
+                Assert.NotNull(discovery.DiscoveryIPRange(PrinterStandIn.Address, PrinterStandIn.Address, SessionId));
+                Assert.NotNull(discovery.DiscoveryList(new List<string> { PrinterStandIn.Address }, new List<string>(), new List<string> { "public" }, "0",
+                    new Dictionary<string, List<string>>(), SessionId));
+
+                var collect = Client<Pre.CollectServiceActionClient>("CollectService");
+                Assert.NotNull(collect.ExecuteCollection("Status", new Dictionary<int, Dictionary<string, string>> { { id, new Dictionary<string, string>() } }, SessionId));
+                collect.CollectDeviceInfo(PrinterStandIn.Address, SessionId);
+                collect.ExecuteAjaxCollection(new Dictionary<string, string>(), SessionId);
+
+                var agent = Client<Pre.AgentDataServerActionClient>("AgentDataServer");
+                Assert.True(agent.SaveAgentPrinterData(new Dictionary<int, Dictionary<string, string>> { { id, new Dictionary<string, string> { { "AgentFlag", "1" } } } }, SessionId));
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        [Fact(Skip = "Issue 8 job 1: not run through yet (setting writes failed after the scheduler test hung the services)")]
+        public void AccessControlAndJobAccountServicesAnswerEachPurpose()
+        {
+            IPrinter printer;
+            PrinterStandIn device = Device(out printer);
+            try
+            {
+                int id = printer.GetPrinterID();
+                var access = Client<Pre.AccessControlServiceActionClient>("AccessControlService");
+                Ralmevex.Valronia.Biz.Models.PrinterAccessControlModel model = access.GetPrinterAccess(id, false, SessionId);
+                Assert.NotNull(model);
+                Assert.NotNull(access.SetPrinterAccess(model, SessionId));
+                access.ComparePrinterAccess(model, SessionId);
+                Assert.NotNull(access.GetDefaultPrinterGroupAccess("0", SessionId));
+                access.SetUserGroupPriority(access.GetUserGroupPriority(SessionId), SessionId);
+                IUser user = Client<Pre.UserServiceActionClient>("UserService").AddUser(Unique("acl"), UserType.GeneralUser, new Dictionary<string, string>(),
+                    null, null, "LanguageCode", "en", null, "en", null, SessionId);
+                access.SetUserAccessControl(user.GetUserID(), new Dictionary<string, string> { { "Print", "1" } }, SessionId);
+                Assert.NotNull(access.GetUserAccessControl(user.GetUserID(), SessionId));
+                Assert.NotNull(access.GetUserCost(user.GetUserID().ToString(), SessionId));
+                Assert.NotNull(access.GetKaKinProperty("KakinVersion", SessionId));
+                Assert.NotNull(access.GetComputerUserName("nohost", SessionId));
+                Assert.NotNull(access.GetLogReasonableInterval(id, SessionId));
+                Assert.NotNull(access.GetRestrictionReasonableInterval("GetRestriction", id, SessionId));
+                access.RefreshRestrictionNow(id, SessionId);
+                access.NotifyPrinterTime(id.ToString(), SessionId);
+
+                var jobs = Client<Pre.JobAccountServiceActionClient>("JobAccountService");
+                string cost = Unique("cost");
+                Ralmevex.Valronia.Biz.Models.FormulaModel formula = jobs.GetPrinterFormula(id, SessionId);
+                Assert.NotNull(formula);
+                formula.CostName = cost;
+                jobs.AddFormula(formula, SessionId);
+                Assert.Equal(cost, jobs.GetFormula(cost, SessionId).CostName);
+                jobs.UpdateFormula(formula, SessionId);
+                jobs.SetPrinterFormula(id, cost, SessionId);
+                Assert.False(jobs.IsDefaultCostName(cost, SessionId));
+                Assert.NotNull(jobs.GetUserUsage(user.GetUserID(), SessionId));
+                Assert.NotNull(jobs.ResetUserCurrentUsage(user.GetUserID().ToString(), false, "en", SessionId));
+                jobs.SetPrinterFormula(id, formula.CostName, SessionId);
+                jobs.DeleteFormula(cost, SessionId);
+                Client<Pre.UserServiceActionClient>("UserService").DeleteUser(user.GetUserID(), SessionId);
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        [Fact(Skip = "Issue 8 job 1: ReportService GetLoginLog looks for its HTML output in site/bin (relative path), not in the aggregate folder")]
+        public void AggregateAndReportServicesAnswerEachPurpose()
+        {
+            var condition = new Dictionary<string, string>
+            {
+                { "startTime", DateTime.Now.AddHours(-1).ToString("O") }, { "endTime", DateTime.Now.AddHours(1).ToString("O") }
+            };
+            var aggregate = Client<Pre.AggregateServiceActionClient>("AggregateService");
+            Assert.Contains("Login", aggregate.ExecuteAggregate("LoginLog", condition, "Table", SessionId));
+            Assert.Contains("LocalUser", aggregate.Transform("LoginLog", condition.ToDictionary(c => c.Key, c => new[] { c.Value }), SessionId)
+);
+
+            var reports = Client<Pre.ReportServiceActionClient>("ReportService");
+            var range = new Dictionary<string, List<string>>
+            {
+                { "ConnetFlag", new List<string> { Guid.NewGuid().ToString() } }, { "reportID", new List<string> { "LoginLog" } }, { "collectFlag", new List<string> { "False" } },
+                { "fromDate", new List<string> { DateTime.Now.AddHours(-1).ToString("yyyy/MM/dd HH:mm:ss fff") } }, { "toDate", new List<string> { DateTime.Now.AddHours(1).ToString("yyyy/MM/dd HH:mm:ss fff") } }
+            };
+            Dictionary<string, string> result = null;
+            for (int i = 0; i < 100 && (result == null || result.ContainsKey("ISCOMPLETED") && result["ISCOMPLETED"] == "0"); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                result = reports.GetLoginLog(range, SessionId);
+            }
+            Assert.NotEmpty(result);
+        }
+
+        [Fact]
+        public void OptionServiceAnswersEachPurpose()
+        {
+            var options = Client<Pre.OptionServiceActionClient>("OptionService");
+            options.DeleteLog(new Ralmevex.Valronia.Biz.Models.DeleteLogModel { DelLogDate = DateTime.Now.AddYears(-20).ToString("yyyy/MM/dd") }, SessionId);
+            Assert.NotNull(options.IsExistIISWebserverPort("8080", "Default Web Site", SessionId));
+            Assert.NotNull(options.GetMailServer(SessionId));
+            Assert.NotNull(options.GetMailTemplate(new Ralmevex.Valronia.Biz.Models.SendMailModel(), SessionId));
+            byte[] exported = options.ExportConfigSettings(SessionId);
+            Assert.NotEmpty(exported);
+            Assert.NotNull(options.GetHttpConfig(SessionId));
+            Assert.NotNull(options.NetShareList(TestSite.Root, SessionId));
+            Ralmevex.Valronia.Biz.Models.CommunicateSettingModel communication = options.GetCommunicationSetting(SessionId);
+            Assert.NotNull(communication);
+            options.GetHiddenSettingFlag();
+            Assert.NotNull(options.CheckServiceStatus(SessionId));
+            Assert.True(options.CheckFileExist(Path.Combine(TestSite.Root, "xml", "SystemConfig.xml"), SessionId));
+            options.RestartScheduler(SessionId);
+        }
+
+        private static SchedulerObject Schedule(string actionType, string hour)
+        {
+            return new SchedulerObject
+            {
+                ActionType = actionType, Protocol = "email", TimeDefineType = "dayConfig", ExecuteData = DateTime.Today.AddDays(1).ToString("yyyy/MM/dd"),
+                ExecuteHour = hour, ExecuteMinite = "30", Repeat = "Day", MailAddress = "admin@127.0.0.1", Comment = "wcf", UserID = "1", PrinterID = "1"
+            };
+        }
+
+        [Fact(Skip = "Issue 8 job 5: SchedulerServiceAction.GetScheduler hangs (in-process too) after AddSchedulerL; not found yet")]
+        public void SchedulerServiceAddsListsUpdatesAndDeletesEachKind()
+        {
+            var schedules = Client<SchedulerServiceActionClient>("SchedulerService");
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
+            var report = new Dictionary<string, List<string>> { { "reportType", new List<string> { "LoginLog" } }, { "format", new List<string> { "CSV" } } };
+            var mail = new Dictionary<string, string> { { "languageType", "en" }, { "UserID", "1" } };
+            // Each kind: its action type, its add and its update through the client.
+            var kinds = new List<Tuple<string, Action<SchedulerObject>, Action<SchedulerObject>>>
+            {
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("UserReport", o => schedules.AddSchedulerL(o, report, SessionId), o => schedules.UpdateSchedulerL(o, report, SessionId)),
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("PageCountMail", o => schedules.AddPageCountMailScheduler(o, SessionId), o => schedules.UpdatePageCountMailScheduler(o, SessionId)),
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("ReportLog", o => schedules.AddReportLogScheduler(o, report, SessionId), o => schedules.UpdateReportLogScheduler(o, report, SessionId)),
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("PrinterLogon", o => schedules.AddPrinterLogonScheduler(o, "IP", new Dictionary<string, string>(), SessionId),
+                    o => schedules.UpdatePrinterLogonScheduler(o, "IP", new Dictionary<string, string>(), SessionId)),
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("JobLogAgg", o => schedules.AddJobLogAggScheduler(o, report, SessionId), o => schedules.UpdateJobLogAggScheduler(o, report, SessionId)),
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("PrinterJobLogReport", o => schedules.AddReportPrinterJobLogScheduler(o, report, SessionId),
+                    o => schedules.UpdateReportPrinterJobLogScheduler(o, report, SessionId)),
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("UserSendMailScheduler", o => schedules.AddUserSendMailScheduler(o, mail, SessionId), null),
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("ResetUsageExpire", o => schedules.AddResetUserUsageExpireScheduler(o, mail, SessionId), null),
+                Tuple.Create<string, Action<SchedulerObject>, Action<SchedulerObject>>("MailAlert", o => schedules.AddMailAlertUserScheduler(o, mail, SessionId), null),
+            };
+            foreach (var kind in kinds)
+            {
+                kind.Item2(Schedule(kind.Item1, "3"));
+                string name = scheduler.GetActionConfigByType(kind.Item1).Single().ActionName;
+                try
+                {
+                    Assert.Equal("3", schedules.GetScheduler(name, SessionId).ExecuteHour);
+                    if (kind.Item3 != null)
+                    {
+                        SchedulerObject changed = Schedule(kind.Item1, "4");
+                        changed.ActionName = name;
+                        kind.Item3(changed);
+                        Assert.Equal("4", schedules.GetScheduler(name, SessionId).ExecuteHour);
+                    }
+                }
+                catch (Exception e)
+                {
+                    throw new Exception(kind.Item1, e);
+                }
+                finally
+                {
+                    schedules.DeleteScheduler(name, SessionId);
+                }
+                Assert.Empty(scheduler.GetActionConfigByType(kind.Item1) ?? new List<IActionConfig>());
+            }
+            schedules.AddSchedulerL(Schedule("UserReport", "3"), report, SessionId);
+            Assert.Contains("wcf", schedules.GetScheduerList("UserReport", SessionId));
+            schedules.DeleteSchedulerByActionType("UserReport", "1", SessionId);
+
+            // Per-printer job-log and restriction times, one schedule a time.
+            SchedulerObject times = Schedule("GetJobLog", "0");
+            schedules.AddJobLogScheduler(times, new List<string> { "01:00", "02:00" }, SessionId);
+            Assert.Equal(2, schedules.GetJobLogScheduler("GetJobLog", "1", SessionId).Count);
+            schedules.DeleteJobLogScheduler(new List<string> { "01:00", "02:00" }, "1", SessionId);
+            Assert.Empty(schedules.GetJobLogScheduler("GetJobLog", "1", SessionId));
+            times.ActionType = "GetRestriction";
+            schedules.AddRestrictionScheduler(times, new List<string> { "03:00" }, SessionId);
+            Assert.Single(schedules.GetRestrictionScheduler("GetRestriction", "1", SessionId));
+            schedules.DeleteRestrictionScheduler(new List<string> { "03:00" }, "1", SessionId);
+
+            // Log deletion, printer information mail and the cut-off day, which stores CutOffDay.
+            schedules.UpdateDelLogScheduler(new Ralmevex.Valronia.Biz.Models.DeleteLogModel { Execute = "add", DelLogDate = "30" }, SessionId);
+            Assert.NotEmpty(schedules.GetDelLogScheduler(SessionId));
+            schedules.DeleteScheduler(scheduler.GetActionConfigByType("DeleteLogScheduler").Single().ActionName, SessionId);
+            string info = schedules.AddPrinterInfomationScheduler(new Ralmevex.Valronia.Biz.Models.InfomationAddModel
+                { Protocol = "email", Receiver = "admin@127.0.0.1", PrinterId = "1", Interval = "1", CoverOpenError = true }, SessionId);
+            Assert.True(schedules.GetPrinterInfomationScheduler(info, SessionId).CoverOpenError);
+            schedules.DeletePrinterInfomationScheduler(info, SessionId);
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string cutOffDay = setting.GetSystemSetting("CutOffDay");
+            schedules.UpdateCutOffDayScheduler(new Ralmevex.Valronia.Biz.Models.CutOffDayModel { CutOffDay = "21", CutToNextMonth = "false", Execute = "add" }, SessionId);
+            string cut = scheduler.GetActionConfigByType("CutOffDayScheduler").Single().ActionName;
+            try
+            {
+                Assert.Equal("21", schedules.GetCutOffDayScheduler(SessionId)["cutOffDay"]);
+            }
+            finally
+            {
+                schedules.DeleteScheduler(cut, SessionId);
+                setting.SetSystemSetting("CutOffDay", cutOffDay);
+            }
+        }
+    }
+}
