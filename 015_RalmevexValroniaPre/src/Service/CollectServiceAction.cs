@@ -12,6 +12,8 @@ namespace Ralmevex.Valronia.Pre.Service {
     public interface CollectServiceAction {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/CollectServiceAction/ExecuteCollection", ReplyAction="http://tempuri.org/CollectServiceAction/ExecuteCollectionResponse")]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Ralmevex.Valronia.Biz.Printer.Printer))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(Ralmevex.Valronia.Biz.Collect.CollectDataImpl))]
         System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<Ralmevex.Valronia.Biz.Common.Collect.ICollectData>> ExecuteCollection(string name, System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<string, string>> settings, string sessionID);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/CollectServiceAction/ExecuteAjaxCollection", ReplyAction="http://tempuri.org/CollectServiceAction/ExecuteAjaxCollectionResponse")]
