@@ -340,7 +340,7 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionID">セッションID</param>
         [DoLog]
         [OperationContract(Name = "GetUserCost")]
-        private string GetUserCost(String userid, string sessionID)
+        public string GetUserCost(String userid, string sessionID)
         {
             GetUserCostAction action = new GetUserCostAction(userid,sessionID);
             action.Run();
@@ -354,7 +354,7 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionID">セッションID</param>
         [DoLog]
         [OperationContract(Name = "GetDebugAcessControlMessage")]
-        private string GetDebugAcessControlMessage(Dictionary<String, String> message, string sessionID)
+        public string GetDebugAcessControlMessage(Dictionary<String, String> message, string sessionID)
         {
             GetDebugAcessControlAction action = new GetDebugAcessControlAction(message, sessionID);
             action.Run();

@@ -315,7 +315,7 @@ namespace Ralmevex.Valronia.Biz.Service
         /// <param name="sessionID">The session ID.</param>
         [OperationContract(Name = "GetMakerMark")]
         [DoLog]
-        private string GetMakerMark(int printerid, string sessionID)
+        public string GetMakerMark(int printerid, string sessionID)
         {
             Action.GetMakerMarkAction getMakerMarkAction = new Action.GetMakerMarkAction(printerid);
             getMakerMarkAction.Run();
