@@ -332,8 +332,8 @@ namespace Gaia.Tests
             }
         }
 
-        [Fact(Skip = "Issue 8 job 1: ReportService GetLoginLog reads its HTML output from the working folder (site/bin), not the aggregate folder")]
-        public void AggregateAndReportServicesAnswerEachPurpose()
+        [Fact]
+        public void AggregateServiceAnswersEachPurpose()
         {
             var condition = new Dictionary<string, string>
             {
@@ -343,7 +343,11 @@ namespace Gaia.Tests
             Assert.Contains("Login", aggregate.ExecuteAggregate("LoginLog", condition, "Table", SessionId));
             Assert.Contains("LocalUser", aggregate.Transform("LoginLog", condition.ToDictionary(c => c.Key, c => new[] { c.Value }), SessionId)
 );
+        }
 
+        [Fact(Skip = "Issue 8 job 1: ReportService GetLoginLog copies the report file 004's Transformer.TransformStringNum names, a bare file name, from the working folder (site/bin)")]
+        public void ReportServiceAnswersEachPurpose()
+        {
             var reports = Client<Pre.ReportServiceActionClient>("ReportService");
             var range = new Dictionary<string, List<string>>
             {
