@@ -35,7 +35,7 @@ namespace Gaia.Tests
     /// The 14 Biz services of 006 as 006 hosts them on 127.0.0.1 (the service component on the start chain's components),
     /// each called through 015's WCF client once per purpose.
     /// </summary>
-    public class BizServiceTests
+    public class BizServiceTests : IDisposable
     {
         private static readonly object startLock = new object();
         private static string server;
@@ -115,6 +115,13 @@ namespace Gaia.Tests
         private static string SessionId
         {
             get { Server(); return sessionId; }
+        }
+
+        /// <summary>Leaves no ambient transaction (see Local) on the thread for the tests that run after these.</summary>
+        public void Dispose()
+        {
+            Type.GetType("System.Transactions.Transaction, System.Transactions, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089")
+                .GetProperty("Current").SetValue(null, null);
         }
 
         /// <summary>
