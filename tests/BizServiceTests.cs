@@ -94,13 +94,6 @@ namespace Gaia.Tests
                     {
                         File.WriteAllBytes(file, saved);
                     }
-                    // The GUI, when a later test starts it in this process, reads the services' address from the client file at its
-                    // first session: it names this port until the process ends.
-                    string client = Path.Combine(TestSite.Root, "xml", "PreServerXML", "Configuration.xml");
-                    byte[] clientSaved = File.ReadAllBytes(client);
-                    File.WriteAllText(client, Regex.Replace(File.ReadAllText(client), "(127\\.0\\.0\\.1:)\\d+", "${1}" + port));
-                    AppDomain.CurrentDomain.DomainUnload += (sender, e) => File.WriteAllBytes(client, clientSaved);
-                    AppDomain.CurrentDomain.ProcessExit += (sender, e) => File.WriteAllBytes(client, clientSaved);
                 }
                 var services = (List<BizService>)typeof(BizSerivceManager).GetField("services", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(instance.GetValue(null));
                 server = "http://127.0.0.1:" + services[0].Port + "/GaiaService/";

@@ -75,14 +75,17 @@ namespace Gaia.Tests
                 }
                 // The service component's factory hands out a new one on every first call: start it unless the services
                 // already run in this process, on a free port written into both port files (put back below).
-                if (typeof(BizSerivceManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) == null)
+                // When another test class started them, the client file is pointed at their port.
+                object manager = typeof(BizSerivceManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                string bizPort = manager == null ? FreePort().ToString()
+                    : ((List<BizService>)typeof(BizSerivceManager).GetField("services", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager))[0].Port;
+                foreach (string file in new[] { Path.Combine(TestSite.Root, "xml", "BizServerXML", "Configuration.xml"), Path.Combine(TestSite.Root, "xml", "PreServerXML", "Configuration.xml") })
                 {
-                    int bizPort = FreePort();
-                    foreach (string file in new[] { Path.Combine(TestSite.Root, "xml", "BizServerXML", "Configuration.xml"), Path.Combine(TestSite.Root, "xml", "PreServerXML", "Configuration.xml") })
-                    {
-                        portFiles.Add(file, File.ReadAllBytes(file));
-                        File.WriteAllText(file, Regex.Replace(Regex.Replace(File.ReadAllText(file), "(key=\"Port\" value=\")\\d+", "${1}" + bizPort), "(127\\.0\\.0\\.1:)\\d+", "${1}" + bizPort));
-                    }
+                    portFiles.Add(file, File.ReadAllBytes(file));
+                    File.WriteAllText(file, Regex.Replace(Regex.Replace(File.ReadAllText(file), "(key=\"Port\" value=\")\\d+", "${1}" + bizPort), "(127\\.0\\.0\\.1:)\\d+", "${1}" + bizPort));
+                }
+                if (manager == null)
+                {
                     DataLayer.Check(((IComponentProcess)ServiceFactory.GetInstance().GetComponent()).Initialize);
                 }
                 int port = FreePort();
