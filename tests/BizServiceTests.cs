@@ -311,7 +311,7 @@ namespace Gaia.Tests
                 access.SetUserAccessControl(user.GetUserID(), new Dictionary<string, string> { { "Print", "1" } }, SessionId);
                 Assert.NotNull(access.GetUserAccessControl(user.GetUserID(), SessionId));
                 Assert.NotNull(access.GetUserCost(user.GetUserID().ToString(), SessionId));
-                Assert.NotNull(access.GetKaKinProperty("KakinVersion", SessionId));
+                Assert.NotNull(access.GetKaKinProperty("LOGINNAME", SessionId));
                 access.GetComputerUserName("nohost", SessionId);
                 Assert.NotNull(access.GetLogReasonableInterval(id, SessionId));
                 Assert.NotNull(access.GetRestrictionReasonableInterval("GetRestriction", id, SessionId));
