@@ -194,6 +194,7 @@ namespace Gaia.Tests
             int userId = user.GetUserID();
             Assert.Equal(name, users.GetUser(userId, SessionId).GetUserName());
             Assert.Contains(users.GetAllUser(SessionId), u => u.GetUserID() == userId);
+            Assert.Contains(">" + name + "<", Output(users.GetUserList("Table", userId, SessionId)));
             IUserGroup group = users.AddUserGroup(Unique("wcfg"), new Dictionary<string, string>(), null, SessionId);
             Assert.Contains(users.AddUserToUserGroup(group.GetGroupID(), new List<int> { userId }, SessionId).GetUser(), u => u.GetUserID() == userId);
             Assert.Contains(users.GetAllUserGroup(SessionId), g => g.GetGroupID() == group.GetGroupID());
@@ -275,7 +276,7 @@ namespace Gaia.Tests
             }
         }
 
-        [Fact(Skip = "Issue 8 job 1: the discovery results are the aggregate view \"Discovery\", not in xml/Aggregate/FileMapping.xml yet")]
+        [Fact]
         public void DiscoveryServiceAnswersEachPurpose()
         {
             IPrinter printer;
@@ -283,10 +284,10 @@ namespace Gaia.Tests
             try
             {
                 var discovery = Client<Pre.DiscoveryServiceActionClient>("DiscoveryService");
-                Assert.NotNull(discovery.DiscoveryIPList(new List<string> { PrinterStandIn.Address }, SessionId));
-                Assert.NotNull(discovery.DiscoveryIPRange(PrinterStandIn.Address, PrinterStandIn.Address, SessionId));
-                Assert.NotNull(discovery.DiscoveryList(new List<string> { PrinterStandIn.Address }, new List<string>(), new List<string> { "public" }, "0",
-                    new Dictionary<string, List<string>>(), SessionId));
+                Assert.Contains(">" + PrinterStandIn.Address + "<", discovery.DiscoveryIPList(new List<string> { PrinterStandIn.Address }, SessionId));
+                Assert.Contains(">" + PrinterStandIn.Address + "<", discovery.DiscoveryIPRange(PrinterStandIn.Address, PrinterStandIn.Address, SessionId));
+                // DiscoveryList (aggregate view "DiscoveryShow") left out: 013 DiscoveryUtil.ArrangeTheDevice reads the SerialNumber basic
+                // property of every printer held, which a printer discovered in this process lacks; on that fault 013 starts "ServiceController.exe restart".
             }
             finally
             {
@@ -353,22 +354,73 @@ namespace Gaia.Tests
 );
         }
 
-        [Fact(Skip = "Issue 8 job 1: ReportService GetLoginLog copies the report file 004's Transformer.TransformStringNum names, a bare file name, from the working folder (site/bin)")]
+        /// <summary>The text of a report file the aggregate folder holds, which is then removed.</summary>
+        private static string Output(string file)
+        {
+            string path = Path.Combine(TestSite.Root, "Aggregate", file);
+            string text = File.ReadAllText(path);
+            File.Delete(path);
+            return text;
+        }
+
+        [Fact]
         public void ReportServiceAnswersEachPurpose()
         {
-            var reports = Client<Pre.ReportServiceActionClient>("ReportService");
-            var range = new Dictionary<string, List<string>>
+            IPrinter printer;
+            PrinterStandIn device = Device(out printer);
+            try
             {
-                { "ConnetFlag", new List<string> { Guid.NewGuid().ToString() } }, { "reportID", new List<string> { "LoginLog" } }, { "collectFlag", new List<string> { "False" } },
-                { "fromDate", new List<string> { DateTime.Now.AddHours(-1).ToString("yyyy/MM/dd HH:mm:ss fff") } }, { "toDate", new List<string> { DateTime.Now.AddHours(1).ToString("yyyy/MM/dd HH:mm:ss fff") } }
-            };
-            Dictionary<string, string> result = null;
-            for (int i = 0; i < 100 && (result == null || result.ContainsKey("ISCOMPLETED") && result["ISCOMPLETED"] == "0"); i++)
-            {
-                System.Threading.Thread.Sleep(100);
-                result = reports.GetLoginLog(range, SessionId);
+                int id = printer.GetPrinterID();
+                var reports = Client<Pre.ReportServiceActionClient>("ReportService");
+                // A report condition as the report pages send it; the asynchronous reports are polled until complete.
+                Func<string, string, Dictionary<string, List<string>>> condition = (type, report) => new Dictionary<string, List<string>>
+                {
+                    { "ConnetFlag", new List<string> { Guid.NewGuid().ToString() } }, { "language", new List<string> { "GUI.Lang.EN" } }, { "user", new List<string> { "1" } },
+                    { "searchKey", new List<string> { "SQL_ALL_VALUE" } }, { "collectFlag", new List<string> { "True" } }, { "reportType", new List<string> { type } },
+                    { "reportFormat", new List<string> { type == "reportlog" ? "Table" : "CSV" } }, { "reportID", new List<string> { report } },
+                    { "DataRangeSetting", new List<string> { "DataRangeSampleSetting" } }, { "DataRangeUnit", new List<string> { "Day" } },
+                    { "DataRangeLength", new List<string> { "7" } }, { "fromDate", new List<string> { string.Empty } }, { "toDate", new List<string> { string.Empty } },
+                    { "catLogs", new List<string> { "Warning" } }, { "pageCountTypes", new List<string> { "ColorPage", "MonoPage" } }, { "aggUnit", new List<string> { "Month" } },
+                    { "pageCountCulumns", new List<string> { "LC" } }, { "scheduleType", new List<string> { "AddSchedulerAction(devoiceinfo)" } }, { "aggregateType", new List<string> { "User" } }
+                };
+                var runs = new Dictionary<string, Func<Dictionary<string, List<string>>, Dictionary<string, string>>>
+                {
+                    { "pagecount ReportMaxPage", c => reports.GetPrintPageCountReportChart(c, SessionId) },
+                    { "consumables ReportSupplyUsage", c => reports.GetSuppliesUsage(c, SessionId) },
+                    { "reportlog ScheduleLog", c => reports.GetScheduleLog(c, SessionId) },
+                    { "reportlog LoginLog", c => reports.GetLoginLog(c, SessionId) },
+                    { "joblog PrintJobLogAll", c => reports.GetPrinterJobLog(c, SessionId) },
+                    { "joblog PrintJobLogAggAll", c => reports.GetPrinterJobLogAggregate(c, SessionId) },
+                    { "statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, SessionId) },
+                    { "evaticReport EvaticReport", c => reports.GetEvaticReport(c, SessionId) },
+                    { "amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, SessionId) },
+                    { "errorlog errorlog", c => reports.GetPrinterErrorLog(c, SessionId) },
+                    { "devoiceinfo ReportPrinterInfoAll", c => reports.GetPrinterInfo(c, SessionId) }
+                };
+                foreach (var run in runs)
+                {
+                    string[] type = run.Key.Split(' ');
+                    Dictionary<string, List<string>> asked = condition(type[0], type[1]);
+                    Dictionary<string, string> result;
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while ((result = run.Value(asked))["ISCOMPLETED"] != "1" && watch.ElapsedMilliseconds < 20000)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    Assert.True(result["ISCOMPLETED"] == "1" && Output(result["File"]).Length > 0, run.Key);
+                }
+                Assert.Contains(">Event</th>", reports.GetAlertLog(new Dictionary<string, string>
+                {
+                    { "startTime", string.Empty }, { "endTime", string.Empty }, { "printer", string.Empty }, { "eventType", string.Empty }, { "comment", string.Empty }
+                }, SessionId));
+                // GetMngDataReport left out: 013 Printer.GetPrinterTable needs an UpdateTime basic property, which a printer discovered in this process lacks.
+                Assert.NotNull(reports.GetTonerLimit(id, SessionId));
+                Assert.NotNull(reports.GetMakerMark(id, SessionId));
             }
-            Assert.NotEmpty(result);
+            finally
+            {
+                device.Stop();
+            }
         }
 
         [Fact]
@@ -429,6 +481,7 @@ namespace Gaia.Tests
                 try
                 {
                     Assert.Equal("3", schedules.GetScheduler(name, SessionId).ExecuteHour);
+                    Assert.Contains(">" + name + "<", schedules.GetScheduerList(kind.Item1, SessionId));
                     if (kind.Item3 != null)
                     {
                         SchedulerObject changed = Schedule(kind.Item1, "4");

@@ -46,7 +46,7 @@ namespace Ralmevex.Valronia.Biz.Service
 		[ServiceLog.DoLog]
 		public string Discovery(string fromIP, string toIP, string sessionID)
 		{
-			var action = new DiscoveryAction(CollectType.IP, fromIP, toIP, sessionID);
+			var action = new DiscoveryAction(CollectType.DiscoveryRange, fromIP, toIP, sessionID);
 			action.Run();
 			var ret = action.GetResult<string>();
 			return ret;
