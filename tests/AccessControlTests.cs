@@ -59,6 +59,12 @@ namespace Gaia.Tests
             DataLayer.Component(() => CollectFactory.GetInstance().GetComponent(), () => CollectFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Collect.CollectComponent"));
             DataLayer.Component(() => UserFactory.GetInstance().GetComponent(), () => UserFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.User.UserManager"));
             IPrinterComponent printers = DataLayer.Component(() => PrinterFactory.GetInstance().GetComponent(), () => PrinterFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Printer.PrinterComponent"));
+            // A printer another test left at this address goes first: this stand-in is discovered anew.
+            IPrinter left = printers.GetPrinterByIp(PrinterStandIn.Address);
+            if (left != null)
+            {
+                left.Delete();
+            }
             printers.DiscoveryPlural(new List<string> { PrinterStandIn.Address }, new List<string>(), new List<string> { "public" });
             printer = printers.GetPrinterByIp(PrinterStandIn.Address);
             printer.SetBasicProperty("WebPassword", device.State.AdminPassword);
