@@ -260,8 +260,7 @@ namespace Gaia.Tests
                 Assert.Contains(refreshed, p => p.GetPrinterID() == id);
 
                 var collect = Client<Pre.CollectServiceActionClient>("CollectService");
-                // ExecuteCollection answers too (with 015's known types), but the collect table it creates lacks the columns that
-                // PrinterTests' later collection of the same printer brings (007 CollectDatabaseEntity.SaveData reads them first).
+                Assert.NotNull(collect.ExecuteCollection("PrinterCollect", new Dictionary<int, Dictionary<string, string>> { { id, new Dictionary<string, string>() } }, SessionId));
                 collect.CollectDeviceInfo(PrinterStandIn.Address, SessionId);
                 collect.ExecuteAjaxCollection(new Dictionary<string, string>(), SessionId);
 

@@ -195,9 +195,10 @@ namespace Ralmevex.Valronia.Biz.Collect
             string xmlFileName = dataStore.GetXmlSchemaFile(originalTable, metaPath);
 
             AbstractUserTableFormat writeTable = dataStore.CreateUserTableFormat(tableName + "write", xmlFileName);
-            // Writing the empty format right away applies the new columns to the database before
-            // any rows are saved.
+            // Writing the empty format right away creates a missing table, and the new columns are
+            // added to an existing one, before any rows are read or saved.
             dataStore.WriteDBDataSet(writeTable);
+            dataStore.AlterTableAddColumn(writeTable);
 
             #endregion
 
