@@ -217,8 +217,11 @@ namespace Gaia.Tests
             settings.SetUserSetting(userId, "LanguageCode", "ja", SessionId);
             Assert.Equal("ja", settings.GetUserSetting(userId, "LanguageCode", SessionId));
             Assert.Equal(settings.GetSystemSetting("CutOffDay"), Local(() => SettingFactory.GetInstance().GetComponent().GetSystemSetting("CutOffDay")));
+            settings.SetUserGroupSetting(group.GetGroupID(), "LimitValuePriority", "1", SessionId);
+            Assert.Equal("1", (string)settings.GetUserGroupSetting(group.GetGroupID(), "LimitValuePriority", SessionId));
             Assert.False(settings.ExistsPinId(Unique("pin")));
-            settings.IsCommunicateBiz();
+            // 006's IsCommunicateBiz answers false whatever is set.
+            Assert.False(settings.IsCommunicateBiz());
 
             users.DeleteUserGroup(group.GetGroupID(), SessionId);
             users.DeleteUser(userId, SessionId);
@@ -387,6 +390,18 @@ namespace Gaia.Tests
             options.GetHiddenSettingFlag();
             Assert.NotNull(options.CheckServiceStatus(SessionId));
             Assert.True(options.CheckFileExist(Path.Combine(TestSite.Root, "xml", "SystemConfig.xml"), SessionId));
+            // GetSystemConfig reads the settings file that the running exe's config names ("exe"): the service's config, not the test host's.
+            var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
+            string configuration = setup.ConfigurationFile;
+            setup.ConfigurationFile = Path.Combine(TestSite.Root, "bin", "valroNiaService.exe.config");
+            try
+            {
+                Assert.Equal("SqlServerCe", options.GetSystemConfig("Database", SessionId)["DatabaseType"]);
+            }
+            finally
+            {
+                setup.ConfigurationFile = configuration;
+            }
             options.RestartScheduler(SessionId);
         }
 
@@ -479,6 +494,16 @@ namespace Gaia.Tests
                     return setting;
                 });
             }
+
+            // A printer-information (alert) schedule, registered under its status type, its handler updated, both deleted.
+            var alert = new Ralmevex.Valronia.Biz.Models.InfomationAddModel { Protocol = "email", Receiver = "1", Interval = "10", StatusType = "printer", PrinterId = "1", CoverOpenError = true };
+            alert.ActionName = schedules.AddPrinterInfomationScheduler(alert, SessionId);
+            Assert.Contains(alert.ActionName, schedules.GetPrinterEventList("printer", SessionId));
+            alert.Interval = "20";
+            schedules.UpdatePrinterInfomationScheduler(alert, SessionId);
+            Assert.Equal("20", ((Ralmevex.Valronia.Biz.Service.Action.ServiceAction.PrinterStatusParser)PrinterFactory.GetInstance().GetComponent().GetAlertEventHandler(alert.ActionName)).Interval);
+            schedules.DeletePrinterInfomationScheduler(alert.ActionName, SessionId);
+            Assert.Null(schedules.GetScheduler(alert.ActionName, SessionId));
         }
     }
 }
