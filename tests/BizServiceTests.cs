@@ -288,8 +288,7 @@ namespace Gaia.Tests
                 var discovery = Client<Pre.DiscoveryServiceActionClient>("DiscoveryService");
                 Assert.Contains(">" + PrinterStandIn.Address + "<", discovery.DiscoveryIPList(new List<string> { PrinterStandIn.Address }, SessionId));
                 Assert.Contains(">" + PrinterStandIn.Address + "<", discovery.DiscoveryIPRange(PrinterStandIn.Address, PrinterStandIn.Address, SessionId));
-                // DiscoveryList (aggregate view "DiscoveryShow") left out: 013 DiscoveryUtil.ArrangeTheDevice reads the SerialNumber basic
-                // property of every printer held, which a printer discovered in this process lacks; on that fault 013 starts "ServiceController.exe restart".
+                Assert.Contains(PrinterStandIn.Address, discovery.DiscoveryList(new List<string> { PrinterStandIn.Address }, new List<string>(), new List<string> { "public" }, "false", new Dictionary<string, List<string>>(), SessionId));
             }
             finally
             {
@@ -415,7 +414,7 @@ namespace Gaia.Tests
                 {
                     { "startTime", string.Empty }, { "endTime", string.Empty }, { "printer", string.Empty }, { "eventType", string.Empty }, { "comment", string.Empty }
                 }, SessionId));
-                // GetMngDataReport left out: 013 Printer.GetPrinterTable needs an UpdateTime basic property, which a printer discovered in this process lacks.
+                Assert.Contains(PrinterStandIn.Address, reports.GetMngDataReport("PrinterList", new List<string> { id.ToString() }, "Table", SessionId));
                 Assert.NotNull(reports.GetTonerLimit(id, SessionId));
                 Assert.NotNull(reports.GetMakerMark(id, SessionId));
             }

@@ -405,9 +405,9 @@ namespace Ralmevex.Valronia.Biz.Printer
                             var hasPinterExistMac = printersExist.Exists(p => p.GetBasicProperty(PrinterMetaFixedColumn.Mac.ToString()) == singlePrinter.MacAddress);
 
                             //序列号情况
-                            var hasPinterExistSerialNumbers = printersExist.FindAll(p => (!string.IsNullOrEmpty(p.GetBasicProperty(PrinterMetaFixedColumn.SerialNumber.ToString()).ToString(CultureInfo.InvariantCulture))
+                            var hasPinterExistSerialNumbers = printersExist.FindAll(p => (!string.IsNullOrEmpty(p.GetBasicProperty(PrinterMetaFixedColumn.SerialNumber.ToString()))
                                 || !string.IsNullOrEmpty(p.GetProperty("Number.SerialNumber").ToString()))
-                                    && (p.GetBasicProperty(PrinterMetaFixedColumn.SerialNumber.ToString()).ToString(CultureInfo.InvariantCulture) == singlePrinter.SerialNumber
+                                    && (p.GetBasicProperty(PrinterMetaFixedColumn.SerialNumber.ToString()) == singlePrinter.SerialNumber
                                     || p.GetProperty("Number.SerialNumber").ToString() == singlePrinter.SerialNumber)
                                     && (!PrinterEx.GetAgentFlag(p)));
 

@@ -576,6 +576,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             this.SetBasicProperty(PrinterMetaFixedColumn.Mac.ToString(), discovertyPrinterInfo.MacAddress);
             this.SetBasicProperty(PrinterMetaFixedColumn.SnmpVersion.ToString(), "Snmpv1");
             this.SetBasicProperty(PrinterMetaFixedColumn.ReadSNMPCommunity.ToString(), discovertyPrinterInfo.ReadSNMPCommunity);
+            this.SetBasicProperty(PrinterMetaFixedColumn.UpdateTime.ToString(), this.updateTime.ToString());
             // The discovered name is written before the Discovery refresh, so the first Discovery
             // save already holds it.
             this.infos[PrinterMetaFixedNode.Discovery.ToString()].SetProperty("Name", discovertyPrinterInfo.SysName);
