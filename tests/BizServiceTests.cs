@@ -554,6 +554,7 @@ namespace Gaia.Tests
             alert.Interval = "20";
             schedules.UpdatePrinterInfomationScheduler(alert, SessionId);
             Assert.Equal("20", ((Ralmevex.Valronia.Biz.Service.Action.ServiceAction.PrinterStatusParser)PrinterFactory.GetInstance().GetComponent().GetAlertEventHandler(alert.ActionName)).Interval);
+            Assert.True(schedules.GetPrinterInfomationScheduler(alert.ActionName, SessionId).CoverOpenError);
             schedules.DeletePrinterInfomationScheduler(alert.ActionName, SessionId);
             Assert.Null(schedules.GetScheduler(alert.ActionName, SessionId));
         }
