@@ -36,7 +36,7 @@ namespace Gaia.Tests
     public class ServiceTests
     {
         /// <summary>The data layer, then the components 006 and 004 reach, as their factories create them.</summary>
-        private static string Login()
+        internal static string Login()
         {
             DataLayer.Start();
             DataLayer.Component(() => ComApiFactory.GetInstance().GetComponent(), () => ComApiFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.ComApi.ComApiComponent"));
