@@ -203,11 +203,14 @@ namespace Gaia.Tests
         public void LogOnWithRightAndWrongPasswordAndLogOff()
         {
             var browser = new Browser();
-            Assert.Contains("Not logged on", browser.Get("Account/Top"));
-            browser.Get("Account/Index");
+            // As a browser: the top page's "Log on" link, then the form's own action.
+            string top = browser.Get("");
+            Assert.Contains("Not logged on", top);
+            string logOn = browser.Get(Regex.Match(top, "href=\"([^\"]*)\">Log on<").Groups[1].Value);
             Assert.Equal(HttpStatusCode.OK, browser.Status);
+            string action = Regex.Match(logOn, "<form action=\"([^\"]*)\"").Groups[1].Value;
 
-            string page = browser.Post("Account/Index", Form("UserName", "admin", "Password", "admin"));
+            string page = browser.Post(action, Form("UserName", "admin", "Password", "admin"));
             Assert.Equal("True", Text(page, "logOnFlag"));
             Assert.Equal("admin", Text(page, "user"));
             page = browser.Get("Account/Top");
@@ -217,7 +220,7 @@ namespace Gaia.Tests
             page = browser.Get("Account/LogOff");
             Assert.Contains("Not logged on", page);
 
-            page = browser.Post("Account/Index", Form("UserName", "admin", "Password", "wrong"));
+            page = browser.Post(action, Form("UserName", "admin", "Password", "wrong"));
             Assert.Equal("False", Text(page, "logOnFlag"));
             Assert.Equal("Guest", Text(page, "user"), StringComparer.OrdinalIgnoreCase);
         }

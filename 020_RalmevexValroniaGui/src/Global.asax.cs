@@ -32,7 +32,7 @@ namespace Ralmevex.Valronia.Gui
             routes.MapRoute(
                 "Default",
                 "{controller}/{action}/{id}",
-                new { controller = "Account", action = "Index", id = UrlParameter.Optional });
+                new { action = "Index", id = UrlParameter.Optional });
         }
 
         protected void Application_Start()
