@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -146,7 +147,7 @@ namespace Gaia.Tests
                 return Send("POST", path, body.ToString());
             }
 
-            private string Send(string method, string path, string body)
+            public string Send(string method, string path, string body)
             {
                 var request = (HttpWebRequest)WebRequest.Create(Site() + path.TrimStart('/'));
                 request.Method = method;
@@ -425,6 +426,34 @@ namespace Gaia.Tests
             var browser = new Browser();
             Assert.Equal("OK", browser.Get("AgentData/?mode=test"));
             Answers(Admin(), "Debug/Index", "Debug/AccessControlDebug");
+        }
+
+        /// <summary>An agent's upload (Base64 of the XML's length and gzip) saves its printer with the attributes the agent data config maps.</summary>
+        [Fact]
+        public void AgentDataUploadSavesThePrinter()
+        {
+            string serial = "SN-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            byte[] xml = Encoding.UTF8.GetBytes("<data ComputerName=\"pc-1\"><PjlPrinter IP=\"127.0.0.1\" SerialNumber=\"" + serial + "\" ModelName=\"Agent Model\">"
+                + "<PjlJobLogs JobLogs=\"LOGCOUNT=1&#13;&#10;LOGSTART&#13;&#10;LOGID=1&#13;&#10;JOBNAME=agent&#13;&#10;PAGES=3&#13;&#10;LOGEND&#13;&#10;\"/></PjlPrinter></data>");
+            var body = new MemoryStream();
+            body.Write(BitConverter.GetBytes(xml.Length), 0, 4);
+            using (var zip = new GZipStream(body, CompressionMode.Compress, true))
+            {
+                zip.Write(xml, 0, xml.Length);
+            }
+            string answer = new Browser().Send("POST", "AgentData/", Convert.ToBase64String(body.ToArray()));
+            // Saved: no answer the first time (job logs are switched on), then the commands with EnableDeviceLogs.
+            Assert.True(answer == "" || answer.Contains("EnableDeviceLogs="), answer);
+            IPrinter printer = PrinterFactory.GetInstance().GetComponent().GetAllPrinters().GetPrinters().Single(p => p.GetBasicProperty("SerialNumber") == serial);
+            try
+            {
+                Assert.Equal("pc-1(127.0.0.1)", printer.GetBasicProperty("IP"));
+                Assert.Equal("Agent Model", printer.GetBasicProperty("ModelClass"));
+            }
+            finally
+            {
+                printer.Delete();
+            }
         }
 
         [Fact]
