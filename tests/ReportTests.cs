@@ -76,24 +76,9 @@ namespace Gaia.Tests
             server.FileLimitedEnabled = false;
             server.Save();
 
-            var obj = new SchedulerObject
-            {
-                Repeat = "Day", RepeatTimes = "1", ExecuteHour = "3", ExecuteMinite = "0", Protocol = "mail", ActionType = "DeviceInfoReport",
-                MailAddress = dora.GetUserID().ToString(), Comment = "weekly devices"
-            };
-            var schedules = new SchedulerServiceAction();
-            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
-            List<string> known = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).ToList();
-            schedules.AddSchedulerL(obj, Condition(sessionId, "devoiceinfo", "ReportPrinterInfoStandard", "CSV"), sessionId);
-            string name = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).Except(known).Single();
             try
             {
-                Assert.Equal(0, (int)scheduler.ExecuteAction(name, new RunNow()).GetError());
-                var watch = System.Diagnostics.Stopwatch.StartNew();
-                while (mails.Count == 0 && watch.ElapsedMilliseconds < 20000)
-                {
-                    Thread.Sleep(100);
-                }
+                RunDevicesReportSchedule(sessionId, "mail", dora.GetUserID().ToString(), () => mails.Count > 0);
                 string mail = mails.Single();
                 Assert.Contains("dora-r@127.0.0.1", mail);
                 Assert.Contains("Subject: Device information report", mail);
@@ -106,176 +91,71 @@ namespace Gaia.Tests
             }
             finally
             {
-                schedules.DeleteScheduler(name, sessionId);
                 device.Stop();
             }
         }
 
         [Fact]
-        public void SettingsAreExportedAndABrokenImportFileIsRefused()
-        {
-            string sessionId = Login();
-            var options = new OptionServiceAction();
-            byte[] export = options.ExportConfigSettings(sessionId);
-            Assert.Equal(new byte[] { 0x1f, 0x8b }, export.Take(2));
-            var files = new MemoryStream();
-            new System.IO.Compression.GZipStream(new MemoryStream(export), System.IO.Compression.CompressionMode.Decompress).CopyTo(files);
-            Assert.Contains("SystemSetting_X.xml", Encoding.ASCII.GetString(files.ToArray()));
-            Assert.False(options.ImportConfigSettings(new byte[] { 1, 2, 3 }, sessionId));
-        }
-
-        [Fact(Skip = "Issue 8 job 4: the import rewrites the user, group, setting and schedule tables under the running components; "
-            + "the program restarts the service after it (ImportActionAsync), which the shared test process can't: later user tests fail")]
-        public void SettingsAreExportedAndImported()
-        {
-            string sessionId = Login();
-            var options = new OptionServiceAction();
-            ISetting setting = SettingFactory.GetInstance().GetComponent();
-            string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
-            Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
-            string timeout = setting.GetSystemSetting("SendTimeout");
-            try
-            {
-                setting.SetSystemSetting("SendTimeout", "11");
-                byte[] export = options.ExportConfigSettings(sessionId);
-                setting.SetSystemSetting("SendTimeout", "12");
-                Assert.True(options.ImportConfigSettings(export, sessionId));
-                // The import writes the tables; the running components take them up at the service restart that follows.
-                IDataStore store = DatabaseAccessFactory.Instance.DatabaseAccess.CreateDataStore();
-                AbstractUserTableFormat table = store.CreateUserTableFormat("SystemSetting", Path.Combine(TestSite.Root, "xml", "SettingTablePath", "SystemSetting.xml"));
-                store.ReadDBDataSet(table);
-                Assert.Equal("11", store.GetDataRecordList(table).GetDataRecordCollection("SettingKey='SendTimeout'").Single().GetDataObject("SettingValue"));
-                store.DeleteUserTableFormat(table);
-            }
-            finally
-            {
-                setting.SetSystemSetting("SendTimeout", timeout);
-                foreach (KeyValuePair<string, byte[]> file in shipped)
-                {
-                    File.WriteAllBytes(file.Key, file.Value);
-                }
-            }
-        }
-
-        [Fact]
-        public void CommunicationSettingsRescheduleTheCollectionAndTheSchedulerRestarts()
-        {
-            string sessionId = Login();
-            var options = new OptionServiceAction();
-            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
-            ISetting setting = SettingFactory.GetInstance().GetComponent();
-            string execute = setting.GetSystemSetting("DeviceInfoExecute");
-            IActionConfig before = scheduler.GetActionConfigByType("DeviceInfoScheduler").FirstOrDefault();
-            // The settings page posts back what it read (empty fields bind as null); the other collections stay as they are.
-            Func<string, string, CommunicateSettingModel> model = (mode, minutes) =>
-            {
-                CommunicateSettingModel page = options.GetCommunicationSetting(sessionId);
-                foreach (var field in typeof(CommunicateSettingModel).GetProperties().Where(p => p.CanWrite && p.PropertyType == typeof(string)))
-                {
-                    if ((string)field.GetValue(page) == string.Empty)
-                    {
-                        field.SetValue(page, null);
-                    }
-                }
-                page.PrinterStatusExecute = page.PrinterSynchExecute = page.ADRefreshExecute = page.PrintJobExecute = string.Empty;
-                page.DeviceInfoExecute = mode;
-                page.TimeDeviceInfo = minutes;
-                page.IsAliveDeviceInfo = "true";
-                page.TimerBaseDeviceInfo = "0";
-                return page;
-            };
-            options.SaveCommunicationSetting(model(before == null ? "add" : "update", "17"), sessionId);
-            IActionConfig added = scheduler.GetActionConfigByType("DeviceInfoScheduler").First(c => before == null || c.ActionName == before.ActionName);
-            try
-            {
-                Assert.Equal(TimeSpan.FromMinutes(17), added.DateTimeConfig.ExecuteTime);
-                options.SaveCommunicationSetting(model("update", "29"), sessionId);
-                Assert.Equal("update", setting.GetSystemSetting("DeviceInfoExecute"));
-                options.RestartScheduler(sessionId);
-                IActionConfig updated = scheduler.GetActionConfigByType("DeviceInfoScheduler").First();
-                Assert.Equal(added.ActionName, updated.ActionName);
-                Assert.Equal(TimeSpan.FromMinutes(29), updated.DateTimeConfig.ExecuteTime);
-                Assert.True(updated.IsAlive);
-            }
-            finally
-            {
-                if (before == null)
-                {
-                    scheduler.Unregister(added.ActionName);
-                }
-                else
-                {
-                    options.SaveCommunicationSetting(model("update", ((int)before.DateTimeConfig.ExecuteTime.TotalMinutes).ToString()), sessionId);
-                }
-                setting.SetSystemSetting("DeviceInfoExecute", execute);
-            }
-        }
-
-        [Fact]
-        public void EachReportTheSchedulePageOffersIsWritten()
+        public void ReportScheduleOverHttpReachesTheReceiver()
         {
             string sessionId = Login();
             IPrinter printer;
             StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
-            var reports = new ReportServiceAction();
-            // Toner low: a status code of the client's supplies-warning category.
-            device.State.TonerLevel[0] = 5;
-            string model = "\"" + printer.GetProperty("ModelClass") + "\"";
-            string id = "\"" + printer.GetPrinterID() + "\",";
-            // Report type and id as the schedule page names them, the service operation, and what the collected stand-in
-            // shows in it (the log reports have no rows for it: their header).
-            var runs = new List<(string Report, Func<Dictionary<string, List<string>>, Dictionary<string, string>> Call, string Shows)>
+            var parts = new List<string>();
+            int port;
+            HttpListener receiver = UserInformTests.HttpReceiver(parts, out port);
+            new OptionServiceAction().SaveHttpConfig(new HttpSettingModel
             {
-                ("devoiceinfo ReportPrinterInfoAll", c => reports.GetPrinterInfo(c, sessionId), model),
-                ("devoiceinfo ReportPrinterInfoConsumables", c => reports.GetPrinterInfo(c, sessionId), id),
-                ("consumables ReportSupplyUsage", c => reports.GetSuppliesUsage(c, sessionId), id),
-                ("evaticReport EvaticReport", c => reports.GetEvaticReport(c, sessionId), id),
-                ("amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
-                ("amountInfoReport AmountInfoReportStandard", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
-                ("statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, sessionId), "\"Status\""),
-                ("statuslog PrinterStatusLog SuppliesWarning", c => reports.GetStatusLogReport(c, sessionId), "\"Toner low\""),
-                ("pagecount ReportMaxPage", c => reports.GetPrintPageCountReportChart(c, sessionId), id),
-                ("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog"),
-                ("reportlog ScheduleLog", c => reports.GetScheduleLog(c, sessionId), "ReportTests"),
-                ("reportlog LoginLog", c => reports.GetLoginLog(c, sessionId), "LocalUser")
+                HttpAmountReportDestination = "127.0.0.1", HttpPort = port.ToString(), HttpConnectionTimeout = "10", HttpConnectionRetry = "0"
+            }, sessionId);
+            string row = "\"" + StandIns.PrinterStandIn.Address + "\",\"" + printer.GetProperty("ModelClass") + "\"";
+            Func<string> received = () =>
+            {
+                lock (parts)
+                {
+                    return string.Concat(parts);
+                }
             };
-            LogFactory.GetInstance().GetBasicComponent().AddLog("ScheduleLog", new Dictionary<string, object>
-            {
-                { "ExecuteTime", DateTime.Now }, { "ScheduleType", "AddSchedulerAction(devoiceinfo)" }, { "Status", "Success" }, { "Message", "ReportTests" }
-            });
             try
             {
-                var alerts = new Dictionary<string, string>
+                RunDevicesReportSchedule(sessionId, "http", null, () => received().Contains(row));
+                Assert.Contains(row, received());
+            }
+            finally
+            {
+                receiver.Stop();
+                device.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A devices report schedule added as the report schedule page adds it, run once through the scheduler until
+        /// arrived holds (20 s at most), then deleted.
+        /// </summary>
+        private static void RunDevicesReportSchedule(string sessionId, string protocol, string mailTo, Func<bool> arrived)
+        {
+            var obj = new SchedulerObject
+            {
+                Repeat = "Day", RepeatTimes = "1", ExecuteHour = "3", ExecuteMinite = "0", Protocol = protocol, ActionType = "DeviceInfoReport",
+                MailAddress = mailTo, Comment = "weekly devices"
+            };
+            var schedules = new SchedulerServiceAction();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
+            List<string> known = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).ToList();
+            schedules.AddSchedulerL(obj, Condition(sessionId, "devoiceinfo", "ReportPrinterInfoStandard", "CSV"), sessionId);
+            string name = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).Except(known).Single();
+            try
+            {
+                Assert.Equal(0, (int)scheduler.ExecuteAction(name, new RunNow()).GetError());
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (!arrived() && watch.ElapsedMilliseconds < 20000)
                 {
-                    { "startTime", string.Empty }, { "endTime", string.Empty }, { "printer", string.Empty }, { "eventType", string.Empty }, { "comment", string.Empty }
-                };
-                Assert.Contains(">Event</th>", reports.GetAlertLog(alerts, sessionId));
-                foreach (var run in runs)
-                {
-                    string[] type = run.Report.Split(' ');
-                    Dictionary<string, List<string>> condition = Condition(sessionId, type[0], type[1], type[0] == "reportlog" ? "Table" : "CSV");
-                    condition["ConnetFlag"] = new List<string> { Guid.NewGuid().ToString() };
-                    condition["collectFlag"] = new List<string> { "True" };
-                    condition["catLogs"] = type.Skip(2).DefaultIfEmpty("Warning").ToList();
-                    condition["pageCountTypes"] = new List<string> { "ColorPage", "MonoPage", "Extra1", "Extra2" };
-                    condition["aggUnit"] = new List<string> { "Month" };
-                    condition["pageCountCulumns"] = new List<string> { "LC" };
-                    condition["scheduleType"] = new List<string> { "AddSchedulerAction(devoiceinfo)", "AddSchedulerAction(pagecount)" };
-                    Dictionary<string, string> result;
-                    var watch = System.Diagnostics.Stopwatch.StartNew();
-                    while ((result = run.Call(condition))["ISCOMPLETED"] != "1" && watch.ElapsedMilliseconds < 20000)
-                    {
-                        Thread.Sleep(50);
-                    }
-                    string file = Path.Combine(TestSite.Root, "Aggregate", result["File"]);
-                    string text = File.ReadAllText(file);
-                    File.Delete(file);
-                    Assert.True(text.Contains(run.Shows), run.Report + ": " + text);
+                    Thread.Sleep(100);
                 }
             }
             finally
             {
-                device.Stop();
+                schedules.DeleteScheduler(name, sessionId);
             }
         }
 

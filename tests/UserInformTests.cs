@@ -181,33 +181,9 @@ namespace Gaia.Tests
         {
             Start();
             IHttpManager manager = InformFactory.GetInstance().GetComponent().GetHttpManager();
-            int port = FreePort();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
             var parts = new List<string>();
-            new Thread(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try
-                    {
-                        context = listener.GetContext();
-                    }
-                    catch (HttpListenerException)
-                    {
-                        // Stop at the end of the test ends the wait.
-                        return;
-                    }
-                    var form = System.Web.HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
-                    parts.Add(form["kakin"]);
-                    context.Response.StatusCode = context.Request.Url.AbsolutePath.StartsWith("/refused") ? 404 : 200;
-                    byte[] answer = Encoding.UTF8.GetBytes(form["Number"] == form["MaxNumber"] ? "OK" : "NEXT");
-                    context.Response.OutputStream.Write(answer, 0, answer.Length);
-                    context.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
+            int port;
+            HttpListener listener = HttpReceiver(parts, out port);
 
             HttpServer server = manager.GetHttpServer();
             server.HttpAmountReportDestination = "127.0.0.1";
@@ -262,6 +238,44 @@ namespace Gaia.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             return port;
+        }
+
+        /// <summary>
+        /// An HTTP receiver on 127.0.0.1 that keeps the data field of each upload post; it answers OK to a file's last
+        /// part and 404 under /refused. Stop ends it.
+        /// </summary>
+        internal static HttpListener HttpReceiver(List<string> parts, out int port)
+        {
+            port = FreePort();
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try
+                    {
+                        context = listener.GetContext();
+                    }
+                    catch (HttpListenerException)
+                    {
+                        // Stop at the end of the test ends the wait.
+                        return;
+                    }
+                    var form = System.Web.HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+                    lock (parts)
+                    {
+                        parts.Add(form["kakin"]);
+                    }
+                    context.Response.StatusCode = context.Request.Url.AbsolutePath.StartsWith("/refused") ? 404 : 200;
+                    byte[] answer = Encoding.UTF8.GetBytes(form["Number"] == form["MaxNumber"] ? "OK" : "NEXT");
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
         }
 
         /// <summary>

@@ -165,8 +165,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
 
         /// <summary>
-        /// This only reads comment and mail from the action info. Nothing is sent over HTTP, and
-        /// the report files are left unused.
+        /// Uploads each report file through the inform component's HTTP manager. Each file's result
+        /// is written to the schedule log together with the destination and the file name.
         /// </summary>
         private void SendHttp(List<string> filePath)
         {
@@ -182,6 +182,23 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                 if (GetActionInfo().ContainsKey("mail"))
                 {
                     mail = GetActionInfo()["mail"];
+                }
+            }
+
+            IHttpManager manager = InformFactory.GetInstance().GetComponent().GetHttpManager();
+            foreach (string file in filePath)
+            {
+                HttpRequest request = manager.CreateCSVFileHttpRequest(file);
+                // DominoSender answers RESULT "OK" when the receiver accepted the file; otherwise
+                // RESULT and RESULTEXCEPTION name the failure.
+                Dictionary<string, string> result = request.Send();
+                if (result["RESULT"] == "OK")
+                {
+                    ScheduleLog.Log(DateTime.Now, "AddSchedulerAction(" + GetActionInfoL()["reportType"].FirstOrDefault() + ")", ExecuteResult.Success, "To: " + request.Url + "," + Path.GetFileName(file));
+                }
+                else
+                {
+                    ScheduleLog.Log(DateTime.Now, "AddSchedulerAction(" + GetActionInfoL()["reportType"].FirstOrDefault() + ")", ExecuteResult.Error, "To: " + request.Url + "," + Path.GetFileName(file) + ":" + string.Join(",", result.Values));
                 }
             }
         }
