@@ -159,6 +159,203 @@ namespace Gaia.Tests
             }
         }
 
+        [Fact]
+        public void MailServerReadsAsTheClientReadsKeepThePasswordAndTheTestMailArrives()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            MailServer server = InformFactory.GetInstance().GetComponent().GetMailManager().GetMailServer();
+            server.SmtpPassword = "secret";
+            server.Save();
+            string handed = null;
+            // 015's client reads the mail server, then has it recovered.
+            for (int read = 0; read < 2; read++)
+            {
+                handed = options.GetMailServer(sessionId).SmtpPassword;
+                options.RecoverMailServer(sessionId);
+                Assert.Equal("secret", Ralmevex.Valronia.Biz.Service.Action.Action.DecryptedPasswordData(handed));
+            }
+            Assert.Equal("secret", server.SmtpPassword);
+            // The mail settings page sends the password back as it was handed out.
+            var mails = new List<string>();
+            var page = new MailServerModel
+            {
+                MailAuth = "No", MailName = "Gaia", MailAddress = "gaia@127.0.0.1", SmtpServerAddress = "127.0.0.1",
+                SmtpPort = UserInformTests.SmtpReceiver(mails).ToString(), SmtpServerUserName = "gaia", SmtpServerPassword = handed,
+                IsSmtpTLSSSLSupport = "false", SmtpTestAddressee = "tester@127.0.0.1"
+            };
+            Assert.Equal(1, options.TestSmtpSendMail(page, sessionId));
+            Assert.Contains(mails, m => m.Contains("tester@127.0.0.1"));
+        }
+
+        [Fact]
+        public void SettingsAreExportedAndABrokenImportFileIsRefused()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            byte[] export = options.ExportConfigSettings(sessionId);
+            Assert.Equal(new byte[] { 0x1f, 0x8b }, export.Take(2));
+            var files = new MemoryStream();
+            new System.IO.Compression.GZipStream(new MemoryStream(export), System.IO.Compression.CompressionMode.Decompress).CopyTo(files);
+            Assert.Contains("SystemSetting_X.xml", Encoding.ASCII.GetString(files.ToArray()));
+            Assert.False(options.ImportConfigSettings(new byte[] { 1, 2, 3 }, sessionId));
+        }
+
+        [Fact(Skip = "Issue 8 job 4: the import rewrites the user, group, setting and schedule tables under the running components; "
+            + "the program restarts the service after it (ImportActionAsync), which the shared test process can't: later user tests fail")]
+        public void SettingsAreExportedAndImported()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
+            Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
+            string timeout = setting.GetSystemSetting("SendTimeout");
+            try
+            {
+                setting.SetSystemSetting("SendTimeout", "11");
+                byte[] export = options.ExportConfigSettings(sessionId);
+                setting.SetSystemSetting("SendTimeout", "12");
+                Assert.True(options.ImportConfigSettings(export, sessionId));
+                // The import writes the tables; the running components take them up at the service restart that follows.
+                IDataStore store = DatabaseAccessFactory.Instance.DatabaseAccess.CreateDataStore();
+                AbstractUserTableFormat table = store.CreateUserTableFormat("SystemSetting", Path.Combine(TestSite.Root, "xml", "SettingTablePath", "SystemSetting.xml"));
+                store.ReadDBDataSet(table);
+                Assert.Equal("11", store.GetDataRecordList(table).GetDataRecordCollection("SettingKey='SendTimeout'").Single().GetDataObject("SettingValue"));
+                store.DeleteUserTableFormat(table);
+            }
+            finally
+            {
+                setting.SetSystemSetting("SendTimeout", timeout);
+                foreach (KeyValuePair<string, byte[]> file in shipped)
+                {
+                    File.WriteAllBytes(file.Key, file.Value);
+                }
+            }
+        }
+
+        [Fact]
+        public void CommunicationSettingsRescheduleTheCollectionAndTheSchedulerRestarts()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string execute = setting.GetSystemSetting("DeviceInfoExecute");
+            IActionConfig before = scheduler.GetActionConfigByType("DeviceInfoScheduler").FirstOrDefault();
+            // The settings page posts back what it read (empty fields bind as null); the other collections stay as they are.
+            Func<string, string, CommunicateSettingModel> model = (mode, minutes) =>
+            {
+                CommunicateSettingModel page = options.GetCommunicationSetting(sessionId);
+                foreach (var field in typeof(CommunicateSettingModel).GetProperties().Where(p => p.CanWrite && p.PropertyType == typeof(string)))
+                {
+                    if ((string)field.GetValue(page) == string.Empty)
+                    {
+                        field.SetValue(page, null);
+                    }
+                }
+                page.PrinterStatusExecute = page.PrinterSynchExecute = page.ADRefreshExecute = page.PrintJobExecute = string.Empty;
+                page.DeviceInfoExecute = mode;
+                page.TimeDeviceInfo = minutes;
+                page.IsAliveDeviceInfo = "true";
+                page.TimerBaseDeviceInfo = "0";
+                return page;
+            };
+            options.SaveCommunicationSetting(model(before == null ? "add" : "update", "17"), sessionId);
+            IActionConfig added = scheduler.GetActionConfigByType("DeviceInfoScheduler").First(c => before == null || c.ActionName == before.ActionName);
+            try
+            {
+                Assert.Equal(TimeSpan.FromMinutes(17), added.DateTimeConfig.ExecuteTime);
+                options.SaveCommunicationSetting(model("update", "29"), sessionId);
+                Assert.Equal("update", setting.GetSystemSetting("DeviceInfoExecute"));
+                options.RestartScheduler(sessionId);
+                IActionConfig updated = scheduler.GetActionConfigByType("DeviceInfoScheduler").First();
+                Assert.Equal(added.ActionName, updated.ActionName);
+                Assert.Equal(TimeSpan.FromMinutes(29), updated.DateTimeConfig.ExecuteTime);
+                Assert.True(updated.IsAlive);
+            }
+            finally
+            {
+                if (before == null)
+                {
+                    scheduler.Unregister(added.ActionName);
+                }
+                else
+                {
+                    options.SaveCommunicationSetting(model("update", ((int)before.DateTimeConfig.ExecuteTime.TotalMinutes).ToString()), sessionId);
+                }
+                setting.SetSystemSetting("DeviceInfoExecute", execute);
+            }
+        }
+
+        [Fact]
+        public void EachReportTheSchedulePageOffersIsWritten()
+        {
+            string sessionId = Login();
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
+            var reports = new ReportServiceAction();
+            // Toner low: a status code of the client's supplies-warning category.
+            device.State.TonerLevel[0] = 5;
+            string model = "\"" + printer.GetProperty("ModelClass") + "\"";
+            string id = "\"" + printer.GetPrinterID() + "\",";
+            // Report type and id as the schedule page names them, the service operation, and what the collected stand-in
+            // shows in it (the log reports have no rows for it: their header).
+            var runs = new List<(string Report, Func<Dictionary<string, List<string>>, Dictionary<string, string>> Call, string Shows)>
+            {
+                ("devoiceinfo ReportPrinterInfoAll", c => reports.GetPrinterInfo(c, sessionId), model),
+                ("devoiceinfo ReportPrinterInfoConsumables", c => reports.GetPrinterInfo(c, sessionId), id),
+                ("consumables ReportSupplyUsage", c => reports.GetSuppliesUsage(c, sessionId), id),
+                ("evaticReport EvaticReport", c => reports.GetEvaticReport(c, sessionId), id),
+                ("amountInfoReport AmountInfoReportAll", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
+                ("amountInfoReport AmountInfoReportStandard", c => reports.GetAmountInfoReport(c, sessionId), "\"JOBNAME\""),
+                ("statuslog PrinterStatusLog", c => reports.GetStatusLogReport(c, sessionId), "\"Status\""),
+                ("statuslog PrinterStatusLog SuppliesWarning", c => reports.GetStatusLogReport(c, sessionId), "\"Toner low\""),
+                ("pagecount ReportMaxPage", c => reports.GetPrintPageCountReportChart(c, sessionId), id),
+                ("errorlog errorlog", c => reports.GetPrinterErrorLog(c, sessionId), "ErrorLog"),
+                ("reportlog ScheduleLog", c => reports.GetScheduleLog(c, sessionId), "ReportTests"),
+                ("reportlog LoginLog", c => reports.GetLoginLog(c, sessionId), "LocalUser")
+            };
+            LogFactory.GetInstance().GetBasicComponent().AddLog("ScheduleLog", new Dictionary<string, object>
+            {
+                { "ExecuteTime", DateTime.Now }, { "ScheduleType", "AddSchedulerAction(devoiceinfo)" }, { "Status", "Success" }, { "Message", "ReportTests" }
+            });
+            try
+            {
+                var alerts = new Dictionary<string, string>
+                {
+                    { "startTime", string.Empty }, { "endTime", string.Empty }, { "printer", string.Empty }, { "eventType", string.Empty }, { "comment", string.Empty }
+                };
+                Assert.Contains(">Event</th>", reports.GetAlertLog(alerts, sessionId));
+                foreach (var run in runs)
+                {
+                    string[] type = run.Report.Split(' ');
+                    Dictionary<string, List<string>> condition = Condition(sessionId, type[0], type[1], type[0] == "reportlog" ? "Table" : "CSV");
+                    condition["ConnetFlag"] = new List<string> { Guid.NewGuid().ToString() };
+                    condition["collectFlag"] = new List<string> { "True" };
+                    condition["catLogs"] = type.Skip(2).DefaultIfEmpty("Warning").ToList();
+                    condition["pageCountTypes"] = new List<string> { "ColorPage", "MonoPage", "Extra1", "Extra2" };
+                    condition["aggUnit"] = new List<string> { "Month" };
+                    condition["pageCountCulumns"] = new List<string> { "LC" };
+                    condition["scheduleType"] = new List<string> { "AddSchedulerAction(devoiceinfo)", "AddSchedulerAction(pagecount)" };
+                    Dictionary<string, string> result;
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while ((result = run.Call(condition))["ISCOMPLETED"] != "1" && watch.ElapsedMilliseconds < 20000)
+                    {
+                        Thread.Sleep(50);
+                    }
+                    string file = Path.Combine(TestSite.Root, "Aggregate", result["File"]);
+                    string text = File.ReadAllText(file);
+                    File.Delete(file);
+                    Assert.True(text.Contains(run.Shows), run.Report + ": " + text);
+                }
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
         /// <summary>A caller's run of a stored schedule through the scheduler (the timer passes its own event).</summary>
         private class RunNow : AbstractActionEvent
         {

@@ -5,7 +5,8 @@ using Ralmevex.Valronia.Biz.Models;
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
     /// <summary>
-    /// メールサーバ設定を取得するアクション
+    /// メールサーバ設定を取得するアクション。Both passwords of the shared mail server are encrypted
+    /// in place for the answer; RecoverMailServerAction, called after every read, decrypts them back.
     /// </summary>
     public class GetMailServerAction : Action
     {
@@ -13,7 +14,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
             InformComponent component = InformFactory.GetInstance().GetComponent();
             MailManager mailManager = (MailManager)component.GetMailManager();
-            act.SetResult(mailManager.GetMailServer());
+            MailServer mailServer = mailManager.GetMailServer();
+            mailServer.Pop3Password = EncryptedPasswordData(mailServer.Pop3Password);
+            mailServer.SmtpPassword = EncryptedPasswordData(mailServer.SmtpPassword);
+            act.SetResult(mailServer);
         }
     }
 
