@@ -76,24 +76,9 @@ namespace Gaia.Tests
             server.FileLimitedEnabled = false;
             server.Save();
 
-            var obj = new SchedulerObject
-            {
-                Repeat = "Day", RepeatTimes = "1", ExecuteHour = "3", ExecuteMinite = "0", Protocol = "mail", ActionType = "DeviceInfoReport",
-                MailAddress = dora.GetUserID().ToString(), Comment = "weekly devices"
-            };
-            var schedules = new SchedulerServiceAction();
-            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
-            List<string> known = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).ToList();
-            schedules.AddSchedulerL(obj, Condition(sessionId, "devoiceinfo", "ReportPrinterInfoStandard", "CSV"), sessionId);
-            string name = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).Except(known).Single();
             try
             {
-                Assert.Equal(0, (int)scheduler.ExecuteAction(name, new RunNow()).GetError());
-                var watch = System.Diagnostics.Stopwatch.StartNew();
-                while (mails.Count == 0 && watch.ElapsedMilliseconds < 20000)
-                {
-                    Thread.Sleep(100);
-                }
+                RunDevicesReportSchedule(sessionId, "mail", dora.GetUserID().ToString(), () => mails.Count > 0);
                 string mail = mails.Single();
                 Assert.Contains("dora-r@127.0.0.1", mail);
                 Assert.Contains("Subject: Device information report", mail);
@@ -106,9 +91,101 @@ namespace Gaia.Tests
             }
             finally
             {
-                schedules.DeleteScheduler(name, sessionId);
                 device.Stop();
             }
+        }
+
+        [Fact]
+        public void ReportScheduleOverHttpReachesTheReceiver()
+        {
+            string sessionId = Login();
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
+            var parts = new List<string>();
+            int port;
+            HttpListener receiver = UserInformTests.HttpReceiver(parts, out port);
+            new OptionServiceAction().SaveHttpConfig(new HttpSettingModel
+            {
+                HttpAmountReportDestination = "127.0.0.1", HttpPort = port.ToString(), HttpConnectionTimeout = "10", HttpConnectionRetry = "0"
+            }, sessionId);
+            string row = "\"" + StandIns.PrinterStandIn.Address + "\",\"" + printer.GetProperty("ModelClass") + "\"";
+            Func<string> received = () =>
+            {
+                lock (parts)
+                {
+                    return string.Concat(parts);
+                }
+            };
+            try
+            {
+                RunDevicesReportSchedule(sessionId, "http", null, () => received().Contains(row));
+                Assert.Contains(row, received());
+            }
+            finally
+            {
+                receiver.Stop();
+                device.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A devices report schedule added as the report schedule page adds it, run once through the scheduler until
+        /// arrived holds (20 s at most), then deleted.
+        /// </summary>
+        private static void RunDevicesReportSchedule(string sessionId, string protocol, string mailTo, Func<bool> arrived)
+        {
+            var obj = new SchedulerObject
+            {
+                Repeat = "Day", RepeatTimes = "1", ExecuteHour = "3", ExecuteMinite = "0", Protocol = protocol, ActionType = "DeviceInfoReport",
+                MailAddress = mailTo, Comment = "weekly devices"
+            };
+            var schedules = new SchedulerServiceAction();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
+            List<string> known = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).ToList();
+            schedules.AddSchedulerL(obj, Condition(sessionId, "devoiceinfo", "ReportPrinterInfoStandard", "CSV"), sessionId);
+            string name = scheduler.GetActionConfigByType("DeviceInfoReport").Select(c => c.ActionName).Except(known).Single();
+            try
+            {
+                Assert.Equal(0, (int)scheduler.ExecuteAction(name, new RunNow()).GetError());
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (!arrived() && watch.ElapsedMilliseconds < 20000)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            finally
+            {
+                schedules.DeleteScheduler(name, sessionId);
+            }
+        }
+
+        [Fact]
+        public void MailServerReadsAsTheClientReadsKeepThePasswordAndTheTestMailArrives()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            MailServer server = InformFactory.GetInstance().GetComponent().GetMailManager().GetMailServer();
+            server.SmtpPassword = "secret";
+            server.Save();
+            string handed = null;
+            // 015's client reads the mail server, then has it recovered.
+            for (int read = 0; read < 2; read++)
+            {
+                handed = options.GetMailServer(sessionId).SmtpPassword;
+                options.RecoverMailServer(sessionId);
+                Assert.Equal("secret", Ralmevex.Valronia.Biz.Service.Action.Action.DecryptedPasswordData(handed));
+            }
+            Assert.Equal("secret", server.SmtpPassword);
+            // The mail settings page sends the password back as it was handed out.
+            var mails = new List<string>();
+            var page = new MailServerModel
+            {
+                MailAuth = "No", MailName = "Gaia", MailAddress = "gaia@127.0.0.1", SmtpServerAddress = "127.0.0.1",
+                SmtpPort = UserInformTests.SmtpReceiver(mails).ToString(), SmtpServerUserName = "gaia", SmtpServerPassword = handed,
+                IsSmtpTLSSSLSupport = "false", SmtpTestAddressee = "tester@127.0.0.1"
+            };
+            Assert.Equal(1, options.TestSmtpSendMail(page, sessionId));
+            Assert.Contains(mails, m => m.Contains("tester@127.0.0.1"));
         }
 
         [Fact]
