@@ -251,6 +251,23 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void EntryWrittenByDiscoveryPathIntoAnEmptyTableHasEveryColumn()
+        {
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            foreach (SettingInfo row in setting.GetNormalSetting("PrinterGroupSetting"))
+            {
+                setting.DeleteNormalSetting("PrinterGroupSetting", row.Key);
+            }
+            setting.SetMultiNormalSettings("PrinterGroupSetting", new List<SettingInfo> { new SettingInfo { Key = "9003", Info = new Dictionary<string, string> { { "resetrestriction", "0" } } } });
+            var table = new DataSet();
+            table.ReadXml(Path.Combine(TestSite.Root, "xml", "SettingTablePath", "PrinterGroupSetting.xml"));
+            SettingInfo group = setting.GetNormalSetting("PrinterGroupSetting", "9003");
+            Assert.Empty(table.Tables[0].Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(c => c != "SettingKey").Except(group.Info.Keys));
+            Assert.Equal("0", group.Info["resetrestriction"]);
+            setting.DeleteNormalSetting("PrinterGroupSetting", "9003");
+        }
+
+        [Fact]
         public void LogsAreAddedReadByDateAndCleared()
         {
             ILogComponent log = LogFactory.GetInstance().GetBasicComponent();

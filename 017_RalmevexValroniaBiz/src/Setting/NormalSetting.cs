@@ -214,13 +214,8 @@ namespace Ralmevex.Valronia.Biz.Setting
                                                                                      Info = row.Value }));
                 }
             }
-            // The template for new entries is the first cached entry, else the first incoming
-            // entry, else an empty one. If the template has no Info, new entries are cached with
-            // an empty Info.
-            var tempSetting = infoList.FirstOrDefault() ??
-                              settingInfos.FirstOrDefault() ??
-                              new SettingInfo();
-            var curInfo = tempSetting.Info ?? new Dictionary<string, string>();
+            // New entries get every column of the table, as SetNormalSetting caches them.
+            var curInfo = dataAccesser.GetColumnList(this.name).ToDictionary(col => col, col => string.Empty);
             lock (systemLock)
             {
                 var updateRows = new List<SettingInfo>();
@@ -245,9 +240,8 @@ namespace Ralmevex.Valronia.Biz.Setting
                         dataAccesser.InsertMultiSafe(this.name,
                                                       info.Key,
                                                       new List<Dictionary<string, object>> { columns });
-                        // The column set is borrowed from the template entry chosen above rather
-                        // than read from the database. Values pass through ToString, so non-string
-                        // objects are stored as their text form.
+                        // Values pass through ToString, so non-string objects are stored as their
+                        // text form.
                         var newInfo = curInfo.Keys.ToDictionary(k => k,
                                                                 k => columns.ContainsKey(k) ?
                                                                      columns[k].ToString() : string.Empty);
