@@ -1956,13 +1956,13 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
                         // Any imported action whose ActionName is not already present in the
                         // current set is appended. A current action removed above no longer
-                        // counts, because RemoveChild takes it out of the live node list.
+                        // counts once it has no parent (the node list keeps the nodes it has read).
                         bool isMatch = false;
                         foreach (XmlNode synchActionInfoNode in synchActionInfoNodes)
                         {
                             string synchActionInfoNodeActionName = synchActionInfoNode.SelectSingleNode("ActionName").InnerText;
 
-                            if (importActionInfoNode.SelectSingleNode("ActionName").InnerText == synchActionInfoNodeActionName)
+                            if (synchActionInfoNode.ParentNode != null && importActionInfoNode.SelectSingleNode("ActionName").InnerText == synchActionInfoNodeActionName)
                             {
                                 isMatch = true;
                                 break;
