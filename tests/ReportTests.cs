@@ -124,28 +124,47 @@ namespace Gaia.Tests
             Assert.False(options.ImportConfigSettings(new byte[] { 1, 2, 3 }, sessionId));
         }
 
-        [Fact(Skip = "Issue 8 job 4: the import rewrites the user, group, setting and schedule tables under the running components; "
-            + "the program restarts the service after it (ImportActionAsync), which the shared test process can't: later user tests fail")]
-        public void SettingsAreExportedAndImported()
+        [Fact]
+        public void AnImportOfTheOwnExportKeepsItsSchedulesAndSettings()
         {
             string sessionId = Login();
             var options = new OptionServiceAction();
             ISetting setting = SettingFactory.GetInstance().GetComponent();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
             string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
             Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
             string timeout = setting.GetSystemSetting("SendTimeout");
+            // The service start stores the database version; an export without it counts as older, and its passwords are encrypted again.
+            setting.SetSystemSetting("DBversion", setting.GetSystemSettingObj().GetXmlDBVersion());
+            // One column of a table's rows (matching a filter), as the database holds them.
+            Func<string, string, string, List<string>> rows = (table, filter, column) =>
+            {
+                IDataStore store = DatabaseAccessFactory.Instance.DatabaseAccess.CreateDataStore();
+                string folder = table == "ActionInfo" ? Path.Combine("Scheduler", "ActionInfo") : "SettingTablePath";
+                AbstractUserTableFormat format = store.CreateUserTableFormat(table, Path.Combine(TestSite.Root, "xml", folder, table + ".xml"));
+                store.ReadDBDataSet(format);
+                List<string> values = store.GetDataRecordList(format).GetDataRecordCollection(filter).Select(r => r.GetDataObject(column).ToString()).OrderBy(v => v).ToList();
+                store.DeleteUserTableFormat(format);
+                return values;
+            };
+            // A schedule of a kind that the import pairs with the current one, registered as the service start does.
+            bool added = !scheduler.GetActionConfigByType("PrinterSynchScheduler").Any();
+            if (added)
+            {
+                Ralmevex.Valronia.Biz.Common.Action.SchedulerRegister.Regist(new Ralmevex.Valronia.Biz.Service.Action.ServiceAction.AddPrinterSynchSchedulerAction(
+                    new CollectionIntervalModel { TimePrinterSynchHour = "24", AbsoultTimePrinterSynch = string.Empty, IsAlivePrinterSynch = "True" }));
+            }
+            string synch = scheduler.GetActionConfigByType("PrinterSynchScheduler").First().ActionName;
             try
             {
                 setting.SetSystemSetting("SendTimeout", "11");
+                List<string> schedules = rows("ActionInfo", string.Empty, "ActionName");
                 byte[] export = options.ExportConfigSettings(sessionId);
                 setting.SetSystemSetting("SendTimeout", "12");
                 Assert.True(options.ImportConfigSettings(export, sessionId));
                 // The import writes the tables; the running components take them up at the service restart that follows.
-                IDataStore store = DatabaseAccessFactory.Instance.DatabaseAccess.CreateDataStore();
-                AbstractUserTableFormat table = store.CreateUserTableFormat("SystemSetting", Path.Combine(TestSite.Root, "xml", "SettingTablePath", "SystemSetting.xml"));
-                store.ReadDBDataSet(table);
-                Assert.Equal("11", store.GetDataRecordList(table).GetDataRecordCollection("SettingKey='SendTimeout'").Single().GetDataObject("SettingValue"));
-                store.DeleteUserTableFormat(table);
+                Assert.Equal(schedules, rows("ActionInfo", string.Empty, "ActionName"));
+                Assert.Equal("11", rows("SystemSetting", "SettingKey='SendTimeout'", "SettingValue").Single());
             }
             finally
             {
@@ -153,6 +172,10 @@ namespace Gaia.Tests
                 foreach (KeyValuePair<string, byte[]> file in shipped)
                 {
                     File.WriteAllBytes(file.Key, file.Value);
+                }
+                if (added)
+                {
+                    scheduler.Unregister(synch);
                 }
             }
         }
