@@ -57,6 +57,7 @@ namespace Ralmevex.Valronia.Biz.Common.WinService
                 WorkingDirectory = Bin
             };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            info.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
             Process.Start(info);
         }
 
