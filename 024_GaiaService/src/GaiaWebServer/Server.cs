@@ -60,7 +60,9 @@ namespace GaiaWebServer
             {
                 try
                 {
-                    host.Stop();
+                    // Unloaded here and not through HttpRuntime.UnloadAppDomain, which only queues the unload: the
+                    // process may end once Stop returns, and Mono's exit hangs while a domain is being unloaded.
+                    AppDomain.Unload(host.Stop());
                 }
                 catch (AppDomainUnloadedException)
                 {
@@ -104,7 +106,7 @@ namespace GaiaWebServer
             _listener.BeginGetContext(OnContext, null);
         }
 
-        public void Stop()
+        public AppDomain Stop()
         {
             HttpListener listener = _listener;
             _listener = null;
@@ -112,7 +114,7 @@ namespace GaiaWebServer
             {
                 listener.Close();
             }
-            HttpRuntime.UnloadAppDomain();
+            return AppDomain.CurrentDomain;
         }
 
         private void OnContext(IAsyncResult result)
