@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using Ralmevex.Valronia.Biz.Common.Collect;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
@@ -136,6 +137,31 @@ namespace Gaia.Tests
             List<PrinterJobLog> saved = Printers.GetJobLogByInfo(printer.GetPrinterID(), from, DateTime.Now.AddMinutes(1), null, null, null, null, 100);
             Assert.Contains(saved, log => log.GetProperty("USERID").ToString() == "user11" && log.GetProperty("PAGES").ToString() == "12");
             Assert.Empty(Printers.GetJobLogByInfo(printer.GetPrinterID(), from.AddDays(-2), from.AddDays(-1), null, null, null, null, 100));
+        }
+
+        [Fact]
+        public void PrintJobSentToThePjlPortIsCollectedFromTheJobLog()
+        {
+            IPrinter printer = Discover();
+            DateTime from = DateTime.Now.AddMinutes(-1);
+            const string uel = "\x1b%-12345X";
+            using (var client = new TcpClient(PrinterStandIn.Address, device.PjlPort))
+            {
+                // Two pages in grey for frank; the echo after the job answers once the device has taken it.
+                byte[] job = Encoding.ASCII.GetBytes(uel + "@PJL JOB NAME=\"report\"\r\n@PJL SET USERNAME=\"frank\"\r\n@PJL SET RENDERMODE=GRAYSCALE\r\n"
+                    + "@PJL ENTER LANGUAGE=PCL\r\n\x1bEpage one\fpage two\f\x1bE" + uel + "@PJL EOJ NAME=\"report\"\r\n" + uel + "@PJL ECHO taken\r\n");
+                NetworkStream stream = client.GetStream();
+                stream.ReadTimeout = 10000;
+                stream.Write(job, 0, job.Length);
+                for (int b = 0; b >= 0 && b != '\f'; b = stream.ReadByte())
+                {
+                }
+            }
+
+            PrinterJobLog read = printer.GetJobLog(true).Single();
+            Assert.Equal(new[] { "frank", "report", "2", "MONO" }, new[] { "USERNAME", "JOBNAME", "PAGES", "COLOR" }.Select(f => read.GetProperty(f).ToString()));
+            List<PrinterJobLog> saved = Printers.GetJobLogByInfo(printer.GetPrinterID(), from, DateTime.Now.AddMinutes(1), null, null, null, null, 100);
+            Assert.Contains(saved, log => log.GetProperty("USERNAME").ToString() == "frank" && log.GetProperty("PAGES").ToString() == "2");
         }
 
         [Fact]

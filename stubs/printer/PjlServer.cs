@@ -3,7 +3,9 @@
 // the real command come on one socket. Each command that has an answer gets: the command line echoed, the data
 // lines, then a form feed. Commands are recognised by the texts of xml/Printer/AccessCommand/CommandString.xml
 // (matched by property name, so the texts may change) and by the job-log commands of xml/PrinterMeta/*.xml
-// (PrinterJobLog/PJL@Value); standard PJL (ECHO, INFO, INQUIRE/DINQUIRE, SET/DEFAULT, FS*) is answered too.
+// (PrinterJobLog/PJL@Value); standard PJL (ECHO, INFO, INQUIRE/DINQUIRE, DEFAULT, FS*) is answered too.
+// A print job (JOB NAME, SET USERNAME/RENDERMODE/DUPLEX/PAPER, ENTER LANGUAGE + data up to the next UEL, EOJ) is
+// added to the job log as DeviceState.PrintJob does; a form feed in its data ends a page.
 // Name-PIN and name-password lists travel in the device's byte-pair form (random pad byte, byte XOR pad), which
 // the device has to read and write.
 using System;
@@ -30,6 +32,17 @@ namespace StandIns
             public string Name;
             public Regex Pattern;
             public int Literal;
+        }
+
+        /// <summary>The print job of one connection: its SET variables and JOB name, whether it is open and its data so far.</summary>
+        private class Job
+        {
+            public readonly Dictionary<string, string> Variables = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            public string Host;
+            public bool Open;
+            public bool InData;
+            public bool Data;
+            public int Pages;
         }
 
         /// <summary>Fixed-value writes: command name, variable, value.</summary>
@@ -204,13 +217,14 @@ namespace StandIns
             var buffer = new List<byte>();
             var replies = new List<byte>();
             bool lastText = true;
+            var job = new Job { Host = ((IPEndPoint)client.Client.RemoteEndPoint).Address.ToString() };
             try
             {
                 NetworkStream stream = client.GetStream();
                 byte[] chunk = new byte[4096];
                 while (true)
                 {
-                    while (Next(buffer, replies, ref lastText))
+                    while (Next(buffer, replies, ref lastText, job))
                     {
                     }
                     if (replies.Count > 0)
@@ -242,15 +256,39 @@ namespace StandIns
                     clients.Remove(client);
                 }
                 client.Close();
+                // A job whose end did not come before the connection closed is printed all the same.
+                Printed(job);
             }
         }
 
         /// <summary>
-        /// Takes one item (UEL, empty line, or command line with its data) off the buffer and answers it.
+        /// Takes one item (UEL, empty line, command line with its data, or print data) off the buffer and answers it.
         /// False when the buffer holds no complete item.
         /// </summary>
-        private bool Next(List<byte> buffer, List<byte> replies, ref bool lastText)
+        private bool Next(List<byte> buffer, List<byte> replies, ref bool lastText, Job job)
         {
+            if (job.InData)
+            {
+                // Print data runs to the next UEL; what may be the start of one stays in the buffer.
+                int length = 0;
+                while (length + Uel.Length <= buffer.Count && (buffer[length] != Uel[0] || !buffer.GetRange(length, Uel.Length).SequenceEqual(Uel)))
+                {
+                    job.Pages += buffer[length++] == '\f' ? 1 : 0;
+                }
+                int uel = length + Uel.Length <= buffer.Count ? length : -1;
+                job.Data |= length > 0;
+                buffer.RemoveRange(0, length);
+                if (uel < 0)
+                {
+                    return false;
+                }
+                job.InData = false;
+                if (!job.Open)
+                {
+                    Printed(job);
+                }
+                return true;
+            }
             if (buffer.Count >= Uel.Length && buffer.Take(Uel.Length).SequenceEqual(Uel))
             {
                 buffer.RemoveRange(0, Uel.Length);
@@ -292,7 +330,7 @@ namespace StandIns
             byte[] reply;
             lock (state)
             {
-                reply = template != null ? Named(template.Name, match, line, data) : Standard(line, data);
+                reply = template != null ? Named(template.Name, match, line, data) : JobLine(line, job) ? null : Standard(line, data);
             }
             if (reply != null)
             {
@@ -600,8 +638,69 @@ namespace StandIns
         }
 
         /// <summary>
-        /// Standard PJL: ECHO, INFO ID/STATUS/CONFIG, INQUIRE/DINQUIRE, SET/DEFAULT, FSDIRLIST/FSUPLOAD/
-        /// FSDOWNLOAD/FSDELETE/FSMKDIR, and the job-log commands; other commands (JOB, EOJ, ENTER, ...) pass.
+        /// The lines of a print job: JOB opens it (NAME is its job name), SET sets its variables until it ends, ENTER
+        /// starts its data, EOJ ends it. False for any other line.
+        /// </summary>
+        private bool JobLine(string line, Job job)
+        {
+            Match m = Regex.Match(line, @"^@PJL\s+(JOB|EOJ|ENTER|SET)\b\s*(.*)$", RegexOptions.IgnoreCase);
+            if (!m.Success)
+            {
+                return false;
+            }
+            string args = m.Groups[2].Value.Trim();
+            switch (m.Groups[1].Value.ToUpperInvariant())
+            {
+                case "JOB":
+                    Printed(job);
+                    job.Open = true;
+                    job.Variables["JOBNAME"] = StringArg(args, "NAME").Trim('"');
+                    return true;
+                case "EOJ":
+                    Printed(job);
+                    return true;
+                case "ENTER":
+                    job.InData = true;
+                    return true;
+                default:
+                    Match assignment = Regex.Match(args, @"^(?:LPARM\s*:\s*\w+\s+)?([^=\s]+)\s*=\s*(.*)$");
+                    if (assignment.Success)
+                    {
+                        job.Variables[assignment.Groups[1].Value] = assignment.Groups[2].Value.Trim().Trim('"');
+                    }
+                    return true;
+            }
+        }
+
+        /// <summary>
+        /// Adds the job to the job log if it had data (pages: its form feeds, at least one; colour unless RENDERMODE is
+        /// GRAYSCALE; DUPLEX and PAPER as the job or the device's defaults set them), then starts the next one.
+        /// </summary>
+        private void Printed(Job job)
+        {
+            lock (state)
+            {
+                Func<string, string> value = name =>
+                {
+                    string v;
+                    return job.Variables.TryGetValue(name, out v) || state.Variables.TryGetValue(name, out v) ? v : null;
+                };
+                if (job.Data)
+                {
+                    string jobName = value("JOBNAME");
+                    state.PrintJob(value("USERNAME") ?? string.Empty, null, Math.Max(1, job.Pages),
+                        state.Color && !"GRAYSCALE".Equals(value("RENDERMODE"), StringComparison.OrdinalIgnoreCase), value("PAPER") ?? "A4",
+                        "ON".Equals(value("DUPLEX"), StringComparison.OrdinalIgnoreCase), string.IsNullOrEmpty(jobName) ? "Document" : jobName, job.Host);
+                }
+            }
+            job.Variables.Clear();
+            job.Open = job.InData = job.Data = false;
+            job.Pages = 0;
+        }
+
+        /// <summary>
+        /// Standard PJL: ECHO, INFO ID/STATUS/CONFIG, INQUIRE/DINQUIRE, DEFAULT, FSDIRLIST/FSUPLOAD/
+        /// FSDOWNLOAD/FSDELETE/FSMKDIR, and the job-log commands; other commands pass.
         /// </summary>
         private byte[] Standard(string line, byte[] data)
         {
@@ -645,7 +744,6 @@ namespace StandIns
                         return Reply(line, state.SerialNumber);
                     }
                     return Reply(line, state.Variables.TryGetValue(args, out value) ? value : "?");
-                case "SET":
                 case "DEFAULT":
                     Match assignment = Regex.Match(args, @"^(?:LPARM\s*:\s*\w+\s+)?([^=\s]+)\s*=\s*(.*)$");
                     if (assignment.Success)
