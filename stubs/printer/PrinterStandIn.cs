@@ -4,9 +4,10 @@
 // meta XML (PjlServer.cs), the sXP2 Open-API SOAP service that 003 reaches through 025 at
 // http://IP:port/OutputManagement/ (SxpService.cs) and the JA SOAP service that 021's ClientAgent reaches at
 // http://IP:port/OutputManagementService/ (JaService.cs). Every answer comes from the state below, which the
-// requests change; PrintJob adds a job the way a user printing at the panel would.
-// Usage: mono PrinterStandIn.exe [snmpPort] [pjlPort] [openApiPort] [jaPort] [siteRoot]
-//        (defaults 161 9100 80 8080, siteRoot = the folder above bin); tests: new PrinterStandIn(...).Start()/Stop().
+// requests change; PrintJob adds a job the way a user printing at the panel would, as does a print job sent to the PJL port.
+// Usage: mono PrinterStandIn.exe [--fx] [snmpPort] [pjlPort] [openApiPort] [jaPort] [siteRoot]
+//        (defaults 161 9100 80 8081, siteRoot = the folder above bin; --fx: a printer of the second family, model RX1
+//        in the LEGACY Open-API mode, whose PINs 013 keeps over JA); tests: new PrinterStandIn(...).Start()/Stop().
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,7 +36,7 @@ namespace StandIns
         /// siteRoot is the web root (Gaia.AbsPath) whose xml/Printer/AccessCommand/CommandString.xml and
         /// xml/PrinterMeta/*.xml name the PJL commands to answer. A port of 0 leaves that service off.
         /// </summary>
-        public PrinterStandIn(string siteRoot, int snmpPort = 161, int pjlPort = 9100, int openApiPort = 80, int jaPort = 8080)
+        public PrinterStandIn(string siteRoot, int snmpPort = 161, int pjlPort = 9100, int openApiPort = 80, int jaPort = 8081)
         {
             SiteRoot = siteRoot;
             SnmpPort = snmpPort;
@@ -82,11 +83,18 @@ namespace StandIns
 
         public static void Main(string[] args)
         {
+            bool fx = args.Contains("--fx");
+            args = args.Where(a => a != "--fx").ToArray();
             Func<int, int, int> port = (i, d) => args.Length > i ? int.Parse(args[i]) : d;
             string root = args.Length > 4 ? args[4] : Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
-            var device = new PrinterStandIn(root, port(0, 161), port(1, 9100), port(2, 80), port(3, 8080));
+            var device = new PrinterStandIn(root, port(0, 161), port(1, 9100), port(2, 80), port(3, 8081));
+            if (fx)
+            {
+                device.State.Model = "RX1";
+                device.State.Variables["OPENAPIMODE"] = "LEGACY";
+            }
             device.Start();
-            Console.WriteLine("Printer stand-in on " + Address + ": SNMP " + device.SnmpPort + ", PJL " + device.PjlPort
+            Console.WriteLine("Printer stand-in " + device.State.Model + " on " + Address + ": SNMP " + device.SnmpPort + ", PJL " + device.PjlPort
                 + ", Open-API " + device.OpenApiPort + ", JA " + device.JaPort + ". Ctrl+C stops it.");
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };

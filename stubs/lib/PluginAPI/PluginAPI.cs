@@ -1,9 +1,11 @@
 // Stand-in for the native plug-in DLL of the second printer family ("FX"), which ComFXManagerImpl
 // called through P/Invoke (0 = failure with the JA_* code as the thread's last Win32 error, else
 // success). Its PIN calls are 021's JAAccessControl (the managed half of that plug-in), which talks
-// SOAP to the device's OutputManagementService at http://IP:port/ (port: system setting "JAPort",
-// 8080 when unset) as the device administrator, with the password the caller passes. The job-log,
-// duplex and support calls have no managed half: they fail as the DLL did without a connection.
+// SOAP to the device's OutputManagementService at http://IP:port/ (port: system setting "JAPort", 8081
+// as SystemSettingDefault.xml ships it and when unset) as the device administrator, with the password
+// the caller passes. Access control is supported where the device's JA service takes a
+// connection. The job-log and duplex calls have no managed half: they fail as the DLL did without a
+// connection.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -105,14 +107,14 @@ namespace Ralmevex.Valronia.Biz.ComApi
         private static uint Call(string address, string password, Action<JAAccessControl> call)
         {
             uint code;
-            string port = SettingFactory.GetInstance().GetComponent().GetSystemSetting(JAPORT);
+            string port = Port();
             string key = address + "\n" + port + "\n" + password;
             JAAccessControl ja;
             lock (instanceLock)
             {
                 if (!devices.TryGetValue(key, out ja))
                 {
-                    ja = devices[key] = new JAAccessControl(address, string.IsNullOrEmpty(port) ? "8080" : port, LOGINNAME, password);
+                    ja = devices[key] = new JAAccessControl(address, port, LOGINNAME, password);
                 }
             }
             try
@@ -140,6 +142,12 @@ namespace Ralmevex.Valronia.Biz.ComApi
             }
             SetLastError(code);
             return FAILED;
+        }
+
+        private static string Port()
+        {
+            string port = SettingFactory.GetInstance().GetComponent().GetSystemSetting(JAPORT);
+            return string.IsNullOrEmpty(port) ? "8081" : port;
         }
 
         public static uint GetJobLog(string address, string logFile) { return FAILED; }
@@ -258,7 +266,22 @@ namespace Ralmevex.Valronia.Biz.ComApi
             return FAILED;
         }
 
-        public static uint SupportAccessControl(string address) { return FAILED; }
+        /// <summary>Needs no password: a device whose JA service does not take a connection is the connect error.</summary>
+        public static uint SupportAccessControl(string address)
+        {
+            try
+            {
+                using (new System.Net.Sockets.TcpClient(address, int.Parse(Port())))
+                {
+                    return SUCCEEDED;
+                }
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                SetLastError(JA_CONNECTERR);
+                return FAILED;
+            }
+        }
 
         public static uint SetDuplexMode(string address, uint value) { return FAILED; }
     }
