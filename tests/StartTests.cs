@@ -173,6 +173,9 @@ namespace Gaia.Tests
                 Assert.Equal(200, Status(Wsdl));
                 Assert.Equal(0, Controller("stop"));
                 Assert.Equal(ServiceControllerStatus.Stopped, ServiceManager.GetSvcStatus(ServiceName));
+                // uninstallall deletes the database the service ran on, and no other file of that name was made.
+                Assert.Equal(0, Controller("uninstallall"));
+                Assert.Empty(Directory.GetFiles(Path.Combine(TestSite.Root, "bin"), "*Gaia.sdf*"));
 
                 Assert.Equal(0, Controller("nosuchcommand"));
                 Assert.NotEqual(0, Controller());

@@ -50,12 +50,12 @@ namespace System.Data.SqlServerCe
         /// <summary>SQLite connection string for the same file: only the data source is kept.</summary>
         internal string ToSqlite()
         {
-            // |DataDirectory| is the application's DataDirectory, by default its base folder, as in SQL Server Compact.
-            string dataDirectory = System.AppDomain.CurrentDomain.GetData("DataDirectory") as string ?? System.AppDomain.CurrentDomain.BaseDirectory;
-            string path = DataSource.Replace("|DataDirectory|", dataDirectory.TrimEnd('/', '\\') + "/").Replace('\\', Path.DirectorySeparatorChar);
+            string path = DataSource.Replace('\\', Path.DirectorySeparatorChar);
+            // SQLite's rollback journal keeps the database in this one file, as SQL Server Compact does (WAL would leave
+            // -wal/-shm files beside it whenever a process ends with connections open).
             // Enlist=N: Mono's WCF client leaves an ambient transaction on its calling thread, which would hold a
             // connection opened there in a transaction (and its write lock) that nothing completes.
-            return "Data Source=" + path + ";Version=3;Journal Mode=WAL;Default Timeout=60;Enlist=N";
+            return "Data Source=" + path + ";Version=3;Default Timeout=60;Enlist=N";
         }
     }
 
