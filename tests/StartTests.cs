@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.ServiceProcess;
 using System.Data.SqlServerCe;
@@ -14,9 +16,23 @@ namespace Gaia.Tests
     /// The service as the service manager runs it: 023's ServiceManager starts valroNiaService.exe through the
     /// service host stand-in, whose OnStart runs the whole component chain, the 14 WCF services and the web GUI.
     /// </summary>
-    public class StartTests
+    public class StartTests : IDisposable
     {
         private const string ServiceName = "valroNiaService";
+
+        /// <summary>Both port files as they were before the test: the service rewrites them when it moves its port (see Wsdl).</summary>
+        private readonly Dictionary<string, byte[]> portFiles = new[] { "BizServerXML", "PreServerXML" }
+            .Select(folder => Path.Combine(TestSite.Root, "xml", folder, "Configuration.xml")).ToDictionary(file => file, File.ReadAllBytes);
+
+        /// <summary>Puts the port files back and removes the database the service made here, so the program's own start finds neither.</summary>
+        public void Dispose()
+        {
+            foreach (var file in portFiles)
+            {
+                File.WriteAllBytes(file.Key, file.Value);
+            }
+            File.Delete(Path.Combine(TestSite.Root, "bin", "Gaia.sdf"));
+        }
 
         /// <summary>The service moves to the next free port when its configured one is taken, and writes it back.</summary>
         private static string Wsdl
