@@ -76,7 +76,7 @@ namespace Gaia.Tests
             }
         }
 
-        [Fact(Skip = "Issue 6: AddADUser against slapd fails on some runs; cause not found yet")]
+        [Fact(Skip = "Mono's DirectoryEntry.Close (Novell.Directory.Ldap Connection.shutdown) aborts the connection's reader thread while it ends: on some runs a NullReferenceException or a crash of the process")]
         public void DisabledAndLockedUsersAndBadLogonAreRefused()
         {
             using (var slapd = new Slapd())
