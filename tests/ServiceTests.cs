@@ -35,29 +35,10 @@ namespace Gaia.Tests
     /// </summary>
     public class ServiceTests
     {
-        /// <summary>The data layer, then the components 006 and 004 reach, as their factories create them.</summary>
+        /// <summary>The components of the start chain, then a session logged on as admin.</summary>
         internal static string Login()
         {
-            DataLayer.Start();
-            DataLayer.Component(() => ComApiFactory.GetInstance().GetComponent(), () => ComApiFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.ComApi.ComApiComponent"));
-            DataLayer.Component(() => InformFactory.GetInstance().GetComponent(), () => InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"));
-            DataLayer.Component(() => UserFactory.GetInstance().GetComponent(), () => UserFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.User.UserManager"));
-            DataLayer.Component(() => PrinterFactory.GetInstance().GetComponent(), () => PrinterFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Printer.PrinterComponent"));
-            DataLayer.Component(() => SessionFactory.GetInstance().GetComponent(), () => SessionFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Session.SessionComponent"));
-            DataLayer.Component(() => AuthenticationFactory.GetInstance().GetComponent(), () => AuthenticationFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Authentication.AuthenticationComponent"));
-            DataLayer.Component(() => AccessControlFactory.GetInstance().GetComponent(), () => AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"));
-            DataLayer.Component(() => AggregateFactory.GetInstance().GetComponent(), () => AggregateFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Aggregate.AggregateComponent"));
-            try
-            {
-                SchedulerFactory.GetInstance().GetComponent();
-            }
-            catch (GaiaException)
-            {
-                // Its second start comes after the components (StartNumber 14 of the start metadata).
-                IBasicComponentProcess scheduler = SchedulerFactory.GetInstance().GetBasicComponent("Ralmevex.Valronia.Biz.Scheduler.SchedulerImpl");
-                DataLayer.Check(scheduler.FirstInitialize);
-                DataLayer.Check(scheduler.SecondInitialize);
-            }
+            WebTests.StartChain();
             string sessionId = Guid.NewGuid().ToString();
             Assert.NotNull(new UserServiceAction().Login("admin", Ralmevex.Valronia.Biz.Service.Action.Action.EncryptedPasswordData("admin"), sessionId));
             return sessionId;
