@@ -76,7 +76,7 @@ namespace Gaia.Tests
             }
         }
 
-        [Fact(Skip = "Mono's DirectoryEntry.Close (Novell.Directory.Ldap Connection.shutdown) aborts the connection's reader thread while it ends: on some runs a NullReferenceException or a crash of the process")]
+        [Fact]
         public void DisabledAndLockedUsersAndBadLogonAreRefused()
         {
             using (var slapd = new Slapd())
