@@ -120,10 +120,13 @@ namespace Gaia.Tests
                 Assert.Contains("<name>IP</name>", Convert.ToString(allPrinters));
                 Assert.Equal(allPrinters, Scalar("select PrinterList_Custom from UserSetting where SettingKey = @key", "1"));
 
-                // Pause releases every component (the WCF services close), continue initializes them again.
+                // Pause releases every component (the WCF services close), continue initializes them again. The GUI's
+                // request above left its WCF connection on the port: the services come back on it and the GUI, whose
+                // clients keep that port, still reaches them.
                 Assert.Equal(ServiceControllerStatus.Running, ServiceManager.RestartGaiaService(ServiceName));
                 Assert.Equal(ServiceControllerStatus.Running, ServiceManager.GetSvcStatus(ServiceName));
                 Assert.Equal(200, Status(Wsdl));
+                Assert.Equal(200, Status(Gui));
             }
             finally
             {

@@ -42,9 +42,10 @@ namespace Ralmevex.Valronia.Biz.Service
         }
 
         /// <summary>
-        /// Probes ports upward from the given one by binding an exclusive TCP socket on all
-        /// interfaces. Returns the first port that binds. For example, if 8080 and 8081 are taken,
-        /// it returns 8082.
+        /// Probes ports upward from the given one by binding a TCP socket on all interfaces, as the
+        /// service's own listener binds, so that a port that another socket listens on is skipped
+        /// while this program's own connections, left closing on it, do not count. Returns the first
+        /// port that binds. For example, if 8080 and 8081 are taken, it returns 8082.
         /// </summary>
         protected int portJudgement(int port)
         {
@@ -58,7 +59,6 @@ namespace Ralmevex.Valronia.Biz.Service
                 try
                 {
                     listener = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
-                    listener.ExclusiveAddressUse = true;
                     listener.Bind(new System.Net.IPEndPoint(System.Net.IPAddress.Any, pre_port));
                     isPortCanUse = true;
                 }

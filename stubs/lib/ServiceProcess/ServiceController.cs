@@ -2,7 +2,7 @@
 // throws NotImplementedException on Mono. It controls the services that the service host stand-in
 // (stubs/host, GaiaServiceHost.exe) runs: a service is installed when its exe lies in this program's bin folder,
 // running while the host's <name>.pid names a live process, and in the state the host writes to <name>.state.
-// Start spawns the host; stop, pause and continue send it SIGTERM, SIGUSR1 and SIGUSR2.
+// Start runs the host through the sc stand-in beside it; stop, pause and continue send it SIGTERM, SIGUSR1 and SIGUSR2.
 // It shadows the framework's class inside 023's ServiceManager, which imports this namespace.
 using System;
 using System.Diagnostics;
@@ -51,14 +51,12 @@ namespace Ralmevex.Valronia.Biz.Common.WinService
 
         public void Start()
         {
-            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "GaiaServiceHost.exe") + "\" \"" + Path.Combine(Bin, ServiceName + ".exe") + "\"")
+            // Through sc start, which runs the host in the background with its output to /dev/null: a service holds
+            // none of its caller's console.
+            using (Process sc = Process.Start(new ProcessStartInfo(Path.Combine(Bin, "sc"), "start " + ServiceName) { UseShellExecute = false }))
             {
-                UseShellExecute = false,
-                WorkingDirectory = Bin
-            };
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            info.EnvironmentVariables["MONO_THREADS_PER_CPU"] = "16";
-            Process.Start(info);
+                sc.WaitForExit();
+            }
         }
 
         public void Stop()
