@@ -336,7 +336,8 @@ namespace Gaia.Tests
         [Fact]
         public void JobLogsAreQueriedInPagesAndGiveUsageCostAndQuotasPerUserAndGroup()
         {
-            DateTime from = DateTime.Now.AddMinutes(-1);
+            // The paged query follows the device by its MAC, which every stand-in shares: the jobs of other tests stay before this.
+            DateTime from = DateTime.Now.AddSeconds(-1);
             device.State.PrintJob("alice", "1234", 4, true);
             device.State.PrintJob("bob", "5678", 2, false);
             device.State.PrintJob("alice", "1234", 1, false);
