@@ -95,6 +95,17 @@ namespace Ralmevex.Valronia.Biz.Common.IIS
            if (string.IsNullOrEmpty(strPort)) strPort = "0";
            return strPort;
        }
+       private static string _binding_port(string strInfo)
+       {
+           int index1 = strInfo.IndexOf(':');
+           int index2 = strInfo.LastIndexOf(':');
+           if (index1 == -1) return "";
+           if (index1 != index2) return strInfo.Substring(index1 + 1, index2 - index1 - 1);
+           string digits = "";
+           for (int i = index1 + 1; i < strInfo.Length; i++)
+               if (strInfo[i] >= '0' && strInfo[i] <= '9') digits += strInfo[i];
+           return digits;
+       }
        public static bool ChangeIIS(string siteName, string portNumber, int idelTime)
        {
            ServiceManager.WriteLog("------IISManager::ChangeIIS begin, with " + siteName + " : " + portNumber + " ------.");
@@ -157,7 +168,10 @@ namespace Ralmevex.Valronia.Biz.Common.IIS
                    // The match is an exact string comparison, so "080" does not match "80". Any
                    // other site on the port is stopped so the new site can bind it, but it is not
                    // deleted.
-                   if (portNumber == existPort)
+                   bool onPort = portNumber == existPort;
+                   foreach (Microsoft.Web.Administration.Binding b in existSite.Bindings)
+                       if (_binding_port(b.BindingInformation) == portNumber) onPort = true;
+                   if (onPort)
                        existSite.Stop();
                }
                catch
