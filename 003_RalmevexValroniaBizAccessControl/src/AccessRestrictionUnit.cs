@@ -311,6 +311,10 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     if (!containPrinterIDlist.Contains(printerID))
                     {
                         TargetPrinter targetPrinter = AddPrinter(printerID);
+                        if (targetPrinter == null)
+                        {
+                            continue;
+                        }
                         targetPrinter.Spec = Printer;
                         targetPrinter.Component = accomponent;
                         Thread thr = new Thread(new ThreadStart(targetPrinter.SetRestrictionEx));
@@ -1128,6 +1132,10 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     int pid = int.Parse(element.GetAttribute(Resources.STR_XML_ID));
                     {
                         TargetPrinter targetPrinter = AddPrinter(pid);
+                        if (targetPrinter == null)
+                        {
+                            continue;
+                        }
                         targetPrinter.Spec = element;
                         targetPrinter.GetRestriction();
                         // A printer whose read produced no result is left out of the response
