@@ -329,13 +329,12 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             string nameDeleteTmp = null;
                             try
                             {
-                                nameDeleteTmp = deletingNames.Find(nameParam => (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_DELETE)
+                                nameDeleteTmp = deletingNames.Find(nameParam => (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_DELETE)
                                                             && ar.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam));
                             }
                             catch
                             {
-                                // The dictionary indexer throws KeyNotFoundException when the
-                                // entry lacks the name key. The entry is then treated as unmatched
+                                // An entry that lacks the name key is treated as unmatched
                                 // and gets no result.
                                 nameDeleteTmp = null;
                             }
@@ -352,7 +351,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             string nameDeleteTmp = null;
                             try
                             {
-                                nameDeleteTmp = deletingNames.Find(nameParam => (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_DELETE)
+                                nameDeleteTmp = deletingNames.Find(nameParam => (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_DELETE)
                                                             && ar.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam));
                             }
                             catch
@@ -1102,9 +1101,9 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             CapmApplication clsCreate = null;
                             try
                             {
-                                // Only entries that already carry the result key are matched. The
+                                // Only entries that carry the modify name key are matched. The
                                 // others get no result on this path.
-                                clsCreate = modifyingCLAs.Find(clnParam => (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY)
+                                clsCreate = modifyingCLAs.Find(clnParam => (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY)
                                                             && (ar.Attributes[Resources.STR_XML_NAME_MODIFY]) == clnParam.GetName()));
                             }
                             catch
@@ -1125,7 +1124,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             CapmApplication clsCreate = null;
                             try
                             {
-                                clsCreate = modifyingCLAs.Find(clnParam => (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY)
+                                clsCreate = modifyingCLAs.Find(clnParam => (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY)
                                                             && (ar.Attributes[Resources.STR_XML_NAME_MODIFY]) == clnParam.GetName()));
                             }
                             catch
@@ -1253,7 +1252,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                         CapmApplication cla = null;
                                         try
                                         {
-                                            cla = problemAddingNames.Find(clsParam => (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY)
+                                            cla = problemAddingNames.Find(clsParam => (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY)
                                                                         && (ar.Attributes[Resources.STR_XML_NAME_MODIFY]) == clsParam.GetName()));
                                         }
                                         catch
@@ -1273,7 +1272,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                         CapmApplication cla = null;
                                         try
                                         {
-                                            cla = problemAddingNames.Find(clsParam => (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY)
+                                            cla = problemAddingNames.Find(clsParam => (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY)
                                                                                     && (ar.Attributes[Resources.STR_XML_NAME_MODIFY]) == clsParam.GetName()));
                                         }
                                         catch
