@@ -716,7 +716,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             CapmHostName capmHostName = null;
                             try
                             {
-                                capmHostName = capmHostList.Find(delegate(CapmHostName clnParam) { return atRestriction.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY) && atRestriction.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName(); });
+                                capmHostName = capmHostList.Find(delegate(CapmHostName clnParam) { return atRestriction.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY) && atRestriction.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName(); });
                             }
                             catch
                             {
@@ -736,7 +736,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             CapmHostName capmHostName = null;
                             try
                             {
-                                capmHostName = capmHostList.Find(delegate(CapmHostName clnParam) { return accessRestriction.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY) && accessRestriction.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName(); });
+                                capmHostName = capmHostList.Find(delegate(CapmHostName clnParam) { return accessRestriction.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY) && accessRestriction.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName(); });
                             }
                             catch
                             {
@@ -876,7 +876,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                         CapmHostName capmHostName = null;
                                         try
                                         {
-                                            capmHostName = addCapmHostNameList.Find(delegate(CapmHostName clnParam) { return accessRestriction.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY) && accessRestriction.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName(); });
+                                            capmHostName = addCapmHostNameList.Find(delegate(CapmHostName clnParam) { return accessRestriction.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY) && accessRestriction.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName(); });
                                         }
                                         catch
                                         {
@@ -896,7 +896,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                         CapmHostName capmHostName = null;
                                         try
                                         {
-                                            capmHostName = addCapmHostNameList.Find(delegate(CapmHostName clnParam) { return accessRestriction.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY) && accessRestriction.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName(); });
+                                            capmHostName = addCapmHostNameList.Find(delegate(CapmHostName clnParam) { return accessRestriction.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY) && accessRestriction.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName(); });
                                         }
                                         catch
                                         {
@@ -1081,7 +1081,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             string nameDelete = null;
                             try
                             {
-                                nameDelete = nameList.Find(delegate(string nameParam) { return atRestriction.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_DELETE) && atRestriction.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam; });
+                                nameDelete = nameList.Find(delegate(string nameParam) { return atRestriction.Attributes.ContainsKey(Resources.STR_XML_NAME_DELETE) && atRestriction.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam; });
                             }
                             catch
                             {
@@ -1101,7 +1101,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             string nameDelete = null;
                             try
                             {
-                                nameDelete = nameList.Find(delegate(string nameParam) { return atRestriction.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_DELETE) && atRestriction.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam; });
+                                nameDelete = nameList.Find(delegate(string nameParam) { return atRestriction.Attributes.ContainsKey(Resources.STR_XML_NAME_DELETE) && atRestriction.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam; });
                             }
                             catch
                             {
