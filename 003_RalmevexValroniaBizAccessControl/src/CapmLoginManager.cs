@@ -292,7 +292,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             {
                                 nameDel = nameDeleteValues.Find(delegate(string nameParam)
                                             {
-                                                return ar.Attributes.ContainsKey(Properties.Resources.STR_XML_RESULT_NAME_DELETE) && ar.Attributes[Properties.Resources.STR_XML_NAME_DELETE] == nameParam;
+                                                return ar.Attributes.ContainsKey(Properties.Resources.STR_XML_NAME_DELETE) && ar.Attributes[Properties.Resources.STR_XML_NAME_DELETE] == nameParam;
                                             });
                             }
                             catch
@@ -314,7 +314,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             {
                                 nameDel = nameDeleteValues.Find(delegate(string nameParam)
                                             {
-                                                return ar.Attributes.ContainsKey(Properties.Resources.STR_XML_RESULT_NAME_DELETE) && ar.Attributes[Properties.Resources.STR_XML_NAME_DELETE] == nameParam;
+                                                return ar.Attributes.ContainsKey(Properties.Resources.STR_XML_NAME_DELETE) && ar.Attributes[Properties.Resources.STR_XML_NAME_DELETE] == nameParam;
                                             });
                             }
                             catch
@@ -1161,7 +1161,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 							{
 								cln = capmLoginNames.Find(delegate(CapmLoginName clnParam)
 								{
-									return arAccessUrl.Attributes.ContainsKey(Properties.Resources.STR_XML_RESULT_NAME_MODIFY) && arAccessUrl.Attributes[Properties.Resources.STR_XML_NAME_MODIFY] == clnParam.GetName();
+									return arAccessUrl.Attributes.ContainsKey(Properties.Resources.STR_XML_NAME_MODIFY) && arAccessUrl.Attributes[Properties.Resources.STR_XML_NAME_MODIFY] == clnParam.GetName();
 								});
 							}
 							catch
@@ -1183,7 +1183,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 							{
 								cln = capmLoginNames.Find(delegate(CapmLoginName clnParam)
 								{
-									return arAccessUrl.Attributes.ContainsKey(Properties.Resources.STR_XML_RESULT_NAME_MODIFY) && arAccessUrl.Attributes[Properties.Resources.STR_XML_NAME_MODIFY] == clnParam.GetName();
+									return arAccessUrl.Attributes.ContainsKey(Properties.Resources.STR_XML_NAME_MODIFY) && arAccessUrl.Attributes[Properties.Resources.STR_XML_NAME_MODIFY] == clnParam.GetName();
 								});
 							}
 							catch
@@ -1327,7 +1327,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 										{
 											cln = addedLoginNames.Find(delegate(CapmLoginName clnParam)
 											{
-												return arAccessUrl.Attributes.ContainsKey(Properties.Resources.STR_XML_RESULT_NAME_MODIFY) && arAccessUrl.Attributes[Properties.Resources.STR_XML_NAME_MODIFY] == clnParam.GetName();
+												return arAccessUrl.Attributes.ContainsKey(Properties.Resources.STR_XML_NAME_MODIFY) && arAccessUrl.Attributes[Properties.Resources.STR_XML_NAME_MODIFY] == clnParam.GetName();
 											});
 										}
 										catch
@@ -1349,7 +1349,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 										{
 											cln = addedLoginNames.Find(delegate(CapmLoginName clnParam)
 											{
-												return arAccessUrl.Attributes.ContainsKey(Properties.Resources.STR_XML_RESULT_NAME_MODIFY) && arAccessUrl.Attributes[Properties.Resources.STR_XML_NAME_MODIFY] == clnParam.GetName();
+												return arAccessUrl.Attributes.ContainsKey(Properties.Resources.STR_XML_NAME_MODIFY) && arAccessUrl.Attributes[Properties.Resources.STR_XML_NAME_MODIFY] == clnParam.GetName();
 											});
 										}
 										catch
