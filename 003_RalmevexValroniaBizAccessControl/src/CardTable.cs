@@ -396,7 +396,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 					//Detach per comma (Ex "Name,11 22 33 44 55 66 77 88,test01")
 					string[] strArray = str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-					if (strArray != null)
+					if (strArray != null && strArray.Length >= 3)
 					{
 						UserRecord ur = new UserRecord();
 						//Remove double quart sign
