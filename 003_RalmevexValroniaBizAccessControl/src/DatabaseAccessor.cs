@@ -712,7 +712,13 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                 XmlDocument xdTemp = new XmlDocument();
                 XmlElement xeTemp = xdTemp.CreateElement(xeData.Name);
 
-                // Every child must be an element, or the foreach cast throws.
+                // A disabled container is stored as only the disable marker. Otherwise every
+                // child must be an element, or the foreach cast throws.
+                if (xeData.InnerText == Resources.STR_XML_DISABLE)
+                {
+                    xeTemp.InnerText = Resources.STR_XML_DISABLE;
+                }
+                else
                 foreach (XmlElement xeAcl in xeData.ChildNodes)
                 {
                     XmlElement xeUser = xdTemp.CreateElement(xeAcl.Name);
@@ -1306,6 +1312,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                 }
                 else if (name != null && name != string.Empty
                     && id != null
+                    && info.Info.ContainsKey(name)
                     && info.Info[name] != null && info.Info[name] != string.Empty)
                 {
                     XmlDocument xd = new XmlDocument();
