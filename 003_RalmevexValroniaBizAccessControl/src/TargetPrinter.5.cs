@@ -607,9 +607,9 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             }
                             else if (item.InnerText == Resources.STR_XML_LOGFULLMODENOLOG)
                             {
-                                // When the OpkakinLogFullNoLog bit is set, the no-log choice is
-                                // rejected. The mode is written only when that bit is clear.
-                                if (IsJaVersionbitEnable((int)JaBit.OpkakinLogFullNoLog) == true)
+                                // When the OpkakinLogFullNoLog bit is clear, the no-log choice is
+                                // rejected. The mode is written only when that bit is set.
+                                if (IsJaVersionbitEnable((int)JaBit.OpkakinLogFullNoLog) == false)
                                 {
                                     flag = false;
                                 }
