@@ -753,13 +753,26 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 							// In standard mode the group name and description come from the
 							// directory. A missing description is stored as an empty string, and
 							// an empty name ends the method.
-							string userGroupName = UserFactory.GetInstance().GetComponent().GetGroup(int.Parse(id_str, System.Globalization.CultureInfo.InvariantCulture)).GetGroupName();
+							IUserGroup iUserGroup;
+							try
+							{
+								iUserGroup = UserFactory.GetInstance().GetComponent().GetGroup(int.Parse(id_str, System.Globalization.CultureInfo.InvariantCulture));
+							}
+							catch
+							{
+								return;
+							}
+							if (null == iUserGroup)
+							{
+								return;
+							}
+							string userGroupName = iUserGroup.GetGroupName();
 							if (userGroupName == null || userGroupName == string.Empty)
 							{
 								return;
 							}
 							acres.Attributes.Add(Resources.STR_XML_NAME, userGroupName);
-							Dictionary<string, string> pmpDict = UserFactory.GetInstance().GetComponent().GetGroup(int.Parse(id_str, System.Globalization.CultureInfo.InvariantCulture)).GetPropertys();
+							Dictionary<string, string> pmpDict = iUserGroup.GetPropertys();
 							if (pmpDict == null || !pmpDict.ContainsKey(Resources.STR_XML_DESCRIPTION))
 							{
 								acres.Attributes.Add(Resources.STR_XML_DESCRIPTION, string.Empty);
@@ -1341,6 +1354,8 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 			if (this.OpenApiMode == Resources.STR_XML_STANDARD)
 			{
 				this.SaveUser(Resources.STR_XML_ROLE, Resources.STR_XML_ROLES, xdacresult, xeResult, arListFromDB);
+				this.SaveUser(Resources.STR_XML_LOCALUSER, Resources.STR_XML_LOCALUSERS, xdacresult, xeResult, arListFromDB);
+				this.SaveUser(Resources.STR_XML_LOCALGROUP, Resources.STR_XML_LOCALGROUPS, xdacresult, xeResult, arListFromDB);
 			}
 			this.SaveUser(Resources.STR_XML_USER, Resources.STR_XML_USERS, xdacresult, xeResult, arListFromDB);
 
