@@ -821,6 +821,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // where the previous one stopped.
             for (int i = 0; i < arAddList.Count; )
             {
+                response = null;
                 sxp.UserAttributeType[] addList;
                 int currentCount = 0;
                 int differenceCount = arAddList.Count - i;
@@ -930,13 +931,6 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     {
                         strResult = Properties.Resources.STR_XML_JA_WSCONNECTERR;
                     }
-
-                    // On an exception, every entry in the full list is marked failed, not only the
-                    // entries in the current batch.
-                    foreach (AccessRestriction arIn in arAddList)
-                    {
-                        CreateResult(arIn.Attributes, resultKey, Properties.Resources.STR_XML_FAILED, exceptionKey, strResult);
-                    }
                 }
                 {
                     string result;
@@ -958,11 +952,11 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                         result = Properties.Resources.STR_XML_FAILED;
                     }
 
-                    // The outcome of the batch is written to every entry in the full list, so a
-                    // later batch overwrites the results written by earlier ones.
-                    foreach (AccessRestriction arIn in arAddList)
+                    // The outcome of the batch is written only to the entries of that batch, so
+                    // results written by earlier batches are kept.
+                    for (int k = i - currentCount; k < i; k++)
                     {
-                        CreateResult(arIn.Attributes, resultKey, result, exceptionKey, strResult);
+                        CreateResult(arAddList[k].Attributes, resultKey, result, exceptionKey, strResult);
                     }
                 }
             }
