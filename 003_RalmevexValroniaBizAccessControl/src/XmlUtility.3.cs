@@ -837,11 +837,11 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                   }
                   if (!IsEmailaddressUpdate)
                   {
-                    ar.Attributes.Add(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_UPDATE_EMAILADDRESS, Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_ZERO);
+                    accessRestriction.Attributes.Add(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_UPDATE_EMAILADDRESS, Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_ZERO);
                   }
                   else
                   {
-                    ar.Attributes.Add(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_UPDATE_EMAILADDRESS, Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_ONE);
+                    accessRestriction.Attributes.Add(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_UPDATE_EMAILADDRESS, Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_ONE);
                   }
 
                   bool IsLanguageUpdate = false;
@@ -853,11 +853,11 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                   }
                   if (!IsLanguageUpdate)
                   {
-                    ar.Attributes.Add(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_UPDATE_LANGUAGE, Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_ZERO);
+                    accessRestriction.Attributes.Add(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_UPDATE_LANGUAGE, Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_ZERO);
                   }
                   else
                   {
-                    ar.Attributes.Add(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_UPDATE_LANGUAGE, Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_ONE);
+                    accessRestriction.Attributes.Add(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_UPDATE_LANGUAGE, Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_ONE);
                   }
 
                   bool IsPinUpdate = false;
