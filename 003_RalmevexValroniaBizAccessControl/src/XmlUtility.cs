@@ -389,7 +389,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
-                doc.PreserveWhitespace = true;
+                doc.PreserveWhitespace = false;
                 doc.Load(new StringReader(arSpec.Attributes[key]));
                 xeSpec = doc.DocumentElement;
             }
@@ -398,7 +398,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
-                doc.PreserveWhitespace = true;
+                doc.PreserveWhitespace = false;
                 doc.Load(new StringReader(arDB.Attributes[key]));
                 xeDB = doc.DocumentElement;
             }
