@@ -117,7 +117,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             {
                 foreach (ColumnView item in list.FindAll(p => p.Visible && p.GetType() != typeof(RegexColumn)))
                 {
-                    sb.Append(item.ToHtml(data1, langDic,null)+",");
+                    sb.Append(ProcessSpeicalChar(item.ToHtml(data1, langDic,null) + "")+",");
                 }
                 //append
                 sb.Append("\n");
@@ -749,11 +749,11 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 foreach (RangeView item in list)
                 {
                     int colNum = 0;
-                    foreach (FileColumn subItem in item.GetColumns())
+                    foreach (FileColumn subItem in item.GetColumns().FindAll(p => p.GetType() != typeof(RegexColumn)))
                     {
                         // Unlike the writers, this check ignores AppendTo matches, so a column
                         // included only through AppendTo does not add to the width.
-                        if (string.IsNullOrEmpty(subItem.ColumnId) && string.IsNullOrEmpty(subItem.AppendTo) || (columns.Contains(subItem.ColumnId)))
+                        if (string.IsNullOrEmpty(subItem.ColumnId) && string.IsNullOrEmpty(subItem.AppendTo) || (columns != null && columns.Contains(subItem.ColumnId)))
                         {
                             int colNumber = GetColSpan(data, subItem);
                             colNum += colNumber <= 0 ? 1 : colNumber;
