@@ -239,9 +239,11 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     //创建图形
                     Series series = new Series() { Name = ParseTextLanguage(sel.Name) };
                     SeriesChartType type = SeriesChartType.StackedColumn;
-                    // When TryParse fails, it sets type to the default enum value rather than
-                    // keeping StackedColumn.
-                    Enum.TryParse<SeriesChartType>(sel.Type, true, out type);
+                    // A missing or unrecognised type falls back to StackedColumn.
+                    if (!Enum.TryParse<SeriesChartType>(sel.Type, true, out type))
+                    {
+                        type = SeriesChartType.StackedColumn;
+                    }
                     series.ChartType = type;
 
                     //颜色
