@@ -83,9 +83,12 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 }
             }
 
-            // A point is always created, even when no point node exists, in which case null is
-            // passed to ChartPoint.
-            this.Point = this.CreatPoint(node.SelectSingleNode("point"));
+            // A point is created only when a point node exists; otherwise Point stays null.
+            XmlNode pointNode = node.SelectSingleNode("point");
+            if (pointNode != null)
+            {
+                this.Point = this.CreatPoint(pointNode);
+            }
         }
 
         /// <summary>
