@@ -83,10 +83,14 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         {
             string conditionStr = conditionString;
             ///分解字段正则
-            MatchCollection matchCollection = Regex.Matches(conditionStr, @"[ ]*[a-zA-Z]+[.]");
-            foreach (Match match in matchCollection)
+            MatchCollection matchCollection = Regex.Matches(conditionStr, @"'(?:[^']|'')*'|[ ]*[a-zA-Z]+[.]");
+            for (int i = matchCollection.Count - 1; i >= 0; i--)
             {
-                conditionStr = conditionStr.Replace(match.ToString(), " ");
+                Match match = matchCollection[i];
+                if (!match.Value.StartsWith("'"))
+                {
+                    conditionStr = conditionStr.Remove(match.Index, match.Length).Insert(match.Index, " ");
+                }
             }
             return conditionStr;
  
@@ -108,7 +112,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 foreach (object obj in matchCollection)
                 {
                     //正则表达检索条件中的条件根@相配比
-                    MatchCollection matchVauleCollection = Regex.Matches(obj.ToString(), @"@[a-z,A-Z,0-9]+");
+                    MatchCollection matchVauleCollection = Regex.Matches(obj.ToString(), @"@[a-z,A-Z,0-9,_]+");
                     //key值为条件标志
                     string key = matchVauleCollection[0].ToString().Substring(1);
                     // An empty value list turns the clause into 1=2, so it never matches.
@@ -135,7 +139,8 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                         }
                         // Only the parameter token is replaced here, so the clause's own operator
                         // is kept, for example "t.id = 'x'".
-                        conditionString = conditionString.Replace("@" + key, "'" + EscapeValue(dic[key][0]) + "'");
+                        string literal = "'" + EscapeValue(dic[key][0]) + "'";
+                        conditionString = Regex.Replace(conditionString, "@" + key + @"(?!\w)", delegate(Match m) { return literal; });
                         
                         continue;
                     }
@@ -146,8 +151,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     foreach (string value in valueList)
                     {
                         /// or条件：ID = value1 or ID = value2 or ...
-                        string[] strSplit = obj.ToString().Split('=');
-                        newCondition += strSplit[0] + " = '" + EscapeValue(value) + "' or ";
+                        newCondition += obj.ToString().Replace("@" + key, "'" + EscapeValue(value) + "'") + " or ";
                     }
                     // Drops the trailing "or " (three characters), for example "a = '1' or a = '2'
                     // or " gives "a = '1' or a = '2' ".
