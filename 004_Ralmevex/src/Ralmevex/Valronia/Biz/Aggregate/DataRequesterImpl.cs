@@ -51,6 +51,11 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             // relations, conditions and sort from the file, and everything below depends on them.
             this.ParseFile(filepath);
 
+            if (!String.IsNullOrEmpty(sort))
+            {
+                sort += ",";
+            }
+
             Dictionary<string, List<string>> tempcondition = new Dictionary<string, List<string>>();
 
             foreach (var cond in condition.GetCondition())
@@ -436,6 +441,8 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
             XmlNodeList conditionsNodeList = doc.GetElementsByTagName("conditions");
 
+            this.condition = null;
+
             if (conditionsNodeList.Count != 0)
             {
                 // Only the first conditions element is read, wherever it sits in the document. It
@@ -448,6 +455,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             XmlNodeList sortNodeList = doc.GetElementsByTagName("sort");
 
             // The sort element replaces any sort held from an earlier call.
+            sort = string.Empty;
             if (sortNodeList.Count != 0)
             {
                 sort = sortNodeList[0].InnerText;
