@@ -76,11 +76,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                             var range = excel.Range[sheet.Cells[colNum, startColNum], sheet.Cells[colNum + rowSize, startColNum]];
 
                                             range.Value2 = LanguageFormat(fileColumn.Name);
-                                            // This merges only when rowSize exceeds 1, so a
-                                            // two-row cell (RowSize 2) keeps its second row
-                                            // unmerged. The non-loop header path merges
+                                            // This merges only when the cell spans more than one
+                                            // row (RowSize 2 or more). The non-loop header path merges
                                             // unconditionally.
-                                            if (rowSize > 1)
+                                            if (rowSize > 0)
                                             {
                                                 range.Merge();
                                             }
@@ -144,7 +143,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                                 var range = excel.Range[sheet.Cells[colNum, startColNum], sheet.Cells[colNum + rowSize, startColNum]];
 
                                                 range.Value2 = value;
-                                                if (rowSize > 1)
+                                                if (rowSize > 0)
                                                 {
                                                     range.Merge();
                                                 }
@@ -170,7 +169,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                                     var range = excel.Range[sheet.Cells[colNum, startColNum], sheet.Cells[colNum + rowSize, startColNum]];
                                                     range.Value2 = value;
 
-                                                    if (rowSize > 1)
+                                                    if (rowSize > 0)
                                                     {
                                                         range.Merge();
                                                     }
@@ -188,7 +187,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                         var range = excel.Range[sheet.Cells[colNum, startColNum], sheet.Cells[colNum + rowSize, startColNum]];
                                         range.Value2 = value;
 
-                                        if (rowSize > 1)
+                                        if (rowSize > 0)
                                         {
                                             range.Merge();
                                         }
