@@ -53,7 +53,11 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             GC.Collect();
             
             Excel.Application excel = new Excel.Application();
-            Excel.Workbook workbook = excel.Workbooks.Add(Missing.Value);
+            Excel.Workbook workbook = null;
+            bool closed = false;
+            try
+            {
+            workbook = excel.Workbooks.Add(Missing.Value);
             Excel.Worksheet sheet = (Excel.Worksheet)workbook.ActiveSheet;
             // With alerts off, SaveAs overwrites an existing file without showing a dialog that
             // would block the server.
@@ -81,7 +85,22 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
             workbook.SaveAs(filePath, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, XlSaveAsAccessMode.xlNoChange, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing);
             workbook.Close(true, System.Type.Missing, System.Type.Missing);
-            excel.Quit();
+            closed = true;
+            }
+            finally
+            {
+                try
+                {
+                    if (!closed && workbook != null)
+                    {
+                        workbook.Close(false, System.Type.Missing, System.Type.Missing);
+                    }
+                }
+                finally
+                {
+                    excel.Quit();
+                }
+            }
             GC.Collect();
             return name;
         }
