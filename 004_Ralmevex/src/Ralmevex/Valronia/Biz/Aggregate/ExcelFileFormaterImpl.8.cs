@@ -59,9 +59,17 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 			}
 			//导出
 			GC.Collect();//垃圾回收
-			Excel.Application app = new Excel.Application();
-			Excel.Workbook workBook = app.Workbooks.Add(Missing.Value);//对应excel的工作簿
-			Excel.Worksheet workSheet = (Excel.Worksheet)workBook.ActiveSheet;//对应excel的工作表
+			Excel.Application app = null;
+			Excel.Workbooks workBooks = null;
+			Excel.Workbook workBook = null;
+			Excel.Worksheet workSheet = null;
+			bool workBookClosed = false;
+			try
+			{
+			app = new Excel.Application();
+			workBooks = app.Workbooks;
+			workBook = workBooks.Add(Missing.Value);//对应excel的工作簿
+			workSheet = (Excel.Worksheet)workBook.ActiveSheet;//对应excel的工作表
 			// Alerts are turned off so SaveAs and Close do not stop on a prompt the server process
 			// cannot answer.
 			app.DisplayAlerts = false;
@@ -100,8 +108,29 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 			// The workbook was just saved under fullName, so passing true writes to that same file
 			// again rather than asking for a name.
 			workBook.Close(true, Missing.Value, Missing.Value);  //关闭工作簿  
-			app.Quit();			//退出excel  
-			GC.Collect();//垃圾回收
+			workBookClosed = true;
+			}
+			finally
+			{
+				if (workSheet != null) Marshal.ReleaseComObject(workSheet);
+				if (workBook != null)
+				{
+					if (!workBookClosed)
+					{
+						try { workBook.Close(false, Missing.Value, Missing.Value); }
+						catch (COMException) { }
+					}
+					Marshal.ReleaseComObject(workBook);
+				}
+				if (workBooks != null) Marshal.ReleaseComObject(workBooks);
+				if (app != null)
+				{
+					app.Quit();			//退出excel  
+					Marshal.ReleaseComObject(app);
+				}
+				GC.Collect();//垃圾回收
+				GC.WaitForPendingFinalizers();
+			}
 
 			// Only the bare file name is returned, not the folder path.
 			return fileName;
