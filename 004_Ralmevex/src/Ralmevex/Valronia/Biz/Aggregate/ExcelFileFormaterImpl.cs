@@ -117,15 +117,18 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             //The absolute excel file path
             String filePath = System.IO.Path.Combine(sysEditor.GetValue(
                 "Gaia.AbsPath").GetSystemConfigValue(), excelPath, fileName);
-            // The existence test and the folder creation use the configured folder value, not the
-            // combined absolute path used for saving.
-            if (!System.IO.File.Exists(excelPath))
+            // The existence test and the folder creation use the folder of the combined absolute
+            // path used for saving.
+            if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(filePath)))
             {
-                System.IO.Directory.CreateDirectory(excelPath);
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filePath));
             }
             GC.Collect();
             Microsoft.Office.Interop.Excel.Application app = new Microsoft.Office.Interop.Excel.Application();
-            Microsoft.Office.Interop.Excel.Workbook wb = app.Workbooks.Add(System.Reflection.Missing.Value);
+            Microsoft.Office.Interop.Excel.Workbook wb = null;
+            try
+            {
+            wb = app.Workbooks.Add(System.Reflection.Missing.Value);
             Worksheet ws = (Worksheet)wb.ActiveSheet;
             // Alerts are switched off so that SaveAs and Close run without waiting on a dialog in
             // a server process.
@@ -178,11 +181,18 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             // Saving with xlNoChange leaves the workbook access mode unchanged.
             wb.SaveAs(filePath, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlNoChange,
                 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+            }
+            finally
+            {
             // The workbook is closed and Excel quit before the name is returned; the following
             // collection releases the COM wrappers held by this method.
-            wb.Close(true, Type.Missing, Type.Missing);
+            if (wb != null)
+            {
+                wb.Close(false, Type.Missing, Type.Missing);
+            }
             app.Quit();
             System.GC.Collect();
+            }
             return fileName;
         }
 
