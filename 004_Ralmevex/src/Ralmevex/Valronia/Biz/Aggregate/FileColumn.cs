@@ -500,23 +500,21 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             string result = string.Empty;
             try
             {
-                // Row parameters are filled in before parsing, so the substituted values become
-                // the function's arguments.
-                data = this.ChangeParam(data, dataRow).Trim();
+                // Row parameters are filled in after parsing, one argument at a time, so each
+                // substituted value is passed whole as that argument.
+                data = data.Trim();
                 System.Text.RegularExpressions.Match matchStr = System.Text.RegularExpressions.Regex.Match(data, @"\:[\w]+\(");
                 // The method name is the text between ':' and '('; for "#function:Sum(@a,@b)" this
-                // gives "Sum" and the arguments "a" and "b".
+                // gives "Sum" and the arguments "@a" and "@b".
                 string methodName = matchStr.ToString().Substring(1, matchStr.ToString().Length - 2);
-                // Every ')' and '@' is stripped and the rest is split on ',', so arguments cannot
-                // contain commas or parentheses and all are passed as strings.
-                string[] ps = System.Text.RegularExpressions.Regex.Replace(
-                    System.Text.RegularExpressions.Regex.Replace(data, @"\#[\w]+:[\w]+\(", string.Empty).Replace(")", string.Empty),
-                    "@", string.Empty).Split(',');
+                // Every ')' is stripped and the rest is split on ','; each argument keeps its '@'
+                // so that ChangeParam below fills it from the row. All are passed as strings.
+                string[] ps = System.Text.RegularExpressions.Regex.Replace(data, @"\#[\w]+:[\w]+\(", string.Empty).Replace(")", string.Empty).Split(',');
                 MethodInfo method = typeof(Algorithm).GetMethod(methodName, BindingFlags.Static | BindingFlags.Public);
                 object[] om = new object[ps.Length];
                 for (int i = 0; i < ps.Length; i++)
                 {
-                    om[i] = ps[i];
+                    om[i] = this.ChangeParam(ps[i], dataRow);
                 }
 
                 // The Algorithm method must be public static with exactly as many string
