@@ -156,9 +156,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 return "GUI.Lang.EN";
             }
             string prop = user.GetUserSetting("language");
-            if (string.IsNullOrEmpty(lang))
+            if (string.IsNullOrEmpty(prop))
             {
-                string lang = condition.Get("language")[0];
+                List<string> langs = condition.Get("language");
+                string lang = (langs != null && langs.Count > 0) ? langs[0] : null;
                 if (String.IsNullOrEmpty(lang))
                 {
                     return "GUI.Lang.EN";
