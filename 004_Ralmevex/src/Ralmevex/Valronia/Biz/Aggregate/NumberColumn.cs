@@ -80,6 +80,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 content = CodeToValue(content);
                 //翻译化
                 content = ChangeLanguage(content, langDic);
+                innerHtml = content;
                 //超连接化
                 content = AddLink(content);
                 //超连接替换状态判断
@@ -104,8 +105,8 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
             if (ConditionStyle != null)
             {
-                // innerHtml is never assigned in this method, so the style conditions always get
-                // an empty string, not the cell value.
+                // innerHtml holds the cell value before link wrapping, so the style conditions
+                // are evaluated against that value.
                 attrContent = ConditionStyle.CalculateCss(innerHtml);
 
                 classContent = ConditionStyle.CalculateCssClass(innerHtml);
