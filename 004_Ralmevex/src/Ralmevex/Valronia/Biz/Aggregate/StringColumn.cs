@@ -97,11 +97,13 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     if(this.Data.Equals("column.{date}"))
                     {
                         List<string> dateList = Tool.GetDateColumn(tableData);
+                        string oldData = this.Data;
                         foreach(string s in dateList)
                         {
                             this.Data = s;
-                            html.Append(this.ToHtml(null, langDic));
+                            html.Append(this.ToHtml(dataRow, langDic));
                         }
+                        this.Data = oldData;
                         return html.ToString();
                     }
                 }
