@@ -250,12 +250,11 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
                                     string[] tdDatas = tdDataText.Split('_');
 
-                                    // The data text must hold an underscore after the date
-                                    // substitution, or tdDatas has one element and tdDatas[1]
-                                    // throws IndexOutOfRangeException; each half is looked up as a
-                                    // column name and written as literal text when no such column
-                                    // exists.
-                                    sbContent.Append(GetDataRowColumnValue(row, tdDatas[0]) + SEPARATORSPACE + GetDataRowColumnValue(row, tdDatas[1]) + SEPARATORSPACE);
+                                    // The data text may hold an underscore after the date
+                                    // substitution; without one only a single value is written.
+                                    // Each half is looked up as a column name and written as
+                                    // literal text when no such column exists.
+                                    sbContent.Append(GetDataRowColumnValue(row, tdDatas[0]) + SEPARATORSPACE + (tdDatas.Length > 1 ? GetDataRowColumnValue(row, tdDatas[1]) + SEPARATORSPACE : string.Empty));
                                     for (var k = colSpan; k > 1; k--)
                                     {
                                         sbContent.Append(SEPARATORSPACE);
@@ -592,10 +591,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     result = 0;
                     foreach (FileColumn col in rv.GetColumns())
                     {
-                        // Unlike the rendering check, AppendTo is not consulted here, and columns
-                        // must not be null, or Contains throws NullReferenceException.
+                        // Unlike the rendering check, AppendTo is not consulted here; a null
+                        // column list matches no bound cell.
                         if ((string.IsNullOrEmpty(col.ColumnId) && string.IsNullOrEmpty(col.AppendTo)) ||
-                           columns.Contains(col.ColumnId))
+                           (columns != null && columns.Contains(col.ColumnId)))
                         {
                             j = this.GetColSpan(data, col);
                             result += j <= 0 ? 1 : j;
@@ -605,10 +604,9 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 }
             }
 
-            // Max throws InvalidOperationException on an empty list, so a layout without head
-            // ranges, or with heads as null, fails here; each range counts a colspan of 0 or below
-            // as a single column.
-            return listInt.Max(i => (int)i);
+            // A layout without head ranges, or with heads as null, gives a width of 0; each range
+            // counts a colspan of 0 or below as a single column.
+            return listInt.Count == 0 ? 0 : listInt.Max(i => (int)i);
         }
 
         // 创建Titles
