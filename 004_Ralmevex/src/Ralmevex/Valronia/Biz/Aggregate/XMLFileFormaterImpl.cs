@@ -41,7 +41,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             // layout that has no columns element.
             if (list == null || list.Count == 0)
             {
-                return this.FormatDataToXml(user,data, rows, columns, filepath, sessionID, condition);
+                return this.FormatDataToXml(user,data, columns, rows, filepath, sessionID, condition);
             }
             return this.FormatData(data, list, sessionID, condition);
         }
@@ -166,8 +166,11 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                     attributevalue = strDateConvertToDateTime.ToString(atts.DateFormater,info);
                                 }
 
-                                DateTime now = DateTime.Now;
-                                attributevalue = now.ToString(atts.DateFormater, info);
+                                else
+                                {
+                                    DateTime now = DateTime.Now;
+                                    attributevalue = now.ToString(atts.DateFormater, info);
+                                }
                             }
 
                             sb.Append(" " + atts.Name + "=\"" + attributevalue + "\" ");
@@ -249,9 +252,13 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             return builder.ToString();
         }
 
-        //handle the <,>,",'
+        //handle the &,<,>,",'
         private string ProcessSpeicalChar(string value)
         {
+            if (value.Contains("&"))
+            {
+                value = value.Replace("&", "&amp;");
+            }
             if (value.Contains("<"))
             {
                 value = value.Replace("<", "&lt;");
@@ -392,8 +399,11 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                 value = strDateConvertToDateTime.ToString(atts.DateFormater);
 
                             }
-                            DateTime now = DateTime.Now;
-                            value = now.ToString(atts.DateFormater);
+                            else
+                            {
+                                DateTime now = DateTime.Now;
+                                value = now.ToString(atts.DateFormater);
+                            }
                         }
 
                         // Translation happens after formatting, so a value that starts with
@@ -413,7 +423,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         }
 
         /// <summary>
-        /// Escapes &lt;, &gt;, ' and " in the result so it can go inside a double-quoted attribute.
+        /// Escapes &amp;, &lt;, &gt;, ' and " in the result so it can go inside a double-quoted attribute.
         /// </summary>
         private string GetColumnValue(DataRow dr, string key, string defaultValue)
         {
