@@ -2,6 +2,7 @@ using System.Text.RegularExpressions;
 using System;
 using System.Data;
 using System.Reflection;
+using System.Security;
 using System.Text;
 using System.Xml;
 using System.IO;
@@ -340,7 +341,7 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
         private ConditionStyle GetCondition(XmlElement xmlCondition)
         {
             var conditionStyle = new ConditionStyle();
-            foreach (XmlElement condition in xmlCondition.ChildNodes)
+            foreach (XmlElement condition in xmlCondition.SelectNodes("*"))
             {
                 if (condition.Name.ToLowerInvariant() == "property")
                 {
@@ -374,7 +375,7 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
                     }
                     if (logic != null)
                     {
-                        foreach (XmlElement operation in condition.ChildNodes)
+                        foreach (XmlElement operation in condition.SelectNodes("*"))
                         {
                             logic.AtachOperation(GetOperation(operation));
                         }
@@ -658,19 +659,19 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
             var sb = new StringBuilder();
             sb = (GetType() == typeof(IconColumnView)) ? sb.Append("<column type=\"IconColumn\">") : sb.Append("<column>");
             sb = sb.Append("<name>");
-            sb = sb.Append(this.Name);
+            sb = sb.Append(SecurityElement.Escape(this.Name));
             sb = sb.Append("</name>");
             sb = sb.Append("<data>");
-            sb = sb.Append(this.Data);
+            sb = sb.Append(SecurityElement.Escape(this.Data));
             sb = sb.Append("</data>");
             sb = sb.Append("<order>");
             sb = sb.Append(this.Order);
             sb = sb.Append("</order>");
             sb = sb.Append("<link>");
-            sb = sb.Append(this.Link);
+            sb = sb.Append(SecurityElement.Escape(this.Link));
             sb = sb.Append("</link>");
             sb = sb.Append("<check>");
-            sb = sb.Append(this.Check);
+            sb = sb.Append(SecurityElement.Escape(this.Check));
             sb = sb.Append("</check>");
             sb = sb.Append("<ConditionStyle>");
             if (ConditionStyle != null)
@@ -678,13 +679,13 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
                 if (!string.IsNullOrEmpty(this.ConditionStyle.CssClass))
                 {
                     sb = sb.Append("<cssclass>");
-                    sb = sb.Append(this.ConditionStyle.CssClass);
+                    sb = sb.Append(SecurityElement.Escape(this.ConditionStyle.CssClass));
                     sb = sb.Append("</cssclass>");
                 }
                 if (!string.IsNullOrEmpty(this.ConditionStyle.Property))
                 {
                     sb = sb.Append("<Property>");
-                    sb = sb.Append(this.ConditionStyle.Property);
+                    sb = sb.Append(SecurityElement.Escape(this.ConditionStyle.Property));
                     sb = sb.Append("</Property>");
                 }
             }
@@ -696,13 +697,13 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
             sb = sb.Append(this.Localizable);
             sb = sb.Append("</Localizable>");
             sb = sb.Append("<Encode>");
-            sb = sb.Append(this.Encode);
+            sb = sb.Append(SecurityElement.Escape(this.Encode));
             sb = sb.Append("</Encode>");
             sb = sb.Append("<Width>");
             sb = sb.Append(this.Width == 0 ? 100 : this.Width);
             sb = sb.Append("</Width>");
             sb = sb.Append("<Control>");
-            sb = sb.Append(this.Control);
+            sb = sb.Append(SecurityElement.Escape(this.Control));
             sb = sb.Append("</Control>");
             sb = sb.Append("<NameVisible>");
             sb = sb.Append(this.nameVisible);
@@ -710,7 +711,7 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
             if (this.Default != null)
             {
                 sb = sb.Append("<default>");
-                sb = sb.Append(this.Default);
+                sb = sb.Append(SecurityElement.Escape(this.Default));
                 sb = sb.Append("</default>");
             }
             if (this.Display)
