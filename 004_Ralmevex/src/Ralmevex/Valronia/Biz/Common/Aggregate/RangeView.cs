@@ -78,10 +78,10 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
                 {
                     foreach (XmlNode col in cols)
                     {
-                        // The column type is chosen from the parent range node, not from each
-                        // cell: only a first attribute whose value is exactly "RegexColumn" gives
-                        // regex columns, and anything else gives file columns.
-                        if (node.Attributes == null || node.Attributes.Count == 0)
+                        // The column type is chosen from each cell: only a first attribute whose
+                        // value is exactly "RegexColumn" gives regex columns, and anything else
+                        // gives file columns.
+                        if (col.Attributes == null || col.Attributes.Count == 0)
                         {
                             columnView = new Ralmevex.Valronia.Biz.Aggregate.FileColumn(col);
                         }
@@ -89,7 +89,7 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
                         {
                             // Attributes[0] means the first attribute in document order, so moving
                             // the attribute that holds "RegexColumn" changes the column type.
-                            if (node.Attributes[0].Value == "RegexColumn")
+                            if (col.Attributes[0].Value == "RegexColumn")
                             {
                                 columnView = new Ralmevex.Valronia.Biz.Aggregate.RegexColumn(col);
                             }
@@ -106,7 +106,7 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
         }
 
         /// <summary>
-        /// Builds one column per node in the list; unlike the node constructor, the type test here
+        /// Builds one column per node in the list; as in the node constructor, the type test here
         /// reads each node's own first attribute.
         /// </summary>
         public RangeView(XmlNodeList list)
