@@ -45,6 +45,7 @@ namespace Ralmevex.Valronia.Biz.Common.Action
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
