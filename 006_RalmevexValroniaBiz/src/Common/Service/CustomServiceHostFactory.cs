@@ -45,7 +45,10 @@ namespace Ralmevex.Valronia.Biz.Common.Service
                 host.AddServiceEndpoint(typeof(IMetadataExchange), MetadataExchangeBindings.CreateMexHttpBinding(), "mex");
                 // The service endpoint is bound to the first base address only, so at least one
                 // base address is required.
-                host.AddServiceEndpoint(type, GetBinding(), baseAddresses[0]);
+                var contract = type.IsDefined(typeof(ServiceContractAttribute), false)
+                    ? type
+                    : type.GetInterfaces().FirstOrDefault(i => i.IsDefined(typeof(ServiceContractAttribute), false)) ?? type;
+                host.AddServiceEndpoint(contract, GetBinding(), baseAddresses[0]);
 
                 return host;
             }
