@@ -744,8 +744,8 @@ namespace Ralmevex.Valronia.Biz.Common
         /// <summary>
         /// Folds one device result into the summary under key. The first result seen for a key sets
         /// SUCEEDED or FAILED; any later non-success result becomes FAILED. With isFailed false,
-        /// only an explicit FAILED overrides an earlier value, so a later SUCEEDED never clears a
-        /// failure. With isFailed true (used for connection-type items), SUCEEDED and the listed
+        /// any non-success result overrides an earlier value with FAILED, so a later SUCEEDED never
+        /// clears a failure. With isFailed true (used for connection-type items), SUCEEDED and the listed
         /// JA_ codes overwrite whatever is stored, so the last such result wins.
         /// </summary>
         private static void SetResult(ref Dictionary<string, string> pResult, string key, string result, bool isFailed = false)
@@ -799,9 +799,9 @@ namespace Ralmevex.Valronia.Biz.Common
             }
             else
             {
-                if (result.Equals("FAILED", StringComparison.CurrentCultureIgnoreCase))
+                if (!result.Equals("SUCEEDED", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    pResult[key] = result;
+                    pResult[key] = "FAILED";
                 }
             }
         }
