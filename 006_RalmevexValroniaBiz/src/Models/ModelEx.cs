@@ -295,9 +295,9 @@ namespace Ralmevex.Valronia.Biz.Models
             }
             else
             {
-                // double.Parse uses the current culture, so text that does not parse under that
-                // culture throws FormatException.
-                return double.Parse(value).ToString("N", percentNfi);
+                // The value is parsed with the invariant culture, so text that does not parse
+                // under that culture throws FormatException.
+                return double.Parse(value, System.Globalization.CultureInfo.InvariantCulture).ToString("N", percentNfi);
             }
         }
         /// <summary>
