@@ -16,7 +16,7 @@ using Ralmevex.Valronia.Biz.Service.ServiceLog;
 namespace Ralmevex.Valronia.Biz.Service
 {
     // アクセスコントロ−ルサービス
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     [ServiceContract(ConfigurationName = "AccessControlServiceAction")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
