@@ -25,18 +25,20 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
             bool result = false;
             try
             {
-                // Every entry must parse as an int; a non-numeric or empty entry throws
-                // FormatException, which the GaiaException handler below does not catch.
+                // Every entry must parse as an int; a non-numeric or empty entry sets the
+                // result to false and ends the action.
                 string[] printer = printerID.Split(',');
                 bool res = false;
                 foreach (var print in printer)
                 {
                     IPrinterComponent component = PrinterFactory.GetInstance().GetComponent();
-                    if(string.IsNullOrEmpty(printerID))
+                    int printerNo;
+                    if(!int.TryParse(print, out printerNo))
                     {
                         act.SetResult(false);
+                        return;
                     }
-                    IPrinter printerObj = component.GetPrinter(int.Parse(print));
+                    IPrinter printerObj = component.GetPrinter(printerNo);
                     var temp = printerObj.GetKakinServerId();
                     // Result for each printer is overwritten, so a later mismatch falls back to
                     // res, which is true if any earlier printer matched.
