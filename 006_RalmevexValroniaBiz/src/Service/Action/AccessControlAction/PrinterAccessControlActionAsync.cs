@@ -22,6 +22,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
         private static volatile Dictionary<string, Thread> _threadQueue =
            new Dictionary<string, Thread>();
 
+        [ThreadStatic]
         private static string _connetFlagKey;
 
         private PrinterAccessControlActionAsync() { }
@@ -49,8 +50,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
         /// <param name="sessionID"></param>
         private void DoAction(PrinterAccessControlModel model, string sessionID)
         {
-            // The key is kept in a static field shared by all callers, so concurrent requests with
-            // different keys can overwrite it between DoAction and GetResult.
+            // The key is kept in a per-thread static field, so concurrent requests with different
+            // keys do not overwrite it between DoAction and GetResult.
             _connetFlagKey = model.ConnetFlagKey;
             if(string.IsNullOrEmpty(_connetFlagKey))
             {
