@@ -39,22 +39,22 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
         //action, thread 登録確認
         private void DoAction(PrinterAccessControlModel model, string sessionID)
         {
-            //action 登録確認
-            if (_actionQueue.ContainsKey(sessionID))
-            {
-                return;
-            }
-            //thread 登録確認
-            if (_threadQueue.ContainsKey(sessionID))
-            {
-                return;
-            }
-
             PrinterGroupAccessControlAction pgaca;
             Thread thread;
 
             lock (_actionQueue)
             {
+                //action 登録確認
+                if (_actionQueue.ContainsKey(sessionID))
+                {
+                    return;
+                }
+                //thread 登録確認
+                if (_threadQueue.ContainsKey(sessionID))
+                {
+                    return;
+                }
+
                 pgaca = new PrinterGroupAccessControlAction(model, sessionID);
                 _actionQueue.Add(sessionID, pgaca);
                 thread = new Thread(pgaca.Run);
@@ -71,20 +71,21 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
         {
             DoAction(model, sessionID);
             PrinterAccessControlResult result = new PrinterAccessControlResult();
-            // The dictionary is read without the lock while other sessions may be modifying it.
-            Thread thread = _threadQueue[sessionID];
-            if (thread.IsAlive)
-            {
-                return result;
-            }
-
-            PrinterGroupAccessControlAction pgaca = _actionQueue[sessionID];
-            result = pgaca.GetResult<PrinterAccessControlResult>();
+            // The dictionaries are read under the lock since other sessions may be modifying them.
+            PrinterGroupAccessControlAction pgaca;
             lock (_actionQueue)
             {
+                Thread thread;
+                if (!_threadQueue.TryGetValue(sessionID, out thread) || thread.IsAlive)
+                {
+                    return result;
+                }
+
+                pgaca = _actionQueue[sessionID];
                 _actionQueue.Remove(sessionID);
                 _threadQueue.Remove(sessionID);
             }
+            result = pgaca.GetResult<PrinterAccessControlResult>();
             return result;
         }
     }
