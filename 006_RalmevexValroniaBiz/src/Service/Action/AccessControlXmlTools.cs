@@ -193,7 +193,16 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                         if (node.Name != "rule")
                         {
                             XmlNode serverNode = serverRootNode.SelectSingleNode(node.Name);
-                            serverNode.InnerText = node.InnerText;
+                            if (serverNode != null)
+                            {
+                                serverNode.InnerText = node.InnerText;
+                            }
+                            else
+                            {
+                                XmlElement xeNode = serverXmlDoc.CreateElement(node.Name);
+                                xeNode.InnerText = node.InnerText;
+                                serverRootNode.AppendChild(xeNode);
+                            }
                         }
                         else
                         {
@@ -280,7 +289,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                         bool flag = true;
                         foreach (XmlNode serverNode in serverRestrictionNodeList)
                         {
-                            if (serverNode.SelectSingleNode("assignedpin").InnerText == node.SelectSingleNode("assignedpin").InnerText)
+                            XmlNode serverPinNode = serverNode.SelectSingleNode("assignedpin");
+                            XmlNode importPinNode = node.SelectSingleNode("assignedpin");
+                            if (serverPinNode != null && importPinNode != null && serverPinNode.InnerText == importPinNode.InnerText)
                             {
                                 flag = false;
                                 break;
