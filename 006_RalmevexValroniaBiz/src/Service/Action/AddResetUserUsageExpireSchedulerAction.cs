@@ -303,8 +303,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         System.Diagnostics.Trace.WriteLine("Role Name:" + role.GetRoleName());
                         List<IPrinter> printers = component.GetPermittedPrintersByRoleName(user.GetUserID(),
                             role.GetRoleName());
-                        // Count is read before the null check, so a null list throws here.
-                        System.Diagnostics.Trace.WriteLine("printers Count:" + printers.Count);
+                        // A null list is traced as a count of zero.
+                        System.Diagnostics.Trace.WriteLine("printers Count:" + (printers == null ? 0 : printers.Count));
                         if (printers != null)
                         {
                             foreach (IPrinter printer in printers)
