@@ -70,7 +70,7 @@ namespace Ralmevex.Valronia.Biz.Inform
         /// <summary>
         /// DB ファイルサイズ（バイト）がエンティティのしきい値（MB）を超えていれば通知する。一通でも送れたら true
         /// </summary>
-        public bool DBSizeExceedSend(string language, int myDBFileSize)
+        public bool DBSizeExceedSend(string language, long myDBFileSize)
         {
             bool sent = false;
             foreach (InformEntity entity in GetEntities(DBSIZEEXCEED))
@@ -91,7 +91,7 @@ namespace Ralmevex.Valronia.Biz.Inform
             return sent;
         }
 
-        bool IDBSizeExceedEventHandler.Send(string language, int myDBFileSize)
+        bool IDBSizeExceedEventHandler.Send(string language, long myDBFileSize)
         {
             return DBSizeExceedSend(language, myDBFileSize);
         }

@@ -11,6 +11,6 @@ namespace Ralmevex.Valronia.Biz.Inform
         /// <summary>
         /// Returns true only when the database-size alert was delivered.
         /// </summary>
-        bool DBSizeExceedSend(string language, int myDBFileSize);
+        bool DBSizeExceedSend(string language, long myDBFileSize);
     }
 }

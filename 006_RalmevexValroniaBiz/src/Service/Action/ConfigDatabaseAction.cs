@@ -47,7 +47,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 				// configuration; any failure returns false.
 				if (_configInfo.ContainsKey("CheckDBSizeExceed") && "true".Equals(_configInfo["CheckDBSizeExceed"], StringComparison.CurrentCultureIgnoreCase))
 				{
-					int databaseSize = 0;
+					long databaseSize = 0;
 					ServiceController.InitConfig();
 					string dbType = ServiceController.GetServiceConfig("DBType");
 					if (dbType == "SqlServerCe")
@@ -60,9 +60,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 							if (File.Exists(databaseFile))
 							{
 								FileInfo fileInfo = new FileInfo(databaseFile);
-								// A missing file is reported as size 0; the cast to int overflows
-								// for files over 2 GB.
-								databaseSize = (int)fileInfo.Length;
+								// A missing file is reported as size 0.
+								databaseSize = fileInfo.Length;
 							}
 							InformFactory informFactory = (InformFactory)InformFactory.GetInstance();
 							IDBSizeExceedEventHandler handler = informFactory.GetComponent().GetDBSizeExceedHandler();

@@ -15,6 +15,6 @@ namespace Ralmevex.Valronia.Biz.Common.Inform
                         True:Transmitted by email success.
                         False: E-mail delivery failed.
          */
-        bool Send( string language, int myDBFileSize );
+        bool Send( string language, long myDBFileSize );
     }
 }
