@@ -26,8 +26,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         private static volatile Dictionary<string, DeleteLogAction> _actionQueue = new Dictionary<string, DeleteLogAction>();
         private static volatile Dictionary<string, Thread> _threadQueue = new Dictionary<string, Thread>();
         /// <summary>
-        /// This is one static field for all callers, so concurrent requests with different keys can
-        /// overwrite it between starting a job and reading its status.
+        /// This static field is not read; each call resolves its own key from its model.
         /// </summary>
         private static string _connetFlagKey;
 
@@ -45,7 +44,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// <param name="sessionId">String</param>
         private static void DoAction(Models.DeleteLogModel condtion, string sessionId)
         {
-            _connetFlagKey = condtion.ConnetFlagKey;
+            string _connetFlagKey = condtion.ConnetFlagKey;
             if (string.IsNullOrEmpty(_connetFlagKey))
             {
                 // Requests without a key all share this fixed key, so only one such deletion can
@@ -88,6 +87,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
             // 起動動作
             DoAction(model, sessionId);
+            string _connetFlagKey = string.IsNullOrEmpty(model.ConnetFlagKey) ? "123456789" : model.ConnetFlagKey;
             // Defaults to "0" (in progress).
             Dictionary<string, string> result = new Dictionary<string, string>()
                 {
@@ -123,9 +123,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             {
                 return "1";
             }
-            // This locks the dictionary itself rather than _myActionQueueLock, so it does not
-            // exclude the blocks above.
-            lock (_actionQueue)
+            // This uses the same _myActionQueueLock as the blocks above.
+            lock (_myActionQueueLock)
             {
                 if (_actionQueue.ContainsKey(_connetFlagKey))
                 {
