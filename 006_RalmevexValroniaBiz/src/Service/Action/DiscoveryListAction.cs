@@ -132,8 +132,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
             WriteDebugLog("discovery", "accessController.Syncronize end.............................", " ");
             // _condition is null here when the first constructor got null and no dic was given,
-            // and this throws; a second run would throw on the duplicate key.
-            _condition.Add("PrinterID", printerList.Select(id => id.GetPrinterID().ToString(CultureInfo.InvariantCulture)).ToList());
+            // so an empty one is created; a second run replaces the PrinterID entry.
+            if (_condition == null)
+            {
+                _condition = new Dictionary<string, List<string>>();
+            }
+            _condition["PrinterID"] = printerList.Select(id => id.GetPrinterID().ToString(CultureInfo.InvariantCulture)).ToList();
             ExecuteAggregateAction actStatus = new ExecuteAggregateAction("Discovery", _condition, "Table", sessionID);
             actStatus.DoExecute(act);
             WriteDebugLog("discovery", "ExecuteAggregateAction end.............................", " ");
