@@ -23,6 +23,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 {
                     return false;
                 }
+                if (int.Parse(sourceVers[i]) > int.Parse(targetVers[i]))
+                {
+                    return result;
+                }
             }
             return result;
         }
