@@ -112,6 +112,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             xmlImportChangedCountNodeList = xmlImportChangedCount.SelectNodes("/ChangedCount/ChangedCount");
 
             //20182020147-00 Add Start
+            if (xmlImportChangedCountTheNew.DocumentElement == null) return;
             var xml4 = new XmlDocument();
             xml4.LoadXml(xmlImportChangedCountTheNew.InnerXml);
             var xml3 = xml4.SelectNodes("/ChangedCountTheNew/ChangedCountTheNew");
@@ -134,6 +135,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteS()
         {
+            if (xmlImportChangedCountNodeList != null)
             foreach (XmlElement node in xmlImportChangedCountNodeList)
             {
                 var a = node.SelectSingleNode("PrinterId").InnerText;
@@ -142,6 +144,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
 
             //20182020147-00 Add Start
+            if (xmlImportChangedCountTheNewNodeList != null)
             foreach (XmlElement node in xmlImportChangedCountTheNewNodeList)
             {
                 var a = node.SelectSingleNode("PrinterId").InnerText;
