@@ -77,6 +77,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
 
             //20182020147-00 Add Start
+            if (xmlImportConfigTheNewNodeList != null)
             foreach (XmlElement node in xmlImportConfigTheNewNodeList)
             {
                 var printerIdNode = node.SelectSingleNode("PrinterId");
@@ -108,6 +109,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             xmlImportConfigNodeList = xmlImportConfig.SelectNodes("/Config/Config");
 
             //20182020147-00 Add Start
+            if (xmlImportConfigTheNew.DocumentElement != null)
+            {
             var xml22 = new XmlDocument();
             xml22.LoadXml(xmlImportConfigTheNew.InnerXml);
             var xml12 = xml22.SelectNodes("/ConfigTheNew/ConfigTheNew");
@@ -120,6 +123,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
             xmlImportConfigTheNew.InnerXml = xml22.InnerXml;
+            }
             xmlImportConfigTheNewNodeList = xmlImportConfigTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
             //20182020147-00 Add End
         }
