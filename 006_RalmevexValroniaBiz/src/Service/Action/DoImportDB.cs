@@ -256,10 +256,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     {
                         if (node.SelectSingleNode("PrinterId") != null && node.SelectSingleNode("PrinterId").InnerText == printerID.ToString())
                         {
-                            // A name from Discovery is used only when the printer's own Name is an
-                            // empty string. When the Name property is null, the ToString call
-                            // below throws.
-                            if (node.SelectSingleNode("Name") != null && printerName != null && string.IsNullOrEmpty(printerName.ToString()))
+                            // A name from Discovery is used only when the printer's own Name is
+                            // null or an empty string.
+                            if (node.SelectSingleNode("Name") != null && (printerName == null || string.IsNullOrEmpty(printerName.ToString())))
                             {
                                 printerName = node.SelectSingleNode("Name").InnerText;
                                 break;
@@ -270,7 +269,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     var printerIP = onlinePrinter.GetProperty("IP");
                     XmlElement printerXml = this.printerDocumentXml.CreateElement("printer");
                     XmlElement nameXml = this.printerDocumentXml.CreateElement("name");
-                    nameXml.InnerText = printerName.ToString();
+                    nameXml.InnerText = printerName == null ? string.Empty : printerName.ToString();
                     XmlElement idXml = this.printerDocumentXml.CreateElement("printerid");
                     idXml.InnerText = printerID.ToString();
                     XmlElement ipXml = this.printerDocumentXml.CreateElement("ip");
@@ -509,7 +508,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 if (string.IsNullOrEmpty(userType))
                 {
                     userType = "LocalUser";
-                    importUserInfoNode.SelectSingleNode("UserKind").InnerText = "LocalUser";
+                    if (importUserInfoNodeUserType == null)
+                    {
+                        importUserInfoNodeUserType = importUserInfoDocument.CreateElement("UserKind");
+                        importUserInfoNode.AppendChild(importUserInfoNodeUserType);
+                    }
+                    importUserInfoNodeUserType.InnerText = "LocalUser";
                     importUserInfoDocument.Save(System.IO.Path.Combine(this.importDir, "UserInfo_X.xml"));
                 }
 
@@ -1050,7 +1054,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                             // Priorities of groups that were not created are gathered in document
                             // order. j counts every such setting even when priority is null, so
                             // the array and the count stay in step.
-                            priority[j] = Convert.ToInt32(SettingUserGroup.SelectSingleNode("LimitValuePriority").InnerText.ToString());
+                            string priorityText = SettingUserGroup.SelectSingleNode("LimitValuePriority").InnerText.ToString();
+                            priority[j] = string.IsNullOrEmpty(priorityText) ? 0 : Convert.ToInt32(priorityText);
                         }
                         j++;
                     }
@@ -1238,13 +1243,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     foreach (XmlElement synchUserInfoNode in synchUserInfoNodes)
                     {
                         XmlNode synchUserInfoNodeNameNode = synchUserInfoNode.SelectSingleNode("UserName");
-                        // The UserName and UserKind nodes are read before the null check below, so
-                        // a current user that lacks either node throws. The outer catch then ends
-                        // the whole user import.
-                        string synchUserInfoNodeUserName = synchUserInfoNodeNameNode.InnerText;
+                        // A current user that lacks the UserName or UserKind node reads it as an
+                        // empty string.
+                        string synchUserInfoNodeUserName = synchUserInfoNodeNameNode != null ? synchUserInfoNodeNameNode.InnerText : string.Empty;
 
                         XmlNode synchUserInfoNodeUserTypeNode = synchUserInfoNode.SelectSingleNode("UserKind");
-                        string synchUserInfoNodeUserType = synchUserInfoNodeUserTypeNode.InnerText;
+                        string synchUserInfoNodeUserType = synchUserInfoNodeUserTypeNode != null ? synchUserInfoNodeUserTypeNode.InnerText : string.Empty;
 
                         if (synchUserInfoNodeNameNode != null)
                         {
@@ -2216,10 +2220,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                             XmlElement inCostXml = synchCCostXml.CreateElement("cost");
                             XmlAttribute id = synchCCostXml.CreateAttribute("id");
                             id.Value = importNode.GetAttribute("id");
-                            // The id attribute belongs to synchCCostXml, and the second
-                            // SetNamedItem moves it onto inCostXml. Only the appended element
-                            // keeps it.
-                            tempNode.Attributes.SetNamedItem(id);
+                            // The id attribute belongs to synchCCostXml and is set on inCostXml,
+                            // the element that is appended.
+                            ((XmlElement)tempNode).SetAttribute("id", id.Value);
                             inCostXml.InnerXml = tempNode.InnerXml;
                             inCostXml.Attributes.SetNamedItem(id);
                             synchCCostXml.LastChild.AppendChild(inCostXml);
