@@ -65,14 +65,17 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            foreach (XmlElement xe in xmlImportDiscoveryTheNewNodeList)
+            if (xmlImportDiscoveryTheNewNodeList != null)
             {
-                XmlNode id = xe.SelectSingleNode("PrinterId");
-                if (id != null)
+                foreach (XmlElement xe in xmlImportDiscoveryTheNewNodeList)
                 {
-                    if (id.InnerText == importPrinterId)
+                    XmlNode id = xe.SelectSingleNode("PrinterId");
+                    if (id != null)
                     {
-                        id.InnerText = synchPrinterId + "_S";
+                        if (id.InnerText == importPrinterId)
+                        {
+                            id.InnerText = synchPrinterId + "_S";
+                        }
                     }
                 }
             }
@@ -94,19 +97,22 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             xmlImportDiscovery.InnerXml = tempXmlDoc.InnerXml;
             xmlImportDiscoveryNodeList = xmlImportDiscovery.SelectNodes("/Discovery/Discovery");
 
-            XmlDocument tempXmlDoc1 = new XmlDocument();
-            tempXmlDoc1.LoadXml(xmlImportDiscoveryTheNew.InnerXml);
-            XmlNodeList nodes1 = tempXmlDoc1.SelectNodes("/DiscoveryTheNew/DiscoveryTheNew");
-            for (int i = nodes1.Count - 1; i >= 0; i--)
+            if (xmlImportDiscoveryTheNew.DocumentElement != null)
             {
-                XmlNode node = nodes1.Item(i);
-                if (!(nodes1.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S")))
+                XmlDocument tempXmlDoc1 = new XmlDocument();
+                tempXmlDoc1.LoadXml(xmlImportDiscoveryTheNew.InnerXml);
+                XmlNodeList nodes1 = tempXmlDoc1.SelectNodes("/DiscoveryTheNew/DiscoveryTheNew");
+                for (int i = nodes1.Count - 1; i >= 0; i--)
                 {
-                    node.ParentNode.RemoveChild(node);
+                    XmlNode node = nodes1.Item(i);
+                    if (!(nodes1.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S")))
+                    {
+                        node.ParentNode.RemoveChild(node);
+                    }
                 }
+                xmlImportDiscoveryTheNew.InnerXml = tempXmlDoc1.InnerXml;
+                xmlImportDiscoveryTheNewNodeList = xmlImportDiscoveryTheNew.SelectNodes("/DiscoveryTheNew/DiscoveryTheNew");
             }
-            xmlImportDiscoveryTheNew.InnerXml = tempXmlDoc1.InnerXml;
-            xmlImportDiscoveryTheNewNodeList = xmlImportDiscoveryTheNew.SelectNodes("/DiscoveryTheNew/DiscoveryTheNew");
         }
 
         public override void DeleteS()
@@ -122,6 +128,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
+            if (xmlImportDiscoveryTheNewNodeList != null)
             foreach (XmlElement xe in xmlImportDiscoveryTheNewNodeList)
             {
                 XmlNode id = xe.SelectSingleNode("PrinterId");
