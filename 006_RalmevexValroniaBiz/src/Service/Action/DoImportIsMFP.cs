@@ -62,6 +62,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
+            if (xmlImportIsMFPTheNewNodeList != null)
             foreach (XmlElement xe in xmlImportIsMFPTheNewNodeList)
             {
                 if (xe.SelectSingleNode("PrinterId").InnerText == importPrinterId)
@@ -87,6 +88,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             xmlImportIsMFP.InnerXml = tempXmlDoc.InnerXml;
             xmlImportIsMFPNodeList = xmlImportIsMFP.SelectNodes("/IsMFP/IsMFP");
 
+            if (string.IsNullOrEmpty(xmlImportIsMFPTheNew.InnerXml))
+                return;
             XmlDocument tempXmlDoc1 = new XmlDocument();
             tempXmlDoc1.LoadXml(xmlImportIsMFPTheNew.InnerXml);
             XmlNodeList nodes1 = tempXmlDoc1.SelectNodes("/IsMFPTheNew/IsMFPTheNew");
@@ -111,6 +114,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 xe.SelectSingleNode("PrinterId").InnerText = temp1;
             }
 
+            if (xmlImportIsMFPTheNewNodeList != null)
             foreach (XmlElement xe in xmlImportIsMFPTheNewNodeList)
             {
                 string temp = xe.SelectSingleNode("PrinterId").InnerText;
