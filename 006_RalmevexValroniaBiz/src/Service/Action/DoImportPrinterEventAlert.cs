@@ -25,8 +25,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             if (tmpFile != null)
             {
                 xmlImportPrinterEventAlert.Load(tmpFile);
-                this.xmlImportPrinterEventAlertNodeList = this.xmlImportPrinterEventAlert.SelectNodes("/PrinterEventAlert/PrinterEventAlert");
             }
+            this.xmlImportPrinterEventAlertNodeList = this.xmlImportPrinterEventAlert.SelectNodes("/PrinterEventAlert/PrinterEventAlert");
 
             tmpFile = synchFiles.Find(file => Regex.Replace(new FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "PrinterEventAlert");
 
@@ -134,7 +134,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         }
                     }
                     //削除を反映
-                    node.SelectSingleNode("EventHandler").InnerText = tmpdoc.InnerText;
+                    node.SelectSingleNode("EventHandler").InnerText = tmpdoc.OuterXml;
                 }
             }
         }
