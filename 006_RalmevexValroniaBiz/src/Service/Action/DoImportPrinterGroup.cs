@@ -496,16 +496,19 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                                 }
                                 else
                                 {
-                                    // The GroupId is first set to the live ID and then overwritten
-                                    // by the imported text on the next statement.
+                                    // The GroupId is set to the live ID; other properties take
+                                    // the imported text.
                                     if (child.Name == "GroupId")
                                     {
                                         //給顯群Id重新取得
                                         printerGroup.SetProperty(
                                             (child.Name), (groupId1.ToString(CultureInfo.InvariantCulture)));
                                     }
-                                    //プロパティの値を取得する
-                                    printerGroup.SetProperty(child.Name, child.InnerXml);
+                                    else
+                                    {
+                                        //プロパティの値を取得する
+                                        printerGroup.SetProperty(child.Name, child.InnerXml);
+                                    }
                                 }
                             }
                             catch
