@@ -22,8 +22,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             if (tmpFile != null)
             {
                 xmlImportPrinterKakinLog.Load(tmpFile);
-                _xmlImportPrinterKakinLogNodeList = xmlImportPrinterKakinLog.SelectNodes("/PrinterKakinLog/PrinterKakinLog");
             }
+            _xmlImportPrinterKakinLogNodeList = xmlImportPrinterKakinLog.SelectNodes("/PrinterKakinLog/PrinterKakinLog");
 
             tmpFile = synchFiles.Find(file => Regex.Replace(new FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "PrinterKakinLog");
 
@@ -115,13 +115,18 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteWithoutS()
         {
+            if (xmlImportPrinterKakinLog.DocumentElement == null)
+            {
+                return;
+            }
             var xml21 = new XmlDocument();
             xml21.LoadXml(xmlImportPrinterKakinLog.InnerXml);
             var xml11 = xml21.SelectNodes("/PrinterKakinLog/PrinterKakinLog");
             for (int i = xml11.Count - 1; i >= 0; i--)
             {
                 var device = xml11.Item(i);
-                if (!xml11.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
+                var devicePrinterIdNode = device.SelectSingleNode("PrinterId");
+                if (devicePrinterIdNode == null || !devicePrinterIdNode.InnerText.Contains("_S"))
                 {
                     device.ParentNode.RemoveChild(device);
                 }
