@@ -165,7 +165,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             rootForSetRestriction = openAPIModeIsStandard == "STANDARD" ? ToXmlElementForSetRestrictionOPAPI(targetxmlSynchPrinterSettingNode, devicePassword, printerId) : ToXmlElementForSetRestriction(targetxmlSynchPrinterSettingNode, devicePassword, printerId);
             try
             {
-                // A null request means there was no device password or the open API build failed.
+                // A null request means there was no device password, no merged setting, or the
+                // open API build failed.
                 // Nothing is logged or sent in that case.
                 if (rootForSetRestriction != null)
                 {
@@ -225,6 +226,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
+            if (xmlsynchPrinterSettingNodeList != null)
             foreach (XmlElement synchPrinterSetting in xmlsynchPrinterSettingNodeList)
             {
                 string printerSettingKeyId = String.Empty;
@@ -873,7 +875,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         private XmlElement ToXmlElementForSetRestriction(XmlElement targetxmlSynchPrinterSettingNode, string devicePassword, string printerId)
         {
-            if (String.IsNullOrEmpty(devicePassword))
+            if (String.IsNullOrEmpty(devicePassword) || targetxmlSynchPrinterSettingNode == null)
             {
                 return null;
             }
@@ -1120,8 +1122,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 {
                     accessControlMode = targetxmlSynchPrinterSettingNode.SelectSingleNode(TagName.PrinterControl.ACCESS_CONTROL_MODE).InnerText;
                 }
-                // The device password is joined into the markup without escaping.
-                string accessInfo = "<devicepassword>" + devicePassword.ToString() + "</devicepassword>" + jobAccountMode + accessControlMode + "<restrictions>";
+                // The device password is escaped before it is joined into the markup.
+                string accessInfo = "<devicepassword>" + System.Security.SecurityElement.Escape(devicePassword.ToString()) + "</devicepassword>" + jobAccountMode + accessControlMode + "<restrictions>";
                 foreach (KeyValuePair<string, string> key in restrictions)
                 {
                     accessInfo = accessInfo + key.Value;
