@@ -100,6 +100,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void MergeID(string importPrinterId, string synchPrinterId)
         {
+            if (xmlImportStatusNodeList != null)
             foreach (XmlElement importElement in xmlImportStatusNodeList)
             {
                 XmlNode printerEl = importElement.SelectSingleNode("PrinterId");
@@ -202,7 +203,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         /// <summary>
         /// Appends imported Status records not already present by PrinterId and parsed UpdateTime,
-        /// renames every child named "Status" in the originally loaded synchronized records to
+        /// renames every child named "Status" in the synchronized records, appended ones included, to
         /// "StatusC", patches the schema to match, and saves.
         /// </summary>
         public override void Dosave(string path)
@@ -269,9 +270,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            // This list was selected in the constructor, so records appended above are not in it
-            // and keep their child named "Status".
-            foreach (XmlNode itemXmlSynchStatusNodeList in xmlSynchStatusNodeList)
+            // The list is selected again here, so records appended above are renamed as well.
+            foreach (XmlNode itemXmlSynchStatusNodeList in xmlSynchStatus.SelectNodes("/Status/Status"))
             {
                 foreach (XmlNode itemXmlSynchStatusNodeListChildNodes in itemXmlSynchStatusNodeList.ChildNodes)
                 {
@@ -293,11 +293,20 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             // Only an element declaration written exactly in this form, with these attributes in
             // this order, is renamed; any other spelling is left as "Status".
-            xmlSynchStatus.InnerXml = xmlSynchStatus.InnerXml.Replace("<xs:element name=\"Status\" msprop:IsSelectColumn=\"True\" minOccurs=\"0\">", "<xs:element name=\"StatusC\" msprop:IsSelectColumn=\"True\" minOccurs=\"0\" msprop:RealName=\"Status\">");
+            if (xmlSynchStatus.DocumentElement != null)
+            {
+                xmlSynchStatus.InnerXml = xmlSynchStatus.InnerXml.Replace("<xs:element name=\"Status\" msprop:IsSelectColumn=\"True\" minOccurs=\"0\">", "<xs:element name=\"StatusC\" msprop:IsSelectColumn=\"True\" minOccurs=\"0\" msprop:RealName=\"Status\">");
+            }
 
             // Saved under the "_X.xml" names that the constructor looks for.
-            xmlSynchStatus.Save(Path.Combine(path, "Status_X.xml"));
-            xmlSynchStatusTheNew.Save(Path.Combine(path, "StatusTheNew_X.xml"));
+            if (xmlSynchStatus.DocumentElement != null)
+            {
+                xmlSynchStatus.Save(Path.Combine(path, "Status_X.xml"));
+            }
+            if (xmlSynchStatusTheNew.DocumentElement != null)
+            {
+                xmlSynchStatusTheNew.Save(Path.Combine(path, "StatusTheNew_X.xml"));
+            }
         }
     }
 }
