@@ -1,6 +1,7 @@
 using Ralmevex.Valronia.Biz.Printer;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Xml;
@@ -180,9 +181,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
                 else if (item.SelectSingleNode("EventHandler").InnerText.Contains("&lt;a:userId&gt;" + importUserId + "&lt;/a:userId&gt;"))
                 {
-                    // This replacement matches only IDs written with a "g." prefix, so it is
-                    // narrower than the Contains check above.
-                    item.SelectSingleNode("EventHandler").InnerText = item.SelectSingleNode("EventHandler").InnerText.Replace("&lt;a:userId&gt;g." + importUserId + "&lt;/a:userId&gt;", "&lt;a:userId&gt;g." + synchUserId + "_S&lt;/a:userId&gt;");
+                    // This replacement matches the same escaped form as the Contains check above.
+                    item.SelectSingleNode("EventHandler").InnerText = item.SelectSingleNode("EventHandler").InnerText.Replace("&lt;a:userId&gt;" + importUserId + "&lt;/a:userId&gt;", "&lt;a:userId&gt;" + synchUserId + "_S&lt;/a:userId&gt;");
                 }
             }
             foreach (XmlElement item in this.xmlImportPrinterSettingNodeList)
@@ -213,11 +213,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
             foreach (XmlElement xmlElement in this.xmlImportInformEntityNodeList)
             {
-                // Only an ID that is the last a:int in the _users list is matched, because the
-                // pattern includes the closing </_users>.
-                if (xmlElement.SelectSingleNode("InformEntity").InnerText.Contains("<a:int>" + importUserId + "</a:int></_users>"))
+                // Every a:int holding the ID inside the _users list is matched, wherever it
+                // stands in that list.
+                if (xmlElement.SelectSingleNode("InformEntity").InnerText.Contains("<a:int>" + importUserId + "</a:int>"))
                 {
-                    xmlElement.SelectSingleNode("InformEntity").InnerText = xmlElement.SelectSingleNode("InformEntity").InnerText.Replace("<a:int>" + importUserId + "</a:int></_users>", "<a:int>" + synchUserId + "_S</a:int></_users>");
+                    xmlElement.SelectSingleNode("InformEntity").InnerText = Regex.Replace(xmlElement.SelectSingleNode("InformEntity").InnerText, "<_users[ >].*?</_users>", m => m.Value.Replace("<a:int>" + importUserId + "</a:int>", "<a:int>" + synchUserId + "_S</a:int>"), RegexOptions.Singleline);
                 }
             }
         }
@@ -231,7 +231,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DeleteS()
         {
-            foreach (XmlElement item in this.xmlImportUserSettingNodeList)
+            foreach (XmlElement item in this.xmlImportUserSettingNodeList.Cast<XmlElement>().ToList())
             {
                 // Only records tagged "_S" by MergeID survive. Replace strips every "_S" in the
                 // key, not just the trailing one, so a key like "A_SB_S" becomes "AB".
@@ -244,7 +244,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     item.ParentNode.RemoveChild(item);
                 }
             }
-            foreach (XmlElement xmlElement in this.xmlImportLoginAccountInfoNodeList)
+            foreach (XmlElement xmlElement in this.xmlImportLoginAccountInfoNodeList.Cast<XmlElement>().ToList())
             {
                 if (xmlElement.SelectSingleNode("UserId").InnerText.Contains("_S"))
                 {
