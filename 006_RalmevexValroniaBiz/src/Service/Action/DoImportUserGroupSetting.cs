@@ -229,11 +229,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
             foreach (XmlElement node in xmlImportInformEntityNodeList)
             {
-                // The pattern includes "</_groups>", so only an ID that is last in the group list
-                // matches. In a list of 3 then 7, only 7 is renamed.
-                if (node.SelectSingleNode("InformEntity").InnerText.Contains("<a:int>" + importUserGroupId + "</a:int></_groups>"))
+                // The pattern requires only further group IDs and then "</_groups>" after the ID,
+                // so an ID at any position in the group list matches.
+                string groupPattern = "<a:int>" + Regex.Escape(importUserGroupId) + "</a:int>(?=(?:<a:int>[^<]*</a:int>)*</_groups>)";
+                if (Regex.IsMatch(node.SelectSingleNode("InformEntity").InnerText, groupPattern))
                 {
-                    node.SelectSingleNode("InformEntity").InnerText = node.SelectSingleNode("InformEntity").InnerText.Replace("<a:int>" + importUserGroupId + "</a:int></_groups>", "<a:int>" + synchUserGroupId + "_S</a:int></_groups>");
+                    node.SelectSingleNode("InformEntity").InnerText = Regex.Replace(node.SelectSingleNode("InformEntity").InnerText, groupPattern, m => "<a:int>" + synchUserGroupId + "_S</a:int>");
                 }
             }
         }
@@ -281,9 +282,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     }
                 }
 
-                // This is not an else branch. An ExecuteClass naming both a report and one of
-                // these types goes through both checks.
-                if (
+                // This is an else branch. An ExecuteClass naming both a report and one of
+                // these types goes through the report check only.
+                else if (
                           temp.Contains("PrinterLogon")
                            || temp.Contains("UserSendMailSchedulerAction")
                            || temp.Contains("MailAlert")
@@ -305,11 +306,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             // 删除告警里对应的被删除id
             foreach (XmlElement node in xmlImportPrinterEventAlertNodeList)
             {
-                // This checks only the raw "</a:userId>" form. An alert whose tag survives only in
-                // escaped form is removed here.
-                if (node.SelectSingleNode("EventHandler").InnerText.Contains("_S</a:userId>"))
+                // This checks both the raw "</a:userId>" form and the escaped form.
+                if (node.SelectSingleNode("EventHandler").InnerText.Contains("_S</a:userId>")
+                    || node.SelectSingleNode("EventHandler").InnerText.Contains("_S&lt;/a:userId&gt;"))
                 {
                     node.SelectSingleNode("EventHandler").InnerText = node.SelectSingleNode("EventHandler").InnerText.Replace("_S</a:userId>", "</a:userId>");
+                    node.SelectSingleNode("EventHandler").InnerText = node.SelectSingleNode("EventHandler").InnerText.Replace("_S&lt;/a:userId&gt;", "&lt;/a:userId&gt;");
                 }
                 else
                 {
