@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Xml;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Text.RegularExpressions;
 using Ralmevex.Valronia.Biz.SystemMonitor;
@@ -15,17 +16,18 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         //ExecuteClass,IDList
         private string _type;
         private readonly XmlDocument _xmlImportActionInfo;
+        private readonly List<string> _importFiles;
         private XmlNodeList _xmlImportActionInfoNodeList;
         private static volatile DoMergeActionPrinterID _mergeActionId;
         private static volatile object _mainLock = new object();
          
         public static DoMergeActionPrinterID GetInstance(List<string> importFiles, string type)
         {
-            if (_mergeActionId == null)
+            if (_mergeActionId == null || IsNewImport(importFiles))
             {
                 lock (_mainLock)
                 {
-                    if (_mergeActionId == null)
+                    if (_mergeActionId == null || IsNewImport(importFiles))
                         _mergeActionId = new DoMergeActionPrinterID(importFiles, type);
                     else
                         _mergeActionId._type = type;
@@ -37,9 +39,15 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             return _mergeActionId;
         }
 
+        private static bool IsNewImport(List<string> importFiles)
+        {
+            return importFiles != null && (_mergeActionId._importFiles == null || !importFiles.SequenceEqual(_mergeActionId._importFiles));
+        }
+
         private DoMergeActionPrinterID(List<string> importFiles, string type)
         {
             _type = type;
+            _importFiles = importFiles == null ? null : new List<string>(importFiles);
 
             if (importFiles == null)
                 return;
