@@ -44,7 +44,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                 }
                 // A parentGroupId of "0" or empty leaves the group with no link; any other value
                 // must parse as an int or int.Parse throws.
-                if (!this.parentGroupId.Equals("0") && !String.IsNullOrEmpty(this.parentGroupId)) {
+                if (!String.IsNullOrEmpty(this.parentGroupId) && !this.parentGroupId.Equals("0")) {
                     IUserGroup pGroup = userComponent.GetGroup(int.Parse(this.parentGroupId));
                     group.AddSubGroup(pGroup);
                 }
