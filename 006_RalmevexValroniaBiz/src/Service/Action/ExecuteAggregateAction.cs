@@ -76,12 +76,20 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             var com = factory.GetComponent();
             var aggregate = com.CreateAggregateObject(reportID);
             var aggregateConditon = new AggregateCondition();
-            // Copies dic's "user" and "language" entries into the single-value condition as "user"
+            // Copies dic's "user" and "language" entries into whichever condition form is set as "user"
             // and "lang". Both keys must exist in dic.
             if (dic != null)
             {
-                condition.Add("user", dic["user"]);
-                condition.Add("lang", dic["language"]);
+                if (condition != null)
+                {
+                    condition.Add("user", dic["user"]);
+                    condition.Add("lang", dic["language"]);
+                }
+                else
+                {
+                    conditions.Add("user", new List<string> { dic["user"] });
+                    conditions.Add("lang", new List<string> { dic["language"] });
+                }
             }
             if (condition != null)
             {
@@ -117,8 +125,16 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             var aggregateConditon = new AggregateCondition();
             if (dic != null)
             {
-                condition.Add("user", dic["user"]);
-                condition.Add("lang", dic["language"]);
+                if (condition != null)
+                {
+                    condition.Add("user", dic["user"]);
+                    condition.Add("lang", dic["language"]);
+                }
+                else
+                {
+                    conditions.Add("user", new List<string> { dic["user"] });
+                    conditions.Add("lang", new List<string> { dic["language"] });
+                }
             }
             if (condition != null)
             {
