@@ -75,6 +75,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
                 if (exportComponents.Any(c => c.ToLowerInvariant() == "inform"))
                 {
+                    DoExport(Inform);
                     DoExportForlder(InfomMailTemplate);
                 }
                 if (exportComponents.Any(c => c.ToLowerInvariant() == "kakinfile"))
