@@ -14,9 +14,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         private static volatile object _myLock = new object();
         private static volatile object _myActionQueueLock = new object();
         /// <summary>
-        /// Shared across all callers, so a concurrent call with another flag can overwrite it
-        /// between DoAction and the lookups in GetResult.
+        /// Held per thread, so each caller's DoAction and the lookups in GetResult use that caller's own flag.
         /// </summary>
+        [ThreadStatic]
         private static string _connetFlagKey;
         private static volatile Dictionary<string, Action> _actionQueue = new Dictionary<string, Action>();
         private static volatile Dictionary<string, Thread> _threadQueue = new Dictionary<string, Thread>();
@@ -81,6 +81,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             lock (_myActionQueueLock)
             {
+                if (_actionQueue.ContainsKey(_connetFlagKey) || _threadQueue.ContainsKey(_connetFlagKey))
+                {
+                    return;
+                }
+
                 // A placeholder claims the key before the real action is built, and is replaced on
                 // the next line.
                 Action act = new GetActionReportAction(null, null);
@@ -118,16 +123,19 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             DoAction(type, connetFlag, sessionId);
 
             byte [] result = null;
-            if (_threadQueue != null && _threadQueue.ContainsKey(_connetFlagKey))
+            lock (_myActionQueueLock)
             {
-                Thread thread = _threadQueue[_connetFlagKey];
-                Log.WriteLog("ActionASyncGet", "IsAlive", thread.IsAlive + "\r\n");
-                // A null return here means "still running", and the job entries are kept so later
-                // polls find it.
-                if (thread.IsAlive)
+                if (_threadQueue != null && _threadQueue.ContainsKey(_connetFlagKey))
                 {
-                    Log.WriteLog("ActionASyncGet", type + ":-->GetResult", "Alive return...................\r\n");
-                    return result;
+                    Thread thread = _threadQueue[_connetFlagKey];
+                    Log.WriteLog("ActionASyncGet", "IsAlive", thread.IsAlive + "\r\n");
+                    // A null return here means "still running", and the job entries are kept so later
+                    // polls find it.
+                    if (thread.IsAlive)
+                    {
+                        Log.WriteLog("ActionASyncGet", type + ":-->GetResult", "Alive return...................\r\n");
+                        return result;
+                    }
                 }
             }
 
