@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 {
                     System.IO.Directory.CreateDirectory(targetDir);
                 }
-                string result = System.IO.Path.Combine(targetDir, @"result.dat");
+                string result = System.IO.Path.Combine(targetDir, @"result_" + Guid.NewGuid().ToString("N") + @".dat");
                 using (Stream destination = new FileStream(result, FileMode.Create, FileAccess.Write))
                 {
                     destination.Write(buffer, 0, buffer.Length);
