@@ -238,19 +238,16 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 return string.Empty;
             }
 
-            // Example: "#Function:Sum(@x,@y)" gives "_Func_Sum_x_", because Match returns only the
-            // first "@word", and its single group holds just that one name.
+            // Example: "#Function:Sum(@x,@y)" gives "_Func_Sum_x_y_", one part for each "@word"
+            // argument in order.
             string function = $"_Func_{temp.Groups[1]}_";
             var paramList = temp.Groups[2].Value;
 
             // 引数取得
-            Match paramResult = Regex.Match(paramList, @"@(\w+)");
-            if (paramResult.Success)
+            MatchCollection paramResults = Regex.Matches(paramList, @"@(\w+)");
+            foreach (Match paramResult in paramResults)
             {
-                for (int i = 1; i < paramResult.Groups.Count; i++)
-                {
-                    function += $"{paramResult.Groups[i]}_";
-                }
+                function += $"{paramResult.Groups[1]}_";
             }
 
             return function;
