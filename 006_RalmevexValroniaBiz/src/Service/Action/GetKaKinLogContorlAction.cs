@@ -38,9 +38,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     var item = itemArray.ElementAtOrDefault(j);
                     if (item != null)
                     {
-                        // ToString on the stored object throws if the column value is null, so the
-                        // empty-string check only filters empty text.
-                        string cachePercent = item.GetDataObject(this.name).ToString();
+                        // A null column value converts to empty text, so the empty-string check
+                        // filters it out as well.
+                        string cachePercent = Convert.ToString(item.GetDataObject(this.name));
                         // List.Contains makes deduplication quadratic in the number of records.
                         if (!string.IsNullOrEmpty(cachePercent) && !result.Contains(cachePercent))
                         {
