@@ -96,9 +96,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     }
                     else
                     {
-                        // Here the flag is overwritten, not OR-ed, but the loop breaks as soon as
-                        // it is true, so an earlier true is never lost.
-                        deleteFlg = GetUserAccessControlData.HaveOneRole(printerID);
+                        // Here the flag is OR-ed, not overwritten, so an earlier true is never lost.
+                        deleteFlg = deleteFlg || GetUserAccessControlData.HaveOneRole(printerID);
                     }
 
                     if (deleteFlg)
