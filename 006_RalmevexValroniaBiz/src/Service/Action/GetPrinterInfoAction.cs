@@ -170,7 +170,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
 
                 // 输出文件
-                columns.Sort((ColumnView x, ColumnView y) => { return x.Order < y.Order ? -1 : 0; });
+                columns.Sort((ColumnView x, ColumnView y) => { return x.Order < y.Order ? -1 : (x.Order > y.Order ? 1 : 0); });
                 Dictionary<string, string> options = new Dictionary<string, string>();
                 // The options key is Data, so two columns with the same Data add only one entry.
                 foreach (ColumnView column in columns.Where(col => !options.ContainsKey(col.Data)))
