@@ -46,9 +46,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         // the reset flag is "1".
                         if (kakinServerId == "0" || (kakinServerId != "0" && resetRestriction.Equals("1")))
                         {
-                            // The restriction reset is sent with this.pid, the group id, once per
-                            // member printer, not with each printer's own id.
-                            var result1 = accessControl.ResetRestriction(this.pid);
+                            // The restriction reset is sent with each member printer's own id.
+                            var result1 = accessControl.ResetRestriction(pt.GetPrinterID());
                             // Success is found by a substring match on the reply's text.
                             if (result1.InnerText.Contains("SUCEEDEDSUCEEDED"))
                             {
