@@ -40,7 +40,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 try
                 {
                     kakinVersion = PrinterEx.GetLatestKakinVersion(printer);
-                    if (string.IsNullOrEmpty(PrinterEx.GetKakinVersion1(printer))) 
+                    if (string.IsNullOrEmpty(kakinVersion)) 
                     {
                         kakinVersion = PrinterEx.GetKakinVersion1(printer);
                     }
