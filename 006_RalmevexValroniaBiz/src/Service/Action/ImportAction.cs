@@ -306,6 +306,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
                 catch
                 {
+                    throw;
                 }
 
               }
@@ -563,6 +564,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                                     {
                                         for (int i = 0; i < impVersion.Count; i++)
                                         {
+                                            if (int.Parse(sysVersion[i]) > int.Parse(impVersion[i]))
+                                            {
+                                                break;
+                                            }
                                             if (int.Parse(sysVersion[i]) < int.Parse(impVersion[i]))
                                             {
                                                 return false;
