@@ -94,26 +94,43 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
                 // Polls every 100 ms until the session's import thread ends, then reads its
                 // result.
-                if (_actionQueue.ContainsKey(sessionID))
+                ImportAction importAction = null;
+                Thread importThread = null;
+                lock (_actionQueue)
+                {
+                    if (_actionQueue.ContainsKey(sessionID))
+                    {
+                        importAction = _actionQueue[sessionID];
+                        importThread = _threadQueue[sessionID];
+                    }
+                }
+                if (importAction != null)
                 { 
                     while (true)
                     {
-                        if (!_threadQueue[sessionID].IsAlive)
+                        if (!importThread.IsAlive)
                         {
                             break;
                         }
                         Thread.Sleep(100);
 
                     }
-                    Dictionary<string, string> result = _actionQueue[sessionID].GetResult<Dictionary<string, string>>();
+                    bool stillQueued;
                     // Entries are removed so that the same session can start a new import later.
                     lock (_actionQueue)
                     {
-                        _actionQueue.Remove(sessionID);
-                        _threadQueue.Remove(sessionID);
+                        stillQueued = _actionQueue.ContainsKey(sessionID) && _actionQueue[sessionID] == importAction;
+                        if (stillQueued)
+                        {
+                            _actionQueue.Remove(sessionID);
+                            _threadQueue.Remove(sessionID);
+                        }
                     }
 
-                    return result;
+                    if (stillQueued)
+                    {
+                        return importAction.GetResult<Dictionary<string, string>>();
+                    }
                 }
             }
 
@@ -121,15 +138,20 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             {
                 // Rollback acts only while an import is still running; otherwise nothing is done
                 // and the "rollback" result is returned.
-                if (_threadQueue.ContainsKey(sessionID) && _threadQueue[sessionID].IsAlive)
+                Thread runningThread = null;
+                lock (_actionQueue)
                 {
-                    _threadQueue[sessionID].Abort();
-                    lock (_actionQueue)
+                    if (_threadQueue.ContainsKey(sessionID) && _threadQueue[sessionID].IsAlive)
                     {
+                        runningThread = _threadQueue[sessionID];
                         _actionQueue.Remove(sessionID);
                         _threadQueue.Remove(sessionID);
                     }
+                }
 
+                if (runningThread != null)
+                {
+                    runningThread.Abort();
                     RollBackCurrent();
                 }
             }
@@ -146,6 +168,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             // A session with an import already queued or running is ignored, so a second call does
             // not start a second thread.
+            lock (_actionQueue)
+            {
             if (_threadQueue.ContainsKey(sessionID))
             {
                 return;
@@ -161,6 +185,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             Thread thread = new Thread(new ThreadStart(action.Run));
             _threadQueue.Add(sessionID, thread);
             thread.Start();
+            }
         }
 
         /// <summary>
