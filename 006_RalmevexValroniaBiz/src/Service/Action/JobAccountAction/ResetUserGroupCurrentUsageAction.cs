@@ -95,14 +95,13 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
                         {
                             userIds.Add(int.Parse(dce["id"]));
                         }
+                    }
 
-                        // This sits inside the loop, so mail goes out once per returned entry with
-                        // the lists built so far. With three entries, the first group or user is
-                        // mailed three times, the second twice and the third once.
-                        if (mailFlag)
-                        {
-                            this.sendMail(userGroupIds, userIds, "UseStatusReset", "usergroup");
-                        }
+                    // This sits after the loop, so one mail goes out with every returned group
+                    // and user, and only when at least one entry was returned.
+                    if (mailFlag && ids.Count > 0)
+                    {
+                        this.sendMail(userGroupIds, userIds, "UseStatusReset", "usergroup");
                     }
 
                     #region Set current page(consumption matter).
