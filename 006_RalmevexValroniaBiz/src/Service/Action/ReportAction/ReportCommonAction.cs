@@ -230,7 +230,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ReportAction
                     // Shifts a monthly sample range back one billing period so a scheduled run on
                     // the cutoff covers the period just closed; only FromDate is shifted in place,
                     // ToDate is recomputed.
-                    FromDate = FromDate.AddMonths(-1);
+                    FromDate = CalcCutOffDateAfter(FromDate.AddMilliseconds(-1));
                     ToDate = CalcCutOffDate(System.DateTime.Now.AddMonths(-1));
                     return true;
                 }
