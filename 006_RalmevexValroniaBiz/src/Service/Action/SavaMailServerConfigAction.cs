@@ -72,7 +72,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             mailServer.Pop3UserName = mailServerInfo.PopServerUserName;
             mailServer.Pop3Password = mailServerInfo.PopServerPassword;
             // When no interval is given, the server's current receive span is left as it is.
-            if (mailServerInfo.PopReceiveInterval != null)
+            if (!string.IsNullOrEmpty(mailServerInfo.PopReceiveInterval))
             {
                 mailServer.Pop3ReceiveSpan = int.Parse(mailServerInfo.PopReceiveInterval);
             }
