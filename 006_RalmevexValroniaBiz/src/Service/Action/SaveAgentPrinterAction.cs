@@ -145,10 +145,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
               //Judge打印机是否存在
                 foreach (KeyValuePair<int, IPrinter> printer in analysisAgentDataList.Where(printer => printer.Value != null))
                 {
-                    // Records from AnalyticXml and non-null printers are paired by position only:
-                    // lastRecord goes up once per non-null printer, so the pairing holds only if
-                    // the discovery result keeps XML order and a null entry never sits before a
-                    // non-null one.
+                    // Records from AnalyticXml and non-null printers are paired by the dictionary
+                    // key, so a null entry before a non-null one does not shift the pairing.
+                    lastRecord = printer.Key;
                     var agentDataList = new Dictionary<int, Dictionary<string, string>> { { 0, analyticXmlInfo[lastRecord] } };
 
                     // The printer receives its record wrapped as a one-entry dictionary keyed 0,
