@@ -183,13 +183,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
             }
             catch (Exception ex)
             {
-                // Failures are only written to the schedule log for AD refresh schedules. For
-                // every other schedule the exception is swallowed and nothing is recorded.
-                if (scheduleID.Contains("ADRefreshSchedulerAction"))
-                {
-                    logger("ScheduleLog=========>", ex.Message);
-                    ScheduleLog.Log(executeTime, scheduleID, ExecuteResult.Error, "");
-                }
+                // Failures are written to the schedule log for every schedule, AD refresh
+                // schedules included.
+                logger("ScheduleLog=========>", ex.Message);
+                ScheduleLog.Log(executeTime, scheduleID, ExecuteResult.Error, "");
             }
         }
 
