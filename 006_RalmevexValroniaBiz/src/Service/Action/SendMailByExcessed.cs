@@ -82,19 +82,20 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     v.TryGetValue("printers", out printers);
                     try
                     {
-                        // The first permitted printer supplies DisabledPrintRoleName; an empty or
-                        // missing list throws and skips this entry.
+                        // The first permitted printer supplies DisabledPrintRoleName; with an empty or
+                        // missing list no role name is checked.
                         List<int> userPrinters = (List<int>)printers;
                         IPrinterComponent component = PrinterFactory.GetInstance().GetComponent();
-                        IPrinter printerObj = component.GetPrinter(userPrinters[0]);
+                        bool hasPrinter = userPrinters != null && userPrinters.Count > 0;
+                        IPrinter printerObj = hasPrinter ? component.GetPrinter(userPrinters[0]) : null;
 
-                        var DisabledPrintRoleName = PrinterEx.GetPrinterSetting(printerObj, "DisabledPrintRoleName");
+                        var DisabledPrintRoleName = hasPrinter ? PrinterEx.GetPrinterSetting(printerObj, "DisabledPrintRoleName") : null;
                         
                         if (obj != null)
                         {
                             // && binds tighter than ||, so this means (PRINT is OFF) or (an
                             // assigned role contains the disabled role name).
-                            if (print != null && print.Equals("OFF") || (assigned != null && assigned.ToString().Contains(DisabledPrintRoleName)))
+                            if (print != null && print.Equals("OFF") || (assigned != null && DisabledPrintRoleName != null && assigned.ToString().Contains(DisabledPrintRoleName)))
                             {
                                 IUser temp = user.GetUser(int.Parse(obj.ToString()));
                                 string tempValue = GetUserPropertyValue(temp, "LimitOverEnable");
@@ -121,13 +122,20 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     v.TryGetValue("id", out obj);
                     if (obj != null && print != null && print.Equals("OFF"))
                     {
-                        IUserGroup temp = user.GetGroup(int.Parse(obj.ToString()));
-                        string tempValue2 = GetUserGroupPropertyValue(temp, "LimitOverEnable");
-                        if ((tempValue2 == "True"))
+                        try
                         {
-                            // Unlike the user branch, no try/catch surrounds this, so a duplicate
-                            // group id or a bad id escapes the method.
-                            userGroupOffList.Add(obj.ToString(), print.ToString());
+                            IUserGroup temp = user.GetGroup(int.Parse(obj.ToString()));
+                            string tempValue2 = GetUserGroupPropertyValue(temp, "LimitOverEnable");
+                            if ((tempValue2 == "True"))
+                            {
+                                // As in the user branch, a duplicate group id or a bad id skips
+                                // this entry.
+                                userGroupOffList.Add(obj.ToString(), print.ToString());
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            continue;
                         }
                     }
                 }
