@@ -108,9 +108,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                             {
                                 try
                                 {
-                                    // The reset is called with the group or printer ID, not with
-                                    // this printer's id.
-                                    var resetRestriction = accessControlComponent.ResetRestriction(Convert.ToInt32(ID));
+                                    // The reset is called with this printer's id.
+                                    var resetRestriction = accessControlComponent.ResetRestriction(printer.GetPrinterID());
 
                                     // The flag is cleared only when the response text contains
                                     // this exact marker. Otherwise it stays "1" so a later run
