@@ -113,11 +113,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         public void Send(string name, IEnumerable<IPrinter> printerList, string infoName)
         {
             IPrinterComponent printerComponent = PrinterFactory.GetInstance().GetComponent();
+            printerIdList.Clear();
             if (string.IsNullOrEmpty(printerId))
             {
                 IPrinterGroup group = printerComponent.GetAllPrinters();
-                // printerIdList is a field that is never cleared, so ids accumulate if Send runs
-                // again on the same instance. Contains still matches correctly.
+                // printerIdList is a field, so it is cleared above and holds only the ids
+                // selected for this run.
                 printerIdList.AddRange(group.GetPrinters().Select(p => p.GetPrinterID()));
             }
             else if (printerId.StartsWith("g."))
@@ -598,10 +599,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                 {
                     return new List<AlertLog>();
                 }
-                // Stored values are remaining and maximum life, and the check compares percent
-                // used-up against the limit. Example: max 20000 and life 15000 give
-                // (20000-15000)*100/20000 = 25, so a limit of 30 raises "… 25%". Integer division
-                // truncates, and a life above max clamps to 0.
+                // Stored values are the used counter and maximum life (as in DrumUnit), and the
+                // check compares percent remaining against the limit. Example: max 20000 and used
+                // 15000 give (20000-15000)*100/20000 = 25, so a limit of 30 raises "… 25%".
+                // Integer division truncates, and a counter above max clamps to 0.
                 int percent = ((unitMaxLife - unitLife) * 100) / unitMaxLife;
                 percent = percent < 0 ? 0 : percent;
                 if (value >= percent)
