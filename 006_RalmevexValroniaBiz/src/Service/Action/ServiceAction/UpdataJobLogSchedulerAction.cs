@@ -24,6 +24,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             this.obj = obj;
             this.time = time;
             this.isAlive = isAlive;
+            this.sessionId = sessionId;
         }
 
         public override void DoExecute(Action act)
