@@ -78,9 +78,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                 result.ExecuteMinite = "0";
                 result.Repeat = RepeatUnit.Custom.ToString();
             }
-            // Unlike CheckALive, bool.Parse throws on null or on text other than "true" or
-            // "false", in any casing.
-            result.IsAlive = bool.Parse(model.IsAlivePrinterSynch);
+            // Read the same way as CheckALive: null or text other than "true", in any casing,
+            // reads as false.
+            result.IsAlive = CheckALive(model);
             result.ActionType = "PrinterSynchScheduler";
             return result;
         }
