@@ -117,8 +117,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
                 catch
                 {                   
-                    // If an exception occurs, result still holds its initial true value, which is
-                    // what gets returned.
+                    // If an exception occurs, false is returned.
+                    result = false;
                     act.SetResult(result);  
                 }
             
