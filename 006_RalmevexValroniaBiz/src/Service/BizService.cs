@@ -132,7 +132,10 @@ namespace Ralmevex.Valronia.Biz.Service
 
         public void Dispose()
         {
-            hostBiz.Close();
+            if (hostBiz != null)
+            {
+                hostBiz.Close();
+            }
         }
 
         public void Start()
