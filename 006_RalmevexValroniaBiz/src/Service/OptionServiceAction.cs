@@ -345,7 +345,7 @@ namespace Ralmevex.Valronia.Biz.Service
                 }
 
                 //Modify existing job
-                foreach (var item in existTimelist)
+                foreach (var item in existTimelist.Where(time => inputTimelist.Contains(time)))
                 {
                     deviceInfoSchedulerModel.AbsoultTimePrinterStatus = item;
                     deviceInfoSchedulerModel.TimePrinterStatusHour = item.Split(new char[] { ':' })[0];
@@ -364,7 +364,7 @@ namespace Ralmevex.Valronia.Biz.Service
                 {
                     foreach(var item in timelist)
                     {
-                        deviceInfoSchedulerModel.IsAlivePrinterStatus = (model.IsAliveDeviceInfo.ToLowerInvariant() == "true" && model.TimerBaseDeviceInfo == "1").ToString();
+                        deviceInfoSchedulerModel.IsAlivePrinterStatus = (model.IsAlivePrinterStatus.ToLowerInvariant() == "true" && model.TimerBasePrinterStatus == "1").ToString();
                         deviceInfoSchedulerModel.AbsoultTimePrinterStatus = item;
                         deviceInfoSchedulerModel.TimePrinterStatusHour = item.Split(new char[] { ':' })[0];
                         deviceInfoSchedulerModel.TimePrinterStatusMinute = item.Split(new char[] { ':' })[1];
@@ -470,7 +470,7 @@ namespace Ralmevex.Valronia.Biz.Service
                 }
 
                 //Modify existing job
-                foreach (var item in existTimelist)
+                foreach (var item in existTimelist.Where(time => inputTimelist.Contains(time)))
                 {
                     deviceInfoSchedulerModel.AbsoultTimePrinterSynch = item;
                     deviceInfoSchedulerModel.TimePrinterSynchHour = item.Split(new char[] { ':' })[0];
@@ -489,7 +489,7 @@ namespace Ralmevex.Valronia.Biz.Service
                 {
                     foreach(var item in timelist)
                     {
-                        deviceInfoSchedulerModel.IsAlivePrinterSynch = (model.IsAliveDeviceInfo.ToLowerInvariant() == "true" && model.TimerBaseDeviceInfo == "1").ToString();
+                        deviceInfoSchedulerModel.IsAlivePrinterSynch = (model.IsAlivePrinterSynch.ToLowerInvariant() == "true" && model.TimerBasePrinterSynch == "1").ToString();
                         deviceInfoSchedulerModel.AbsoultTimePrinterSynch = item;
                         deviceInfoSchedulerModel.TimePrinterSynchHour = item.Split(new char[] { ':' })[0];
                         deviceInfoSchedulerModel.TimePrinterSynchMinute = item.Split(new char[] { ':' })[1];
@@ -585,7 +585,7 @@ namespace Ralmevex.Valronia.Biz.Service
                 }
 
                 //Modify existing job
-                foreach (var item in existTimelist)
+                foreach (var item in existTimelist.Where(time => inputTimelist.Contains(time)))
                 {
                     deviceInfoSchedulerModel.AbsoultTimeADRefresh = item;
                     deviceInfoSchedulerModel.TimeADRefreshHour = item.Split(new char[] { ':' })[0];
@@ -604,7 +604,7 @@ namespace Ralmevex.Valronia.Biz.Service
                 {
                     foreach(var item in timelist)
                     {
-                        deviceInfoSchedulerModel.IsAliveADRefresh = (model.IsAliveDeviceInfo.ToLowerInvariant() == "true" && model.TimerBaseDeviceInfo == "1").ToString();
+                        deviceInfoSchedulerModel.IsAliveADRefresh = (model.IsAliveADRefresh.ToLowerInvariant() == "true" && model.TimerBaseADRefresh == "1").ToString();
                         deviceInfoSchedulerModel.AbsoultTimeADRefresh = item;
                         deviceInfoSchedulerModel.TimeADRefreshHour = item.Split(new char[] { ':' })[0];
                         deviceInfoSchedulerModel.TimeADRefreshMinute = item.Split(new char[] { ':' })[1];
