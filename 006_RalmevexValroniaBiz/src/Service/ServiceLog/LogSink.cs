@@ -93,7 +93,7 @@ namespace Ralmevex.Valronia.Biz.Service.ServiceLog
             Dictionary<string, object> inputParameters = new Dictionary<string, object>();
             // Input argument names and values are paired by index; a duplicate name would make Add
             // throw.
-            for (int i = 0, c = call.ArgCount; i < c; i++)
+            for (int i = 0, c = call.InArgCount; i < c; i++)
             {
                 inputParameters.Add(call.GetInArgName(i), call.GetInArg(i));
             }
