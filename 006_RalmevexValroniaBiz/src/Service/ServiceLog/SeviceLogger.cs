@@ -16,6 +16,10 @@ namespace Ralmevex.Valronia.Biz.Service.ServiceLog
 
         private const string SeparateComma = ",";
 
+        // Objects currently being expanded on this thread, used to stop at back-references.
+        [ThreadStatic]
+        private static List<object> visiting;
+
         #endregion
         /// <summary>
         /// Intentionally empty; exceptions are not logged here.
@@ -102,30 +106,50 @@ namespace Ralmevex.Valronia.Biz.Service.ServiceLog
             }
             else
             {
-                // This recurses into each property value; an object graph with cycles never
-                // terminates.
-                PropertyInfo[] properties = type.GetProperties();
-                foreach (var property in properties)
+                // This recurses into each property value; an object already being expanded
+                // further up the current path is skipped.
+                if (visiting == null)
                 {
-                    object value = property.GetValue(target, null);
-                    // This tests target, not value, and target is never a scalar on this branch,
-                    // so every property goes through the recursive call.
-                    if (target is ValueType || target.GetType().Equals(typeof(string)))
+                    visiting = new List<object>();
+                }
+                if (visiting.Any(o => ReferenceEquals(o, target)))
+                {
+                    return result;
+                }
+                visiting.Add(target);
+                try
+                {
+                    PropertyInfo[] properties = type.GetProperties();
+                    foreach (var property in properties)
                     {
-                        if (!string.IsNullOrEmpty(result))
+                        if (property.GetIndexParameters().Length > 0)
                         {
-                            separateComma = SeparateComma;
+                            continue;
                         }
-                        result = string.Format("{0}{1}{2}", result, separateComma, value);
-                    }
-                    else
-                    {
-                        if (!string.IsNullOrEmpty(result))
+                        object value = property.GetValue(target, null);
+                        // This tests target, not value, and target is never a scalar on this branch,
+                        // so every property goes through the recursive call.
+                        if (target is ValueType || target.GetType().Equals(typeof(string)))
                         {
-                            separateComma = SeparateComma;
+                            if (!string.IsNullOrEmpty(result))
+                            {
+                                separateComma = SeparateComma;
+                            }
+                            result = string.Format("{0}{1}{2}", result, separateComma, value);
                         }
-                        result = string.Format("{0}{1}{2}", result, separateComma, CovertObjectToString(value));
+                        else
+                        {
+                            if (!string.IsNullOrEmpty(result))
+                            {
+                                separateComma = SeparateComma;
+                            }
+                            result = string.Format("{0}{1}{2}", result, separateComma, CovertObjectToString(value));
+                        }
                     }
+                }
+                finally
+                {
+                    visiting.RemoveAt(visiting.Count - 1);
                 }
             }
 
