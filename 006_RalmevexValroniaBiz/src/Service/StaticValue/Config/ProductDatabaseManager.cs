@@ -72,8 +72,8 @@ namespace Ralmevex.Valronia.Biz.Service.StaticValue.Config
                     // connection string by ourself.
                     sqlManager.DatabaseSQLName = (PrinterConstant.KAKIN_DATABASE_BASE + "_" + dataSource + ".sdf");//Database Name
 
-                    string filepath2 = Path.Combine(sqlManager.BasePath, CombineDatabaseName(PrinterConstant.KAKIN_DATABASE_BASE));
-                    if (!File.Exists(filepath))
+                    string filepath2 = Path.Combine(sqlManager.BasePath, sqlManager.DatabaseSQLName);
+                    if (!File.Exists(filepath2))
                     {
                         Directory.CreateDirectory(newFilePath);
                         string dataBasePath = Path.Combine("Config", CombineDatabaseName(PrinterConstant.KAKIN_DATABASE_BASE));
