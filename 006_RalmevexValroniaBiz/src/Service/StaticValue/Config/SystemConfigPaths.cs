@@ -128,8 +128,9 @@ namespace Ralmevex.Valronia.Biz.Service.StaticValue.Config
                         {
                             retVal = node.PreviousSibling.Value.Trim();
                             // Returns the first non-empty sibling text, joined under
-                            // ToBizRootPath.
-                            return Path.Combine(SystemConfigPaths.ToBizRootPath, retVal);
+                            // ToBizRootPath unless it is that same text.
+                            string bizRootPath = SystemConfigPaths.ToBizRootPath;
+                            return retVal == bizRootPath ? retVal : Path.Combine(bizRootPath, retVal);
                         }
                     }
                 }
