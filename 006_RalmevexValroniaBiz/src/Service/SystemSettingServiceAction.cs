@@ -16,7 +16,7 @@ namespace Ralmevex.Valronia.Biz.Service
     /// </summary>
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [System.CodeDom.Compiler.GeneratedCode("System.ServiceModel", "3.0.0.0")]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     [ServiceContract(ConfigurationName = "SystemSettingServiceAction")]
     public class SystemSettingServiceAction : BizAction
     {
