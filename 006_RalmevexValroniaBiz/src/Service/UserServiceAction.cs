@@ -14,7 +14,7 @@ namespace Ralmevex.Valronia.Biz.Service
     /// <summary>
     /// ユーザ関連サービス
     /// </summary>
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [ServiceContract(ConfigurationName = "UserServiceAction")]
