@@ -101,12 +101,11 @@ namespace Ralmevex.Valronia.Biz.Collect
                 IEnumerable<ICollectData> groupList = this.GetADGroupByNames();
                 list.AddRange(groupList);
             }
-            // All falls back to the condition-based queries, which read conditions rather than
-            // NamesCondition, so it ignores the names passed in.
+            // All runs both name-based queries, which read NamesCondition, users first, then groups.
             if (this.requestType == RequestType.All)
             {
-                IEnumerable<ICollectData> personList = this.GetADUser();
-                IEnumerable<ICollectData> groupList = this.GetADGroup();
+                IEnumerable<ICollectData> personList = this.GetADUserByNames();
+                IEnumerable<ICollectData> groupList = this.GetADGroupByNames();
                 list.AddRange(personList);
                 list.AddRange(groupList);
             }
