@@ -168,7 +168,7 @@ namespace Ralmevex.Valronia.Biz.Collect
             originalTable.SetColumnFormat(timeColumn, tableName);
 
             //create the others colunm
-            foreach (string name in columList.FindAll(p => p != primaryKey))
+            foreach (string name in columList.FindAll(p => p != primaryKey && p != "UpdateTime"))
             {
                 IColumnFormat subColumn = originalTable.CreateColumnFormat(name);
                 subColumn.DataType = typeof(string);
