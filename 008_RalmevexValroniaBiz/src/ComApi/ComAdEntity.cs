@@ -120,7 +120,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     }
 
 
-                    entry.Path = string.Format("LDAP://{0}", domain);
+                    entry.Path = GetQuestadPath(string.Format("LDAP://{0}", domain), baseDn);
                     entry.AuthenticationType = AuthenticationTypes.None;
                     string filter = GetSearchFilter(conditions);
 
@@ -274,6 +274,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 }
 
                 DirectorySearcher searcher = new DirectorySearcher(entry);
+                searcher.PageSize = 1000;
                 string filter = GetSearchFilter(conditions);
                 searcher.Filter = string.Format(@"(&(&(objectClass=group)(!(objectClass=computer))){0})", filter);
                 searcher.SearchScope = SearchScope.Subtree;
@@ -507,11 +508,12 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     if (string.IsNullOrEmpty(adPassword))
                         throw new GaiaException(@"ADPassword is null", GaiaError.BusinessComponentNoData, GaiaLevel.Info);
 
-                    entry.Path = string.Format("LDAP://{0}", adPath);
+                    entry.Path = adPath.StartsWith("LDAP://", StringComparison.OrdinalIgnoreCase) ? adPath : string.Format("LDAP://{0}", adPath);
                     entry.Username = loginName;
                     entry.Password = adPassword;
                     entry.AuthenticationType = AuthenticationTypes.Secure;
                     DirectorySearcher searcher = new DirectorySearcher();
+                    searcher.PageSize = 1000;
                     searcher.SearchRoot = entry;
                     string filter = string.Format(@"({0}={1})", "objectCategory", "computer");
                     searcher.Filter = filter;
@@ -642,7 +644,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             {
                 // Null conditions leave only the base user clause, so the search returns the
                 // member object itself when it is a user.
-                List<ADUser> output = GetADUsers(adPath + "/" + props[PROPERTYMEMBER][i], loginName, adPassword, null, null,isGetLockedUser);
+                List<ADUser> output = GetADUsers(adPath, loginName, adPassword, null, props[PROPERTYMEMBER][i].ToString(), isGetLockedUser);
                 users.AddRange(output);
             }
             return users;
@@ -716,13 +718,13 @@ namespace Ralmevex.Valronia.Biz.ComApi
             {
                 if (key.ToLowerInvariant() == "searchname")
                 {
-                    // The seed is the filter built so far, so any clauses from keys enumerated
-                    // before "searchname" end up inside this OR group. With the value "ab", each
+                    // The OR group is appended after clauses from keys enumerated before
+                    // "searchname", which stay required. With the value "ab", each
                     // ADCollectType member adds one clause of the form (Member=ab*).
-                    string filterTemp = Enum.GetValues(typeof(ADCollectType)).Cast<ADCollectType>().Aggregate(filter,
+                    string filterTemp = Enum.GetValues(typeof(ADCollectType)).Cast<ADCollectType>().Aggregate(string.Empty,
                             (current, type) =>
                             current + string.Format("({0}={1}*)", type, EscapeFilterValue(conditions[key])));
-                    filter = string.Format(@"(|{0})", filterTemp);
+                    filter = filter + string.Format(@"(|{0})", filterTemp);
                 }
                 else
                 {
