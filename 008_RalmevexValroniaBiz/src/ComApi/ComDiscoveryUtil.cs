@@ -179,6 +179,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             // Here ipcount counts batches, not addresses. One ComDiscoveryEntity call per batch is
             // expected to give one null completion.
             ipcount = 0;
+            overCount = 0;
 
             UInt32 level = UInt32.Parse(SettingFactory.GetInstance().GetComponent().GetSystemSetting(COMMONLEVEL));
             Int32 timeout = Int32.Parse(SettingFactory.GetInstance().GetComponent().GetSystemSetting(COMMONDISTIMEOUT));
@@ -200,9 +201,10 @@ namespace Ralmevex.Valronia.Biz.ComApi
             // The list is cut into batches of disCount. For example, 1200 addresses with disCount
             // 500 gives batches of 500, 500 and 200. An empty list starts no batch and returns at
             // once.
+            if (asynchrony) for (int k = 0; k < ipList.Count; k += disCount) ipcount++;
             for (int j = 0; j < ipList.Count; j += disCount)
             {
-                ipcount++;
+                if (!asynchrony) ipcount++;
                 int tempCount = ipList.Count - j;
                 if (tempCount > disCount) tempCount = disCount;
 
@@ -212,10 +214,10 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 ComDiscoveryEntity comDis = new ComDiscoveryEntity();
                 comDis.Discovery(level, addrs, community, DealResult, timeoutMal, snmptimeout);
 
-                // In asynchronous mode only the first batch is sent before returning. In
+                // In asynchronous mode every batch is sent without waiting. In
                 // synchronous mode each batch is awaited with no time limit, so a batch that never
                 // sends its null completion blocks this call forever.
-                if (asynchrony) return;
+                if (asynchrony) continue;
                 while (true)
                 {
                     Thread.Sleep(100);
