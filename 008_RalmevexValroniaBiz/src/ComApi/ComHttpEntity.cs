@@ -64,8 +64,9 @@ namespace Ralmevex.Valronia.Biz.ComApi
             this.url = url;
             // The result is reset so that a previous call's body is never returned again.
             this.ret = "";
-            // Settings are only loaded for POST. For GET, the timeout, retry and proxy fields keep
-            // their earlier values, which are zero or null on a new instance.
+            // For POST, settings come from the setting dictionary. For GET, timeout and retry come
+            // from it too when it holds them, else from the system settings, and the proxy fields
+            // keep their earlier values, which are zero or null on a new instance.
             this.GetSystemSetting();
 
             if (httpMethod.ToUpperInvariant().Equals("POST") && postData != null && postData.Count > 0)
@@ -108,7 +109,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             {
                 // Pairs are joined as "&key=value" and the leading '&' is removed below. Example:
                 // {a:1, b:2} becomes "a=1&b=2".
-                var str = string.Format("&{0}={1}", params1.Key, params1.Value);
+                var str = string.Format("&{0}={1}", WebUtility.UrlEncode(params1.Key), WebUtility.UrlEncode(params1.Value));
                 stringBuilder.Append(str);
             }
             // PostString only runs when postData has entries, so there is always a first character
@@ -149,6 +150,11 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 }
                 proxyName = setting[HTTPSERVERPROXYNAME];
                 proxyPassword = setting[HTTPSERVERPROXYPASSWORD];
+            }
+            else
+            {
+                timeOut = int.Parse(setting != null && setting.ContainsKey(HTTPSERVERTIMEOUT) ? setting[HTTPSERVERTIMEOUT] : GetSystemInfo(COMAPIHTTPTIMEOUT));
+                retryNum = int.Parse(setting != null && setting.ContainsKey(HTTPSERVERRETRY) ? setting[HTTPSERVERRETRY] : GetSystemInfo(COMAPIHTTPRETRY));
             }
         }
         private string GetSystemInfo(string infoName)
