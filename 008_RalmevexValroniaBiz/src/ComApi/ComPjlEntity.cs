@@ -91,9 +91,9 @@ namespace Ralmevex.Valronia.Biz.ComApi
 		public bool Echo()
 		{
 			// Succeeds only if the printer echoes the test text back; a null result from
-			// PjlPostMessage would throw here rather than return false.
+			// PjlPostMessage returns false.
 			string res = PjlPostMessage(ECHOTEST, true);
-			return res.Contains(ECHORESULT);
+			return res != null && res.Contains(ECHORESULT);
 		}
 
 		/// <summary>
@@ -538,6 +538,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 			Marshal.DestroyStructure(pointerCancel, typeof(uint));
 			Marshal.FreeHGlobal(pointerCancel);
 			pointerCancel = IntPtr.Zero;
+			states = CLOSED;
 			monitor.WriteLog(address, logFileName, "ComPjlEntity.Dispose", "Finished");
 		}
 
