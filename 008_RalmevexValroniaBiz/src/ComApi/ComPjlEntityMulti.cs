@@ -191,7 +191,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             // counts as working only if the reply contains the echo text.
             string res = PjlPostMessage(Echotest);
 
-            return res.Contains(Echoresult);
+            return res != null && res.Contains(Echoresult);
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             {
                 _response = _response.Substring(0, len - 1);
             }
-            else if (_response.Substring(len - 10, 10).Equals(ENDSIGN_PJLEnd))
+            else if (len >= 10 && _response.Substring(len - 10, 10).Equals(ENDSIGN_PJLEnd))
             {
                 _response = _response.Substring(0, len - 10);
             }
@@ -644,6 +644,8 @@ namespace Ralmevex.Valronia.Biz.ComApi
             Marshal.FreeHGlobal(_portMode);
 
             _portMode = IntPtr.Zero;
+
+            _states = CLOSED;
         }
 
         public bool Ping(string ip)
