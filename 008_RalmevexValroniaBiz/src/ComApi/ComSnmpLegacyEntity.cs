@@ -25,7 +25,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
         private const string SNMPPORT = "ComApiSnmpPort";
         private const string SNMPVERSION = "ComApiSnmpVersion";
 
-        private int ret = -1;
+        private volatile int ret = -1;
 
         private PrinterMibInfo printerMibInfo;
         private bool overFlg;
@@ -119,6 +119,10 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 {
                     break;
                 }
+                if (i < sleepNum + 9)
+                {
+                    continue;
+                }
                 if (ratrynum > 0)
                 {
                     overFlg = false;
@@ -193,14 +197,13 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     snmpinfo.Param = IntPtr.Zero;
                     delOverFlg = false;
                     miball++;
-                    ret = NetworkAPI.SnmpPostMessageEx(handle, ref snmpinfo);
-                    if (ret != 0)
+                    var sendRet = NetworkAPI.SnmpPostMessageEx(handle, ref snmpinfo);
+                    if (sendRet != 0)
                     {
                         badnum++;
                     }
-                    // The send result is only counted. ret is then reset to -1, so a 0 afterwards
-                    // can only come from DealSnmpResult.
-                    ret = -1;
+                    // The send result is only counted, so a 0 in ret can only come from
+                    // DealSnmpResult.
                     // Example: a 3 s timeout gives 30 polls of 100 ms, after a first 40 ms pause.
                     var toi = snmpTimeOut * 1000 / 100;
                     Thread.Sleep(40);
@@ -465,7 +468,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
                     if (snmpMib.ValueType == (int)ValueType.ASN_OCTETSTRING)
                     {
-                        snmpMib.ValueSize = ((string)mibInfo.Value).Length;
+                        snmpMib.ValueSize = System.Text.Encoding.Default.GetByteCount((string)mibInfo.Value);
                         // An octet string is passed as an ANSI copy in CoTaskMem memory.
                         snmpMib.Value = Marshal.StringToCoTaskMemAnsi((string)mibInfo.Value);
                     }
