@@ -150,7 +150,15 @@ namespace Ralmevex.Valronia.Biz.ComApi
 					{
 						Thread.Sleep(100);
 					}
-					threadPool.RemoveAll(p => !p.Alive);
+					threadPool.RemoveAll(p =>
+					{
+						if (!p.Alive)
+						{
+							p.ComTRelease();
+							return true;
+						}
+						return false;
+					});
 				}
 
 				// 运行线程
