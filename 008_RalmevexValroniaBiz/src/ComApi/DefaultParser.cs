@@ -55,7 +55,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     switch (snmpMibInfo.ValueSize)
                     {
                         case 1:
-                            retnStr = Marshal.ReadInt32(snmpMibInfo.Value).ToString(CultureInfo.InvariantCulture);
+                            retnStr = Marshal.ReadByte(snmpMibInfo.Value).ToString(CultureInfo.InvariantCulture);
                             break;
                         case 2:
                             retnStr = ((UInt16)Marshal.ReadInt16(snmpMibInfo.Value)).ToString(CultureInfo.InvariantCulture);
@@ -156,7 +156,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
                     if (snmpMibInfo.ValueSize == 1)
                     {
-                        retnStr = Marshal.ReadInt32(snmpMibInfo.Value).ToString();
+                        retnStr = Marshal.ReadByte(snmpMibInfo.Value).ToString();
                     }
                     else if (snmpMibInfo.ValueSize == 2)
                     {
