@@ -167,8 +167,8 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
             string abspath = Path.Combine(SystemMonitorFactory.GetInstance().GetSystemMonitorComponent().GetSystemEditor().GetValue("Gaia.AbsPath").GetSystemConfigValue(),
                                 SystemMonitorFactory.GetInstance().GetSystemMonitorComponent().GetSystemEditor().GetValue("SystemMonitor.Log.Path").GetSystemConfigValue());
 
-            // The job log is always fetched into the same fixed file, so two fetches running at
-            // once share one file.
+            // The job log is always fetched into the same fixed file, so fetches take _fileLock
+            // one at a time.
             string KakinLogPath = abspath + @"\KakinLog";
 
             if (!Directory.Exists(KakinLogPath))
@@ -176,6 +176,9 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
 
             //源文件为log\KakinLog\oklog.tmp
             string Oklogfile = KakinLogPath + @"\oklog.tmp";
+
+            lock (_fileLock)
+            {
 
             // The plug-in writes the job log into Oklogfile, and it is read back from there.
             uint result = Ralmevex.Valronia.Biz.ComApi.PluginAPI.GetJobLog(address, Oklogfile);
@@ -205,6 +208,7 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
                 String JobLog = FileContent(Oklogfile);
                 DeleteFXLog(Oklogfile);
                 return JobLog;
+            }
             }
         }
 
