@@ -107,9 +107,9 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
 
                             if (snmpMibInfo.ValueType == DATA_TYPE_OCTET_STR )
                     {
-                        // The size is the string's character count.
-                        snmpMibInfo.ValueSize = ((string) mibInfo.Value).Length;
+                        // The size is the byte count of the ANSI buffer.
                         snmpMibInfo.Value = Marshal.StringToCoTaskMemAnsi((string) mibInfo.Value);
+                        snmpMibInfo.ValueSize = AnsiByteCount(snmpMibInfo.Value);
                     }
                     else
                     {
@@ -213,6 +213,16 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
 
             var mibInfo = new MibInfo(snmpMibInfo);
             mibList.Add(mibInfo);
+        }
+
+        private static int AnsiByteCount(IntPtr ptr)
+        {
+            var count = 0;
+            while (Marshal.ReadByte(ptr, count) != 0)
+            {
+                count++;
+            }
+            return count;
         }
         
     }
