@@ -269,6 +269,11 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                         }
                     }
 
+                    while (columnDictionary.ContainsValue("@" + column.ColumnName.Replace(" ", "_").Replace("-", "_") + Convert.ToString(Index)))
+                    {
+                        Index++;
+                    }
+
                     columnDictionary.Add(column, "@" + column.ColumnName.Replace(" ", "_").Replace("-", "_") + Convert.ToString(Index));
                 }
             }
