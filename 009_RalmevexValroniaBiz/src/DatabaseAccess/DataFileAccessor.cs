@@ -34,7 +34,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 				databaseOutputPath     = Path.GetDirectoryName(outputFile);
 				databaseOutputFileName = Path.GetFileName(outputFile);
 
-				if (!Directory.Exists(databaseOutputPath))
+				if (0 != databaseOutputPath.Length && !Directory.Exists(databaseOutputPath))
 				{
 					Directory.CreateDirectory(databaseOutputPath);
 				}
@@ -66,7 +66,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                 databaseOutputPath = Path.GetDirectoryName(outputFile);
                 databaseOutputFileName = Path.GetFileName(outputFile);
 
-				if (!Directory.Exists(databaseOutputPath))
+				if (0 != databaseOutputPath.Length && !Directory.Exists(databaseOutputPath))
 				{
 					Directory.CreateDirectory(databaseOutputPath);
 				}
@@ -182,10 +182,9 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                 // Merge
                 try
                 {
-                    // This changes the caller's set. With the default Merge, rows that share a
-                    // primary key take the values read from the file, and rows without a key match
-                    // are added.
-                    dataSet.Merge(readDataSet);
+                    // This changes the caller's set. Changed rows that share a primary key keep
+                    // the caller's current values, and rows without a key match are added.
+                    dataSet.Merge(readDataSet, true);
                 }
                 catch (Exception e)
                 {
