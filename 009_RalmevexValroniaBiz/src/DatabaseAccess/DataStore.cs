@@ -902,7 +902,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                         // Only this overload notifies the alert handlers. It does so only when the
                         // accessor is being built here, and every registered handler gets the
                         // message before the original GaiaException is rethrown.
-                        foreach (IDBErrorEventHandler alertEvent in this.AlertEventHandlerList.Values)
+                        foreach (IDBErrorEventHandler alertEvent in (this.AlertEventHandlerList ?? new Dictionary<string, IDBErrorEventHandler>()).Values)
                         {
                             alertEvent.Send("Exception - new DataStore", "conect");
                         }
