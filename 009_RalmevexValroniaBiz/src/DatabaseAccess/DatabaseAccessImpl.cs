@@ -110,7 +110,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                 // Database connection, local file path and database type all come from the
                 // application settings; the last argument is true here, while the create, check
                 // and drop calls pass false.
-                using (DataStore dataStore = new DataStore(databaseConnectStr, localFilePath, databaseType, this.alertEventHandlerList, true))
+                DataStore dataStore = new DataStore(databaseConnectStr, localFilePath, databaseType, this.alertEventHandlerList, true);
                 {
                     return dataStore;
                 }
@@ -215,7 +215,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 
             // An empty local file path is passed, so this store uses only the connection string
             // given.
-            using (DataStore dataStore = new DataStore(connectStr, string.Empty, databaseType, this.alertEventHandlerList, false))
+            DataStore dataStore = new DataStore(connectStr, string.Empty, databaseType, this.alertEventHandlerList, false);
             {
                 {
                     try
@@ -226,10 +226,12 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                     }
                     catch (GaiaException)
                     {
+                        dataStore.Dispose();
                         throw;
                     }
                     catch (Exception exception)
                     {
+                        dataStore.Dispose();
                         throw new GaiaException("Could not Create Database", exception, GaiaError.FAIL_CREATE, GaiaLevel.FATAL);
                     }
                 }
