@@ -810,6 +810,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 				{
 					foreach( DataTable dt in dataSet.Tables )
 					{
+						bool pkDropped = false;
 						for( int i = 0; i < dt.Columns.Count; i++ )
 						{
 							//プライマリキーだった場合
@@ -818,9 +819,10 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 								// The primary key constraint is dropped before the column, because
 								// SQL Server refuses to drop a column that a constraint still
 								// references.
-								if( dc.Equals( dt.Columns[i] ) )
+								if( !pkDropped && dc.Equals( dt.Columns[i] ) )
 								{
 									AlterTableDropConstraint( conn, dt.Columns[i], ConstraintType.Primary, transaction );
+									pkDropped = true;
 								}
 							}
 							//ユニークだった場合
@@ -1832,12 +1834,12 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 										GetSqlDBType( dataColumn ), dataColumn.MaxLength, dataColumn.ColumnName );
 							}
 
-							// A nullable column is compared as "([c] IS NULL OR [c]=@pOld)",
+							// A nullable column is compared as "(([c] IS NULL AND @pOld IS NULL) OR [c]=@pOld)",
 							// because "=" never matches NULL. Without this, rows that hold NULLs
 							// would never match the WHERE and the update would fail.
 							if( dataColumn.AllowDBNull )
 							{
-								strWhere += "([" + strColName + "] IS NULL OR ";
+								strWhere += "(([" + strColName + "] IS NULL AND " + prmDictionary[dataColumn] + "Old IS NULL) OR ";
 							}
 							strWhere += "[" + strColName + "]=" + prmDictionary[dataColumn] + "Old";
 							if( dataColumn.AllowDBNull )
@@ -1888,7 +1890,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 							// rows whose original values contain NULL.
 							if( dataColumn.AllowDBNull )
 							{
-								strWhere += "([" + strColName + "] IS NULL OR ";
+								strWhere += "(([" + strColName + "] IS NULL AND " + prmDictionary[dataColumn] + " IS NULL) OR ";
 							}
 							strWhere += "[" + strColName + "] = " + prmDictionary[dataColumn];
 							if( dataColumn.AllowDBNull )
@@ -2106,7 +2108,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 						// サブクエリのFROM句、SELECT句の作成
 						AddFromTableList( subFromNameList, dataRelation.ChildTable );
 						AddSelectColumnList( subSelectColNameList, dataRelation.ChildTable, true );
-						existChildTableList.Add( dataRelation.ParentTable.TableName );
+						existChildTableList.Add( dataRelation.ChildTable.TableName );
 					}
 				}
 				foreach( string colName in subChildColNameList )
@@ -2138,7 +2140,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 							// メインのFROM句、SELECT句の作成
 							AddFromTableList( fromNameList, dataRelation.ChildTable );
 							AddSelectColumnList( selectColNameList, dataRelation.ChildTable, true );
-							existParentTableList.Add( dataRelation.ParentTable.TableName );
+							existParentTableList.Add( dataRelation.ChildTable.TableName );
 						}
 					}
 					foreach( string colName in subMainColNameList )
@@ -2331,24 +2333,27 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 		private void AlterTableDropConstraint( SqlConnection conn, DataColumn dc, ConstraintType type, SqlTransaction transaction )
 		{
 			string strCmd = string.Empty;
+			string realTableName = dc.Table.ExtendedProperties.ContainsKey( Resources.EXTPROP_REALNAME )
+				? Convert.ToString( dc.Table.ExtendedProperties[Resources.EXTPROP_REALNAME] )
+				: dc.Table.TableName;
 
 			// プライマリキー削除
 			if( type == ConstraintType.Primary )
 			{
 				// The constraint names follow the PK_, DF_ and UQ_ patterns used by CreateTable
 				// and AlterTableAddColumn.
-				strCmd = "ALTER TABLE [" + dc.Table.TableName + "] DROP CONSTRAINT [PK_" + dc.Table.TableName + "]";
+				strCmd = "ALTER TABLE [" + realTableName + "] DROP CONSTRAINT [PK_" + realTableName + "]";
 			}
 			// デフォルト値制約削除
 			else if( type == ConstraintType.Default )
 			{
-				strCmd = "ALTER TABLE [" + dc.Table.TableName + "] " +
+				strCmd = "ALTER TABLE [" + realTableName + "] " +
 						 "DROP CONSTRAINT [DF_" + dc.Table.TableName + "_" + dc.ColumnName + "]";
 			}
 			// ユニーク制約削除
 			else if( type == ConstraintType.Unique )
 			{
-				strCmd = "ALTER TABLE [" + dc.Table.TableName + "] " +
+				strCmd = "ALTER TABLE [" + realTableName + "] " +
 						 "DROP CONSTRAINT [UQ_" + dc.Table.TableName + "_" + dc.ColumnName + "]";
 			}
 
