@@ -113,13 +113,13 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 foreach (RangeView view in list)
                 {
                     int result = 0;
-                    foreach (FileColumn col in view.GetColumns())
+                    foreach (FileColumn col in view.GetColumns().FindAll(p => p.GetType() != typeof(RegexColumn)))
                     {
                         // A head column counts when it has neither an id nor an AppendTo target,
                         // or when its id is among the requested columns; all other columns take no
                         // width.
                         if ((string.IsNullOrEmpty(col.ColumnId) && string.IsNullOrEmpty(col.AppendTo))
-                            || columns.Contains(col.ColumnId))
+                            || (columns != null && columns.Contains(col.ColumnId)))
                         {
                             int span = GetColSpan(data, col);
                             // A span of zero or less still takes one column, so two columns with
@@ -130,9 +130,8 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     intList.Add(result);
                 }
             }
-            // An empty sequence makes Max throw, so a null or empty head list fails here instead
-            // of returning zero.
-            return intList.Max(i => i);
+            // A null or empty head list gives a width of zero.
+            return intList.Count == 0 ? 0 : intList.Max(i => i);
         }
 
         private void GreatRows(DataTable data, List<RangeView> list, List<string> columns, List<string> rows, Excel.Application excel, Worksheet sheet, ref int startRowNum, ref int startColNum, ref int endRowNum, ref int endColNum, int maxColNum)
