@@ -764,9 +764,8 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 #endregion
             }
 
-            // Max throws InvalidOperationException on an empty list, so the template must have at
-            // least one head.
-            return colNumSum.Max(i => i);
+            // A template without heads gives a width of 0.
+            return colNumSum.Count == 0 ? 0 : colNumSum.Max(i => i);
         }
 
         private void CreatTitles(List<RangeView> list, List<string> columnList, ref StringBuilder sb, int maxColNum, DataTable data)
