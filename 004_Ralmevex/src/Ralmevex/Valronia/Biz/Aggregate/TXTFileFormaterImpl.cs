@@ -589,7 +589,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 foreach (RangeView rv in list)
                 {
                     result = 0;
-                    foreach (FileColumn col in rv.GetColumns())
+                    foreach (FileColumn col in rv.GetColumns().FindAll(p => p.GetType() != typeof(RegexColumn)))
                     {
                         // Unlike the rendering check, AppendTo is not consulted here; a null
                         // column list matches no bound cell.
