@@ -496,7 +496,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 {
                     if (c.Visible && c.GetType() != typeof(RegexColumn))
                     {
-                        sb.AppendLine("<column name=\"" + ChangeLanguage(c.Name, langDic) + "\" value=\"" + c.ToHtml(dr, langDic, null) + "\"/>");
+                        sb.AppendLine("<column name=\"" + ChangeLanguage(c.Name, langDic) + "\" value=\"" + this.ProcessSpeicalChar(c.ToHtml(dr, langDic, null) + "") + "\"/>");
                     }
                 }
 
