@@ -78,6 +78,30 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void LoginLogReportKeepsACommaAndAnAmpersandOfAValue()
+        {
+            string sessionId = Login();
+            DateTime time = DateTime.Now.AddYears(-5);
+            LogFactory.GetInstance().GetBasicComponent().AddLog("LoginLog", new Dictionary<string, object> { { "UserID", 9003 }, { "LoginType", "LocalUser" }, { "Action", "Login, Logout & Login" }, { "CreateTime", time } });
+            var range = new Dictionary<string, string> { { "startTime", time.AddMinutes(-1).ToString("O") }, { "endTime", time.AddMinutes(1).ToString("O") } };
+            var reports = new AggregateServiceAction();
+            string csv = Path.Combine(AggregateFolder, reports.ExecuteAggregate("LoginLog", new Dictionary<string, string>(range), "CSV", sessionId));
+            string xml = Path.Combine(AggregateFolder, reports.ExecuteAggregate("LoginLog", new Dictionary<string, string>(range), "Xml", sessionId));
+            try
+            {
+                Assert.Contains(",\"Login, Logout & Login\",", File.ReadAllText(csv));
+                var doc = new System.Xml.XmlDocument();
+                doc.Load(xml);
+                Assert.NotNull(doc.SelectSingleNode("//column[@value='Login, Logout & Login']"));
+            }
+            finally
+            {
+                File.Delete(csv);
+                File.Delete(xml);
+            }
+        }
+
+        [Fact]
         public void LoginLogXsltReport()
         {
             string sessionId = Login();
