@@ -256,6 +256,13 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                         series.Color = (System.Drawing.Color)colorObj;
                     }
                     
+                    // A series without a point node has no data points to add.
+                    if (sel.Point == null)
+                    {
+                        listSeries.Add(series);
+                        continue;
+                    }
+
                     if ("row".Equals(loopby)) {
 
                         foreach (DataRow data_row in data.Rows)
