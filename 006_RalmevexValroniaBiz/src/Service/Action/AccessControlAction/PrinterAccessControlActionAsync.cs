@@ -64,22 +64,20 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                 "PrinterAccessControlAction",
                 "DoAction--------------------------------------------------------------->",
                 "_connetFlagKey= " + _connetFlagKey);
-            // A request for a key that already has an action returns at once; the existing thread
-            // is then polled.
-            if (_actionQueue.ContainsKey(_connetFlagKey))
-            {
-                return;
-            }
-
-            if (_threadQueue.ContainsKey(_connetFlagKey))
-            {
-                return;
-            }
-
-            // The ContainsKey checks above run outside the lock, so two callers for the same key
-            // can both reach Add, and the second Add throws.
             lock (_actionQueue)
             {
+                // A request for a key that already has an action returns at once; the existing
+                // thread is then polled.
+                if (_actionQueue.ContainsKey(_connetFlagKey))
+                {
+                    return;
+                }
+
+                if (_threadQueue.ContainsKey(_connetFlagKey))
+                {
+                    return;
+                }
+
                 Log.WriteLog(
                     "PrinterAccessControlAction",
                     "DoAction",
@@ -112,6 +110,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
 
                 PrinterAccessControlResult result = new PrinterAccessControlResult();
 
+                PrinterAccessControlAction action;
+                lock (_actionQueue)
+                {
                 // to get data until end of ACTION thread
                 Thread thread = _threadQueue[_connetFlagKey];
                 // While the thread still runs, an empty result is returned and the entry is kept,
@@ -127,12 +128,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
 
                 // The result is read once and the entries are then removed, so the next call with
                 // the same key starts a new action.
-                PrinterAccessControlAction action = _actionQueue[_connetFlagKey];
-                result = action.GetResult<PrinterAccessControlResult>();
+                action = _actionQueue[_connetFlagKey];
 
                // clear data after geting data.
-                lock (_actionQueue)
-                {                
                     Log.WriteLog(
                         "PrinterAccessControlAction",
                         "GetResult",
@@ -145,6 +143,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                         "GetResult",
                         "_threadQueue num=" + _threadQueue.Count.ToString());
                 }
+                result = action.GetResult<PrinterAccessControlResult>();
 
                 Log.WriteLog(
                     "PrinterAccessControlAction",
