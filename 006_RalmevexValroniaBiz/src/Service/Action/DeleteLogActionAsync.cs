@@ -59,11 +59,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 {
                     return;
                 }
-            }
-            // The check and the insert are in separate lock blocks, so two requests can both pass
-            // the check, and the second Add then throws for a duplicate key.
-            lock (_myActionQueueLock)
-            {
                 DeleteLogAction act = new DeleteLogAction(
                     condtion.DelLogDate);
 
@@ -93,6 +88,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 {
                     {"ISCOMPLETED","0" }
                 };
+            lock (_myActionQueueLock)
+            {
             if (_threadQueue != null && _threadQueue.ContainsKey(_connetFlagKey))
             {
                 Thread _thread = _threadQueue[_connetFlagKey];
@@ -102,6 +99,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 {
                     return result["ISCOMPLETED"];
                 }
+            }
             }
             if (_actionQueue != null)
             {
