@@ -97,9 +97,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 
                 IAccessControlComponent accessController = Ralmevex.Valronia.Biz.Common.AccessControl.AccessControlFactory.GetInstance().GetComponent();
                 AccessUpdate(printerList, accessController);
-                // Runs even when _dic is null; then _condition must have been passed in non-null,
-                // or this line throws. Add also throws if the caller's dictionary already holds
-                // "PrinterID", "user" or "lang".
+                // Runs even when _dic is null; a null condition is then replaced by an empty one.
+                // Add throws if the caller's dictionary already holds "PrinterID", "user" or "lang".
+                if (null == _condition)
+                {
+                    _condition = new Dictionary<string, List<string>>();
+                }
                 _condition.Add("PrinterID",printerList.Select(id=> id.GetPrinterID().ToString(CultureInfo.InvariantCulture)).ToList() );
 
                 WriteDebugLog("discovery", "ExecuteAggregateAction strat.............................", " ");
