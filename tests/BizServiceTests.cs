@@ -319,6 +319,24 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void ACostFactorWrittenWithAPointKeepsItsValueUnderACommaCulture()
+        {
+            string cost = Unique("cost");
+            string session = SessionId;
+            var formula = new FormulaModel { CostName = cost, PaperSize = new Dictionary<string, string> { { "a4", "1.5" } } };
+            string a4 = Local(() =>
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                new Ralmevex.Valronia.Biz.Service.Action.JobAccountAction.AddFormulaAction(formula, session).Run();
+                IJobAccountComponent jobs = JobAccountFactory.GetInstance().GetComponent();
+                string value = jobs.GetFormula(cost)["A4"].InnerText;
+                jobs.DeleteFormula(cost);
+                return value;
+            });
+            Assert.Equal("1.5000", a4);
+        }
+
+        [Fact]
         public void AggregateServiceAnswersEachPurpose()
         {
             var condition = new Dictionary<string, string>
