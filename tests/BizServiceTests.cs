@@ -319,6 +319,12 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void ComparingTheServerIdOfAnEmptyPrinterListAnswersFalse()
+        {
+            Assert.False(Client<Pre.AccessControlServiceActionClient>("AccessControlService").ComparePrinterServerID("", "17970262", SessionId));
+        }
+
+        [Fact]
         public void ACostFactorWrittenWithAPointKeepsItsValueUnderACommaCulture()
         {
             string cost = Unique("cost");
