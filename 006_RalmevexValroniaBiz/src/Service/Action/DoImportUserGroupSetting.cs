@@ -245,7 +245,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
             // This keeps groups that MergeID tagged and removes the rest. The "_S" is removed
             // everywhere in the key.
-            foreach (XmlElement node in xmlImportUserGroupSettingNodeList)
+            foreach (XmlElement node in xmlImportUserGroupSettingNodeList.Cast<XmlElement>().ToList())
             {
                 if (node.SelectSingleNode("SettingKey").InnerText.Contains("_S"))
                 {
@@ -259,7 +259,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
 
             // 删除告警里对应的被删除id
-            foreach (XmlElement node in xmlImportActionInfoNodeList)
+            foreach (XmlElement node in xmlImportActionInfoNodeList.Cast<XmlElement>().ToList())
             {
                 string temp = node.SelectSingleNode("ExecuteClass").InnerText;
                 if (
@@ -304,7 +304,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
             // 删除告警里对应的被删除id
-            foreach (XmlElement node in xmlImportPrinterEventAlertNodeList)
+            foreach (XmlElement node in xmlImportPrinterEventAlertNodeList.Cast<XmlElement>().ToList())
             {
                 // This checks both the raw "</a:userId>" form and the escaped form.
                 if (node.SelectSingleNode("EventHandler").InnerText.Contains("_S</a:userId>")
@@ -335,7 +335,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         XmlNodeList users = UserXmlDoc.SelectNodes("/users/user");
                         if (users.Count > 0)
                         {
-                            foreach (XmlNode user in users)
+                            foreach (XmlNode user in users.Cast<XmlNode>().ToList())
                             {
                                 string UserId = user.Attributes["id"].Value;
                                 if (UserId.Contains("_S"))
@@ -365,7 +365,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         XmlNodeList userGroups = UserGroupXmlDoc.SelectNodes("/usergroups/usergroup");
                         if (userGroups.Count > 0)
                         {
-                            foreach (XmlNode userGroup in userGroups)
+                            foreach (XmlNode userGroup in userGroups.Cast<XmlNode>().ToList())
                             {
                                 string UserGroupId = userGroup.Attributes["id"].Value;
                                 if (UserGroupId.Contains("_S"))
@@ -398,7 +398,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         XmlNodeList users = UserXmlDoc.SelectNodes("/users/user");
                         if (users.Count > 0)
                         {
-                            foreach (XmlNode user in users)
+                            foreach (XmlNode user in users.Cast<XmlNode>().ToList())
                             {
                                 string UserId = user.Attributes["id"].Value;
                                 if (UserId.Contains("_S"))
@@ -425,7 +425,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         XmlNodeList userGroups = UserGroupXmlDoc.SelectNodes("/usergroups/usergroup");
                         if (userGroups.Count > 0)
                         {
-                            foreach (XmlNode userGroup in userGroups)
+                            foreach (XmlNode userGroup in userGroups.Cast<XmlNode>().ToList())
                             {
                                 string UserGroupId = userGroup.Attributes["id"].Value;
                                 if (UserGroupId.Contains("_S"))
@@ -448,7 +448,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             // 判断登陆日志是否有此用户系统登陆信息的查询
             if (xmlImportLoginLog != null)
             {
-                foreach (XmlElement node in xmlImportLoginLogNodeList)
+                foreach (XmlElement node in xmlImportLoginLogNodeList.Cast<XmlElement>().ToList())
                 {
                     if (node.SelectSingleNode("UserID").InnerText.Contains("_S"))
                     {
@@ -461,7 +461,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
             // 判断设备信息里的告警信息里，是否有相关告警 若存在此用户组的设置，则EntityID删除对应group id  若只关联了被删除的用户组 则将该节点直接删除
-            foreach (XmlElement node in xmlImportInformEntityNodeList)
+            foreach (XmlElement node in xmlImportInformEntityNodeList.Cast<XmlElement>().ToList())
             {
                 // The tag is matched only right before "</a:int>". The entry is dropped unless at
                 // least one group ID in it was kept.
