@@ -327,7 +327,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 {
                     if (node.SelectSingleNode("PrinterId") != null && node.SelectSingleNode("PrinterId").InnerText == printerID.ToString())
                     {
-                        if (node.SelectSingleNode("Name") != null && printerName != null && string.IsNullOrEmpty(printerName.ToString()))
+                        if (node.SelectSingleNode("Name") != null && (printerName == null || string.IsNullOrEmpty(printerName.ToString())))
                         {
                             printerName = node.SelectSingleNode("Name").InnerText;
                             break;
@@ -338,7 +338,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 var printerIP = onlinePrinter.GetProperty("IP");
                 XmlElement printerXml = this.printerDocumentXml.CreateElement("printer");
                 XmlElement nameXml = this.printerDocumentXml.CreateElement("name");
-                nameXml.InnerText = printerName.ToString();
+                nameXml.InnerText = printerName == null ? string.Empty : printerName.ToString();
                 XmlElement idXml = this.printerDocumentXml.CreateElement("printerid");
                 idXml.InnerText = printerID.ToString();
                 XmlElement ipXml = this.printerDocumentXml.CreateElement("ip");
