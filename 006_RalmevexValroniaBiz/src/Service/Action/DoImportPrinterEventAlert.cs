@@ -78,6 +78,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteWithoutS()
         {
+            if (xmlImportPrinterEventAlert.DocumentElement == null)
+            {
+                return;
+            }
             var xml21 = new XmlDocument();
             xml21.LoadXml(xmlImportPrinterEventAlert.InnerXml);
             var xml11 = xml21.SelectNodes("/PrinterEventAlert/PrinterEventAlert");
