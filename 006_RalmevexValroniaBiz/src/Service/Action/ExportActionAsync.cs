@@ -198,14 +198,17 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             DoAction(type, connetFlag, sessionId);
 
             string result = null;
-            if (_threadQueue != null && _threadQueue.ContainsKey(_connetFlagKey))
+            lock (_myActionQueueLock)
             {
-                Thread thread = _threadQueue[_connetFlagKey];
-                Log.WriteLog("ActionASyncGet", "IsAlive", thread.IsAlive + "\r\n");
-                if (thread.IsAlive)
+                if (_threadQueue != null && _threadQueue.ContainsKey(_connetFlagKey))
                 {
-                    Log.WriteLog("ActionASyncGet", type + ":-->GetResult", "Alive return...................\r\n");
-                    return result; 
+                    Thread thread = _threadQueue[_connetFlagKey];
+                    Log.WriteLog("ActionASyncGet", "IsAlive", thread.IsAlive + "\r\n");
+                    if (thread.IsAlive)
+                    {
+                        Log.WriteLog("ActionASyncGet", type + ":-->GetResult", "Alive return...................\r\n");
+                        return result; 
+                    }
                 }
             }
 
