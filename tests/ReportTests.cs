@@ -24,6 +24,7 @@ using Ralmevex.Valronia.Biz.DatabaseAccess;
 using Ralmevex.Valronia.Biz.Inform;
 using Ralmevex.Valronia.Biz.Models;
 using Ralmevex.Valronia.Biz.Service;
+using Ralmevex.Valronia.Biz.SystemMonitor;
 using Xunit;
 
 namespace Gaia.Tests
@@ -253,6 +254,54 @@ namespace Gaia.Tests
                 if (added)
                 {
                     scheduler.Unregister(synch);
+                }
+            }
+        }
+
+        [Fact]
+        public void AnExportOfAnOlderThreePartDBVersionIsImportedWithItsCollectPassword()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            // The server's version is the one SystemConfig.xml gives; the export carries the stored DBversion.
+            ISystemEditor editor = SystemMonitorFactory.GetInstance().GetSystemMonitorComponent().GetSystemEditor();
+            string configPath = Path.Combine(TestSite.Root, "xml", "SystemConfig.xml");
+            string config = File.ReadAllText(configPath);
+            string serverVersion = editor.GetValue("DBversion").GetSystemConfigValue();
+            string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
+            Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
+            string version = setting.GetSystemSettingObj().GetSystemSetting("DBversion");
+            string password = setting.GetSystemSetting("Collect.Password");
+            Func<string> stored = () =>
+            {
+                IDataStore store = DatabaseAccessFactory.Instance.DatabaseAccess.CreateDataStore();
+                AbstractUserTableFormat format = store.CreateUserTableFormat("SystemSetting", Path.Combine(TestSite.Root, "xml", "SettingTablePath", "SystemSetting.xml"));
+                store.ReadDBDataSet(format);
+                string value = store.GetDataRecordList(format).GetDataRecordCollection("SettingKey='Collect.Password'").Single().GetDataObject("SettingValue").ToString();
+                store.DeleteUserTableFormat(format);
+                return value;
+            };
+            try
+            {
+                // 1.1.5 is newer than 1.0.15 (its passwords are not encrypted again) and older than the server's 1.2.0.
+                setting.SetSystemSetting("DBversion", "1.1.5");
+                setting.SetSystemSetting("Collect.Password", "collect-pw");
+                string exported = stored();
+                byte[] export = options.ExportConfigSettings(sessionId);
+                editor.SetValue("DBversion", "1.2.0");
+                Assert.True(options.ImportConfigSettings(export, sessionId));
+                Assert.Equal(exported, stored());
+            }
+            finally
+            {
+                editor.SetValue("DBversion", serverVersion);
+                File.WriteAllText(configPath, config);
+                setting.SetSystemSetting("DBversion", version);
+                setting.SetSystemSetting("Collect.Password", password);
+                foreach (KeyValuePair<string, byte[]> file in shipped)
+                {
+                    File.WriteAllBytes(file.Key, file.Value);
                 }
             }
         }
