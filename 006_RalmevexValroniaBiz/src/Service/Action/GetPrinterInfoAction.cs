@@ -219,13 +219,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             string propertyResult = "_Func_" + result.Groups[1] + "_";
             string param = result.Groups[2].Value;
-            Match paramResult = Regex.Match(param, "@(\\w+)");
-            if (paramResult.Success)
+            foreach (Match paramResult in Regex.Matches(param, "@(\\w+)"))
             {
-                for (int i = 1; i < paramResult.Groups.Count; i++)
-                {
-                    propertyResult += paramResult.Groups[i] + "_";
-                }
+                propertyResult += paramResult.Groups[1] + "_";
             }
             return propertyResult;
         }
