@@ -177,9 +177,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     col.Data = columnName;
                 }
             }
-            // This comparer never returns 1, so the sort order it yields is not a reliable
-            // ascending order.
-            cols.Sort((x, y) => { return x.Order < y.Order ? -1 : 0; });
+            cols.Sort((x, y) => { return x.Order < y.Order ? -1 : (x.Order > y.Order ? 1 : 0); });
             var options = new Dictionary<string, string>();
             // Duplicate data names are skipped so options.Add cannot throw.
             foreach (var ls in cols.Where(ls => !options.ContainsKey(ls.Data)))
