@@ -256,15 +256,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 return string.Empty;
             string columnName = "_Func_" + match.Groups[1] + "_";
             string str = match.Groups[2].Value;
-            // Only the first "@name" is matched, and it has one capture group, so the loop adds
-            // just that name; "#Function:F(@A,@B)" gives "_Func_F_A_".
-            Match matchParams = Regex.Match(str, @"@(\w+)");
-            if (matchParams.Success)
+            // Every "@name" adds its name; "#Function:F(@A,@B)" gives "_Func_F_A_B_".
+            foreach (Match matchParams in Regex.Matches(str, @"@(\w+)"))
             {
-                for (int i = 1; i < matchParams.Groups.Count; i++)
-                {
-                    columnName = columnName + matchParams.Groups[i] + "_";
-                }
+                columnName = columnName + matchParams.Groups[1] + "_";
             }
             return columnName;
         }
