@@ -206,6 +206,22 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void AUserGroupWithoutAParentGroupIsEdited()
+        {
+            var users = Client<Pre.UserServiceActionClient>("UserService");
+            IUserGroup group = users.AddUserGroup(Unique("wcfg"), new Dictionary<string, string>(), null, SessionId);
+            string name = Unique("wcfe");
+            try
+            {
+                Assert.Equal(name, users.EditUserGroup(group.GetGroupID(), name, new Dictionary<string, string>(), null, SessionId).GetGroupName());
+            }
+            finally
+            {
+                users.DeleteUserGroup(group.GetGroupID(), SessionId);
+            }
+        }
+
+        [Fact]
         public void PrinterRefreshCollectAndAgentServicesAnswerEachPurpose()
         {
             IPrinter printer;
