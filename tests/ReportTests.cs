@@ -190,6 +190,31 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void MailServerSettingsAreSavedWhenThePopIntervalIsLeftEmpty()
+        {
+            string sessionId = Login();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            // The same page saves the directory settings too; they are put back after.
+            Dictionary<string, string> directory = new[] { "DomainName", "LogonName", "Password", "Port", "BaseDN", "SerachUserFlag", "CurrentUser" }
+                .ToDictionary(k => "Collect." + k, setting.GetSystemSetting);
+            try
+            {
+                new OptionServiceAction().SavaMailServerConfig(new MailServerModel
+                {
+                    MailAuth = "No", MailName = "Gaia", MailAddress = "saved@127.0.0.1", SmtpServerAddress = "127.0.0.1", SmtpPort = "25", PopReceiveInterval = string.Empty
+                }, sessionId);
+                Assert.Equal("saved@127.0.0.1", InformFactory.GetInstance().GetComponent().GetMailManager().GetMailServer().FromMailAddress);
+            }
+            finally
+            {
+                foreach (KeyValuePair<string, string> kept in directory.Where(k => k.Value != null))
+                {
+                    setting.SetSystemSetting(kept.Key, kept.Value);
+                }
+            }
+        }
+
+        [Fact]
         public void SettingsAreExportedAndABrokenImportFileIsRefused()
         {
             string sessionId = Login();
