@@ -10,7 +10,7 @@ namespace Ralmevex.Valronia.Biz.Service
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     [ServiceContract(ConfigurationName = "IggregateServiceAction")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     public class AggregateServiceAction : BizAction
     {
         /// <summary>
