@@ -15,7 +15,7 @@ namespace Ralmevex.Valronia.Biz.Service
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     [ServiceContract(ConfigurationName = "CollectServiceServiceAction")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     public class CollectServiceAction : BizAction
     {
         /// <summary>
