@@ -18,7 +18,7 @@ using Ralmevex.Valronia.Biz.Service.Action.PrinterAction;
 namespace Ralmevex.Valronia.Biz.Service
 {
     [ServiceContract(ConfigurationName = "PrinterServiceAction")]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [System.CodeDom.Compiler.GeneratedCode("System.ServiceModel", "3.0.0.0")]
     public class PrinterServiceAction : BizAction
