@@ -34,7 +34,7 @@ namespace Ralmevex.Valronia.Biz.Service
     /// </summary>
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     [ServiceContract(ConfigurationName = "JobAccountServiceAction")]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     public class JobAccountServiceAction : BizAction
     {
