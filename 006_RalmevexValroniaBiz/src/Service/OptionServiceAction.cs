@@ -15,7 +15,7 @@ using System.ServiceModel.Activation;
 
 namespace Ralmevex.Valronia.Biz.Service
 {
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     [ServiceContract(ConfigurationName = "OptionServiceAction")]
