@@ -9,7 +9,7 @@ using Ralmevex.Valronia.Biz.Service.ServiceLog;
 namespace Ralmevex.Valronia.Biz.Service
 {
     [ServiceContract(ConfigurationName="AgentDataServerAction")]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     public class AgentDataServerAction : BizAction
