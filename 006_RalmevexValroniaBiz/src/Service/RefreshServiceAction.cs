@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     [ServiceContract(ConfigurationName = "RefreshServiceAction")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     public class RefreshServiceAction : BizAction
     {
         //自己的Session号
