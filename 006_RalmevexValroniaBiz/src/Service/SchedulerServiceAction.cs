@@ -19,7 +19,7 @@ namespace Ralmevex.Valronia.Biz.Service
     [GeneratedCode("System.ServiceModel", "3.0.0.0")]
     [ServiceContract(ConfigurationName = "SchedulerServiceAction")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     public class SchedulerServiceAction : BizAction
     {
         [OperationContract(Name = "AddScheduler")]
