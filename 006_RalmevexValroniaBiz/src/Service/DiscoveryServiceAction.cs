@@ -26,7 +26,7 @@ using Ralmevex.Valronia.Biz.Models;
 
 namespace Ralmevex.Valronia.Biz.Service
 {
-	[ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+	[ServiceBehavior(IncludeExceptionDetailInFaults = false)]
 	[AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
 	[GeneratedCode("System.ServiceModel", "3.0.0.0")]
 	[ServiceContract(ConfigurationName = "DiscoveryServiceAction")]
