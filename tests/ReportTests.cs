@@ -386,6 +386,46 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void PrinterStatusTimesStopWhenItsTimerBaseLeavesAbsoluteWhileDeviceInfoStaysAbsolute()
+        {
+            string sessionId = Login();
+            var options = new OptionServiceAction();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string[] keys = { "AbsoluteTimePrinterStatus", "TimerBasePrinterStatus", "IsAlivePrinterStatus", "TimerBaseDeviceInfo", "IsAliveDeviceInfo" };
+            Dictionary<string, string> saved = keys.ToDictionary(k => k, k => setting.GetSystemSetting(k));
+            // The settings page posts back what it read, with only the printer status times in play; device info runs on absolute times.
+            Func<string, string, CommunicateSettingModel> model = (timerBase, times) =>
+            {
+                CommunicateSettingModel page = options.GetCommunicationSetting(sessionId);
+                page.DeviceInfoExecute = page.PrinterStatusExecute = page.PrinterSynchExecute = page.ADRefreshExecute = page.PrintJobExecute = string.Empty;
+                page.UpdateAbsoluteTimeDeviceInfo = page.UpdateAbsoluteTimePrinterSynch = page.UpdateAbsoluteTimeADRefresh = null;
+                page.IsAliveDeviceInfo = page.IsAlivePrinterStatus = "true";
+                page.TimerBaseDeviceInfo = "1";
+                page.TimerBasePrinterStatus = timerBase;
+                page.UpdateAbsoluteTimePrinterStatus = times;
+                return page;
+            };
+            string before = saved["AbsoluteTimePrinterStatus"];
+            options.SaveCommunicationSetting(model("1", string.IsNullOrEmpty(before) ? "03:17" : before + "$03:17"), sessionId);
+            IActionConfig job = scheduler.GetActionConfigByType("AbsolutePrinterStatusScheduler").Single(c => c.ActionInfo["time"] == "03:17");
+            try
+            {
+                Assert.True(job.IsAlive);
+                options.SaveCommunicationSetting(model("0", null), sessionId);
+                Assert.False(scheduler.GetActionConfigByType("AbsolutePrinterStatusScheduler").Single(c => c.ActionName == job.ActionName).IsAlive);
+            }
+            finally
+            {
+                scheduler.Unregister(job.ActionName);
+                foreach (KeyValuePair<string, string> value in saved)
+                {
+                    setting.SetSystemSetting(value.Key, value.Value ?? string.Empty);
+                }
+            }
+        }
+
+        [Fact]
         public void EachReportTheSchedulePageOffersIsWritten()
         {
             string sessionId = Login();
