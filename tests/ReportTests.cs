@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml;
 using Ralmevex.Valronia.Biz.Common.AccessControl;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 using Ralmevex.Valronia.Biz.Common.Authentication;
@@ -422,6 +423,45 @@ namespace Gaia.Tests
                 {
                     setting.SetSystemSetting(value.Key, value.Value ?? string.Empty);
                 }
+            }
+        }
+
+        [Fact]
+        public void AGroupJobLogRunResetsTheRestrictionOfEachPrinterOfTheGroup()
+        {
+            string sessionId = Login();
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
+            IAccessControlComponent access = DataLayer.Component(() => AccessControlFactory.GetInstance().GetComponent(), () => AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"));
+            Func<IPrinterGroup> newGroup = () => PrinterFactory.GetInstance().GetComponent().AddPrinterGroup("jl-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            // A group whose id is not the printer's.
+            IPrinterGroup spare = newGroup();
+            IPrinterGroup group = spare.GetGroupId() != printer.GetPrinterID() ? spare : newGroup();
+            group.AddPrinter(printer);
+            try
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml("<printers><printergroup id=\"" + group.GetGroupId() + "\"><devicepassword>admin</devicepassword><jobaccountmode>0</jobaccountmode><accesscontrolmode>0</accesscontrolmode>"
+                    + "<logfullmode>0</logfullmode><restrictions><guestenable>ON</guestenable></restrictions><printcontrol>ON</printcontrol><printpolicy>0</printpolicy>"
+                    + "<panelaccesscontrol>0</panelaccesscontrol><transmitcardtable></transmitcardtable><cardsecondauthable></cardsecondauthable></printergroup></printers>");
+                access.SetRestriction(doc.DocumentElement);
+                // The panel turns a setting off; the printer is marked for a reset at the next job-log run of its group.
+                device.State.Variables["PRINTPOLICY"] = "OFF";
+                printer.SetPrinterSetting("resetrestriction", "1");
+                var run = new Ralmevex.Valronia.Biz.Service.Action.ServiceAction.AddJobLogSchedulerAction(
+                    new SchedulerObject { PrinterID = "g." + group.GetGroupId(), ActionType = "GetGroupJobLog", TimerBase = "Absolute" }, "01:00", sessionId);
+                run.DoExecute(run);
+                Assert.Equal("ON", device.State.Variables["PRINTPOLICY"]);
+                Assert.Equal("0", printer.GetPrinterSetting("resetrestriction"));
+            }
+            finally
+            {
+                group.Delete();
+                if (spare != group)
+                {
+                    spare.Delete();
+                }
+                device.Stop();
             }
         }
 
