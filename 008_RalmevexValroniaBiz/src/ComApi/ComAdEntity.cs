@@ -330,6 +330,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 entry.AuthenticationType = AuthenticationTypes.None;
 
                 DirectorySearcher searcher = new DirectorySearcher(entry);
+                searcher.PageSize = 1000;
                 string filter = GetSearchFilter(conditions);
                 searcher.Filter = string.Format(@"(&(&(objectClass=group)(!(objectClass=computer))){0})", filter);
                 searcher.SearchScope = SearchScope.Subtree;
@@ -423,6 +424,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             }
 
             DirectorySearcher searcher = new DirectorySearcher(entry);
+            searcher.PageSize = 1000;
             string filter = GetSearchNamesFilter(groupNames);
             searcher.Filter = string.Format(@"(&(&(objectClass=group)(!(objectClass=computer))){0})", filter);
             searcher.SearchScope = SearchScope.Subtree;
@@ -548,6 +550,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     entry.Path = string.Format("LDAP://{0}", domain);
                     entry.AuthenticationType = AuthenticationTypes.None;
                     DirectorySearcher searcher = new DirectorySearcher();
+                    searcher.PageSize = 1000;
                     searcher.SearchRoot = entry;
                     string filter = string.Format(@"({0}={1})", "objectCategory", "computer");
                     searcher.Filter = filter;
