@@ -134,6 +134,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             // ipcount is overwritten here from the list size. Each address produces one null
             // completion, so the wait below ends when overCount reaches this number.
             ipcount = ipList.Count;
+            overCount = 0;
 
             // Every setting is parsed with Parse, so a missing or non-numeric value throws here,
             // before any search is started.
