@@ -96,6 +96,20 @@ namespace Gaia.Tests
             }
         }
 
+        [Fact]
+        public void CollectionByNamesForUsersAndGroupsGivesTheNamedOnes()
+        {
+            using (var slapd = new Slapd())
+            {
+                Start(slapd, "false");
+                var found = CollectFactory.GetInstance().GetComponent().CreateCollectUnit().ExecuteADCollectionByNames(RequestType.All,
+                    new Dictionary<string, List<string>> { { "searchname", new List<string> { "ann", "staff" } } });
+                Assert.Equal(2, found.Count);
+                Assert.Equal("ann", found[0].GetProperty("UserName"));
+                Assert.Equal("staff", found[1].GetProperty("GroupName"));
+            }
+        }
+
         /// <summary>The slapd of tests/ldap/start-slapd.sh, stopped and removed on Dispose.</summary>
         private sealed class Slapd : IDisposable
         {
