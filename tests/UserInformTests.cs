@@ -207,6 +207,29 @@ namespace Gaia.Tests
             listener.Stop();
         }
 
+        [Fact]
+        public void HttpUploadKeepsAmpersandsAndPlusSigns()
+        {
+            Start();
+            IHttpManager manager = InformFactory.GetInstance().GetComponent().GetHttpManager();
+            var parts = new List<string>();
+            int port;
+            HttpListener listener = HttpReceiver(parts, out port);
+            HttpServer server = manager.GetHttpServer();
+            server.HttpAmountReportDestination = "127.0.0.1";
+            server.HttpPort = port;
+            server.HttpId = "gaia";
+            server.Save();
+            manager.SetMaxHttpRequestSize(1);
+            string csv = Path.GetTempFileName();
+            File.WriteAllText(csv, "R&D,10\nA+B,20");
+
+            Assert.Equal("OK", manager.CreateCSVFileHttpRequest(csv).Send()["RESULT"]);
+            Assert.Equal(new[] { "R&D,10\nA+B,20" }, parts);
+            listener.Stop();
+            File.Delete(csv);
+        }
+
         /// <summary>
         /// The components, user carol with a mail address, and the mail server pointed at an SMTP receiver on 127.0.0.1
         /// (attachments limited to 1 KB and one file; test mails to tester@127.0.0.1).
