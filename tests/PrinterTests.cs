@@ -334,6 +334,23 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void ErrorLogPageIsFetchedWithGet()
+        {
+            int port;
+            HttpListener listener = UserInformTests.HttpReceiver(new List<string>(), out port);
+            try
+            {
+                // What ErrorLogUtil asks for each error page of a printer.
+                Assert.Equal("OK", ComApiFactory.GetInstance().GetComponent().GetHttpManager().HttpGet("http://127.0.0.1:" + port + "/status/errorlog.txt",
+                    new Dictionary<string, string> { { "HTTPSERVERTIMEOUT", "1" }, { "HTTPSERVERRETRY", "0" } }));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void CollectionWithAConditionFileStoresThePrinters()
         {
             ICollectComponent collect = CollectFactory.GetInstance().GetComponent();
