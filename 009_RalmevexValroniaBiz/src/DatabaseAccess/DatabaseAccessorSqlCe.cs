@@ -671,18 +671,19 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                 {
                     foreach (DataTable dt in dataSet.Tables)
                     {
+                        Boolean pkDropped = false;
                         for (int i = 0; i < dt.Columns.Count; i++)
                         {
                             //Primary Key
                             foreach (DataColumn dc in dt.PrimaryKey)
                             {
-                                // A composite primary key is checked once per key column. Its
-                                // shared PK_ constraint is therefore dropped again for every key
-                                // column after the first.
-                                if (dc.Equals(dt.Columns[i]))
+                                // A composite primary key shares one PK_ constraint, so it is
+                                // dropped only for the first key column.
+                                if (!pkDropped && dc.Equals(dt.Columns[i]))
                                 {   
                                     //delete primary key constraint
                                     AlterTableDropConstraint(conn, dt.Columns[i], ConstraintType.Primary, transaction);
+                                    pkDropped = true;
                                 }
                             }
 
@@ -1311,9 +1312,8 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                 string sqlPrimaryParameter = String.Empty;
                 if (dt.PrimaryKey.Length > 0)
                 {
-                    // The PK_ name uses tableName, which may be the real name.
-                    // AlterTableDropConstraint builds PK_ from the DataSet table name, so the two
-                    // names match only when no real name is set.
+                    // The PK_ name uses tableName, which may be the real name, as
+                    // AlterTableDropConstraint does.
                     sqlPrimaryParameter = "CONSTRAINT [PK_" + tableName + "] PRIMARY KEY (";
                     foreach (DataColumn dataColumn in dt.PrimaryKey)
                     {
@@ -1682,7 +1682,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                             }
 
                             //Old Key Set
-                            if (dc.AllowDBNull) { setOldKeyList = setOldKeyList + "([" + columnName + "] IS NULL OR "; }
+                            if (dc.AllowDBNull) { setOldKeyList = setOldKeyList + "(([" + columnName + "] IS NULL AND " + paramList[dc] + "Old IS NULL) OR "; }
 
                             if (dc.DataType.Name.Equals("String", StringComparison.OrdinalIgnoreCase) && dc.MaxLength < 0)
                             {
@@ -1751,7 +1751,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                             }
 
                             //Old Key Set
-                            if (dc.AllowDBNull) { setOldKeyList = setOldKeyList + "([" + columnName + "] IS NULL OR "; }
+                            if (dc.AllowDBNull) { setOldKeyList = setOldKeyList + "(([" + columnName + "] IS NULL AND " + paramList[dc] + " IS NULL) OR "; }
 
                             if (dc.DataType.Name.Equals("String", StringComparison.OrdinalIgnoreCase) && dc.MaxLength < 0)
                             {
@@ -1982,7 +1982,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                         AddFromTableList(selectSubFromList, dataRelation.ChildTable);
                         AddSelectColumnList(selectSubColumnList, dataRelation.ChildTable, true);
 
-                        tableList.Add(dataRelation.ParentTable.TableName);
+                        tableList.Add(dataRelation.ChildTable.TableName);
                     }
                 }
 
@@ -2034,7 +2034,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                             AddFromTableList(selectMainFromList, dataRelation.ChildTable);
                             AddSelectColumnList(selectMainColumnList, dataRelation.ChildTable, true);
 
-                            mainTableList.Add(dataRelation.ParentTable.TableName);
+                            mainTableList.Add(dataRelation.ChildTable.TableName);
                         }
                     }
 
@@ -2201,21 +2201,22 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
         }
 
         /// <summary>
-        /// Drops a PK_ or UQ_ constraint using the names built from the DataSet table and column
-        /// names. Any other constraint type leaves the query empty, so nothing runs.
+        /// Drops a PK_ or UQ_ constraint of the table's real name, with the names CreateTable
+        /// built. Any other constraint type leaves the query empty, so nothing runs.
         /// </summary>
         private void AlterTableDropConstraint(SqlCeConnection conn, DataColumn dc, ConstraintType type, SqlCeTransaction transaction)
         {
             String query = String.Empty;
+            String tableName = dc.Table.ExtendedProperties.ContainsKey(Resources.EXTPROP_REALNAME) ? Convert.ToString(dc.Table.ExtendedProperties[Resources.EXTPROP_REALNAME]) : dc.Table.TableName;
 
             switch (type)
             {
                 case ConstraintType.Primary:
-                    query = "ALTER TABLE [" + dc.Table.TableName + "] DROP CONSTRAINT [PK_" + dc.Table.TableName + "]";
+                    query = "ALTER TABLE [" + tableName + "] DROP CONSTRAINT [PK_" + tableName + "]";
                     break;
 
                 case ConstraintType.Unique:
-                    query = "ALTER TABLE [" + dc.Table.TableName + "] DROP CONSTRAINT [UQ_" + dc.Table.TableName + "_" + dc.ColumnName + "]";
+                    query = "ALTER TABLE [" + tableName + "] DROP CONSTRAINT [UQ_" + dc.Table.TableName + "_" + dc.ColumnName + "]";
                     break;
             }
 
