@@ -209,6 +209,45 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void DeletingARowLeavesTheRowThatDiffersFromItOnlyByANull()
+        {
+            Func<IDataStore, AbstractUserTableFormat> table = s =>
+            {
+                AbstractUserTableFormat f = s.CreateUserTableFormat("DataTestNoKey");
+                IColumnFormat name = f.CreateColumnFormat("Name");
+                name.MaxLength = 50;
+                f.SetColumnFormat(name, "DataTestNoKey");
+                IColumnFormat amount = f.CreateColumnFormat("Amount");
+                amount.DataType = typeof(int);
+                f.SetColumnFormat(amount, "DataTestNoKey");
+                return f;
+            };
+            IDataStore store = Store();
+            AbstractUserTableFormat format = table(store);
+            IDataRecordList list = store.GetDataRecordList(format);
+            foreach (object amount in new object[] { 1, DBNull.Value })
+            {
+                IDataRec rec = list.CreateDataRecord();
+                rec.SetDataObject("Name", "a");
+                rec.SetDataObject("Amount", amount);
+                list.SetDataRecord(rec);
+            }
+            store.WriteDBDataSet(format);
+
+            store = Store();
+            format = table(store);
+            store.ReadDBDataSet(format);
+            list = store.GetDataRecordList(format);
+            list.Delete(list.GetDataRecordCollection("Amount = 1"));
+            store.WriteDBDataSet(format);
+
+            store = Store();
+            format = table(store);
+            store.ReadDBDataSet(format);
+            Assert.Equal(DBNull.Value, Assert.Single(store.GetDataRecordList(format).GetDataRecordCollection()).GetDataObject("Amount"));
+        }
+
+        [Fact]
         public void UnknownDatabaseTypeAndMissingTableFormatAreRefused()
         {
             using (var store = new DataStore("Data Source=" + Path.Combine(Path.GetTempPath(), "x.sdf"), string.Empty, "Oracle", new Dictionary<string, Ralmevex.Valronia.Biz.IDBErrorEventHandler>(), true))
