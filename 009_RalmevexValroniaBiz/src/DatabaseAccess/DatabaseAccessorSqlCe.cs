@@ -1018,7 +1018,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
             }
             catch (Exception ex)
             {
-                foreach (IDBErrorEventHandler handler in AlertEventHandlerList.Values)
+                foreach (IDBErrorEventHandler handler in (AlertEventHandlerList ?? new Dictionary<string, IDBErrorEventHandler>()).Values)
                 {
                     handler.Send(ex.Message, "connect");
                 }
