@@ -1156,7 +1156,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 			catch( Exception e )
 			{
 				//警告メッセージを通知する
-				foreach( IDBErrorEventHandler alertEvent in AlertEventHandlerList.Values )
+				foreach( IDBErrorEventHandler alertEvent in ( AlertEventHandlerList ?? new Dictionary<string, IDBErrorEventHandler>() ).Values )
 				{
 					alertEvent.Send( e.Message, "connect" );
 				}
