@@ -198,12 +198,11 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             string name;
                             try
                             {
-                                // The lambda reads the dictionary with its indexer, which throws
-                                // KeyNotFoundException when an entry lacks a key. The catch turns
-                                // that into "no match", so the entry gets no result here.
+                                // An entry that lacks the name key is treated as unmatched
+                                // and gets no result here.
                                 name = nameList.Find(nameParam =>
                                     {
-                                        return (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_DELETE)) && (ar.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam);
+                                        return (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_DELETE)) && (ar.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam);
                                     });
                             }
                             catch
@@ -227,7 +226,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             {
                                 name = nameList.Find(nameParam =>
                                 {
-                                    return (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_DELETE)) && (ar.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam);
+                                    return (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_DELETE)) && (ar.Attributes[Resources.STR_XML_NAME_DELETE] == nameParam);
                                 });
                             }
                             catch
@@ -1096,7 +1095,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                 {
                                     tmpDoc = documents.Find(clnParam =>
                                         {
-                                            return (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY)) && (ar.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName());
+                                            return (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY)) && (ar.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName());
                                         });
                                 }
                                 catch
@@ -1121,7 +1120,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                 {
                                     tmpDoc = documents.Find(clnParam =>
                                     {
-                                        return (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY)) && (ar.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName());
+                                        return (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY)) && (ar.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName());
                                     });
                                 }
                                 catch
@@ -1283,7 +1282,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                         {
                                             tmpDoc = addListdocuments.Find(clnParam =>
                                                 {
-                                                    return (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY)) && (ar.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName());
+                                                    return (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY)) && (ar.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName());
                                                 });
                                         }
                                         catch
@@ -1307,7 +1306,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                         {
                                             tmpDoc = addListdocuments.Find(clnParam =>
                                             {
-                                                return (ar.Attributes.ContainsKey(Resources.STR_XML_RESULT_NAME_MODIFY)) && (ar.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName());
+                                                return (ar.Attributes.ContainsKey(Resources.STR_XML_NAME_MODIFY)) && (ar.Attributes[Resources.STR_XML_NAME_MODIFY] == clnParam.GetName());
                                             });
                                         }
                                         catch
