@@ -620,6 +620,10 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                     || (userele != null && userele.ChildNodes.Count == 0 && roleele != null && roleele.ChildNodes.Count == 0)))
                         {
                             TargetPrinter targetPrinter = AddPrinter(printerID);
+                            if (targetPrinter == null)
+                            {
+                                continue;
+                            }
                             #region TargetPrinter.Spec作成
                             if (!targetPrinter.IsJaVersionbitEnable(MIB_VERSION_JA_DEVICEPASSWORD) || targetPrinter.GetVenderId() != ID_RALMEVEX_VENDERID)
                             {
@@ -841,6 +845,10 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             || (userele != null && userele.ChildNodes.Count == 0 && roleele != null && roleele.ChildNodes.Count == 0)))
                         {
                             TargetPrinter targetPrinter = AddPrinter(printerID);
+                            if (targetPrinter == null)
+                            {
+                                continue;
+                            }
                             #region TargetPrinter.Spec作成
                             if (!targetPrinter.IsJaVersionbitEnable(MIB_VERSION_JA_DEVICEPASSWORD) || targetPrinter.GetVenderId() != ID_RALMEVEX_VENDERID)
                             {
@@ -856,6 +864,10 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                         else if (roleele != null && roleele.ChildNodes.Count != 0 && !bOnlyRestriction)
                         {
                             TargetPrinter targetPrinter = AddPrinter(printerID);
+                            if (targetPrinter == null)
+                            {
+                                continue;
+                            }
                             if (targetPrinter.OpenApiMode == Resources.STR_XML_STANDARD)
                             {
                                 targetPrinter.Spec = null;
@@ -2835,6 +2847,10 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     {
                         int pid = int.Parse(element.GetAttribute(Resources.STR_XML_ID));
                         TargetPrinter targetPrinter = AddPrinter(pid);
+                        if (targetPrinter == null)
+                        {
+                            continue;
+                        }
                         targetPrinter.Spec = element;
                         targetPrinter.CheckLockCounter = bCheckLockCounter;
                         Thread thr = new Thread(new ThreadStart(targetPrinter.SyncronizeEx));
