@@ -214,6 +214,26 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void APrinterIdThatNoLongerExistsIsSkippedWhenRestrictionsAreSetAndRead()
+        {
+            string gone = "<printer id=\"" + int.MaxValue + "\"><jobaccountmode>0</jobaccountmode></printer>";
+            var doc = new XmlDocument();
+            doc.LoadXml("<printers>" + gone + "<printer id=\"" + printer.GetPrinterID() + "\"><devicepassword>admin</devicepassword>" + Settings + Panel + "</printer></printers>");
+            NoFailure(Access.SetRestriction(doc.DocumentElement));
+            doc.LoadXml("<printers>" + gone + "<printer id=\"" + printer.GetPrinterID() + "\"><jobaccountmode/></printer></printers>");
+            Assert.Equal("<printers><printer id=\"" + printer.GetPrinterID() + "\"><jobaccountmode>0</jobaccountmode></printer></printers>", Access.GetRestriction(doc.DocumentElement).OuterXml);
+        }
+
+        [Fact]
+        public void TheNoLogFullModeIsWrittenToAPrinterThatSupportsIt()
+        {
+            // Job accounting (bit 2) and its no-log full mode (bit 3) on, the newer job-log bits 6 to 9 off.
+            device.State.KakinVersion = "3FFFC3F";
+            NoFailure(Access.SetRestriction(Request("<devicepassword>admin</devicepassword><jobaccountmode>0</jobaccountmode><accesscontrolmode>0</accesscontrolmode><logfullmode>1</logfullmode>" + Panel)));
+            Assert.Equal("NOLOG", device.State.Variables["KAKINLOGFULLMODE"]);
+        }
+
+        [Fact]
         public void CardTableIsWrittenFromUserAttributesAndTransmittedToThePrinter()
         {
             string table = Path.Combine(TestSite.Root, "CardTable.csv");
