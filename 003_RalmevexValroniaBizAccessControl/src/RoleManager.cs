@@ -2099,7 +2099,23 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                         {
                             description = restriction.Attributes[ Resources.STR_XML_DESCRIPTION ];
                         }
-                        connectErrMsg = this.printer.WSConnect();
+                        // An exception thrown while connecting marks the role as failed.
+                        try
+                        {
+                            connectErrMsg = this.printer.WSConnect();
+                        }
+                        catch( Exception ex )
+                        {
+                            if( ex is GaiaException )
+                            {
+                                connectErrMsg = ( (GaiaException) ex ).GetErrorMsg();
+                            }
+                            else
+                            {
+                                connectErrMsg = Resources.STR_XML_JA_WSCONNECTERR;
+                            }
+                            result = false;
+                        }
                         if( connectErrMsg == Constants.STR_EMPTY )
                         {
                             SxpSoap.sxp.setRoleInfoResponse setRoleInfoRes = null;
