@@ -553,13 +553,17 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 							}
 						}
 
-                        // The group is loaded twice, once for its name and once for its
-                        // properties. Only the name is required, and a missing description becomes
-                        // an empty string.
+                        // Only the group name is required, and a missing description becomes an
+                        // empty string. A group that no longer exists ends the method.
                         if(OpenApiMode == Resources.STR_XML_STANDARD)
                         {
                             // Add group name
-                            string strGroupName = UserFactory.GetInstance().GetComponent().GetGroup(int.Parse(strAttrId)).GetGroupName();
+                            IUserGroup userGroup = UserFactory.GetInstance().GetComponent().GetGroup(int.Parse(strAttrId));
+                            if (userGroup == null)
+                            {
+                                return;
+                            }
+                            string strGroupName = userGroup.GetGroupName();
                             if (strGroupName == null || strGroupName == string.Empty)
                             {
                                 return;
@@ -567,7 +571,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             arGroup.Attributes.Add(Resources.STR_XML_NAME, strGroupName);
 
                             // Get Description
-                            Dictionary<string, string> groupPropsAll = UserFactory.GetInstance().GetComponent().GetGroup(int.Parse(strAttrId)).GetPropertys();
+                            Dictionary<string, string> groupPropsAll = userGroup.GetPropertys();
                             if (groupPropsAll == null || !groupPropsAll.ContainsKey(Resources.STR_XML_DESCRIPTION))
                             {
                                 arGroup.Attributes.Add(Resources.STR_XML_DESCRIPTION, string.Empty);
