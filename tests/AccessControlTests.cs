@@ -225,6 +225,26 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void AGroupRestrictionNamingAUserGroupThatNoLongerExistsStillReachesItsPrinter()
+        {
+            IPrinterGroup group = PrinterFactory.GetInstance().GetComponent().AddPrinterGroup("gone-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            group.AddPrinter(printer);
+            try
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml("<printers><printergroup id=\"" + group.GetGroupId() + "\"><devicepassword>admin</devicepassword>" + Settings
+                    + "<restrictions><usergroup id=\"" + int.MaxValue + "\"><acl item=\"PRINT\">ON</acl></usergroup></restrictions>" + Panel + "</printergroup></printers>");
+                device.State.Variables["PRINTPOLICY"] = "OFF";
+                NoFailure(Access.SetRestriction(doc.DocumentElement));
+                Assert.Equal("ON", device.State.Variables["PRINTPOLICY"]);
+            }
+            finally
+            {
+                group.Delete();
+            }
+        }
+
+        [Fact]
         public void TheNoLogFullModeIsWrittenToAPrinterThatSupportsIt()
         {
             // Job accounting (bit 2) and its no-log full mode (bit 3) on, the newer job-log bits 6 to 9 off.
