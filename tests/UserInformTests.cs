@@ -193,7 +193,7 @@ namespace Gaia.Tests
             server.Save();
             manager.SetMaxHttpRequestSize(1);
             string csv = Path.GetTempFileName();
-            File.WriteAllText(csv, string.Join("\n", Enumerable.Range(0, 150).Select(i => "user" + i + ",10")));
+            File.WriteAllText(csv, "R&D,10\nA+B,20\n" + string.Join("\n", Enumerable.Range(0, 150).Select(i => "user" + i + ",10")));
 
             HttpRequest request = manager.CreateCSVFileHttpRequest(csv);
             Dictionary<int, string> split = request.SplitFile();
@@ -201,33 +201,11 @@ namespace Gaia.Tests
             Assert.True(split.Values.All(file => new FileInfo(file).Length <= 1024));
             Assert.Equal("OK", request.Send()["RESULT"]);
             Assert.Equal(2, parts.Count(part => part != null));
+            Assert.StartsWith("R&D,10\nA+B,20\n", parts[0]);
 
             Dictionary<string, string> refused = manager.CreateErrorLogHttpRequest(csv).Send();
             Assert.Equal(DominoExcetion.NotFond.ToString(), refused["RESULTEXCEPTION"]);
             listener.Stop();
-        }
-
-        [Fact]
-        public void HttpUploadKeepsAmpersandsAndPlusSigns()
-        {
-            Start();
-            IHttpManager manager = InformFactory.GetInstance().GetComponent().GetHttpManager();
-            var parts = new List<string>();
-            int port;
-            HttpListener listener = HttpReceiver(parts, out port);
-            HttpServer server = manager.GetHttpServer();
-            server.HttpAmountReportDestination = "127.0.0.1";
-            server.HttpPort = port;
-            server.HttpId = "gaia";
-            server.Save();
-            manager.SetMaxHttpRequestSize(1);
-            string csv = Path.GetTempFileName();
-            File.WriteAllText(csv, "R&D,10\nA+B,20");
-
-            Assert.Equal("OK", manager.CreateCSVFileHttpRequest(csv).Send()["RESULT"]);
-            Assert.Equal(new[] { "R&D,10\nA+B,20" }, parts);
-            listener.Stop();
-            File.Delete(csv);
         }
 
         /// <summary>
