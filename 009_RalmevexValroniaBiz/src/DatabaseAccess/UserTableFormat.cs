@@ -121,7 +121,6 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                         // カラムフォーマットの作成
                         columnFormat = new ColumnFormat(columnID);
 
-                        using (columnFormat)
                         {
                             // カラム情報の設定
                             string dependFormat = abstractColumnFormatList[columnID];
@@ -205,10 +204,8 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                         }
                     }
                 }
-                using (ColumnFormat result = new ColumnFormat(inColumnID))
-                {
-                    return result;
-                }
+                ColumnFormat result = new ColumnFormat(inColumnID);
+                return result;
                 #endregion
 
             }
