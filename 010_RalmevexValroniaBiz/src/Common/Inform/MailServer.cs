@@ -211,9 +211,9 @@ namespace Ralmevex.Valronia.Biz.Common.Inform
             {
                 return smtpPort;
             }
-            // An empty port becomes the text "null" here, whereas the constructor falls back to
+            // An empty port is kept as an empty string, so the constructor falls back to
             // "25" when the stored port is missing or empty.
-            set { smtpPort = string.IsNullOrEmpty(value) ? "null" : value; }
+            set { smtpPort = string.IsNullOrEmpty(value) ? string.Empty : value; }
         }
 
         /// <summary>
