@@ -85,7 +85,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                             XmlElement colordruml_e = (XmlElement)colordruml.Item(0);
                             if (colordruml_e.InnerText != null && colordruml_e.InnerText != String.Empty)
                             {
-                                colordrumlevel = (uint)(XmlUtility.GetInstance().ParseStringToDouble(colordruml_e.InnerText) * Math.Pow(10, prec));
+                                colordrumlevel = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(colordruml_e.InnerText) * Math.Pow(10, prec), 6);
                             }
                         }
 
@@ -95,7 +95,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                             XmlElement monodruml_e = (XmlElement)monodruml.Item(0);
                             if (monodruml_e.InnerText != null && monodruml_e.InnerText != String.Empty)
                             {
-                                monodrumlevel = (uint)(XmlUtility.GetInstance().ParseStringToDouble(monodruml_e.InnerText) * Math.Pow(10, prec));
+                                monodrumlevel = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(monodruml_e.InnerText) * Math.Pow(10, prec), 6);
                             }
                         }
 
@@ -105,7 +105,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                             XmlElement whitedruml_e = (XmlElement)whitedruml.Item(0);
                             if (whitedruml_e.InnerText != null && whitedruml_e.InnerText != String.Empty)
                             {
-                                whitedrumlevel = (uint)(XmlUtility.GetInstance().ParseStringToDouble(whitedruml_e.InnerText) * Math.Pow(10, prec));
+                                whitedrumlevel = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(whitedruml_e.InnerText) * Math.Pow(10, prec), 6);
                             }
                         }
 
@@ -115,7 +115,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                             XmlElement cleardruml_e = (XmlElement)cleardruml.Item(0);
                             if (cleardruml_e.InnerText != null && cleardruml_e.InnerText != String.Empty)
                             {
-                                cleardrumlevel = (uint)(XmlUtility.GetInstance().ParseStringToDouble(cleardruml_e.InnerText) * Math.Pow(10, prec));
+                                cleardrumlevel = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(cleardruml_e.InnerText) * Math.Pow(10, prec), 6);
                             }
                         }
 
@@ -130,7 +130,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                                 XmlElement colortoner_e = (XmlElement)colortoner.Item(0);
                                 if (colortoner_e.InnerText != null && colortoner_e.InnerText != String.Empty)
                                 {
-                                    colortonerlevel = (uint)(XmlUtility.GetInstance().ParseStringToDouble(colortoner_e.InnerText) * Math.Pow(10, prec));
+                                    colortonerlevel = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(colortoner_e.InnerText) * Math.Pow(10, prec), 6);
                                 }
                             }
 
@@ -140,7 +140,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                                 XmlElement monotoner_e = (XmlElement)monotoner.Item(0);
                                 if (monotoner_e.InnerText != null && monotoner_e.InnerText != String.Empty)
                                 {
-                                    monotonerlevel = (uint)(XmlUtility.GetInstance().ParseStringToDouble(monotoner_e.InnerText) * Math.Pow(10, prec));
+                                    monotonerlevel = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(monotoner_e.InnerText) * Math.Pow(10, prec), 6);
                                 }
                             }
 
@@ -150,7 +150,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                                 XmlElement whitetoner_e = (XmlElement)whitetoner.Item(0);
                                 if (whitetoner_e.InnerText != null && whitetoner_e.InnerText != String.Empty)
                                 {
-                                    whitetonerlevel = (uint)(XmlUtility.GetInstance().ParseStringToDouble(whitetoner_e.InnerText) * Math.Pow(10, prec));
+                                    whitetonerlevel = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(whitetoner_e.InnerText) * Math.Pow(10, prec), 6);
                                 }
                             }
 
@@ -160,7 +160,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                                 XmlElement cleartoner_e = (XmlElement)cleartoner.Item(0);
                                 if (cleartoner_e.InnerText != null && cleartoner_e.InnerText != String.Empty)
                                 {
-                                    cleartonerlevel = (uint)(XmlUtility.GetInstance().ParseStringToDouble(cleartoner_e.InnerText) * Math.Pow(10, prec));
+                                    cleartonerlevel = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(cleartoner_e.InnerText) * Math.Pow(10, prec), 6);
                                 }
                             }
                         }
@@ -239,7 +239,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                                     (!(item.Name == Resources.STR_LOG_COLORDRUMLEVEL || item.Name == Resources.STR_LOG_MONODRUMLEVEL || item.Name == Resources.STR_LOG_WHITEDRUMLEVEL || item.Name == Resources.STR_LOG_CLEARDRUMLEVEL)))
                                 {
                                     int piece = int.Parse(item.InnerText);
-                                    uint price = (uint)(XmlUtility.GetInstance().ParseStringToDouble(formula.GetElementsByTagName(item.Name)[0].InnerText) * Math.Pow(10, prec));
+                                    uint price = (uint)Math.Round(XmlUtility.GetInstance().ParseStringToDouble(formula.GetElementsByTagName(item.Name)[0].InnerText) * Math.Pow(10, prec), 6);
                                     // All money is kept as unsigned integers scaled by 10^prec, so
                                     // sums stay exact until display. With prec 2, a count of 10 at
                                     // a price of "0.05" gives price 5 and cost 50, which is shown
