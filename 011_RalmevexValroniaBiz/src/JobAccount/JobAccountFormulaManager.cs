@@ -633,13 +633,16 @@ namespace Ralmevex.Valronia.Biz.JobAccount
 				xdocorginalcustom.XmlResolver = null;
 				try
 				{
-					// A missing or corrupt custom file is not fatal. Writing then starts from an
-					// empty list, and any unreadable previous content is overwritten.
+					// A missing custom file is not fatal. Writing then starts from an empty list.
+					// An existing file that cannot be read is left untouched and nothing is saved.
 					xdocorginalcustom.Load(filePath);
 				}
 				catch(Exception)
 				{
-
+					if (System.IO.File.Exists(filePath))
+					{
+						return;
+					}
 				}
 				XmlDocument xdoccustomcost = new XmlDocument();
 				XmlElement result = xdoccustomcost.CreateElement(Resources.STR_XML_FORMULA);
