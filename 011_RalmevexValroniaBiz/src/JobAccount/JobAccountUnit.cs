@@ -1148,7 +1148,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
 							xeListRoot.AppendChild(XmlUtility.GetInstance().CreateElement(
 									xdJobLog,
 									Properties.Resources.STR_LOG_LOGID,
-									logNumber.ToString()));
+									(logNumber - 1).ToString()));
 							xeListRoot.AppendChild(XmlUtility.GetInstance().CreateElement(
 									xdJobLog,
 									Properties.Resources.STR_LOG_PINID,
