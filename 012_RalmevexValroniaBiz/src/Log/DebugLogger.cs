@@ -448,6 +448,7 @@ namespace Ralmevex.Valronia.Biz.Log
                     if (DateTime.Compare(tmpFile.CreationTime, new FileInfo(logFileName + j).CreationTime) > 0)
                     {
                         retvalFile = logFileName + j;
+                        tmpFile = new FileInfo(retvalFile);
                     }
                 }
             }
@@ -471,6 +472,7 @@ namespace Ralmevex.Valronia.Biz.Log
                     if (DateTime.Compare(tmpFile.CreationTime, new FileInfo(logFileName + j).CreationTime) > 0)
                     {
                         retvalFile = logFileName + j;
+                        tmpFile = new FileInfo(retvalFile);
                     }
                 }
             }
