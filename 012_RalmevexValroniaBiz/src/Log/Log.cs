@@ -24,6 +24,7 @@ namespace Ralmevex.Valronia.Biz.Log
         public Log(LogMeta meta)
         {
             this.meta = meta;
+            this.dataList = new Dictionary<string, object>();
         }
 
         /// <summary>
@@ -55,7 +56,7 @@ namespace Ralmevex.Valronia.Biz.Log
         public LoggerResult Save()
         {
             // Stamps the current local time unless the caller set CreateTime; this needs dataList,
-            // which the single-argument constructor leaves null.
+            // which the single-argument constructor starts empty.
             if (!dataList.ContainsKey(LogColumnCreateTime))
             {
                 dataList.Add(LogColumnCreateTime, DateTime.Now);
