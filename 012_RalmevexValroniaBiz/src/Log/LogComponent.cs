@@ -230,9 +230,16 @@ namespace Ralmevex.Valronia.Biz.Log
                     return;
                 }
 
-                // If Init throws, level stays FirstStart and no event is sent; the exception ends
-                // the worker thread.
-                LogMetaParser.GetInstance().Init();
+                // If Init throws, level stays FirstStart and the failure is sent to the observer.
+                try
+                {
+                    LogMetaParser.GetInstance().Init();
+                }
+                catch (Exception ex)
+                {
+                    tmpObserver.SetEvent(new GaiaException("Second Initialize Failed: " + ex.Message, GaiaError.NotCreatedInstance, GaiaLevel.Fatal));
+                    return;
+                }
                 // Level is set before the accesser is assigned, but mainLock is held, and record
                 // calls on the accesser also take that lock.
                 this.level = InitializeLevel.SecondStart;
