@@ -76,10 +76,11 @@ namespace Ralmevex.Valronia.Biz.Log
 
             // Any failure inside, including an unknown metaData.Name, is reported as Failed rather
             // than thrown.
+            lock (mainLock)
             try
             {
                 IDataStore dataStore = _dataStore;
-                // AddLog does not take mainLock, so it can replace this shared table while
+                // AddLog takes mainLock, so it does not replace this shared table while
                 // ClearLog or GetLog is using it.
                 if (table != null)
                 {
