@@ -297,7 +297,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 return null;
             }
-            CapmLoginName capmLogin = InitCapmLoginName(printer.GetBasicProperty("IP"), capmLoginName, InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")));
+            CapmLoginName capmLogin = InitCapmLoginName(printer.GetBasicProperty("IP"), capmLoginName, InitCapmLoginNamePossibleAttributes(printer.GetBasicProperty("IP")));
             return capmLogin;
         }
         #endregion
@@ -513,7 +513,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                     // before its values are attached.
                     string[] var = attr.Split('=');
                     Attribute obj = new Attribute(var[0], var[1]);
-                    foreach (KeyValuePair<string, List<string>> element in initPossibleAttributes)
+                    foreach (KeyValuePair<string, List<string>> element in initPossibleAttributes ?? new Dictionary<string, List<string>>())
                     {
                         if (element.Key == obj.Name)
                         {
@@ -679,7 +679,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 // header, so they must come from the same call that built sendData.
                 sendData = DoConvertToCanNotReadData(l, out numTuples, out length);
                 sendBytes = PJLInfoGetter.GetPJLInfoWithBytesDataEx(printer.GetBasicProperty("IP"), string.Format(setNamPinListCommand, length, numTuples) + "\r\n", sendData, true);
-                if (sendBytes == null || sendBytes == new List<byte>())
+                if (sendBytes == null || sendBytes.Count == 0)
                 {
                     // An empty reply in a later batch throws after the earlier batches have
                     // already been written to the device.
