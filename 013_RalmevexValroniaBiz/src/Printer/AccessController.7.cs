@@ -249,9 +249,12 @@ namespace Ralmevex.Valronia.Biz.Printer
                 {
                     throw new GaiaException("JA_WSCONNECTERR", GaiaError.WebServiceConnectionError, GaiaLevel.Error);
                 }
-                // Only a non-empty reply is cached. A reply that contains FAILED is still cached,
-                // and every later parse of it yields null.
-                SavePossibleAttributes(printerId, "loginNameAttributes", result);
+                // Only a non-empty reply without FAILED is cached, so a failed reply is asked for
+                // again on the next call.
+                if (!result.Contains("\r\nFAILED"))
+                {
+                    SavePossibleAttributes(printerId, "loginNameAttributes", result);
+                }
             }
             return ParsePossibleAttributesEx(result);
         }
@@ -526,9 +529,9 @@ namespace Ralmevex.Valronia.Biz.Printer
             var pinIds = Regex.Split(pinData, "\f");
             foreach (var id in pinIds)
             {
-                // Every block without "\r\nFAILED" is parsed, including an empty trailing block
-                // after a final form feed. A block with no '=' throws IndexOutOfRangeException.
-                if (!id.Contains("\r\nFAILED"))
+                // Every non-blank block without "\r\nFAILED" is parsed; an empty trailing block
+                // after a final form feed is skipped. A block with no '=' throws IndexOutOfRangeException.
+                if (!string.IsNullOrWhiteSpace(id) && !id.Contains("\r\nFAILED"))
                 {
                     Pin pinInfomessages = new Pin(Regex.Split(Regex.Split(id, "\r\n")[0].Trim(), "=")[1].Trim(), ip);
                     // The raw block is passed in so the current values can be read from it and set
@@ -556,10 +559,10 @@ namespace Ralmevex.Valronia.Biz.Printer
             var loginNames = Regex.Split(loginName, "\f");
             foreach (var username in loginNames)
             {
-                if (!username.Contains("\r\nFAILED"))
+                if (!string.IsNullOrWhiteSpace(username) && !username.Contains("\r\nFAILED"))
                 {
-                    // The login name is the first double-quoted token in the block. A non-failed
-                    // block with no quote throws IndexOutOfRangeException.
+                    // The login name is the first double-quoted token in the block. A non-blank,
+                    // non-failed block with no quote throws IndexOutOfRangeException.
                     CapmLoginName messages = new CapmLoginName(Regex.Split(username, "\"")[1].Trim(), ip);
                     InitAttribute(ref messages.attributes, initPossibleAttributes, username);
                     list.Add(messages);
