@@ -291,9 +291,13 @@ namespace Ralmevex.Valronia.Biz.Printer
             c = c.Substring(0, c.Length - 1);
             c += "\"";
 
-            // The device reply is discarded here, so unlike the delete and set methods, a failed
-            // save does not raise JA_WSCONNECTERR.
-            PJLInfoGetter.GetPJLInfo(ip, c, false);
+            // As in the delete and set methods, a null or empty device reply raises
+            // JA_WSCONNECTERR.
+            String r = PJLInfoGetter.GetPJLInfo(ip, c, false);
+            if (String.IsNullOrEmpty(r))
+            {
+                throw new GaiaException("JA_WSCONNECTERR", GaiaError.INTERNAL_SERVER_ERROR, GaiaLevel.ERROR);
+            }
         }
 
         /// <summary>
