@@ -150,11 +150,11 @@ namespace Ralmevex.Valronia.Biz.Printer
         public static string GetSerNum(IComPjlSender sender)
         {
             // The reply's first line echoes the command, so everything up to the first CRLF is
-            // removed and the remaining line breaks are stripped. If the reply has no CRLF,
-            // IndexOf gives -1 and Remove throws.
+            // removed and the remaining line breaks are stripped. A reply with no CRLF is kept as
+            // it is.
             string pjlString = sender.PjlPostMessage(SERNUM_PJL, true);
             int index = pjlString.IndexOf("\r\n", System.StringComparison.Ordinal);
-            pjlString = pjlString.Remove(0, index);
+            pjlString = index < 0 ? pjlString : pjlString.Remove(0, index);
             pjlString = pjlString.Replace("\r\n", "");
             return pjlString;
         }
