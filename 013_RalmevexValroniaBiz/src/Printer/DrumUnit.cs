@@ -193,7 +193,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 {
                     int percent = -1;
                     // The round type is matched without regard to case.
-                    switch (roundType.ToLowerInvariant())
+                    switch ((roundType ?? string.Empty).ToLowerInvariant())
                     {
                         case "floor":
                             {
