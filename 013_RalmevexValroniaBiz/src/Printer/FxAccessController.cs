@@ -2778,14 +2778,14 @@ namespace Ralmevex.Valronia.Biz.Printer
                         attr = attr | 0x20;
                     }
                 }
-                if (attributes[i].Name == "USBMEMORYTOPRINT")
+                if (attributes[i].Name == "USBMEMORYTOPRINT" || attributes[i].Name == "USBMEMORYTOPRN")
                 {
                     if (attributes[i].Value == "OFF")
                     {
                         attr = attr | 0x40;
                     }
                 }
-                if (attributes[i].Name == "USBMEMORYTOPRN")
+                if (attributes[i].Name == "USBMEMORYTOPRNCOL")
                 {
                     if (attributes[i].Value == "OFF")
                     {
