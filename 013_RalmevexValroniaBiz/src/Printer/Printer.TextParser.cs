@@ -84,9 +84,9 @@ namespace Ralmevex.Valronia.Biz.Printer
             }
 
             var list = listValues.Split('\t');
-            // The index is one-based. The line must have more fields than the index, otherwise the
-            // result is null.
-            if (list.Length <= this.index)
+            // The index is one-based. The line must have at least as many fields as the index,
+            // otherwise the result is null.
+            if (list.Length < this.index)
             {
                 return null;
             }
