@@ -119,6 +119,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 ary = new IPrinter[prn_list.Count];
                 prn_list.CopyTo(ary);
+                prn_list.Clear();
             }
             _mutex.ReleaseMutex();
             // A null snapshot means the list was never created or was empty at snapshot time, so
@@ -590,6 +591,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 // so no observers are attached for this printer.
                 if (this.printerId == -1)
                 {
+                    dbAccesser.RollBack();
                     return;
                 }
 
@@ -1439,9 +1441,10 @@ namespace Ralmevex.Valronia.Biz.Printer
                     }
 
                     // An unknown node name returns with no save, and the transaction that was
-                    // started is not committed or rolled back here.
+                    // started is rolled back here.
                     if (!this.infos.ContainsKey(propertyInfoName))
                     {
+                        dbAccesser.RollBack();
                         return;
                     }
 
@@ -2497,16 +2500,21 @@ namespace Ralmevex.Valronia.Biz.Printer
             // the refresh that called it.
             IComSnmpSender snmpSender = comapiComponent.GetSnmpManager().GetSnmpSender(this.GetBasicProperty(PrinterMetaFixedColumn.IP.ToString()));
             snmpSender.Open();
-            snmpSender.SnmpPostMessageGetUni(mibInfo);
-
-            if (mibInfo.ReturnValue != null)
+            try
             {
-                this.infos[PrinterMetaFixedNode.Discovery.ToString()].SetProperty(
-                    "Name",
-                    mibInfo.ReturnValue == null ? string.Empty : mibInfo.ReturnValue.ToString());
-            }
+                snmpSender.SnmpPostMessageGetUni(mibInfo);
 
-            snmpSender.Close();
+                if (mibInfo.ReturnValue != null)
+                {
+                    this.infos[PrinterMetaFixedNode.Discovery.ToString()].SetProperty(
+                        "Name",
+                        mibInfo.ReturnValue == null ? string.Empty : mibInfo.ReturnValue.ToString());
+                }
+            }
+            finally
+            {
+                snmpSender.Close();
+            }
         }
 
         /// <summary>
