@@ -510,6 +510,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             var lastFile = GetLastFile(printerTablePath, PrinterMetaFixedTable.PrinterInfo.ToString());
             var tableName = PrinterMetaFixedTable.PrinterInfo.ToString();
             lock (newPrinterLocker)
+            lock (mainLock)
             {
                 if (this._userTableFormat != null)
                 {
@@ -517,11 +518,10 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
          
                 this._userTableFormat = dataStore.CreateUserTableFormat(tableName, lastFile);
-            }
 
-            // The format is captured after the lock is released. Another thread could replace
-            // _userTableFormat and delete it from the store while this method is still reading and
-            // writing it.
+            // The format is captured and used while the locks are still held, so no other thread
+            // adding or saving printers can replace _userTableFormat while this method reads and
+            // writes it.
             AbstractUserTableFormat writePrinterInfoTableFormat = this._userTableFormat;
             _dataStore.ReadDBDataSet(writePrinterInfoTableFormat);
             IDataRecordList printerRecords = dataStore.GetDataRecordList(writePrinterInfoTableFormat);
@@ -557,6 +557,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // PrinterId is the auto-increment key. Its value is read from the record after
             // WriteDBDataSet so the caller gets the newly assigned id.
             return int.Parse(record.GetDataObject(PrinterMetaFixedColumn.PrinterId.ToString()).ToString());
+            }
         }
 
         public int AddNewAgentPrinter(Printer printer)
@@ -858,8 +859,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 var dataRec = printerRecords.GetDataRecordCollection(
                      string.Format("{0} = {1}", PrinterMetaFixedColumn.PrinterId.ToString(), printer.GetPrinterID()));
                 // Unlike SavePrinterBasicProperty, this variant only updates an existing row, and
-                // a missing printer is only logged. No WriteDBDataSet call appears in this method,
-                // so these changes stay on the cached format until another write persists them.
+                // a missing printer is only logged. The updated row is written back at once.
                 if (dataRec.Count > 0)
                 {
                     foreach (var item in printer.GetBasicProperty())
@@ -890,6 +890,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                         // some printers cause an exception when writing their printer properties; log it and let the refresh continue with the remaining printers
                         Ralmevex.Valronia.Biz.SystemMonitor.Log.WriteLogByTime("Refresh_task_trace", "SavePrinterBasicPropertys", ex.Message);
                     }
+                    dataStore.WriteDBDataSet(this._userTableFormat);
                 } else {
                         Ralmevex.Valronia.Biz.SystemMonitor.Log.WriteLog("Refresh_task_trace", "SavePrinterBasicPropertys", @"Can not find printer..........");
                     }
@@ -1577,9 +1578,10 @@ namespace Ralmevex.Valronia.Biz.Printer
         public void DeletePrinterDiscoverTypeData(string propertyInfoName, DateTime? fromDate, DateTime? endDate, int printerId, string column)
         {
             // These methods share the single _dataStore and the _userTableFormat field, so they
-            // must hold a lock while replacing and using that field. Note that this lock is
-            // newPrinterLocker, while the property-save methods lock mainLock.
+            // must hold a lock while replacing and using that field. Both newPrinterLocker and
+            // mainLock are taken here, since the property-save methods lock mainLock.
             lock (newPrinterLocker)
+            lock (mainLock)
             {
                 // need this to avoid the exception of multiple access for memory table
                 var dataStore = this._dataStore;
@@ -2952,11 +2954,11 @@ namespace Ralmevex.Valronia.Biz.Printer
             if (printer != null)
             {
                 // find out the list for null print id
-                var macstring = printer.GetProperty("Mac").ToString();
+                var macstring = printer.GetProperty("Mac") != null ? printer.GetProperty("Mac").ToString() : string.Empty;
 
                 // This uses the same three-pass selection as GetPrinterJobLog, so a delete removes
                 // the history reachable by the printer's Mac, by its former ids and by its current
-                // id. The Mac property is dereferenced without a null check.
+                // id. A missing Mac property is treated as an empty string.
                 var condition00 = MakeTheCondition(macstring, null, null, null, null, null, null);
 
                 var recList0 = recordList.GetDataRecordCollection(condition00);
@@ -2998,7 +3000,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
 
                 // next
-                macstring = printer.GetProperty("Mac").ToString();
+                macstring = printer.GetProperty("Mac") != null ? printer.GetProperty("Mac").ToString() : string.Empty;
 
                 condition0 = MakeTheCondition(macstring, fromDateTime, toDateTime, null, null, null, null);
 
