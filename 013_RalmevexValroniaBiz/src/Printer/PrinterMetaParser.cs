@@ -98,9 +98,9 @@ namespace Ralmevex.Valronia.Biz.Printer
 						metaFilePath,
 						"*.xml");
 
-                    // The list is replaced with an empty one and not refilled, so after this path
-                    // the other lookups see no types.
-                    this.printerTypes = new List<PrinterType>();
+                    // The loaded list is kept, so after this path the other lookups still see the
+                    // loaded types.
+                    this.printerTypes = this.printerTypes ?? new List<PrinterType>();
 
                     foreach (PrinterType type in  from @file in files
                              select new PrinterMetaUtil(@file, files)
