@@ -28,7 +28,8 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <summary>
         /// 属性值的数据类型
         /// </summary>
-        private readonly PrinterMetaType dataType;
+        [DataMember]
+        private PrinterMetaType dataType;
 
         /// <summary>
         /// 构造方法
