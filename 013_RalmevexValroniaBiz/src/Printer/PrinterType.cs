@@ -179,10 +179,10 @@ namespace Ralmevex.Valronia.Biz.Printer
                     }
                 }
                 
-                // PJL values are written onto the printer; this branch always returns null, even
-                // after merging.
+                // PJL values are written onto the printer, and the merged info is then returned.
                 var properties = (GettypeProperties());
                 PrinterTypePJLPropertyInfo.GetPrinterValue(properties, printer, sender2);
+                return pjlPropertyInfo;
             }
             return null;
         }
