@@ -318,8 +318,9 @@ namespace Ralmevex.Valronia.Biz.Printer
             typePropertyInfoList.Add(typePropertyInfo);
             PrinterInfo printerInfo = new PrinterInfo();
             printerInfo.MacAddress = printer.GetBasicProperty(PrinterMetaFixedColumn.Mac.ToString());
-            // The PrinterInfo carries only the MAC address; the after-steps are not run from here.
+            // The PrinterInfo carries only the MAC address; the after-steps run after the initializers.
             RunInitTable(printerInfo, typePropertyInfo);
+            RunAfterTable(printerInfo);
 
             return typePropertyInfoList;
         }
