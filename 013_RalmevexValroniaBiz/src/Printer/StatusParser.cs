@@ -118,7 +118,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         public override Initable Clone()
         {
-            return new DiscoveryMacIniter();
+            return new StatusParser();
         }
 
         #endregion
