@@ -73,9 +73,8 @@ namespace Ralmevex.Valronia.Biz.Printer
                 list.GetType()
             };
 
-            // The list is serialized to XML and the bytes are decoded as ASCII, so any non-ASCII
-            // character in a value comes back as '?'.
-            DataContractSerializer ds = new DataContractSerializer(typeof(IAlertEventHandler), types);
+            // The list is serialized to XML and the bytes are decoded as UTF-8.
+            DataContractSerializer ds = new DataContractSerializer(typeof(List<PrinterJobLogProperty>), types);
             Stream s = new MemoryStream();
             try
             {
@@ -84,7 +83,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 Byte[] output = new Byte[s.Length];
                 s.Read(output, 0, output.Length);
                 s.Seek(0, SeekOrigin.Begin);
-                ASCIIEncoding asc = new ASCIIEncoding();
+                UTF8Encoding asc = new UTF8Encoding();
                 return asc.GetString(output);
             }
             finally
@@ -112,7 +111,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 
                 DataContractSerializer ds = new DataContractSerializer(typeof(List<PrinterJobLogProperty>), ietypes);
-                ASCIIEncoding encoding = new ASCIIEncoding();
+                UTF8Encoding encoding = new UTF8Encoding();
                 Byte[] dataBytes = encoding.GetBytes(st);
                 using (Stream ms = new MemoryStream(dataBytes))
                 {
