@@ -257,7 +257,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
                 throw new GaiaException("actionEvent is null", GaiaError.UninitializedParameter, GaiaLevel.Critical);
             }
  
-            // Only the state check is locked; the task itself runs outside the lock, so a Suspend
+            // The state check is locked but the task itself runs outside the lock, so a Suspend
             // or End can complete while a run is still in progress.
             lock(actionLock) {
                 if(this.state != ActionState.Run) {
@@ -292,6 +292,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
             // Each observer is queued rather than called directly, so a slow or throwing observer
             // does not delay the run or the others; a failure to queue is logged and the rest
             // still get notified.
+            lock(actionLock) {
             if(this.observerQueue != null) {
                 foreach(IActionObserver observer in this.observers) {
                     try {
@@ -300,6 +301,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
                         SchedulerLog.Logging(e);
                     }
                 }
+            }
             }
             return ret;
         }
