@@ -323,10 +323,16 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 					impl.Begin();
 
 				} catch (Exception ex) {
-					// A failed registration ends the partly started action, but it stays in the
-					// dictionary and the stored definition is not removed.
+					// A failed registration ends the partly started action, removes it from the
+					// dictionary and removes its stored definition.
 					if (impl != null) {
 						impl.End();
+						actions.Remove(actionName);
+						try {
+							accessor.Unregister(impl.ActionName);
+						} catch (Exception unregisterException) {
+							SchedulerLog.Logging(unregisterException);
+						}
 					}
 					// GaiaException propagates unchanged; any other exception is wrapped as an
 					// environment warning with the original as the inner exception.
@@ -587,6 +593,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 
 			var obs = (ISystemObserver) observer;
 			var ev = new GaiaException("Second Initialize Successful", GaiaError.KERNEL_SUCCESSFUL, GaiaLevel.LEVEL_DEBUG);
+			var loaded = new List<ActionImpl>();
 
 			lock (schedulerLock) {
 				// This stage requires FirstStart, which is set only after the system log action
@@ -622,6 +629,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 									act.Begin();
 								}
 								actions.Add(act.ActionName, act);
+								loaded.Add(act);
 							} catch (GaiaException) {
 								if (act != null) {
 									act.End();
@@ -638,9 +646,13 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 						level = InitializeLevel.SecondStart;
 
 					} catch (GaiaException exception) {
-						// On failure the kernel and accessor are released, but actions added
-						// earlier in the loop stay in the dictionary while the level stays
+						// On failure the actions added earlier in the loop are ended and removed,
+						// and the kernel and accessor are released while the level stays
 						// FirstStart.
+						foreach (var loadedAction in loaded) {
+							loadedAction.End();
+							actions.Remove(loadedAction.ActionName);
+						}
 						kernel.Release();
 						if (accessor != null) {
 							accessor.Dispose();
