@@ -299,7 +299,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 						// 日付指定で繰り返しありの場合は翌月
 						wakeupTime = lastTime.AddMonths(1);
 						while (DateTime.Compare(wakeupTime, DateTime.Now) <= 0) {
-							wakeupTime = wakeupTime.AddDays(baseInterval.Interval);
+							wakeupTime = wakeupTime.AddMonths(1);
 						}
 
 					} else if (interval.TimerBase == BaseTime.Relative) { // 相対指定
