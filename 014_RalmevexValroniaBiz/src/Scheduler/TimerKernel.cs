@@ -98,7 +98,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler
             }
             catch (GaiaException ex)
             {
-                if (timerQueue != null)
+                if (!initialized && timerQueue != null)
                 {
                     timerQueue.Dispose();
                     timerQueue = null;
