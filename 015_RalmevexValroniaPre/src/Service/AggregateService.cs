@@ -101,8 +101,8 @@ namespace Ralmevex.Valronia.Pre.Service
 
         public string Transform(string reportId, Dictionary<string, string> conditon, string viewFormat)
         {
-            // viewFormat is not passed on; this overload behaves like the one without it.
-            return HostPre.Transform2(reportId, conditon, HttpContext.Current.ApplicationInstance.Session.SessionID);
+            // Each value is sent as a one-element array so that viewFormat can be passed on.
+            return HostPre.Transform3(reportId, conditon == null ? null : conditon.ToDictionary(keyValuePair => keyValuePair.Key, keyValuePair => new[] { keyValuePair.Value }), viewFormat, HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
         #endregion
 
