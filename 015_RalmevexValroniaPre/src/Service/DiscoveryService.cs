@@ -50,9 +50,15 @@ namespace Ralmevex.Valronia.Pre.Service
 
         ~DiscoveryService()
         {
-            if (this.HostPre.State != System.ServiceModel.CommunicationState.Faulted && this.HostPre.State != System.ServiceModel.CommunicationState.Closed)
+            if (this.hostPre != null && this.hostPre.State != System.ServiceModel.CommunicationState.Closed)
             {
-                this.HostPre.Close();
+                try
+                {
+                    this.hostPre.Abort();
+                }
+                catch
+                {
+                }
             }
         }
         #endregion
