@@ -73,15 +73,25 @@ namespace Ralmevex.Valronia.Pre.Service
             }
             
             XmlNodeList itemList = root.ChildNodes;
-            // Every child of the root is cast to XmlElement, so comments or whitespace nodes in
-            // the file make the cast throw and loading fails.
+            // Only element children of the root are read; comments, whitespace and other nodes
+            // in the file are skipped.
             foreach (XmlNode node in itemList)
             {
+                if (!(node is XmlElement))
+                {
+                    continue;
+                }
+
                 PreServiceConfiguration configuration = new PreServiceConfiguration();
                 configuration.Name = ((XmlElement)node).GetAttribute(Name);
                 XmlNodeList childNodes = node.ChildNodes;
                 foreach (XmlNode childNode in childNodes)
                 {
+                    if (!(childNode is XmlElement))
+                    {
+                        continue;
+                    }
+
                     // Each child element supplies one property as a name/value attribute pair; a
                     // missing attribute comes back as an empty string.
                     configuration.SetProperty(((XmlElement)childNode).GetAttribute(Name), ((XmlElement)childNode).GetAttribute(Value));
