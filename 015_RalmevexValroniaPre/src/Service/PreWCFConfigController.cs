@@ -73,6 +73,10 @@ namespace Ralmevex.Valronia.Pre.Service
             //XMLからデータ取出し
             foreach (XmlNode propNode in nodeList)
             {
+                if (propNode.NodeType != XmlNodeType.Element)
+                {
+                    continue;
+                }
                 //NAMEキー、VALUEパティーン
                 dic.Add(((XmlElement) propNode).GetAttribute(Name), ((XmlElement) propNode).GetAttribute(Value));
             }
