@@ -31,8 +31,12 @@ namespace Ralmevex.Valronia.Biz.Session
 
 		public object GetProperty(string name)
 		{
-			// Reads without taking a lock; an absent name yields null.
-			object retObj = properties.Where(property => property.Name == name).Select(property => property.Value).FirstOrDefault();
+			// Reads under the session lock; an absent name yields null.
+			object retObj;
+			lock(this)
+			{
+				retObj = properties.Where(property => property.Name == name).Select(property => property.Value).FirstOrDefault();
+			}
 
 			
 			// A missing "User" entry falls back to the user named "Guest" of kind Guest, or null
@@ -71,7 +75,7 @@ namespace Ralmevex.Valronia.Biz.Session
 		public void RemoveProperty(string name)
 		{
 			List<Property> propertiesLock = properties;
-			lock(propertiesLock)
+			lock(this)
 			{
 				Property prop = GetPropertyObject(name);
 
