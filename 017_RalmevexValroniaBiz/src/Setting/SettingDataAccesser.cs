@@ -398,13 +398,13 @@ namespace Ralmevex.Valronia.Biz.Setting
                     _dataStore.DeleteUserTableFormat(_userTableFormat);
                 }
                 _userTableFormat = _dataStore.CreateUserTableFormat(tableId, filePath);
+                _dataStore.ReadDBDataSet(_userTableFormat);
                 //IUserTableFormat - IDataRecordList
                 IDataRecordList dataRecordList = _dataStore.GetDataRecordList(_userTableFormat);
                 // Single quotes in the key are doubled so that the key stays one quoted literal
                 // inside the condition, for example O'Neil becomes 'O''Neil'.
                 string condition = string.Format("{0}='{1}'", SETTINGKEYFIELD, EscapeConditionValue(settingKey));
-                // The table is not read first, so this lookup only sees rows that the record list
-                // already holds.
+                // The table is read first, so this lookup sees the rows already stored.
                 List<IDataRec> recList = dataRecordList.GetDataRecordCollection(condition);
                 //如果没有保存这组参数时，新建参数行
                 if (recList.Count == 0)
