@@ -6,7 +6,7 @@ namespace Ralmevex.Valronia.Biz.Common.SystemMonitor
     /// <summary>
     /// This class is used to provide the System Monitor EXception Class.
     /// </summary>
-    [DataContract]
+    [Serializable]
     public class GaiaException : Exception
     {
         /// <summary>
@@ -146,6 +146,18 @@ namespace Ralmevex.Valronia.Biz.Common.SystemMonitor
         {
             errorMessage = message;
             exception = e;
+        }
+
+        /// <summary>
+        /// 反序列化构造函数
+        /// </summary>
+        protected GaiaException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            errorMessage = info.GetString("errorMessage");
+            exception = (Exception)info.GetValue("exception", typeof(Exception));
+            error = (GaiaError)System.Enum.Parse(typeof(GaiaError), info.GetString("error"));
+            level = (GaiaLevel)System.Enum.Parse(typeof(GaiaLevel), info.GetString("level"));
         }
 
         [System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.Demand,
