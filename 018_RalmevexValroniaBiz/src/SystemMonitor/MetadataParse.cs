@@ -115,8 +115,8 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
             cInfo.FactoryClass = node.Attributes.GetNamedItem("factoryClass").Value;
             cInfo.Parameter = node.Attributes.GetNamedItem("parameter").Value;
             XmlNodeList nodeList = node.ChildNodes;
-            // Every child node must be Initialize or Release; whitespace or comment nodes, if the
-            // document keeps them, also reach the else branch and throw.
+            // Every child node other than a comment must be Initialize or Release; whitespace
+            // nodes, if the document keeps them, also reach the else branch and throw.
             foreach (XmlNode subnode in nodeList)
             {
                 if ("Initialize".Equals(subnode.Name))
@@ -130,7 +130,7 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
                 {
                     cInfo.ReleaseStartNumber = short.Parse(subnode.Attributes.GetNamedItem("StopNumber").Value);
                 }
-                else
+                else if (subnode.NodeType != XmlNodeType.Comment)
                 {
                     throw new GaiaException("Xml異常", GaiaError.Parameter, GaiaLevel.High);
                 }
@@ -150,8 +150,8 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
             bcInfo.Assembly = node.Attributes.GetNamedItem("Assembly").Value;
             bcInfo.FactoryClass = node.Attributes.GetNamedItem("factoryClass").Value;
             bcInfo.Parameter = node.Attributes.GetNamedItem("parameter").Value;
-            // Same rule as CreatComponentInfo, with four allowed child names; any other child
-            // aborts the whole list with a GaiaException that is thrown but not logged here.
+            // Same rule as CreatComponentInfo, with four allowed child names; any other non-comment
+            // child aborts the whole list with a GaiaException that is thrown but not logged here.
             XmlNodeList nodeList = node.ChildNodes;
             foreach (XmlNode subnode in nodeList)
             {
@@ -171,7 +171,7 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
                 {
                     bcInfo.SecondReleaseStartNumber = short.Parse(subnode.Attributes.GetNamedItem("StopNumber").Value);
                 }
-                else
+                else if (subnode.NodeType != XmlNodeType.Comment)
                 {
                     throw new GaiaException("Xml異常", GaiaError.Parameter, GaiaLevel.High);
                 }
