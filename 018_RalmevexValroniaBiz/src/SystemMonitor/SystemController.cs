@@ -69,8 +69,8 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
          private bool finalBreakFlag = false;
 
          /// <summary>
-         /// Once this is set by StopIIS it is never cleared here. After that, every success and
-         /// error callback is ignored, including those after Reset.
+         /// It is set by StopIIS and cleared when Initialize starts again. Until then, every success
+         /// and error callback is ignored.
          /// </summary>
          private bool errorFlag = false;
 
@@ -107,6 +107,7 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
                      // restartFlag is set as soon as a start is tried, even if initialization then
                      // fails.
                      restartFlag = true;
+                     errorFlag = false;
                      try
                      {
                          //メタデータの取得
