@@ -132,7 +132,9 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
                         if (node.Attributes["name"].Value.Equals(key))
                         {
                             (node as XmlElement).SetAttribute("value", value);
-                            propertyList[node.Attributes["name"].Value] = new SystemConfigInfoImpl(node.Attributes["name"].Value, value);
+                            propertyList[node.Attributes["name"].Value] = node.Attributes["name"].Value.Equals("System.Edition")
+                                ? (ISystemConfigInfo)new GaiaSystemPermissionInfo(node.Attributes["name"].Value, value)
+                                : new SystemConfigInfoImpl(node.Attributes["name"].Value, value);
                             // The early return still runs the finally block, so the updated
                             // document gets saved.
                             return;
