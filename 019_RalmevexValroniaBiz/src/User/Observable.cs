@@ -19,6 +19,12 @@ namespace Ralmevex.Valronia.Biz.User
         private object observersLock = new object();
         private List<IObserver> observers;
 
+        [OnDeserializing]
+        private void OnDeserializing(StreamingContext context)
+        {
+            observersLock = new object();
+        }
+
         /// <summary>
         /// Attaches an observer object.
         /// </summary>
