@@ -265,17 +265,19 @@ namespace Ralmevex.Valronia.Biz.User
             if (validators != null)
             {
                 XElement xvalidators;
+                XElement xvalidatorList = new XElement("Validators");
                 foreach (IValidator validator in validators)
                 {
                     // The element text stores the validator's standard, matching what loading
                     // passes to the Validator constructor.
                     xvalidators = CreateElement("Validator", validator.GetStandard());
-                    // The class attribute is written from the validator's own runtime type, while
-                    // loading reads it as the executer type.
-                    xvalidators.SetAttributeValue("class", validator.GetType().ToString());
+                    // The class attribute is written from the validator's executer type, which is
+                    // what loading reads.
+                    xvalidators.SetAttributeValue("class", validator.GetExecuter().GetType().ToString());
                     xvalidators.SetAttributeValue("errorMessage", validator.GetErrorMessage() ?? string.Empty);
-                    xproperty.Add(xvalidators);
+                    xvalidatorList.Add(xvalidators);
                 }
+                xproperty.Add(xvalidatorList);
             }
             return xproperty;
         }
