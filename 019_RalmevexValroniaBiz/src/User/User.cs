@@ -590,13 +590,13 @@ namespace Ralmevex.Valronia.Biz.User
         public LoginAccount GetLoginAccount(int accountId)
         {
             // Account IDs must be positive. A missing ID returns null, and so does a user whose
-            // list was never created, where the call throws.
+            // list was never created.
             if (accountId <= 0)
             {
                 throw new GaiaException("loginAccount is less than 0", GaiaError.ParameterError, GaiaLevel.Error);
             }
 
-            return this.loginAccountlist.Find(p => p.AccountId == accountId);
+            return GetLoginAccount().Find(p => p.AccountId == accountId);
         }
 
         /// <summary>
@@ -731,7 +731,7 @@ namespace Ralmevex.Valronia.Biz.User
                 throw new GaiaException("authIdentify is null", GaiaError.ParameterError, GaiaLevel.Error);
             }
     
-            return this.loginAccountlist.Where(loginAccount => loginAccount.LoginType == LoginType.GaiaAccount
+            return GetLoginAccount().Where(loginAccount => loginAccount.LoginType == LoginType.GaiaAccount
                 && loginAccount.AuthIdentity == authIdentify).Select(loginAccount => loginAccount.AuthKey).FirstOrDefault();
         }
 
