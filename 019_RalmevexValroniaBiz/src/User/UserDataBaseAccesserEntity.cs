@@ -435,7 +435,7 @@ namespace Ralmevex.Valronia.Biz.User
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(filePath);
 
-                foreach (XmlElement element in xmlDoc.DocumentElement.ChildNodes)
+                foreach (XmlElement element in xmlDoc.DocumentElement.ChildNodes.OfType<XmlElement>())
                 {
                     if (element.Attributes["name"].Value.Equals("DBversion"))
                     {
