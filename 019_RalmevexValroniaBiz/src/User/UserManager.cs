@@ -249,9 +249,9 @@ namespace Ralmevex.Valronia.Biz.User
             {
                 lock (userListLock)
                 {
-                    // This compares the number of requested names with the limit, not the current
-                    // user count plus the new names.
-                    if (userNameList.Count >= limitedUserNumber)
+                    // This compares the current user count plus the requested names with the
+                    // limit.
+                    if ((long)userDataList.Count + userNameList.Count > limitedUserNumber)
                     {
                         throw new GaiaException("limitedUserNumber Out", GaiaError.SYSTEMRESOURCEINADEQUATE, GaiaLevel.HIGH);
                     }
@@ -260,9 +260,8 @@ namespace Ralmevex.Valronia.Biz.User
                         CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
                         CollectUnitImpl collectUnit = factory.GetComponent().CreateCollectUnit();
                         // Each name is looked up on its own. A name with no match gives a null
-                        // entry in collectDatas, and AddADUsers then reads a property from that
-                        // null.
-                        List<ICollectData> collectDatas = userNameList.Select(userName => collectUnit.ExecuteADCollection(RequestType.Normal, new Dictionary<string, string>() { { ADUSERPRIMARYKEY, userName } })).Select(collectData => collectData.Where(cData => !string.IsNullOrEmpty(cData.GetProperty(ADUSERPRIMARYKEY))).FirstOrDefault()).ToList();
+                        // entry, which is left out of collectDatas.
+                        List<ICollectData> collectDatas = userNameList.Select(userName => collectUnit.ExecuteADCollection(RequestType.Normal, new Dictionary<string, string>() { { ADUSERPRIMARYKEY, userName } })).Select(collectData => collectData.Where(cData => !string.IsNullOrEmpty(cData.GetProperty(ADUSERPRIMARYKEY))).FirstOrDefault()).Where(collectData => collectData != null).ToList();
                         AddADUsers(collectDatas);
                     }
                     catch (Exception e)
@@ -765,13 +764,13 @@ namespace Ralmevex.Valronia.Biz.User
             }
 
             UserDataBaseAccesser userdataBA = UserDataBaseAccesser.GetInstance();
-            // A transaction is started here, but this method does not commit it.
+            // A transaction is started here and committed after the changes.
             userdataBA.StartTransaction();
 
             switch (type)
             {
                 case "unchange":
-                    return true;
+                    break;
                 case "delete":
                     userdataBA.DeleteUserAttributes(oldAttributeNames);
                     break;
@@ -783,8 +782,9 @@ namespace Ralmevex.Valronia.Biz.User
                     userdataBA.AddUserAttributes(userAttributeNameList);
                     break;
                 default:
-                    return true;
+                    break;
             }
+            userdataBA.Commit();
             return true;
         }
 
@@ -1540,7 +1540,10 @@ namespace Ralmevex.Valronia.Biz.User
 
                 // The user goes into the list before SynchUser, so the change handlers called
                 // there already find it in the manager.
-                this.userDataList.Add(aduser);
+                lock (userListLock)
+                {
+                    this.userDataList.Add(aduser);
+                }
                 SynchUser(aduser);
             }
             else
