@@ -659,7 +659,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                 var returnResult =
                     PrinterAccessController.GetRestrictionScheduler("GetGroupRestrictionRelative",
                         model.GroupId);
-                if (returnResult.Any())
+                if (returnResult != null && returnResult.Any())
                 {
                     if (returnResult[0].ToLower() != "true")
                     {
@@ -667,8 +667,8 @@ namespace Ralmevex.Valronia.Gui.Controllers
                     }
                     var timeAndRunning = returnResult[returnResult.Count - 1];
                     executeHour = timeAndRunning.Split(':').ToList()[0];
-                    // The minute is taken from RelativeTimeListRequest2.
-                    executeMinute = model.RelativeTimeListRequest2.Split(':').ToList()[1];
+                    // The minute is taken from the same stored time.
+                    executeMinute = timeAndRunning.Split(':').ToList()[1];
                 }
                 if (executeHour != model.ExecuteHour2)
                 {
