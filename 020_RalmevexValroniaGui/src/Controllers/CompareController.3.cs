@@ -97,10 +97,9 @@ namespace Ralmevex.Valronia.Gui.Controllers {
                     return true;
                 }
             }
-            // Each submitted rule must have a stored rule that matches on key or on value. This is
-            // a loose match, not an exact pairing of the two lists. Order does not matter, and a
-            // rule whose key changed but whose value stayed the same is not reported.
-            if (ldapauthsetupModel.RuleModelList.Select(ruleMode => oldLdapauthsetupModel.RuleModelList.Any(oldRuleMode => oldRuleMode.Ldapkey == ruleMode.Ldapkey || oldRuleMode.Ldapkey == ruleMode.Ldapkey || oldRuleMode.Ldapvalue == ruleMode.Ldapvalue)).Any(isfind => isfind == false)) {
+            // Each submitted rule must have a stored rule that matches on key, value and role. This
+            // is not an exact pairing of the two lists. Order does not matter.
+            if (ldapauthsetupModel.RuleModelList.Select(ruleMode => oldLdapauthsetupModel.RuleModelList.Any(oldRuleMode => oldRuleMode.Ldapkey == ruleMode.Ldapkey && oldRuleMode.Ldapvalue == ruleMode.Ldapvalue && oldRuleMode.Assignedrole == ruleMode.Assignedrole)).Any(isfind => isfind == false)) {
                 return true;
             }
             return false;
