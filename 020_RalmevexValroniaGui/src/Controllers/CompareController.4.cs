@@ -994,8 +994,9 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 return CheckDefaltReportLog(model);
             }
-            // The saved report-log model is compared without calling SetSchedulerInfo on it, while
-            // the default model gets SetSchedulerInfo(null, null).
+            // The saved report-log model gets the scheduler details before comparing, as the
+            // default model gets SetSchedulerInfo(null, null).
+            newModel.SetSchedulerInfo(sObj, model.ActionName);
             return CheckReportLogData(model, newModel);
         }
 
