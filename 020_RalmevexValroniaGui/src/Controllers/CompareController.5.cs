@@ -1060,7 +1060,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 orginCurrentPaper = "0";
             }
-            model.CurrentPaperC = model.CurrentPaperC.Replace("\r", "").Replace("\n", "").Trim();
+            model.CurrentPaperC = (model.CurrentPaperC ?? string.Empty).Replace("\r", "").Replace("\n", "").Trim();
             if (!string.IsNullOrEmpty(model.CurrentPaperC) && orginCurrentPaper != model.CurrentPaperC)
             {
                 return true;
@@ -1072,7 +1072,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 orginCurrentCost = "0";
             }
-            model.CurrentCostC = model.CurrentCostC.Replace("\r", "").Replace("\n", "").Trim();
+            model.CurrentCostC = (model.CurrentCostC ?? string.Empty).Replace("\r", "").Replace("\n", "").Trim();
             if (!string.IsNullOrEmpty(model.CurrentCostC) && orginCurrentCost != model.CurrentCostC)
             {
                 return true;
@@ -1084,7 +1084,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 orginCurrentStaple = "0";
             }
-            model.CurrentStapleC = model.CurrentStapleC.Replace("\r", "").Replace("\n", "").Trim();
+            model.CurrentStapleC = (model.CurrentStapleC ?? string.Empty).Replace("\r", "").Replace("\n", "").Trim();
             if (!string.IsNullOrEmpty(model.CurrentStapleC) && orginCurrentStaple != model.CurrentStapleC)
             {
                 return true;
@@ -1096,7 +1096,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 orginRestPaper = "0";
             }
-            model.RestPaperC = model.RestPaperC.Replace("\r", "").Replace("\n", "").Trim();
+            model.RestPaperC = (model.RestPaperC ?? string.Empty).Replace("\r", "").Replace("\n", "").Trim();
             if (!string.IsNullOrEmpty(model.RestPaperC) && orginRestPaper != model.RestPaperC)
             {
                 return true;
@@ -1108,7 +1108,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 orginRestCost = "0";
             }
-            model.RestCostC = model.RestCostC.Replace("\r", "").Replace("\n", "").Trim();
+            model.RestCostC = (model.RestCostC ?? string.Empty).Replace("\r", "").Replace("\n", "").Trim();
             if (!string.IsNullOrEmpty(model.RestCostC) && orginRestCost != model.RestCostC)
             {
                 return true;
@@ -1120,7 +1120,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 orginRestStaple = "0";
             }
-            model.RestStapleC = model.RestStapleC.Replace("\r", "").Replace("\n", "").Trim();
+            model.RestStapleC = (model.RestStapleC ?? string.Empty).Replace("\r", "").Replace("\n", "").Trim();
             if (!string.IsNullOrEmpty(model.RestStapleC) && orginRestStaple != model.RestStapleC)
             {
                 return true;
