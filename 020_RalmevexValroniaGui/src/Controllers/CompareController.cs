@@ -24,7 +24,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             // the other function flags on the stored side count as "DISABLED", so a blank stored
             // value and an explicit default are not reported as a change. Side effect: the
             // defaults are written back into the stored models and into the edited ones.
-            List<UserAccessControlModel> viewUserAccessControlModel = ParseJsonText<UserAccessControlModel>(model.UserAccessControlSettings);
+            List<UserAccessControlModel> viewUserAccessControlModel = ParseJsonText<UserAccessControlModel>(model.UserAccessControlSettings) ?? new List<UserAccessControlModel>();
             List<UserAccessControlModel> targetUserAccessControlModel = acessControlMode.UserAccessControlModels;
             // A count mismatch means a user was added or removed. With equal counts, every edited
             // user must still find a stored user with the same UserID, or the method returns true.
@@ -420,10 +420,10 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 return true;
             }
-            // A rule counts as present when any stored rule shares its Ldapkey or its Ldapvalue. A
-            // change to only one of the two fields, or to Assignedrole alone, is therefore not
+            // A rule counts as present when a stored rule shares its Ldapkey, its Ldapvalue and its
+            // Assignedrole. A change to any one of the three fields is therefore
             // reported.
-            if (viewLdapauthsetupModel.RuleModelList.Select(ruleMode => oldLdapauthsetupModel.RuleModelList.Any(oldRuleMode => oldRuleMode.Ldapkey == ruleMode.Ldapkey || oldRuleMode.Ldapkey == ruleMode.Ldapkey || oldRuleMode.Ldapvalue == ruleMode.Ldapvalue)
+            if (viewLdapauthsetupModel.RuleModelList.Select(ruleMode => oldLdapauthsetupModel.RuleModelList.Any(oldRuleMode => oldRuleMode.Ldapkey == ruleMode.Ldapkey && oldRuleMode.Ldapvalue == ruleMode.Ldapvalue && oldRuleMode.Assignedrole == ruleMode.Assignedrole)
                 ).Any(isfind => isfind == false))
             {
                 return true;
@@ -703,8 +703,8 @@ namespace Ralmevex.Valronia.Gui.Controllers
                             }
                             // An edited "DISABLED" is turned into "OFF" before comparing. When one
                             // side is empty, either "OFF" or "DISABLED" on the other side counts
-                            // as equal. When both sides are non-empty but different, the mismatch
-                            // is not returned.
+                            // as equal. When both sides are non-empty, only "OFF" against a stored
+                            // "DISABLED" counts as equal.
                             if(hostAccessControlModel.PrintInMono=="DISABLED")
                             {
                                 hostAccessControlModel.PrintInMono = "OFF";
@@ -723,6 +723,11 @@ namespace Ralmevex.Valronia.Gui.Controllers
                                     if (localHostAccessControlModel.PrintInMono != "OFF" &&
                                         localHostAccessControlModel.PrintInMono != "DISABLED")
                                         return true;
+                                }
+                                else if (hostAccessControlModel.PrintInMono != "OFF" ||
+                                         localHostAccessControlModel.PrintInMono != "DISABLED")
+                                {
+                                    return true;
                                 }
                             }
                             isfind = true;
