@@ -157,7 +157,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             }
             SystemSetting.SetSystemSetting("pageLang", lang);
             SystemSetting.SetSystemSetting("language", language);
-            Response.Redirect(url);
+            Response.Redirect(Url.IsLocalUrl(url) ? url : "/");
         }
         private string GetPermission(IUser user)
         {
