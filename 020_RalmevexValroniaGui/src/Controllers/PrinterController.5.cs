@@ -445,9 +445,8 @@ namespace Ralmevex.Valronia.Gui.Controllers
                     string string27 = string6 + string3 + string6Suffix;
                     string string28 = string6 + string5 + string6Suffix;//设置Application成功
                     string string29 = string6 + string15 + string6Suffix;//设置组成功
-                    // modeCount is never reset between devices, so it keeps counting successes
-                    // across all of them. For example, with two devices of three items each, the
-                    // second device reaches 6, not 3, and the equality test fails.
+                    // modeCount counts the successes of the current device and is reset for each
+                    // device.
                     int modeCount = 0;
 
                     //得到返回结果
@@ -469,6 +468,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
 
                     foreach (KeyValuePair<string, Dictionary<string, string>> item in result2)
                     {
+                        modeCount = 0;
                         sb.Append("<tr class=\"odd\">");
 
                         sb.Append("<td>");
