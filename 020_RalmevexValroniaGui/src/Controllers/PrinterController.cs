@@ -577,7 +577,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                             }
                             else if (mode == "AGENT")
                             {
-                                groupMode = "AGENT";
+                                groupMode = printer == printerList[0] || groupMode == "AGENT" ? "AGENT" : String.Empty;
                             }
                             else
                             {
