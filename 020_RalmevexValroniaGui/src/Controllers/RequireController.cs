@@ -117,7 +117,12 @@ namespace Ralmevex.Valronia.Gui.Controllers
 
         public void ReturnPage()
         {
-            var referrer = SessionContent.GetProperty("referrer").ToString();
+            var referrerValue = SessionContent.GetProperty("referrer");
+            if (referrerValue == null)
+            {
+                return;
+            }
+            var referrer = referrerValue.ToString();
             CleanReferrer();
             Response.Redirect(referrer);
         }
