@@ -292,8 +292,8 @@ namespace Ralmevex.Valronia.Gui.Models
         public int GetCutOffDay()
         {
             var systemSetting = new SystemSetting();
-            // An unset setting throws on ToString; only a non-numeric value falls back to 31.
-            var strCutoffDay = systemSetting.GetSystemSetting("CutOffDay").ToString();
+            // An unset or non-numeric value falls back to 31.
+            var strCutoffDay = Convert.ToString(systemSetting.GetSystemSetting("CutOffDay"), CultureInfo.InvariantCulture);
             var cutofftDay = 0;
             if (!int.TryParse(strCutoffDay, out cutofftDay))//convert
             {
@@ -354,7 +354,7 @@ namespace Ralmevex.Valronia.Gui.Models
             var day = new DateTime(today.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0);//current time 
             var setting = new SystemSetting();
             // Unlike GetCutOffDay, a non-numeric setting throws here.
-            var cutoff = int.Parse(setting.GetSystemSetting("CutOffDay").ToString());
+            var cutoff = setting.GetSystemSetting("CutOffDay") == null ? 31 : int.Parse(setting.GetSystemSetting("CutOffDay").ToString());
             var tempday = cutoff;
             // Same clamp as DateTime.DaysInMonth, written out with the month tables.
             if ((day.Year % 4 == 0 && day.Year % 100 != 0) || (day.Year % 400 == 0))//judge leap year
