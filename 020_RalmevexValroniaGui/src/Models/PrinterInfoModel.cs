@@ -362,9 +362,10 @@ namespace Ralmevex.Valronia.Gui.Models
                     reportID
                 });
 
-            // A non-numeric ValidDay throws a FormatException here, even though the converted
-            // value is never used; null gives 0.
-            var validDay = Convert.ToInt32(ValidDay);
+            // A non-numeric ValidDay parses to 0 here, as the converted value is never used;
+            // null gives 0.
+            int validDay;
+            int.TryParse(ValidDay, out validDay);
             retResult.Add("ValidDay", new List<string>
                 {
                     ValidDay
