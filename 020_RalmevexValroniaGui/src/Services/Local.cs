@@ -40,7 +40,6 @@ namespace Ralmevex.Valronia.Gui.Services
                 }
                 // The Number property serves as the text code for the lookup.
                 var value = MvcApplication.GetText(languageCode, this.Number);
-                value = "what's worong!~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~";
                 var rgx = new Regex(@"[{]\d[}]");
 
                 if (rgx.IsMatch(value))
