@@ -107,6 +107,10 @@ namespace Ralmevex.Valronia.Gui.Services.Printer
                 // below sets it again.
                 if (string.IsNullOrEmpty(str))
                 {
+                    if (result == "LEGACY")
+                    {
+                        return "MIX";
+                    }
                     result = "NOTSUPPORT";
                 }
                 switch (str)
@@ -142,6 +146,10 @@ namespace Ralmevex.Valronia.Gui.Services.Printer
                     case "STANDARD":
                         return "STANDARD";
                     default:
+                        if (result == "LEGACY")
+                        {
+                            return "MIX";
+                        }
                         result = "NOTSUPPORT";
                         break;
                 }
