@@ -583,6 +583,8 @@ partial class JAAccessControl : IDisposable
                 if (element != "User")
                 {
                     role = m_agent.GetRole(element);
+                    Boolean outflg = false;
+                    matchflg = false;
                     foreach (Velrotro.ZenroRix.OutputManagement.Proxy.privilegeType privilege in role.Privilege)
                     {
                         foreach (Velrotro.ZenroRix.OutputManagement.Proxy.nameEnableType permission in privilege.Permission)
@@ -590,26 +592,27 @@ partial class JAAccessControl : IDisposable
                             if (permission.Enable == true)
                             {
                                 // One enabled permission outside User's set disqualifies the
-                                // privilege. matchflg is not reset between privileges or roles, so
-                                // a privilege with no enabled permissions keeps the previous
-                                // result.
+                                // whole role. matchflg is reset for each role.
                                 if (roleencode.Contains(permission.Name) == true)
                                 {
                                     matchflg = true;
                                 }
                                 else
                                 {
-                                    matchflg = false;
+                                    outflg = true;
                                     break;
                                 }
                             }
                         }
-                        if (matchflg == true)
+                        if (outflg == true)
                         {
-                            // A role can be added more than once here. The Contains check at line
-                            // 542 removes the duplicates.
-                            retrolelist.Add (element);
+                            break;
                         }
+                    }
+                    if ((matchflg == true) && (outflg == false))
+                    {
+                        // Each role is added at most once here.
+                        retrolelist.Add (element);
                     }
                 }
             }
