@@ -144,6 +144,7 @@ namespace GaiaServiceController
                         {
                             oldStr = oldStr + ";" + conStr + ";";
                         }
+                        oldStr = EncryptedConnectionString(oldStr);
                         SetServiceConfig("connectionString", oldStr);
                         SetConnection(oldStr);
                     }
@@ -517,6 +518,29 @@ namespace GaiaServiceController
                     pwd = parameter.Substring(index + 1);
                     newConn = newConn + "password=";
                     newConn = newConn + DecryptedPasswordData(pwd) + ";";
+                }
+                else if (!parameter.Equals(""))
+                {
+                    newConn = newConn + parameter + ";";
+                }
+            }
+            return newConn;
+        }
+
+        /// <summary>
+        /// "connectionString"编码化
+        /// </summary>
+        /// <param name="conString">解码后的字符串</param>
+        /// <returns>编码后的字符串</returns>
+        private static string EncryptedConnectionString(string conString)
+        {
+            string newConn = "";
+            foreach (string parameter in conString.Split(';'))
+            {
+                if (parameter.Contains("password="))
+                {
+                    int index = parameter.IndexOf("=");
+                    newConn = newConn + "password=" + EncryptedPasswordData(parameter.Substring(index + 1)) + ";";
                 }
                 else if (!parameter.Equals(""))
                 {
