@@ -238,28 +238,29 @@ namespace Ralmevex.Valronia.Biz.Common.WinService
         public static void StopService(string serviceName, string svcServiceName)
         {
             WriteLog("ServiceManager::StopService==>" + serviceName + " begin.");
-            // If the first service does not exist, the method returns before the second service is
-            // touched.
-            if (!IsServiceExisted(serviceName)) return;
-
-            var sc = new ServiceController(serviceName);
-            try
+            // If the first service does not exist, it is skipped and the second service is still
+            // stopped.
+            if (IsServiceExisted(serviceName))
             {
-                // Only a Running or StartPending service is stopped, with a wait of up to 60
-                // seconds for Stopped.
-                if (sc.Status == ServiceControllerStatus.StartPending ||
-                    sc.Status == ServiceControllerStatus.Running)
+                var sc = new ServiceController(serviceName);
+                try
                 {
-                    sc.Stop();
-                    sc.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 60));
+                    // Only a Running or StartPending service is stopped, with a wait of up to 60
+                    // seconds for Stopped.
+                    if (sc.Status == ServiceControllerStatus.StartPending ||
+                        sc.Status == ServiceControllerStatus.Running)
+                    {
+                        sc.Stop();
+                        sc.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 60));
+                    }
+                    sc.Close();
+                    WriteLog("ServiceManager-->StopService: ===Status : " + sc.Status + "===。");
                 }
-                sc.Close();
-                WriteLog("ServiceManager-->StopService: ===Status : " + sc.Status + "===。");
-            }
-            catch (Exception ex)
-            {
-                WriteLog("ServiceManager-->StopService: " + serviceName + "==>Start exception:" + ex.Message);
-                sc.Close();
+                catch (Exception ex)
+                {
+                    WriteLog("ServiceManager-->StopService: " + serviceName + "==>Start exception:" + ex.Message);
+                    sc.Close();
+                }
             }
             WriteLog("ServiceManager::StopService==>" + serviceName + " end.");
 
