@@ -219,6 +219,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                             dataAdapter.InsertCommand.Transaction = transaction;
                             dataAdapter.UpdateCommand.Transaction = transaction;
                             dataAdapter.DeleteCommand.Transaction = transaction;
+                            String identityTableName = dt.ExtendedProperties.ContainsKey(Resources.EXTPROP_REALNAME) ? Convert.ToString(dt.ExtendedProperties[Resources.EXTPROP_REALNAME]) : dt.TableName;
 
                             try
                             {
@@ -227,7 +228,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                                 // the update.
                                 if (insertIdentity && HasIdentityColumn(dt))
                                 {
-                                    command.CommandText = String.Format(Resources.SQL_IDENTITY_INSERT_ON, dt.TableName);
+                                    command.CommandText = String.Format(Resources.SQL_IDENTITY_INSERT_ON, identityTableName);
                                     command.ExecuteNonQuery();
                                 }
 
@@ -251,12 +252,12 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                                             // CreateTable. Example: max 10 and AutoIncrementStep
                                             // -1 give IDENTITY(11, 1), so the next row gets 11.
                                             command.CommandText = string.Format("ALTER TABLE [{0}] ALTER COLUMN [{1}] IDENTITY({2}, {3})"
-                                                                                , dt.TableName, dc.ColumnName, tableRowCount - dc.AutoIncrementStep, -dc.AutoIncrementStep);
+                                                                                , identityTableName, dc.ColumnName, tableRowCount - dc.AutoIncrementStep, -dc.AutoIncrementStep);
                                             command.ExecuteNonQuery();
                                         }
                                     }
 
-                                    command.CommandText = String.Format(Resources.SQL_IDENTITY_INSERT_OFF, dt.TableName);
+                                    command.CommandText = String.Format(Resources.SQL_IDENTITY_INSERT_OFF, identityTableName);
                                     command.ExecuteNonQuery();
                                 }
                             }
