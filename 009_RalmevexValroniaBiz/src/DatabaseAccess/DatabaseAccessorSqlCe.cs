@@ -1438,19 +1438,17 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
         }
 
         /// <summary>
-        /// Appends one JOIN clause per key column pair. The join type comes from the relation's
+        /// Appends one JOIN clause per relation. The join type comes from the relation's
         /// join type property: 1 gives LEFT, 2 gives RIGHT, and 0, any other value, or no property
-        /// gives INNER. Each clause repeats the JOIN keyword, so a relation with two key columns
-        /// produces two separate JOIN clauses of the child table. Identical clauses are added once
-        /// only.
+        /// gives INNER. Key column pairs are combined with AND in the ON condition of that single
+        /// clause. Identical clauses are added once only.
         /// </summary>
         protected override int AddJoinRelationKeyList(List<string> relationKeys, DataRelation dataRelation)
         {
+            String relationKey = String.Empty;
             for (int i = 0; i < dataRelation.ParentColumns.Length; i++)
             {
-                String relationKey = String.Empty;
-
-                if (dataRelation.ExtendedProperties.ContainsKey(Resources.EXTPROP_JOINTYPE))
+                if (i == 0 && dataRelation.ExtendedProperties.ContainsKey(Resources.EXTPROP_JOINTYPE))
                 {
                     switch (Convert.ToInt32(dataRelation.ExtendedProperties[Resources.EXTPROP_JOINTYPE]))
                     {
@@ -1466,7 +1464,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                             break;
                     }
                 }
-                else
+                else if (i == 0)
                 {
                     relationKey = relationKey + "INNER JOIN [" + dataRelation.ChildTable.TableName + "] ";
                 }
@@ -1476,11 +1474,11 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                 {
                     if (dataRelation.ParentColumns[i].ExtendedProperties.ContainsKey(Resources.EXTPROP_REALNAME))
                     {
-                        relationKey = relationKey + "ON ([" + dataRelation.ParentTable.TableName + "].[" + dataRelation.ParentColumns[i].ExtendedProperties[Resources.EXTPROP_REALNAME] + "] LIKE ";
+                        relationKey = relationKey + (i == 0 ? "ON ([" : " AND ([") + dataRelation.ParentTable.TableName + "].[" + dataRelation.ParentColumns[i].ExtendedProperties[Resources.EXTPROP_REALNAME] + "] LIKE ";
                     }
                     else
                     {
-                        relationKey = relationKey + "ON ([" + dataRelation.ParentTable.TableName + "].[" + dataRelation.ParentColumns[i].ColumnName + "] LIKE ";
+                        relationKey = relationKey + (i == 0 ? "ON ([" : " AND ([") + dataRelation.ParentTable.TableName + "].[" + dataRelation.ParentColumns[i].ColumnName + "] LIKE ";
                     }
                     if (dataRelation.ChildColumns[i].ExtendedProperties.ContainsKey(Resources.EXTPROP_REALNAME))
                     {
@@ -1495,11 +1493,11 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                 {
                     if (dataRelation.ParentColumns[i].ExtendedProperties.ContainsKey(Resources.EXTPROP_REALNAME))
                     {
-                        relationKey = relationKey + "ON ([" + dataRelation.ParentTable.TableName + "].[" + dataRelation.ParentColumns[i].ExtendedProperties[Resources.EXTPROP_REALNAME] + "]=";
+                        relationKey = relationKey + (i == 0 ? "ON ([" : " AND ([") + dataRelation.ParentTable.TableName + "].[" + dataRelation.ParentColumns[i].ExtendedProperties[Resources.EXTPROP_REALNAME] + "]=";
                     }
                     else
                     {
-                        relationKey = relationKey + "ON ([" + dataRelation.ParentTable.TableName + "].[" + dataRelation.ParentColumns[i].ColumnName + "]=";
+                        relationKey = relationKey + (i == 0 ? "ON ([" : " AND ([") + dataRelation.ParentTable.TableName + "].[" + dataRelation.ParentColumns[i].ColumnName + "]=";
                     }
                     if (dataRelation.ChildColumns[i].ExtendedProperties.ContainsKey(Resources.EXTPROP_REALNAME))
                     {
@@ -1510,11 +1508,11 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                         relationKey = relationKey + "[" + dataRelation.ChildTable.TableName + "].[" + dataRelation.ChildColumns[i].ColumnName + "])";
                     }
                 }
+            }
 
-                if (!relationKeys.Contains(relationKey))
-                {
-                    relationKeys.Add(relationKey);
-                }
+            if (!relationKeys.Contains(relationKey))
+            {
+                relationKeys.Add(relationKey);
             }
 
             return relationKeys.Count;
