@@ -350,6 +350,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 						dataAdapter.InsertCommand.Transaction = transaction;
 						dataAdapter.UpdateCommand.Transaction = transaction;
 						dataAdapter.DeleteCommand.Transaction = transaction;
+						string identityTableName = dt.ExtendedProperties.ContainsKey( Resources.EXTPROP_REALNAME ) ? Convert.ToString( dt.ExtendedProperties[Resources.EXTPROP_REALNAME] ) : dt.TableName;
 						try
 						{
 							//自動生成フィールドがあればON
@@ -359,7 +360,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 								// into an identity column. It is turned OFF again after each
 								// table, because a session can have it ON for only one table at a
 								// time.
-								sysCmd.CommandText = string.Format( Resources.SQL_IDENTITY_INSERT_ON, dt.TableName );
+								sysCmd.CommandText = string.Format( Resources.SQL_IDENTITY_INSERT_ON, identityTableName );
 								sysCmd.ExecuteNonQuery();
 							}
 
@@ -368,7 +369,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 							//自動生成フィールドがあればOFF
 							if( insertIdentity && HasIdentityColumn( dt ) )
 							{
-								sysCmd.CommandText = string.Format( Resources.SQL_IDENTITY_INSERT_OFF, dt.TableName );
+								sysCmd.CommandText = string.Format( Resources.SQL_IDENTITY_INSERT_OFF, identityTableName );
 								sysCmd.ExecuteNonQuery();
 							}
 						}
