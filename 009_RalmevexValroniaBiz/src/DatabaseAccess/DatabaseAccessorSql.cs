@@ -1627,10 +1627,10 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 		/// <returns>relationKeysの件数</returns>
 		protected override int AddJoinRelationKeyList( List<string> relationKeys, DataRelation dataRelation )
 		{
+			string strTemp = string.Empty;
 			for( int i = 0; i < dataRelation.ParentColumns.Length; i++ )
 			{
-				string strTemp = string.Empty;
-				if( dataRelation.ExtendedProperties.ContainsKey( Resources.EXTPROP_JOINTYPE ) )
+				if( i == 0 && dataRelation.ExtendedProperties.ContainsKey( Resources.EXTPROP_JOINTYPE ) )
 				{
 					// The join type 1 gives LEFT JOIN, 2 gives RIGHT JOIN, and any other value or
 					// a missing property gives INNER JOIN.
@@ -1647,20 +1647,20 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 							break;
 					}
 				}
-				else
+				else if( i == 0 )
 				{
 					strTemp += "INNER JOIN [" + dataRelation.ChildTable.TableName + "] ";
 				}
 
 				if( dataRelation.ParentColumns[i].ExtendedProperties.ContainsKey( Resources.EXTPROP_REALNAME ) )
 				{
-					strTemp += "ON ([" +
+					strTemp += ( i == 0 ? "ON ([" : " AND ([" ) +
 							dataRelation.ParentTable.TableName + "].[" +
 							dataRelation.ParentColumns[i].ExtendedProperties[Resources.EXTPROP_REALNAME] + "]=";
 				}
 				else
 				{
-					strTemp += "ON ([" +
+					strTemp += ( i == 0 ? "ON ([" : " AND ([" ) +
 							dataRelation.ParentTable.TableName + "].[" +
 							dataRelation.ParentColumns[i].ColumnName + "]=";
 				}
@@ -1677,12 +1677,12 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
 							dataRelation.ChildTable.TableName + "].[" +
 							dataRelation.ChildColumns[i].ColumnName + "])";
 				}
-
-				// Duplicate clauses are skipped, so a relation that is seen twice adds its JOIN
-				// only once.
-				if( !( relationKeys.Contains( strTemp ) ) )
-					relationKeys.Add( strTemp );
 			}
+
+			// Duplicate clauses are skipped, so a relation that is seen twice adds its JOIN
+			// only once.
+			if( !( relationKeys.Contains( strTemp ) ) )
+				relationKeys.Add( strTemp );
 
 			return relationKeys.Count;
 		}
