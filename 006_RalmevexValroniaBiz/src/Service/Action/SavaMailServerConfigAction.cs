@@ -56,7 +56,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             mailServer.FromMailAddress = mailServerInfo.MailAddress;
 
             mailServer.SmtpServer = mailServerInfo.SmtpServerAddress;
-            mailServer.SmtpPort = string.IsNullOrEmpty(mailServerInfo.SmtpPort) ? "null" : mailServerInfo.SmtpPort;
+            mailServer.SmtpPort = mailServerInfo.SmtpPort;
             mailServer.SmtpUserName = mailServerInfo.SmtpServerUserName;
             mailServer.SmtpPassword = mailServerInfo.SmtpServerPassword;
             // An empty retry count becomes 0; any other value must be an integer, otherwise it
