@@ -428,5 +428,50 @@ namespace Gaia.Tests
             user.Delete();
             Access.SyncronizeUser();
         }
+
+        [Fact]
+        public void AJobOnTwoPaperSizesKeepsOneLogIdAndIsPricedToTheCent()
+        {
+            string custom = Path.Combine(TestSite.Root, "xml", "JobAccount", "CustomCostProfile.xml");
+            byte[] kept = File.Exists(custom) ? File.ReadAllBytes(custom) : null;
+            try
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml("<formula><cost id=\"Cents\"><PAGEENABLE>1</PAGEENABLE><COLORPAGE>0.29</COLORPAGE><MONOPAGE>0.29</MONOPAGE></cost></formula>");
+                JobAccount.AddFormula(doc.DocumentElement);
+                JobAccount.SetPrinterFormula(printer.GetPrinterID(), "Cents");
+                DateTime from = DateTime.Now.AddSeconds(-1);
+                // Three colour pages on A4 and one on A3: two page-detail lines of one job.
+                device.State.PrintJob("carol", "4321", 4, true);
+                lock (device.State)
+                {
+                    device.State.Jobs.Last()["PAGEDETAIL"] = "KEY\tNUMPAPER\tCOLORNUMPAGE\tMONONUMPAGE\nA4\tPLAIN\tNORMAL\tOFF\t3\t3\t0\nA3\tPLAIN\tNORMAL\tOFF\t1\t1\t0";
+                }
+                device.State.PrintJob("dave", "8765", 1, false);
+                printer.GetJobLog(true);
+
+                XmlElement all = JobAccount.GetJobLog(printer.GetPrinterID(), from, DateTime.Now.AddMinutes(1), null, null, null, null);
+                List<XmlElement> records = all.GetElementsByTagName("record").Cast<XmlElement>().ToList();
+                List<string> carol = records.Where(r => r["PINID"].InnerText == "4321").Select(r => r["LOGID"].InnerText).ToList();
+                XmlElement dave = records.Single(r => r["PINID"].InnerText == "8765");
+                Assert.Equal(2, carol.Count);
+                Assert.Equal(carol[0], carol[1]);
+                Assert.NotEqual(carol[0], dave["LOGID"].InnerText);
+                // One mono page at 0.29.
+                Assert.Equal("0.29", dave["FEE"].InnerText);
+            }
+            finally
+            {
+                JobAccount.SetPrinterFormula(printer.GetPrinterID(), "Default");
+                if (kept == null)
+                {
+                    File.Delete(custom);
+                }
+                else
+                {
+                    File.WriteAllBytes(custom, kept);
+                }
+            }
+        }
     }
 }
