@@ -200,6 +200,12 @@ namespace Gaia.Tests
                 .ToDictionary(k => "Collect." + k, setting.GetSystemSetting);
             try
             {
+                // An emptied SMTP port is saved empty, so the load of the next start falls back to port 25.
+                new OptionServiceAction().SavaMailServerConfig(new MailServerModel
+                {
+                    MailAuth = "No", MailName = "Gaia", MailAddress = "saved@127.0.0.1", SmtpServerAddress = "127.0.0.1", SmtpPort = string.Empty, PopReceiveInterval = string.Empty
+                }, sessionId);
+                Assert.Equal("25", ((MailServer)Activator.CreateInstance(typeof(MailServer), true)).SmtpPort);
                 new OptionServiceAction().SavaMailServerConfig(new MailServerModel
                 {
                     MailAuth = "No", MailName = "Gaia", MailAddress = "saved@127.0.0.1", SmtpServerAddress = "127.0.0.1", SmtpPort = "25", PopReceiveInterval = string.Empty
