@@ -581,7 +581,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             List<byte> result;
             // The command is ended with CRLF, and no payload is sent (null).
             result = PJLInfoGetter.GetPJLInfoWithBytesDataEx(printer.GetBasicProperty("IP"), getNamPinListCommand + "\r\n", null, true);
-            if (result == null || result == new List<byte>())
+            if (result == null || result.Count == 0)
             {
                 throw new GaiaException("JA_WSCONNECTERR", GaiaError.SNMPConnPrinterErr, GaiaLevel.Error);
             }
@@ -598,7 +598,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             sender.ResetResponse();
             List<byte> result;
             result = PJLInfoGetter.GetPJLInfoWithBytesDataEx(sender, printer.GetBasicProperty("IP"), getNamPinListCommand + "\r\n", null, true);
-            if (result == null || result == new List<byte>())
+            if (result == null || result.Count == 0)
             {
                 throw new GaiaException("JA_WSCONNECTERR", GaiaError.SNMPConnPrinterErr, GaiaLevel.Error);
             }
@@ -720,7 +720,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 int length;
                 sendData = DoConvertToCanNotReadData(l, out numTuples, out length);
                 sendBytes = PJLInfoGetter.GetPJLInfoWithBytesDataEx(sender, printer.GetBasicProperty("IP"), string.Format(setNamPinListCommand, length, numTuples) + "\r\n", sendData, true);
-                if (sendBytes == null || sendBytes == new List<byte>())
+                if (sendBytes == null || sendBytes.Count == 0)
                 {
                     throw new GaiaException("JA_WSCONNECTERR", GaiaError.SNMPConnPrinterErr, GaiaLevel.Error);
                 }
