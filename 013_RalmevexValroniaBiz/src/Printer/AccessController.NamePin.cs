@@ -74,7 +74,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                     printer.GetBasicProperty("IP"),
                     string.Format(deleteNamPinListCommand, afterCovertLength, beforeCovertLength) + "\r\n",
                     command, true);
-                if (result == null || result == new List<Byte>())
+                if (result == null || result.Count == 0)
                 {
                     throw new GaiaException(
                         "JA_WSCONNECTERR",
@@ -115,7 +115,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                     printer.GetBasicProperty("IP"),
                     String.Format(deleteNamPinListCommand, afterCovertLength, beforeCovertLength) + "\r\n",
                     command, true);
-                if (result == null || result == new List<Byte>())
+                if (result == null || result.Count == 0)
                 {
                     throw new GaiaException(
                         "JA_WSCONNECTERR",
