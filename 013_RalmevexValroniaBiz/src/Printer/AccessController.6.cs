@@ -150,10 +150,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 printer.GetBasicProperty("IP"),
                 getNamePwList + "\r\n", null, true);
 
-            // Comparing against a freshly created list is a reference comparison and is never
-            // true, so only a null reply throws here; an empty byte list passes through to the
-            // converter.
-            if (result == null || result == new List<byte>())
+            if (result == null || result.Count == 0)
                 throw new GaiaException("JA_WSCONNECTERR", GaiaError.SPECIFIC_ERROR, GaiaLevel.FATAL);
 
             return DoConvertCanNotReadDataToListEx(result);
@@ -170,10 +167,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 printer.GetBasicProperty("IP"),
                 getNamePwList + "\r\n", null, true);
 
-            // Comparing against a freshly created list is a reference comparison and is never
-            // true, so only a null reply throws here; an empty byte list passes through to the
-            // converter.
-            if (result == null || result == new List<byte>())
+            if (result == null || result.Count == 0)
                 throw new GaiaException("JA_WSCONNECTERR", GaiaError.SPECIFIC_ERROR, GaiaLevel.FATAL);
 
             return DoConvertCanNotReadDataToListEx(result);
@@ -188,8 +182,8 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             List<KeyValuePair<string, string>> postedFailedResultList = new List<KeyValuePair<string, string>>();
             // The list is sent in chunks, one request per chunk. A chunk that fails on the device
-            // does not stop the later chunks; only a null reply aborts the loop, and chunks
-            // already sent stay applied.
+            // does not stop the later chunks; only a null or empty reply aborts the loop, and
+            // chunks already sent stay applied.
             List<List<KeyValuePair<string, string>>> listOfList = ListSeparate(list);
 
             foreach (List<KeyValuePair<string, string>> myList in listOfList)
@@ -204,9 +198,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                                                                     param,
                                                                     true);
 
-                // Only a null reply throws; the new-list comparison is by reference and never
-                // true.
-                if (result == null || result == new List<byte>())
+                if (result == null || result.Count == 0)
                     throw new GaiaException("JA_WSCONNECTERR", GaiaError.SPECIFIC_ERROR, GaiaLevel.FATAL);
 
                 string strResult = DoConvertCanNotReadDataTStringEx(result);
@@ -237,8 +229,8 @@ namespace Ralmevex.Valronia.Biz.Printer
             // response. The sender overloads below do the same first.
             sender.ResetResponse();
             List<KeyValuePair<string, string>> postedFailedResultList = new List<KeyValuePair<string, string>>();
-            // Chunks are sent one by one; a null reply throws midway and leaves the earlier chunks
-            // applied.
+            // Chunks are sent one by one; a null or empty reply throws midway and leaves the
+            // earlier chunks applied.
             List<List<KeyValuePair<string, string>>> listOfList = ListSeparate(list);
 
             foreach (List<KeyValuePair<string, string>> myList in listOfList)
@@ -253,7 +245,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                                                                     param,
                                                                     true);
 
-                if (result == null || result == new List<byte>())
+                if (result == null || result.Count == 0)
                     throw new GaiaException("JA_WSCONNECTERR", GaiaError.SPECIFIC_ERROR, GaiaLevel.FATAL);
 
                 string strResult = DoConvertCanNotReadDataTStringEx(result);
@@ -318,7 +310,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                                                                     param,
                                                                     true);
 
-                if (result == null || result == new List<byte>())
+                if (result == null || result.Count == 0)
                     throw new GaiaException("JA_WSCONNECTERR", GaiaError.SPECIFIC_ERROR, GaiaLevel.FATAL);
 
                 string strResult = DoConvertCanNotReadDataTStringEx(result);
@@ -358,7 +350,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                                                                     param,
                                                                     true);
 
-                if (result == null || result == new List<byte>())
+                if (result == null || result.Count == 0)
                     throw new GaiaException("JA_WSCONNECTERR", GaiaError.SPECIFIC_ERROR, GaiaLevel.FATAL);
 
                 string strResult = DoConvertCanNotReadDataTStringEx(result);
@@ -389,9 +381,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 string.Format(checkPassWord, bytes.Length),
                 sum);
 
-            // Only a null reply counts as a connection failure; the comparison with a new list
-            // never matches.
-            if (result == null || result == new List<byte>())
+            if (result == null || result.Count == 0)
                 throw new GaiaException("JA_WSCONNECTERR", GaiaError.SPECIFIC_ERROR, GaiaLevel.FATAL);
 
             for (int i = 0; i < result.Count; i++)
@@ -429,9 +419,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 string.Format(checkPassWord, bytes.Length),
                 sum);
 
-            // Only a null reply counts as a connection failure; the comparison with a new list
-            // never matches.
-            if (result == null || result == new List<byte>())
+            if (result == null || result.Count == 0)
                 throw new GaiaException("JA_WSCONNECTERR", GaiaError.SPECIFIC_ERROR, GaiaLevel.FATAL);
 
             for (int i = 0; i < result.Count; i++)
