@@ -586,7 +586,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             var loginNames = Regex.Split(loginName, "\f");
             foreach (var username in loginNames)
             {
-                if (!username.Contains("\r\nFAILED"))
+                if (!string.IsNullOrWhiteSpace(username) && !username.Contains("\r\nFAILED"))
                 {
                 CapmApplication messages = new CapmApplication(Regex.Split(username, "\"")[1].Trim(), ip);
                 InitAttribute(ref messages.attributes, initPossibleAttributes, username);
@@ -613,7 +613,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         var loginNames = Regex.Split(loginName, "\f");
         foreach (var id in loginNames)
         {
-            if (!id.Contains("\r\nFAILED"))
+            if (!string.IsNullOrWhiteSpace(id) && !id.Contains("\r\nFAILED"))
             {
                 CapmDocument messages = new CapmDocument(Regex.Split(id, "\"")[1].Trim(), ip);
                 InitAttribute(ref messages.attributes, initPossibleAttributes, id);
