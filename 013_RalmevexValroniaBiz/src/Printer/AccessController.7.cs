@@ -218,7 +218,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// </summary>
         private void InitAttributeEx(ref List<Attribute> attributes, Dictionary<string, List<string>> initPossibleAttributes)
         {
-            foreach (var str in initPossibleAttributes)
+            foreach (var str in initPossibleAttributes ?? new Dictionary<string, List<string>>())
             {
                 // The key must contain '='. The part before it becomes the attribute name and the
                 // part after it becomes the attribute value. Every attribute receives the same
