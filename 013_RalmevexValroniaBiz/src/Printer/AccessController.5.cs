@@ -158,6 +158,12 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         private static void SavePossibleAttributes(int pid, string name, string result)
         {
+            // A reply that contains "FAILED" parses to null and is not written, so the device is
+            // asked again on the next call.
+            if (result.Contains("FAILED"))
+            {
+                return;
+            }
             // Writes a setting whose Info holds only this one name.
             SettingFactory.GetInstance().GetComponent().SetNormalSetting(
                 "PrinterSetting",
