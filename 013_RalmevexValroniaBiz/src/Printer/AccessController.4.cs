@@ -291,8 +291,8 @@ namespace Ralmevex.Valronia.Biz.Printer
                 {
                     throw new GaiaException("JA_WSCONNECTERR", GaiaError.Error, GaiaLevel.L3);
                 }
-                // Saved before parsing, so a reply that later fails to parse is still kept and
-                // reused on every later call.
+                // Saved before parsing; a reply that contains "FAILED" is not kept (see
+                // SavePossibleAttributes), so the next call asks the printer again.
                 SavePossibleAttributes(printerId, "documentAttributes", reExpr);
             }
             return ParsePossibleAttributes(reExpr);
