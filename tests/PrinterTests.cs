@@ -365,5 +365,17 @@ namespace Gaia.Tests
             IDataRec row = store.GetDataRecordList(table).GetDataRecordCollection("IP='127.0.0.1'").Single();
             Assert.Equal("00 80 87 12 34 56", row.GetDataObject("Mac"));
         }
+
+        [Fact]
+        public void PinAttributesSavedToAPrinterThatDoesNotAnswerRaiseTheConnectionError()
+        {
+            IPrinter printer = Discover();
+            printer.DeleteAllPin();
+            printer.AddPin(new List<string> { "4444" });
+            Pin pin = printer.GetPin(new List<string> { "4444" }).Single();
+            pin.SetAttribute("COPY", "OFF");
+            device.Stop();
+            Assert.Contains("JA_WSCONNECTERR", Assert.Throws<GaiaException>(() => pin.Save()).GetErrorMsg());
+        }
     }
 }
