@@ -377,5 +377,27 @@ namespace Gaia.Tests
             device.Stop();
             Assert.Contains("JA_WSCONNECTERR", Assert.Throws<GaiaException>(() => pin.Save()).GetErrorMsg());
         }
+
+        [Fact]
+        public void PinsAreAddedAndReadWhileAFailedPossibleAttributesReplyIsStored()
+        {
+            IPrinter printer = Discover();
+            printer.DeleteAllPin();
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string key = printer.GetPrinterID().ToString();
+            SettingInfo stored = setting.GetNormalSetting("PrinterSetting", key);
+            string kept = stored != null && stored.Info.ContainsKey("pinAttributes") ? stored.Info["pinAttributes"] : string.Empty;
+            // The device's answer to the possible-attributes query, kept as a former failure left it.
+            setting.SetNormalSetting("PrinterSetting", new SettingInfo { Key = key, Info = new Dictionary<string, string> { { "pinAttributes", "@PJL\r\nFAILED\r\n" } } });
+            try
+            {
+                Assert.Equal(new[] { "5555" }, printer.AddPin(new List<string> { "5555" }).Select(p => p.GetId()));
+                Assert.Equal("ON", printer.GetPin(new List<string> { "5555" }).Single().GetAttribute("COPY").Value);
+            }
+            finally
+            {
+                setting.SetNormalSetting("PrinterSetting", new SettingInfo { Key = key, Info = new Dictionary<string, string> { { "pinAttributes", kept } } });
+            }
+        }
     }
 }
