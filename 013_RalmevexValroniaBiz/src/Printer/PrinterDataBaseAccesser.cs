@@ -350,6 +350,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public bool AddNewPrinters(List<IPrinter> printers)
         {
             lock (newPrinterLocker)
+            lock (mainLock)
             {
                 var lastFile = GetLastFile(printerTablePath, PrinterMetaFixedTable.PrinterInfo.ToString());
                 
@@ -420,6 +421,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public bool UpdateNewPrinters(List<IPrinter> printers)
         {
             lock (newPrinterLocker)
+            lock (mainLock)
             {
                 var dataStore = this._dataStore;
                 var tableName = PrinterMetaFixedTable.PrinterInfo.ToString();
@@ -567,6 +569,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             var tableName = PrinterMetaFixedTable.PrinterInfo.ToString();
 
             lock (newPrinterLocker)
+            lock (mainLock)
             {
                 if (this._userTableFormat != null)
                 {
@@ -574,7 +577,6 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
                
                 this._userTableFormat = dataStore.CreateUserTableFormat(tableName, lastFile);
-            }
 
             AbstractUserTableFormat writePrinterInfoTableFormat = this._userTableFormat;
 
@@ -609,6 +611,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             dataStore.WriteDBDataSet(writePrinterInfoTableFormat);
 
             return int.Parse(record.GetDataObject(PrinterMetaFixedColumn.PrinterId.ToString()).ToString());
+            }
         }
 
         public int AddNewMap(string mapName)
@@ -904,8 +907,8 @@ namespace Ralmevex.Valronia.Biz.Printer
             var tableName = PrinterMetaFixedTable.PrinterInfo.ToString();
             var lastFile = GetLastFile(printerTablePath, tableName);
 
-            // Only the format swap is under the lock. The read, the change and the write below run
-            // outside it, on a format another thread may replace.
+            // The format swap, the read, the change and the write below all run under the lock,
+            // so no other thread can replace the format in between.
             lock (mainLock)
             {
                 if (this._userTableFormat != null)
@@ -914,7 +917,6 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
 
                 this._userTableFormat = dataStore.CreateUserTableFormat(tableName, lastFile);
-            }
             AbstractUserTableFormat writePrinterInfoTableFormat = this._userTableFormat;
 
             dataStore.ReadDBDataSet(writePrinterInfoTableFormat);
@@ -977,6 +979,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             }
 
             dataStore.WriteDBDataSet(writePrinterInfoTableFormat);
+            }
         }
 
         public void SavePrinter(string propertyInfoName, int printerId,
@@ -1631,6 +1634,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public void DeletePrinterPropertysData(string propertyInfoName, DateTime? fromDate, DateTime? endDate, int printerId, string column)
         {
             lock (newPrinterLocker)
+            lock (mainLock)
             {
                 // need this to avoid the exception of multiple access for memory table
 
@@ -1669,6 +1673,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public void ClearPrinterPropertys(string propertyInfoName, DateTime? fromDate, DateTime? endDate, int printerId, string column)
         {
             lock (newPrinterLocker)
+            lock (mainLock)
             {
                 // need this to avoid the exception of multiple access for memory table
                 var dataStore = this._dataStore;
