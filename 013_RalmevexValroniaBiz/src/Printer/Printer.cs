@@ -2417,18 +2417,23 @@ namespace Ralmevex.Valronia.Biz.Printer
 
                 IComSnmpSender snmpSender = comapiComponent.GetSnmpManager().GetSnmpSender(discovertyPrinterInfo.Port);
                 snmpSender.Open();
-                snmpSender.SnmpPostMessageGetUni(mibInfo);
-
-                // A null reply leaves the previous name in place, so the inner null check can
-                // never pick the empty string.
-                if (mibInfo.ReturnValue != null)
+                try
                 {
-                    this.infos[PrinterMetaFixedNode.Discovery.ToString()].SetProperty(
-                        "Name",
-                        mibInfo.ReturnValue == null ? string.Empty : mibInfo.ReturnValue.ToString());
-                }
+                    snmpSender.SnmpPostMessageGetUni(mibInfo);
 
-                snmpSender.Close();
+                    // A null reply leaves the previous name in place, so the inner null check can
+                    // never pick the empty string.
+                    if (mibInfo.ReturnValue != null)
+                    {
+                        this.infos[PrinterMetaFixedNode.Discovery.ToString()].SetProperty(
+                            "Name",
+                            mibInfo.ReturnValue == null ? string.Empty : mibInfo.ReturnValue.ToString());
+                    }
+                }
+                finally
+                {
+                    snmpSender.Close();
+                }
             }
             else
             {
@@ -2461,16 +2466,21 @@ namespace Ralmevex.Valronia.Biz.Printer
 
                 IComSnmpSender snmpSender = comapiComponent.GetSnmpManager().GetSnmpSender(discovertyPrinterInfo.Port);
                 snmpSender.Open();
-                snmpSender.SnmpPostMessageGetUni(mibInfo);
-
-                if (mibInfo.ReturnValue != null)
+                try
                 {
-                    this.infos[PrinterMetaFixedNode.Discovery.ToString()].SetProperty(
-                        "Name",
-                        mibInfo.ReturnValue == null ? string.Empty : mibInfo.ReturnValue.ToString());
-                }
+                    snmpSender.SnmpPostMessageGetUni(mibInfo);
 
-                snmpSender.Close();
+                    if (mibInfo.ReturnValue != null)
+                    {
+                        this.infos[PrinterMetaFixedNode.Discovery.ToString()].SetProperty(
+                            "Name",
+                            mibInfo.ReturnValue == null ? string.Empty : mibInfo.ReturnValue.ToString());
+                    }
+                }
+                finally
+                {
+                    snmpSender.Close();
+                }
             }
             catch
             {
