@@ -399,5 +399,17 @@ namespace Gaia.Tests
                 setting.SetNormalSetting("PrinterSetting", new SettingInfo { Key = key, Info = new Dictionary<string, string> { { "pinAttributes", kept } } });
             }
         }
+
+        [Fact]
+        public void JobLogTableValuesKeepTheirNonAsciiCharacters()
+        {
+            IPrinter printer = Discover();
+            DateTime from = DateTime.Now.AddMinutes(-1);
+            // The paper name is the first cell of the job's PAGEDETAIL table.
+            device.State.PrintJob("greta", "7777", 2, false, "B\u00fcttenpapier");
+            printer.GetJobLog(true);
+            List<PrinterJobLog> saved = Printers.GetJobLogByInfo(printer.GetPrinterID(), from, DateTime.Now.AddMinutes(1), null, null, null, null, 100);
+            Assert.Equal("B\u00fcttenpapier", saved.Single(log => log.GetProperty("USERNAME").ToString() == "greta").GetProperty("PAGEDETAIL.PAPERSIZE"));
+        }
     }
 }
