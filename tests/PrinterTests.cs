@@ -411,5 +411,18 @@ namespace Gaia.Tests
             List<PrinterJobLog> saved = Printers.GetJobLogByInfo(printer.GetPrinterID(), from, DateTime.Now.AddMinutes(1), null, null, null, null, 100);
             Assert.Equal("B\u00fcttenpapier", saved.Single(log => log.GetProperty("USERNAME").ToString() == "greta").GetProperty("PAGEDETAIL.PAPERSIZE"));
         }
+
+        [Fact]
+        public void GroupRefreshSavesThePrintersBasicRow()
+        {
+            IPrinter printer = Discover();
+            var accesser = Ralmevex.Valronia.Biz.Printer.PrinterDataBaseAccesser.GetInstance();
+            string where = "PrinterId = " + printer.GetPrinterID();
+            DateTime before = (DateTime)accesser.GetAllRecordList("PrinterInfo", where, null).Single().GetDataObject("UpdateTime");
+            System.Threading.Thread.Sleep(1100);
+            Printers.GetAllPrinters().Refresh();
+            DateTime after = (DateTime)accesser.GetAllRecordList("PrinterInfo", where, null).Single().GetDataObject("UpdateTime");
+            Assert.True(after > before, after.ToString("O") + " is not after " + before.ToString("O"));
+        }
     }
 }
