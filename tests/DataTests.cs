@@ -484,5 +484,49 @@ namespace Gaia.Tests
             Assert.True(service.Done.WaitOne(30000));
             Assert.Equal(AuthenticateResult.AuthenticateFailed, service.Result);
         }
+
+        [Fact]
+        public void ADateScheduleWhoseRunIsMonthsPastRunsAndNextRunsOnItsDayOfMonth()
+        {
+            try { InformFactory.GetInstance().GetComponent(); } catch (GaiaException) { InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"); }
+            try { AccessControlFactory.GetInstance().GetComponent(); } catch (GaiaException) { AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"); }
+            try
+            {
+                SchedulerFactory.GetInstance().GetComponent();
+            }
+            catch (GaiaException)
+            {
+                IBasicComponentProcess scheduler = SchedulerFactory.GetInstance().GetBasicComponent("Ralmevex.Valronia.Biz.Scheduler.SchedulerImpl");
+                DataLayer.Check(scheduler.FirstInitialize);
+                DataLayer.Check(scheduler.SecondInitialize);
+            }
+            IScheduler s = SchedulerFactory.GetInstance().GetComponent();
+            // A repeating date schedule (the cut-off date kind) whose stored run is three months past, as after a
+            // long stop of the service: the missed run fires, and the next one is on the same day of a later month.
+            int day = DateTime.Now.Day <= 14 ? 20 : 5;
+            DateTime missed = new DateTime(DateTime.Now.Year, DateTime.Now.Month, day, 3, 0, 0).AddMonths(-3);
+            AbstractDateTimeConfig cutOff = s.CreateSchedule();
+            cutOff.TimerBase = BaseTime.Absolute;
+            cutOff.TimerType = TimeCategory.DateTime;
+            cutOff.Repeatable = true;
+            cutOff.Interval = 1;
+            cutOff.ExecuteDate = missed;
+            cutOff.NextExecuteTime = missed;
+            int count = CountingExecute.Count;
+            s.Register("DataTestMonthly", new CountingExecute(), true, cutOff, true);
+            try
+            {
+                Thread.Sleep(2500);
+                Assert.True(CountingExecute.Count > count);
+                DateTime next = s.GetAction("DataTestMonthly").Schedule.NextExecuteTime;
+                Assert.True(next > DateTime.Now);
+                Assert.True(next < DateTime.Now.AddMonths(1).AddDays(1));
+                Assert.Equal(day, next.Day);
+            }
+            finally
+            {
+                s.Unregister("DataTestMonthly");
+            }
+        }
     }
 }
