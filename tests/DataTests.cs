@@ -528,5 +528,34 @@ namespace Gaia.Tests
                 s.Unregister("DataTestMonthly");
             }
         }
+
+        [Fact]
+        public void AFailedRegistrationLeavesNoActionAndTheNameCanBeRegisteredAgain()
+        {
+            try { InformFactory.GetInstance().GetComponent(); } catch (GaiaException) { InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"); }
+            try { AccessControlFactory.GetInstance().GetComponent(); } catch (GaiaException) { AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"); }
+            try
+            {
+                SchedulerFactory.GetInstance().GetComponent();
+            }
+            catch (GaiaException)
+            {
+                IBasicComponentProcess scheduler = SchedulerFactory.GetInstance().GetBasicComponent("Ralmevex.Valronia.Biz.Scheduler.SchedulerImpl");
+                DataLayer.Check(scheduler.FirstInitialize);
+                DataLayer.Check(scheduler.SecondInitialize);
+            }
+            IScheduler s = SchedulerFactory.GetInstance().GetComponent();
+            // Registered without a schedule, the action is refused and neither it nor its stored definition stays.
+            Assert.Throws<GaiaException>(() => s.Register("DataTestRetry", new CountingExecute(), true, null, true));
+            Assert.DoesNotContain(s.DefaultActionList, a => a.ActionName == "DataTestRetry");
+            AbstractDateTimeConfig every = s.CreateSchedule();
+            every.TimerBase = BaseTime.Relative;
+            every.TimerType = TimeCategory.TimeSpan;
+            every.Repeatable = true;
+            every.ExecuteTime = TimeSpan.FromHours(1);
+            s.Register("DataTestRetry", new CountingExecute(), true, every, true);
+            Assert.Contains(s.DefaultActionList, a => a.ActionName == "DataTestRetry");
+            s.Unregister("DataTestRetry");
+        }
     }
 }
