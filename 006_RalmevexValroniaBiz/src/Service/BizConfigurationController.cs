@@ -123,6 +123,11 @@ namespace Ralmevex.Valronia.Biz.Service
 
                     foreach (XmlNode xxn in xxList)
                     {
+                        if (!(xxn is XmlElement))
+                        {
+                            continue;
+                        }
+
                         string _nodeKey = ((XmlElement)xxn).GetAttribute("name");
                         string _nodeValue = ((XmlElement)xxn).GetAttribute(Value);
 
