@@ -715,7 +715,7 @@ namespace Ralmevex.Valronia.Biz.User
 
             lock (loginAccountlistLock)
             {
-                var account = this.loginAccountlist.Find(p => p.AccountId == accountId);
+                var account = GetLoginAccount().Find(p => p.AccountId == accountId);
                 // A null result from Find goes on to DeleteLoginAccount(LoginAccount), which
                 // throws a ParameterError.
                 DeleteLoginAccount(account);
