@@ -1598,7 +1598,10 @@ namespace Ralmevex.Valronia.Biz.User
                     }
                 }
 
-                this.userDataList.Add(aduser);
+                lock (userListLock)
+                {
+                    this.userDataList.Add(aduser);
+                }
                 SynchUser(aduser);
             }
             else
