@@ -36,7 +36,11 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
             {
                 XmlNode node = rootNode.ChildNodes.Item(index);
                 // Every child node must carry both name and value attributes, or loading stops.
-                // This also applies to comment nodes.
+                // Comment nodes are skipped.
+                if (node is XmlComment)
+                {
+                    continue;
+                }
                 if (node == null || node.Attributes == null || node.Attributes["name"] == null || node.Attributes["value"] == null)
                 {
                     throw new GaiaException("GaiaSystemConfig Xml Format Error", GaiaError.PreCondition, GaiaLevel.High);
@@ -124,6 +128,10 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
                     for (int index = 0; index < rootNode.ChildNodes.Count; index++)
                     {
                         XmlNode node = rootNode.ChildNodes.Item(index);
+                        if (node is XmlComment)
+                        {
+                            continue;
+                        }
                         if (node == null || node.Attributes == null || node.Attributes["name"] == null || node.Attributes["value"] == null)
                         {
                             throw new GaiaException("GaiaSystemConfig Xml Format Error", GaiaError.PreCondition, GaiaLevel.High);
