@@ -135,7 +135,7 @@ namespace Ralmevex.Valronia.Biz.Setting
             string version = string.Empty;
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(filePath);
-            foreach (XmlElement element in xmlDoc.DocumentElement.ChildNodes)
+            foreach (XmlElement element in xmlDoc.DocumentElement.ChildNodes.OfType<XmlElement>())
             {
                 if (element.GetAttribute("name").Equals("DBversion"))
                 {
