@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using Xunit;
@@ -69,6 +70,62 @@ namespace Gaia.Tests
                 editor.SetValue(key, meta);
                 File.WriteAllText(ConfigPath, original);
             }
+        }
+
+        [Fact]
+        public void AStartAfterAFailedStartEnds()
+        {
+            const string key = "SystemMonitor.GaiaStartStopMeta.xml";
+            string original = File.ReadAllText(ConfigPath);
+            ISystemEditor editor = SystemMonitorFactory.GetInstance().GetSystemMonitorComponent().GetSystemEditor();
+            string meta = editor.GetValue(key).GetSystemConfigValue();
+            try
+            {
+                editor.SetValue(key, Path.Combine("..", "tests", "data", "FailingStartStopMeta.xml"));
+                var controller = new SystemController();
+                controller.Initialize();
+                Assert.False(controller.IsInitialize);
+
+                // Started again (as a continue after a pause does), it takes the component's answer.
+                editor.SetValue(key, Path.Combine("..", "tests", "data", "AnsweringStartStopMeta.xml"));
+                Assert.True(Task.Run(() => controller.Initialize()).Wait(60000));
+                Assert.True(controller.IsInitialize);
+                controller.Release();
+            }
+            finally
+            {
+                editor.SetValue(key, meta);
+                File.WriteAllText(ConfigPath, original);
+            }
+        }
+    }
+
+    /// <summary>The factory of a component that answers its start and stop at once, for the start chain in these tests.</summary>
+    public class AnsweringComponentFactory : AbstractComponentFactory
+    {
+        private static readonly AnsweringComponentFactory instance = new AnsweringComponentFactory();
+
+        public static new AnsweringComponentFactory GetInstance()
+        {
+            return instance;
+        }
+
+        public override IComponentProcess GetComponent(string concreteClassName)
+        {
+            return new AnsweringComponent();
+        }
+    }
+
+    public class AnsweringComponent : IComponentProcess
+    {
+        public void Initialize(ISystemObserver observer)
+        {
+            observer.SetEvent(new GaiaException("No Error", GaiaError.Success, GaiaLevel.Info));
+        }
+
+        public void Release(ISystemObserver observer)
+        {
+            observer.SetEvent(new GaiaException("No Error", GaiaError.Success, GaiaLevel.Info));
         }
     }
 }
