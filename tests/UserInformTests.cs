@@ -13,6 +13,7 @@ using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.Common.User;
 using Ralmevex.Valronia.Biz.Inform;
+using Ralmevex.Valronia.Biz.User;
 using Xunit;
 
 namespace Gaia.Tests
@@ -206,6 +207,28 @@ namespace Gaia.Tests
             Dictionary<string, string> refused = manager.CreateErrorLogHttpRequest(csv).Send();
             Assert.Equal(DominoExcetion.NotFond.ToString(), refused["RESULTEXCEPTION"]);
             listener.Stop();
+        }
+
+        [Fact]
+        public void AnAddedUserAttributeKeepsTheValidatorsOfTheOthers()
+        {
+            IUserComponent component = Start();
+            string path = Path.Combine(TestSite.Root, "xml", "User", "MetaData", "UserPropertyConfig.xml");
+            byte[] saved = File.ReadAllBytes(path);
+            try
+            {
+                // What AddIcCardUserAttribute runs: the attribute file is written again.
+                Assert.True(component.ChangUserAttribute(new List<string> { "DataTestCard" }, null));
+                UserPropertyConfig.ClearInstance();
+                IProperty email = UserPropertyConfig.GetInstance().GetPropertys().Single(p => p.PropertyName == "email");
+                Assert.Equal(2, email.GetValidators().Count);
+                Assert.False(email.GetValidators().All(v => v.Check("no mail address")));
+            }
+            finally
+            {
+                File.WriteAllBytes(path, saved);
+                UserPropertyConfig.ClearInstance();
+            }
         }
 
         /// <summary>
