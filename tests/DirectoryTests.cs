@@ -110,6 +110,20 @@ namespace Gaia.Tests
             }
         }
 
+        [Fact]
+        public void ABatchOfDirectoryUsersWithAnUnknownNameAddsTheKnownOnes()
+        {
+            using (var slapd = new Slapd())
+            {
+                IUserComponent component = Start(slapd, "false");
+                // What RegisterAdUserAction runs.
+                component.AddADUsers(new List<string> { "dan", "nobody" });
+                Assert.Equal("dan", component.GetUser("dan", UserKind.ADUser).GetUserName());
+                Assert.Null(component.GetUser("nobody", UserKind.ADUser));
+                component.GetUser(UserKind.ADUser).ForEach(u => u.Delete());
+            }
+        }
+
         /// <summary>The slapd of tests/ldap/start-slapd.sh, stopped and removed on Dispose.</summary>
         private sealed class Slapd : IDisposable
         {
