@@ -303,14 +303,15 @@ namespace Ralmevex.Valronia.Gui.Controllers {
                         }
                         // Host mono settings use a looser rule than the document and application
                         // checks. A submitted "DISABLED" is first rewritten to "OFF". A mismatch
-                        // then counts only when one side is empty and the other side is neither
-                        // "OFF" nor "DISABLED". So "ON" against "OFF" is not reported here.
+                        // with one side empty counts only when the other side is neither "OFF"
+                        // nor "DISABLED". With both sides set, only "OFF" against a stored
+                        // "DISABLED" counts as equal.
                         if (hostAccess.PrintInMono == "DISABLED") {
                             hostAccess.PrintInMono = "OFF";
                         } if (hostAccess.PrintInMono != temphostAccess.PrintInMono) {
                             // As an example, stored "" against submitted "ON" is reported as a
                             // change. Stored "" against submitted "OFF" is not.
-                            if ((string.IsNullOrEmpty(temphostAccess.PrintInMono) && hostAccess.PrintInMono != "OFF" && hostAccess.PrintInMono != "DISABLED") || (string.IsNullOrEmpty(hostAccess.PrintInMono) && temphostAccess.PrintInMono != "OFF" && temphostAccess.PrintInMono != "DISABLED")) {
+                            if ((string.IsNullOrEmpty(temphostAccess.PrintInMono) && hostAccess.PrintInMono != "OFF" && hostAccess.PrintInMono != "DISABLED") || (string.IsNullOrEmpty(hostAccess.PrintInMono) && temphostAccess.PrintInMono != "OFF" && temphostAccess.PrintInMono != "DISABLED") || (!string.IsNullOrEmpty(temphostAccess.PrintInMono) && !string.IsNullOrEmpty(hostAccess.PrintInMono) && (hostAccess.PrintInMono != "OFF" || temphostAccess.PrintInMono != "DISABLED"))) {
                                 return true;
                             }
                         }
