@@ -821,7 +821,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
         {
             // The posted JSON is parsed into the per-user rights list, which is compared with the
             // stored list.
-            List<UserAccessControlModel> userAccessControlModelList = ParseJsonText<UserAccessControlModel>(model.UserAccessControlSettings);
+            List<UserAccessControlModel> userAccessControlModelList = ParseJsonText<UserAccessControlModel>(model.UserAccessControlSettings) ?? new List<UserAccessControlModel>();
             List<UserAccessControlModel> tmpUserAccessControlModelList =
                 printerGroupAccessControlModel.UserAccessControlModels;
             //ID
