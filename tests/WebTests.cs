@@ -467,5 +467,16 @@ namespace Gaia.Tests
             string page = browser.Get("Main/EnvironmentSetting");
             Assert.Contains("<title>Error</title>", page);
         }
+
+        /// <summary>A language change goes back to the page it came from, and only to a page of this site.</summary>
+        [Fact]
+        public void LanguageChangeReturnsToThePageOnThisSite()
+        {
+            Browser browser = Admin();
+            browser.Get("Main/SetLanguage?lang=en&url=" + Uri.EscapeDataString("/Main/PrintersMain"));
+            Assert.Equal("/Main/PrintersMain", browser.Address.AbsolutePath);
+            browser.Get("Main/SetLanguage?lang=en&url=" + Uri.EscapeDataString("http://elsewhere.invalid/Main/PrintersMain"));
+            Assert.Equal(new Uri(Site()).Authority, browser.Address.Authority);
+        }
     }
 }
