@@ -478,5 +478,58 @@ namespace Gaia.Tests
             browser.Get("Main/SetLanguage?lang=en&url=" + Uri.EscapeDataString("http://elsewhere.invalid/Main/PrintersMain"));
             Assert.Equal(new Uri(Site()).Authority, browser.Address.Authority);
         }
+
+        /// <summary>
+        /// The add-to-group page starts from the mode the page asks for a selection (GetPrinterGroupMode): an agent printer
+        /// beside a printer without a known mode makes no AGENT group, in either order.
+        /// </summary>
+        [Fact]
+        public void AddPrinterToGroupPageShowsTheGroupsModeInAnyOrder()
+        {
+            Browser browser = Admin();
+            IPrinter printer;
+            PrinterStandIn device = StandInPrinter.Start(out printer);
+            IPrinter agent = null;
+            var groups = new List<IPrinterGroup>();
+            try
+            {
+                device.State.Variables["OPENAPIMODE"] = "ERRSNMP_NOTSUPPORT";
+                printer.RefreshOpenAPIMode();
+                // An agent's printer, as its upload saves it.
+                string serial = "SN-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                byte[] xml = Encoding.UTF8.GetBytes("<data ComputerName=\"pc-2\"><PjlPrinter IP=\"127.0.0.1\" SerialNumber=\"" + serial + "\" ModelName=\"Agent Model\"/></data>");
+                var body = new MemoryStream();
+                body.Write(BitConverter.GetBytes(xml.Length), 0, 4);
+                using (var zip = new GZipStream(body, CompressionMode.Compress, true))
+                {
+                    zip.Write(xml, 0, xml.Length);
+                }
+                new Browser().Send("POST", "AgentData/", Convert.ToBase64String(body.ToArray()));
+                agent = PrinterFactory.GetInstance().GetComponent().GetAllPrinters().GetPrinters().Single(p => p.GetBasicProperty("SerialNumber") == serial);
+                foreach (IPrinter[] order in new[] { new[] { printer, agent }, new[] { agent, printer } })
+                {
+                    IPrinterGroup group = PrinterFactory.GetInstance().GetComponent().AddPrinterGroup("web-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+                    groups.Add(group);
+                    foreach (IPrinter member in order)
+                    {
+                        group.AddPrinter(member);
+                    }
+                    Assert.Equal("NOTSUPPORT", browser.Post("Printer/GetPrinterGroupMode", Form("PrinterIDs", string.Join("$", order.Select(p => p.GetPrinterID())))));
+                    string page = browser.Get("Printer/AddPrinterToGroup?groupId=" + group.GetGroupId());
+                    Assert.Equal("", Regex.Match(page, "name=\"GroupApiMode\" type=\"text\" value=\"([^\"]*)\"").Groups[1].Value);
+                }
+            }
+            finally
+            {
+                groups.ForEach(group => group.Delete());
+                if (agent != null)
+                {
+                    agent.Delete();
+                }
+                device.State.Variables["OPENAPIMODE"] = "STANDARD";
+                printer.RefreshOpenAPIMode();
+                device.Stop();
+            }
+        }
     }
 }
