@@ -565,7 +565,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
         /// </summary>
         private DateTime CalculateCutOffDate(int year, int month)
         {
-            int cutOffDay = int.Parse(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("CutOffDay"));
+            int cutOffDay = int.Parse(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("CutOffDay") ?? "31");
             int dateTime = cutOffDay;
             if ((year % 4 == 0 && year % 100 != 0) || year % 400 == 0)
             {
