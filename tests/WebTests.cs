@@ -419,7 +419,7 @@ namespace Gaia.Tests
         public void RequirePagesAndCompareEndpointsAnswer()
         {
             Answers(Admin(), "Require/ADSearch", "Require/ServerConfig", "Require/LinkView?viewId=1", "Require/SendMail", "Require/PrintView", "Require/Discovery",
-                "Require/SetupView", "Require/MailTemplate?templateName=a", "Require/ReportColumn", "Require/OtherSetting", "Require/AddInformation",
+                "Require/SetupView", "Require/MailTemplate?templateName=a", "Require/ReportColumn", "Require/OtherSetting", "Require/AddInformation", "Require/ReturnPage",
                 "POST Compare/SendMailCoreCompare", "POST Compare/OtherSettingCoreCompare", "POST Compare/LogDeleteCompare");
         }
 
