@@ -148,6 +148,9 @@ namespace Gaia.Tests
             {
                 Assert.Equal(ServiceControllerStatus.Running, ServiceManager.GetSvcStatus(ServiceName));
                 Assert.Equal(5L, Convert.ToInt64(Scalar(countSchedules)));
+                // The first name "null" skips that service (as UninstallService takes it); the second is still stopped.
+                ServiceManager.StopService("null", ServiceName);
+                Assert.Equal(ServiceControllerStatus.Stopped, ServiceManager.GetSvcStatus(ServiceName));
             }
             finally
             {
