@@ -201,6 +201,17 @@ namespace Gaia.Tests
 
                 Assert.Equal(0, Controller("nosuchcommand"));
                 Assert.NotEqual(0, Controller());
+
+                // updateconfig keeps an encrypted password encrypted in both entries it writes.
+                string password = GaiaServiceController.ServiceController.EncryptedPasswordData("secret");
+                File.WriteAllText(config, original.Replace("\"Data Source=Gaia.sdf;\"", "\"Data Source=Gaia.sdf;password=" + password + ";\""));
+                Assert.Equal(0, Controller("updateconfig"));
+                var written = new System.Xml.XmlDocument();
+                written.Load(config);
+                foreach (string entry in new[] { "//appSettings/add[@key='connectionString']/@value", "//connectionStrings/add/@connectionString" })
+                {
+                    Assert.Contains("password=secret;", GaiaServiceController.ServiceController.DecrypedConnectionString(written.SelectSingleNode(entry).Value));
+                }
             }
             finally
             {
