@@ -488,7 +488,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 
 			// CutOffDay comes from the system settings; a non-numeric value throws FormatException
 			// here.
-			int day = int.Parse(SettingFactory.GetInstance().GetComponent().GetSystemSetting("CutOffDay"));
+			int day = int.Parse(SettingFactory.GetInstance().GetComponent().GetSystemSetting("CutOffDay") ?? "31");
 			int wkDay = day;
 
 			// Gregorian leap rule: divisible by 4 but not 100, or by 400.
