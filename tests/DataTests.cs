@@ -485,8 +485,7 @@ namespace Gaia.Tests
             Assert.Equal(AuthenticateResult.AuthenticateFailed, service.Result);
         }
 
-        [Fact]
-        public void ADateScheduleWhoseRunIsMonthsPastRunsAndNextRunsOnItsDayOfMonth()
+        private static IScheduler StartedScheduler()
         {
             try { InformFactory.GetInstance().GetComponent(); } catch (GaiaException) { InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"); }
             try { AccessControlFactory.GetInstance().GetComponent(); } catch (GaiaException) { AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"); }
@@ -500,7 +499,13 @@ namespace Gaia.Tests
                 DataLayer.Check(scheduler.FirstInitialize);
                 DataLayer.Check(scheduler.SecondInitialize);
             }
-            IScheduler s = SchedulerFactory.GetInstance().GetComponent();
+            return SchedulerFactory.GetInstance().GetComponent();
+        }
+
+        [Fact]
+        public void ADateScheduleWhoseRunIsMonthsPastRunsAndNextRunsOnItsDayOfMonth()
+        {
+            IScheduler s = StartedScheduler();
             // A repeating date schedule (the cut-off date kind) whose stored run is three months past, as after a
             // long stop of the service: the missed run fires, and the next one is on the same day of a later month.
             int day = DateTime.Now.Day <= 14 ? 20 : 5;
@@ -532,19 +537,7 @@ namespace Gaia.Tests
         [Fact]
         public void AFailedRegistrationLeavesNoActionAndTheNameCanBeRegisteredAgain()
         {
-            try { InformFactory.GetInstance().GetComponent(); } catch (GaiaException) { InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"); }
-            try { AccessControlFactory.GetInstance().GetComponent(); } catch (GaiaException) { AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"); }
-            try
-            {
-                SchedulerFactory.GetInstance().GetComponent();
-            }
-            catch (GaiaException)
-            {
-                IBasicComponentProcess scheduler = SchedulerFactory.GetInstance().GetBasicComponent("Ralmevex.Valronia.Biz.Scheduler.SchedulerImpl");
-                DataLayer.Check(scheduler.FirstInitialize);
-                DataLayer.Check(scheduler.SecondInitialize);
-            }
-            IScheduler s = SchedulerFactory.GetInstance().GetComponent();
+            IScheduler s = StartedScheduler();
             // Registered without a schedule, the action is refused and neither it nor its stored definition stays.
             Assert.Throws<GaiaException>(() => s.Register("DataTestRetry", new CountingExecute(), true, null, true));
             Assert.DoesNotContain(s.DefaultActionList, a => a.ActionName == "DataTestRetry");
