@@ -64,27 +64,6 @@ namespace Gaia.Tests
                 var controller = new SystemController();
                 controller.Initialize();
                 Assert.False(controller.IsInitialize);
-            }
-            finally
-            {
-                editor.SetValue(key, meta);
-                File.WriteAllText(ConfigPath, original);
-            }
-        }
-
-        [Fact]
-        public void AStartAfterAFailedStartEnds()
-        {
-            const string key = "SystemMonitor.GaiaStartStopMeta.xml";
-            string original = File.ReadAllText(ConfigPath);
-            ISystemEditor editor = SystemMonitorFactory.GetInstance().GetSystemMonitorComponent().GetSystemEditor();
-            string meta = editor.GetValue(key).GetSystemConfigValue();
-            try
-            {
-                editor.SetValue(key, Path.Combine("..", "tests", "data", "FailingStartStopMeta.xml"));
-                var controller = new SystemController();
-                controller.Initialize();
-                Assert.False(controller.IsInitialize);
 
                 // Started again (as a continue after a pause does), it takes the component's answer.
                 editor.SetValue(key, Path.Combine("..", "tests", "data", "AnsweringStartStopMeta.xml"));
