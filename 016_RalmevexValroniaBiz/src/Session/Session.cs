@@ -74,7 +74,6 @@ namespace Ralmevex.Valronia.Biz.Session
 		
 		public void RemoveProperty(string name)
 		{
-			List<Property> propertiesLock = properties;
 			lock(this)
 			{
 				Property prop = GetPropertyObject(name);
