@@ -184,7 +184,6 @@ namespace Ralmevex.Valronia.Biz.Printer
                 PrinterTypePJLPropertyInfo.GetPrinterValue(properties, printer, sender2);
                 return pjlPropertyInfo;
             }
-            return null;
         }
 
         private void GetLegacyMode(IComApiComponent IComApiComponent, Common.Printer.IPrinter printer)
