@@ -2420,14 +2420,14 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 											arSpecUser.Attributes.Add(Resources.STR_XML_CATEGORY, Resources.STR_XML_USER);
 										}
 										{
-											string uuudddiii = userInUserGroup.GetUserID().ToString(CultureInfo.InvariantCulture);
-											if (uuudddiii != null && uuudddiii != string.Empty)
+											string userId = userInUserGroup.GetUserID().ToString(CultureInfo.InvariantCulture);
+											if (userId != null && userId != string.Empty)
 											{
 												if (arSpecUser.Attributes.ContainsKey(Resources.STR_XML_ID))
 												{
-													arSpecUser.Attributes[Resources.STR_XML_ID] = uuudddiii;
+													arSpecUser.Attributes[Resources.STR_XML_ID] = userId;
 												} else {
-													arSpecUser.Attributes.Add(Resources.STR_XML_ID, uuudddiii);
+													arSpecUser.Attributes.Add(Resources.STR_XML_ID, userId);
 												}
 												// Without a stored PIN2 the member gets no user
 												// entry, but it stays listed as a group member.
@@ -2440,18 +2440,18 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 													} else {
 														arSpecUser.Attributes.Add(Resources.STR_XML_PIN, userPin);
 													}
-													string uuunnnooo = userInUserGroup.GetUserName();
-													if (uuunnnooo != null && uuunnnooo != string.Empty)
+													string userName = userInUserGroup.GetUserName();
+													if (userName != null && userName != string.Empty)
 													{
 														if (arSpecUser.Attributes.ContainsKey(Resources.STR_XML_NAME))
 														{
-															arSpecUser.Attributes[Resources.STR_XML_NAME] = uuunnnooo;
+															arSpecUser.Attributes[Resources.STR_XML_NAME] = userName;
 														} else {
-															arSpecUser.Attributes.Add(Resources.STR_XML_NAME, uuunnnooo);
+															arSpecUser.Attributes.Add(Resources.STR_XML_NAME, userName);
 														}
 
-														string uuupppooo = XmlUtility.GetInstance().GetUserPassword(int.Parse(uuudddiii, System.Globalization.CultureInfo.InvariantCulture), uuunnnooo);
-														if (uuupppooo == null || uuupppooo == string.Empty)
+														string userPassword = XmlUtility.GetInstance().GetUserPassword(int.Parse(userId, System.Globalization.CultureInfo.InvariantCulture), userName);
+														if (userPassword == null || userPassword == string.Empty)
 														{
 															// A member with no login password is skipped the
 															// same way: it stays listed, with no user entry.
@@ -2460,14 +2460,14 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 
 														if (arSpecUser.Attributes.ContainsKey(Resources.STR_XML_PASSWORD))
 														{
-															arSpecUser.Attributes[Resources.STR_XML_PASSWORD] = uuupppooo;
+															arSpecUser.Attributes[Resources.STR_XML_PASSWORD] = userPassword;
 														} else {
-															arSpecUser.Attributes.Add(Resources.STR_XML_PASSWORD, uuupppooo);
+															arSpecUser.Attributes.Add(Resources.STR_XML_PASSWORD, userPassword);
 														}
 														
 														string userCardId = DatabaseAccessor.GetInstance().GetStringData(
 															Resources.STR_XML_USERSETTING,
-															uuudddiii,
+															userId,
 															Resources.STR_XML_CARDINFO2);
 														if (userCardId != null)
 														{
@@ -2483,7 +2483,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 														try
 														{
 															pmpDict2 = UserFactory.GetInstance().GetComponent().GetUser(
-																int.Parse(uuudddiii, System.Globalization.CultureInfo.InvariantCulture)).GetPropertys();
+																int.Parse(userId, System.Globalization.CultureInfo.InvariantCulture)).GetPropertys();
 														}
 														catch
 														{
@@ -2512,17 +2512,17 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 															}
 														}
 														
-														string uuulllggg = DatabaseAccessor.GetInstance().GetStringData(
+														string userLanguage = DatabaseAccessor.GetInstance().GetStringData(
 															Resources.STR_XML_USERSETTING,
-															uuudddiii,
+															userId,
 															Resources.STR_XML_LANGUAGECODE);
-														if (uuulllggg != null)
+														if (userLanguage != null)
 														{
 															if (arSpecUser.Attributes.ContainsKey(Resources.STR_XML_LANGUAGE))
 															{
-																arSpecUser.Attributes[Resources.STR_XML_LANGUAGE] = uuulllggg;
+																arSpecUser.Attributes[Resources.STR_XML_LANGUAGE] = userLanguage;
 															} else {
-																arSpecUser.Attributes.Add(Resources.STR_XML_LANGUAGE, uuulllggg);
+																arSpecUser.Attributes.Add(Resources.STR_XML_LANGUAGE, userLanguage);
 															}
 														}
 
