@@ -2877,14 +2877,14 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                         DatabaseAccessor.GetInstance().SetStringData(Resources.STR_XML_PRINTERGROUPSETTING, element.GetAttribute(Resources.STR_XML_ID), Resources.STR_XML_USERGROUPS, string.Empty);
 
                         XmlElement pinsele = printergroupdocument.CreateElement(Resources.STR_XML_PINS);
-                        XmlElement piel1 = printergroupdocument.CreateElement(Resources.STR_XML_PIN);
-                        piel1.SetAttribute(Resources.STR_XML_ID, Resources.STR_XML_LOCALPRINTID);
-                        piel1.AppendChild(aclele);
-                        pinsele.AppendChild(piel1);
-                        XmlElement piel2 = printergroupdocument.CreateElement(Resources.STR_XML_PIN);
-                        piel2.SetAttribute(Resources.STR_XML_ID, Resources.STR_XML_EMAILTOPRINTID);
-                        piel2.AppendChild(aclele);
-                        pinsele.AppendChild(piel2);
+                        XmlElement localPrintPinEle = printergroupdocument.CreateElement(Resources.STR_XML_PIN);
+                        localPrintPinEle.SetAttribute(Resources.STR_XML_ID, Resources.STR_XML_LOCALPRINTID);
+                        localPrintPinEle.AppendChild(aclele);
+                        pinsele.AppendChild(localPrintPinEle);
+                        XmlElement emailToPrintPinEle = printergroupdocument.CreateElement(Resources.STR_XML_PIN);
+                        emailToPrintPinEle.SetAttribute(Resources.STR_XML_ID, Resources.STR_XML_EMAILTOPRINTID);
+                        emailToPrintPinEle.AppendChild(aclele);
+                        pinsele.AppendChild(emailToPrintPinEle);
                         DatabaseAccessor.GetInstance().SetXmlData(Resources.STR_XML_PRINTERGROUPSETTING, element.GetAttribute(Resources.STR_XML_ID), Resources.STR_XML_PINS, pinsele);
                         DatabaseAccessor.GetInstance().SetStringData(Resources.STR_XML_PRINTERGROUPSETTING, element.GetAttribute(Resources.STR_XML_ID), Resources.STR_XML_LOGINS, string.Empty);
 
