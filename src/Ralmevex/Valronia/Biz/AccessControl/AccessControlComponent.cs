@@ -178,27 +178,23 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public XmlElement ResetRestriction(int pid)
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            XmlElement xmlRet = obj.ResetRestriction(pid);
-            return xmlRet;
+            return obj.ResetRestriction(pid);
         }
 
         public Boolean CompareRestriction(XmlElement printersetting)
         {
-            Boolean bRet = new AccessRestrictionUnit { Spec = printersetting }.CompareRestriction();
-            return bRet;
+            return new AccessRestrictionUnit { Spec = printersetting }.CompareRestriction();
         }
 
         public XmlElement GetRestriction(XmlElement printersetting)
         {
-            XmlElement xmlRet = new AccessRestrictionUnit { Spec = printersetting }.GetRestriction();
-            return xmlRet;
+            return new AccessRestrictionUnit { Spec = printersetting }.GetRestriction();
         }
 
         public List<Dictionary<string, Object>> AccessControl(Dictionary<string, string> target)
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            List<Dictionary<string, Object>> xmlRet = obj.AccessControl(target);
-            return xmlRet;
+            return obj.AccessControl(target);
         }
 
         /// <summary>
@@ -229,15 +225,13 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public XmlElement SyncronizeUser()
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            XmlElement xmlRet = obj.SyncronizeUser(this);
-            return xmlRet;
+            return obj.SyncronizeUser(this);
         }
 
         public List<Int32> GetUserGroupLimitPriority()
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            List<Int32> intRet = obj.GetUserGroupLimitPriority();
-            return intRet;
+            return obj.GetUserGroupLimitPriority();
         }
 
         public void SetUserGroupLimitPriority(List<Int32> priority)
@@ -250,8 +244,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public Dictionary<string, string> GetUserProperty(int uid)
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            var dicRet = obj.GetUserProperty(uid);
-            return dicRet;
+            return obj.GetUserProperty(uid);
         }
 
         /// <summary>
@@ -278,8 +271,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public Dictionary<string, string> GetUserGroupProperty(int ugid)
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            var dicRet = obj.GetUserGroupProperty(ugid);
-            return dicRet;
+            return obj.GetUserGroupProperty(ugid);
         }
 
         public void SetUserGroupProperty(int ugid, Dictionary<string, string> property)
@@ -299,22 +291,19 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public XmlElement CheckUserAttribute()
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            XmlElement xmlRet = obj.CheckUserAttribute(this);
-            return xmlRet;
+            return obj.CheckUserAttribute(this);
         }
 
         public Dictionary<int, string> TransmitCardTable(List<int> pidList)
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            Dictionary<int, string> xmlRet = obj.TransmitCardTable(pidList, this);
-            return xmlRet;
+            return obj.TransmitCardTable(pidList, this);
         }
 
         public Dictionary<string, int> GetLogReasonableInterval(int pid)
         {
             AccessRestrictionUnit obj = new AccessRestrictionUnit();
-            var dicRet = obj.GetLogReasonableInterval(pid);
-            return dicRet;
+            return obj.GetLogReasonableInterval(pid);
         }
 
         public void SetJobAccountOffByForce(int pid)
