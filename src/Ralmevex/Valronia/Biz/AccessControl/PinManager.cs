@@ -1073,7 +1073,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                             {
                                 // Building a Pin can throw for a bad name. That entry alone fails
                                 // with an empty reason, and the other entries go on.
-                                pin = new Pin((string)(ar.Attributes[Properties.Resources.STR_XML_PIN_MODIFY]), printer.GetPrinter().GetBasicProperty(Properties.Resources.STR_XML_IP));
+                                pin = new Pin(ar.Attributes[Properties.Resources.STR_XML_PIN_MODIFY], printer.GetPrinter().GetBasicProperty(Properties.Resources.STR_XML_IP));
                             }
                             catch
                             {

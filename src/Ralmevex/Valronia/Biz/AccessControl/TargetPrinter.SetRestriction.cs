@@ -748,7 +748,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     // If the table did not change, it is still sent when at least one user
                     // restriction succeeded with a process other than NOP. Any exception during
                     // the search ends processing without sending.
-                    Restriction = AccessRestrictionList.Find(arParam => ((AccessRestriction)arParam).Attributes[AccessControl.Properties.Resources.STR_XML_CATEGORY] == AccessControl.Properties.Resources.STR_XML_USER && ((AccessRestriction)arParam).Attributes[AccessControl.Properties.Resources.STR_XML_RESULT] == AccessControl.Properties.Resources.STR_XML_SUCCEEDED && ((AccessRestriction)arParam).Attributes[AccessControl.Properties.Resources.STR_XML_PROCESS] != AccessControl.Properties.Resources.STR_XML_NOP);
+                    Restriction = AccessRestrictionList.Find(arParam => arParam.Attributes[AccessControl.Properties.Resources.STR_XML_CATEGORY] == AccessControl.Properties.Resources.STR_XML_USER && arParam.Attributes[AccessControl.Properties.Resources.STR_XML_RESULT] == AccessControl.Properties.Resources.STR_XML_SUCCEEDED && arParam.Attributes[AccessControl.Properties.Resources.STR_XML_PROCESS] != AccessControl.Properties.Resources.STR_XML_NOP);
                 }
                 catch
                 {
