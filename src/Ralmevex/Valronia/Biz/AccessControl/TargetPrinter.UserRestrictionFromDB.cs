@@ -77,7 +77,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 											// document. That lets OuterXml serialise the collected
 											// set as one standalone fragment without changing the
 											// source data.
-											xmlPermssionElement.AppendChild((XmlElement)xmlPermissionDoc.ImportNode((XmlNode)xmlPermission, true));
+											xmlPermssionElement.AppendChild((XmlElement)xmlPermissionDoc.ImportNode(xmlPermission, true));
 										}
 									}
 									// The permissions attribute is written only when at least one
@@ -189,7 +189,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 										}
 										if (xmlAssignedRestriction.Name == Resources.STR_XML_ASSIGNEDROLE)
 										{
-											xmlAssignedRolesElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode((XmlNode)xmlAssignedRestriction, true));
+											xmlAssignedRolesElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode(xmlAssignedRestriction, true));
 										}
 									}
 								}
@@ -273,7 +273,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 										}
 										if (xmlAssignedRestriction.Name == Resources.STR_XML_ASSIGNEDROLE)
 										{
-											xmlAssignedRolesElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode((XmlNode)xmlAssignedRestriction, true));
+											xmlAssignedRolesElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode(xmlAssignedRestriction, true));
 										}
 									}
 									// As with users, a local user with no assigned role gets the
@@ -361,15 +361,15 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 										}
 										if (xmlAssignedRestriction.Name == Resources.STR_XML_ASSIGNEDROLE)
 										{
-											xmlAssignedRolesElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode((XmlNode)xmlAssignedRestriction, true));
+											xmlAssignedRolesElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode(xmlAssignedRestriction, true));
 										}
 										if (xmlAssignedRestriction.Name == Resources.STR_XML_LOCALUSERMEMBER)
 										{
-											xmlLocalUserMembersElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode((XmlNode)xmlAssignedRestriction, true));
+											xmlLocalUserMembersElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode(xmlAssignedRestriction, true));
 										}
 										if (xmlAssignedRestriction.Name == Resources.STR_XML_USERMEMBER)
 										{
-											xmlUserMembersElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode((XmlNode)xmlAssignedRestriction, true));
+											xmlUserMembersElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode(xmlAssignedRestriction, true));
 										}
 									}
 								}
@@ -432,15 +432,15 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 										}
 										if (xmlAssignedRestriction.Name == Resources.STR_XML_ASSIGNEDROLE)
 										{
-											xmlAssignedRolesElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode((XmlNode)xmlAssignedRestriction, true));
+											xmlAssignedRolesElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode(xmlAssignedRestriction, true));
 										}
 										if (xmlAssignedRestriction.Name == Resources.STR_XML_USERMEMBER)
 										{
-											xmlUserMembersElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode((XmlNode)xmlAssignedRestriction, true));
+											xmlUserMembersElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode(xmlAssignedRestriction, true));
 										}
 										if (xmlAssignedRestriction.Name == Resources.STR_XML_LOCALUSERMEMBER)
 										{
-											xmlLocalUserMembersElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode((XmlNode)xmlAssignedRestriction, true));
+											xmlLocalUserMembersElement.AppendChild((XmlElement)xmlAssignedRolesDoc.ImportNode(xmlAssignedRestriction, true));
 										}
 									}
 									if (xmlAssignedRolesElement.ChildNodes.Count != 0)
@@ -516,7 +516,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 							}
 							if (xmlGroupRestriction.Name == Resources.STR_XML_RULE)
 							{
-								xmlRulesElement.AppendChild((XmlElement)xmlRulesDoc.ImportNode((XmlNode)xmlGroupRestriction, true));
+								xmlRulesElement.AppendChild((XmlElement)xmlRulesDoc.ImportNode(xmlGroupRestriction, true));
 							}
 
 						}
