@@ -141,7 +141,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
             // Deletion runs only when version bit 13 is enabled and there is at least one entry.
             // Otherwise the method returns without writing any result.
-            if (!(printer.IsJaVersionbitEnable(13)) ||
+            if (!(printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension)) ||
                 (arList.Count == 0))
                 return;
 
@@ -592,7 +592,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         override public void AddList(List<AccessRestriction> arList)
         {
             // Adding runs only when version bit 13 is enabled and the list is not empty.
-            if (!(printer.IsJaVersionbitEnable(13)) ||
+            if (!(printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension)) ||
                 (arList.Count == 0))
             {
                 return;
@@ -997,7 +997,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         override public void ModifyList(List<AccessRestriction> arList)
         {
             // Modification runs only when version bit 13 is enabled and the list is not empty.
-            if (!(printer.IsJaVersionbitEnable(13)) ||
+            if (!(printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension)) ||
                 (arList.Count == 0))
             {
                 return;

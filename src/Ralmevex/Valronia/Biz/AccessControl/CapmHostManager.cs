@@ -239,7 +239,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
 
             //機能対応可否判定
-            if (!printer.IsJaVersionbitEnable(13))
+            if (!printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension))
                 return;
 
             //リストの要素数判定
@@ -623,7 +623,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
 
             //機能対応可否判定
-            if (!printer.IsJaVersionbitEnable(13))
+            if (!printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension))
                 return;
 
             //リストの要素数判定
@@ -1026,7 +1026,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public override void DeleteList(List<AccessRestriction> arList)
         {
             //機能対応可否判定
-            if (!printer.IsJaVersionbitEnable(13))
+            if (!printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension))
                 return;
 
             //リストの要素数判定

@@ -237,7 +237,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public override void DeleteList(List<AccessRestriction> arList)
         {
             //JAVersion可否チェック
-            if (!this.printer.IsJaVersionbitEnable(13) || arList.Count == 0)
+            if (!this.printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension) || arList.Count == 0)
             {
                 return;
             }
@@ -685,7 +685,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 		{
 			// Same feature gate as DeleteList: with bit 13 off or an empty list, nothing is done
 			// and no result is recorded.
-			if (!this.printer.IsJaVersionbitEnable(13) || arList.Count == 0)
+			if (!this.printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension) || arList.Count == 0)
 			{
 				return;
 			}
@@ -1051,7 +1051,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 		public override void ModifyList(List<AccessRestriction> arList)
 		{
 			// Same feature gate as the other list operations.
-			if (!this.printer.IsJaVersionbitEnable(13) || arList.Count == 0)
+			if (!this.printer.IsJaVersionbitEnable((int)eJaFeatures.CapmExtension) || arList.Count == 0)
 			{
 				return;
 			}

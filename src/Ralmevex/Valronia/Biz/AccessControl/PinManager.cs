@@ -238,7 +238,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public override void DeleteList(List<AccessRestriction> arList)
         {
             // If the printer does not support the PIN feature, directly return
-            if (!printer.IsJaVersionbitEnable(0))
+            if (!printer.IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
             {
                 return;
             }
@@ -654,7 +654,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public override void AddList(List<AccessRestriction> arList)
         {
             // If the printer does not support the PIN feature, directly return
-            if (!printer.IsJaVersionbitEnable(0))
+            if (!printer.IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
             {
                 return;
             }
@@ -1019,7 +1019,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         public override void ModifyList(List<AccessRestriction> arList)
         {
             // If the printer does not support the PIN feature, directly return
-            if (!printer.IsJaVersionbitEnable(0))
+            if (!printer.IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
             {
                 return;
             }

@@ -243,7 +243,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
             string strReasonXml = string.Empty;
 
-            if (ConnectMode == 1 || ConnectMode == 2)
+            if (ConnectMode == (int)eConnectMode.api || ConnectMode == (int)eConnectMode.apiSecure)
             {
                 // A session opens only when OperationCounter is 0, and the counter rises only on
                 // success. A second call while a session is open does nothing, returns empty and
@@ -290,7 +290,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
             string strReasonXml = string.Empty;
 
-            if (ConnectMode == 1 && OperationCounter > 0)
+            if (ConnectMode == (int)eConnectMode.api && OperationCounter > 0)
             {
                 bool blnResult = true;
                 try
@@ -326,7 +326,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
             string strReasonXml = string.Empty;
 
-            if (ConnectMode == 1 || ConnectMode == 2)
+            if (ConnectMode == (int)eConnectMode.api || ConnectMode == (int)eConnectMode.apiSecure)
             {
                 if (OperationCounter == 0)
                 {
@@ -370,7 +370,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             string strReasonXml = string.Empty;
 
             // Like Disconnect, this acts only in mode 1 and only while the counter is positive.
-            if (ConnectMode == 1 && OperationCounter > 0)
+            if (ConnectMode == (int)eConnectMode.api && OperationCounter > 0)
             {
                 bool blnResult = true;
                 try

@@ -43,7 +43,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             updatePanelAuthMethodFlag = false;
             errorCode = string.Empty;
             operationCounter = 0;
-            connectMode = 1;
+            connectMode = (int)eConnectMode.api;
             reregist = false;
             openApiMode = string.Empty;
             acquiredOpenApiModeFlag = false;
@@ -481,7 +481,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                 // A connection or read failure inside IsJaVersionbitEnable also ends here as "Not
                 // supported"; ErrorCode then holds the cause when one was recorded. The manager is
                 // created once and reused on later calls.
-                if (!IsJaVersionbitEnable(0))
+                if (!IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
                 {
                     throw new GaiaException("AccessControl GetPinManager Not supported", GaiaError.RESULT_FAIL_ERROR, GaiaLevel.LEVEL_ERROR);
                 }
@@ -515,7 +515,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             {
                 // The login, application, document and host managers all depend on the same
                 // version bit 13.
-                if (!IsJaVersionbitEnable(13))
+                if (!IsJaVersionbitEnable((int)eJaFeatures.CapmExtension))
                 {
                     throw new GaiaException("AccessControl GetCapmLoginManager Not supported", GaiaError.RESULT_FAIL_ERROR, GaiaLevel.LEVEL_ERROR);
                 }
@@ -545,7 +545,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
             try
             {
-                if (!IsJaVersionbitEnable(13))
+                if (!IsJaVersionbitEnable((int)eJaFeatures.CapmExtension))
                 {
                     throw new GaiaException("AccessControl GetCapmApplicationManager Not supported", GaiaError.RESULT_FAIL_ERROR, GaiaLevel.LEVEL_ERROR);
                 }
@@ -575,7 +575,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
             try
             {
-                if (!IsJaVersionbitEnable(13))
+                if (!IsJaVersionbitEnable((int)eJaFeatures.CapmExtension))
                 {
                     throw new GaiaException("AccessControl GetCapmDocumentManager Not supported", GaiaError.RESULT_FAIL_ERROR, GaiaLevel.LEVEL_ERROR);
                 }
@@ -605,7 +605,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
             try
             {
-                if (!IsJaVersionbitEnable(13))
+                if (!IsJaVersionbitEnable((int)eJaFeatures.CapmExtension))
                 {
                     throw new GaiaException("AccessControl GetCapmHostManager Not supported", GaiaError.RESULT_FAIL_ERROR, GaiaLevel.LEVEL_ERROR);
                 }

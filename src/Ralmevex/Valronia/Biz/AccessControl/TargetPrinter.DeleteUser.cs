@@ -57,7 +57,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // and the later categories are not attempted. Every result flag starts true, so a
             // category that is never attempted still counts as succeeded and its cached setting is
             // cleared after EndPoint. The return value is false if any attempted category failed.
-            if (IsJaVersionbitEnable(13))
+            if (IsJaVersionbitEnable((int)eJaFeatures.CapmExtension))
             {
                 // login name
                 if (this.OpenApiMode != string.Empty && this.OpenApiMode != Properties.Resources.STR_XML_STANDARD)
