@@ -22,7 +22,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         {
             // Zero means no limit has been set yet, so the fixed value of 1000 is used. This
             // matches the page size requested from the printer in AcquireList.
-            if (this.upperLimit == 0)	// overrride this method without using file option to decrease number of transactions.  PIKA #13108
+            if (this.upperLimit == 0)	// overrride this method without using file option to decrease number of transactions.
             {
                 this.upperLimit = 1000;
             }
