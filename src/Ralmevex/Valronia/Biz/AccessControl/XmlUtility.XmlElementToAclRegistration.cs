@@ -263,18 +263,18 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // list is null. Its value is on unless print was prohibited.
             if (supportPrint)
             {
-                AclRegistration api1 = new AclRegistration();
+                AclRegistration printAcl = new AclRegistration();
 
                 // When the copy entry is supported, the print entry is named with the PC-print
                 // resource instead of the plain print resource. A caller looking up the print
                 // entry must try both names.
                 if (supportPCPrint)
                 {
-                    api1.SetName(Properties.Resources.STR_PCPRINT);
+                    printAcl.SetName(Properties.Resources.STR_PCPRINT);
                 }
                 else
                 {
-                    api1.SetName(Properties.Resources.STR_PRINT);
+                    printAcl.SetName(Properties.Resources.STR_PRINT);
                 }
 
                 // Each entry gets its own new list of possible values, so no two entries share a
@@ -285,18 +285,18 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                api1.SetPossibleValues(pvList1);
+                printAcl.SetPossibleValues(pvList1);
 
                 if (allowPrint)
                 {
-                    api1.SetValue(Properties.Resources.STR_ON);
+                    printAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    api1.SetValue(Properties.Resources.STR_OFF);
+                    printAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(api1);
+                acd.Add(printAcl);
             }
 
             // Both flags are set together, and mono only when the color entry lists mono as a
@@ -304,18 +304,18 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // values include mono as well as on and off, unlike every other entry.
             if (supportColor || supportMonochrome)
             {
-                AclRegistration api2 = new AclRegistration();
+                AclRegistration colorAcl = new AclRegistration();
 
                 // The same naming rule applies to the color entry, keyed on color copy support. A
                 // device supporting color copy reports the color setting under the PC-print-color
                 // name.
                 if (supportPCPrintColor)
                 {
-                    api2.SetName(Properties.Resources.STR_PCPRINTCOLOR);
+                    colorAcl.SetName(Properties.Resources.STR_PCPRINTCOLOR);
                 }
                 else
                 {
-                    api2.SetName(Properties.Resources.STR_COLOR);
+                    colorAcl.SetName(Properties.Resources.STR_COLOR);
                 }
 
                 List<string> pvList2 = new List<string>
@@ -325,24 +325,24 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_MONO
                 };
 
-                api2.SetPossibleValues(pvList2);
+                colorAcl.SetPossibleValues(pvList2);
 
                 // When printing as a whole is supported but prohibited, the color entry is always
                 // set to on, whatever the color, mono or print-in-mono settings say. Only the
                 // print entry carries the prohibition in that case.
                 if (supportPrint && !allowPrint)
                 {
-                    api2.SetValue(Properties.Resources.STR_ON);
+                    colorAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else if (supportMonochrome && !allowColorPrint)
                 {
                     if (printInMono || !supportColor)
                     {
-                        api2.SetValue(Properties.Resources.STR_MONO);
+                        colorAcl.SetValue(Properties.Resources.STR_MONO);
                     }
                     else
                     {
-                        api2.SetValue(Properties.Resources.STR_OFF);
+                        colorAcl.SetValue(Properties.Resources.STR_OFF);
                     }
                 }
                 else
@@ -353,15 +353,15 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     // passing the mono check above.
                     if (supportColor && allowColorPrint != false)
                     {
-                        api2.SetValue(Properties.Resources.STR_ON);
+                        colorAcl.SetValue(Properties.Resources.STR_ON);
                     }
                     else
                     {
-                        api2.SetValue(Properties.Resources.STR_OFF);
+                        colorAcl.SetValue(Properties.Resources.STR_OFF);
                     }
                 }
 
-                acd.Add(api2);
+                acd.Add(colorAcl);
             }
 
             // This and each of the following entries follow the same rule. The entry is emitted
@@ -369,8 +369,8 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // allow flag was cleared by a prohibited item.
             if (supportScanToEMail)
             {
-                AclRegistration aci1 = new AclRegistration();
-                aci1.SetName(Properties.Resources.STR_SCANTOEMAIL);
+                AclRegistration scanToEmailAcl = new AclRegistration();
+                scanToEmailAcl.SetName(Properties.Resources.STR_SCANTOEMAIL);
 
                 List<string> pvList3 = new List<string>
                 {
@@ -378,24 +378,24 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci1.SetPossibleValues(pvList3);
+                scanToEmailAcl.SetPossibleValues(pvList3);
 
                 if (allowScanToEMail)
                 {
-                    aci1.SetValue(Properties.Resources.STR_ON);
+                    scanToEmailAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci1.SetValue(Properties.Resources.STR_OFF);
+                    scanToEmailAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci1);
+                acd.Add(scanToEmailAcl);
             }
 
             if (supportScanToServer)
             {
-                AclRegistration aci2 = new AclRegistration();
-                aci2.SetName(Properties.Resources.STR_SCANTOSERVER);
+                AclRegistration scanToServerAcl = new AclRegistration();
+                scanToServerAcl.SetName(Properties.Resources.STR_SCANTOSERVER);
 
                 List<string> pvList4 = new List<string>
                 {
@@ -403,24 +403,24 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci2.SetPossibleValues(pvList4);
+                scanToServerAcl.SetPossibleValues(pvList4);
 
                 if (allowScanToServer)
                 {
-                    aci2.SetValue(Properties.Resources.STR_ON);
+                    scanToServerAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci2.SetValue(Properties.Resources.STR_OFF);
+                    scanToServerAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci2);
+                acd.Add(scanToServerAcl);
             }
 
             if (supportFax)
             {
-                AclRegistration aci3 = new AclRegistration();
-                aci3.SetName(Properties.Resources.STR_FAX);
+                AclRegistration faxAcl = new AclRegistration();
+                faxAcl.SetName(Properties.Resources.STR_FAX);
 
                 List<string> pvList5 = new List<string>
                 {
@@ -428,24 +428,24 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci3.SetPossibleValues(pvList5);
+                faxAcl.SetPossibleValues(pvList5);
 
                 if (allowFax)
                 {
-                    aci3.SetValue(Properties.Resources.STR_ON);
+                    faxAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci3.SetValue(Properties.Resources.STR_OFF);
+                    faxAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci3);
+                acd.Add(faxAcl);
             }
 
             if (supportScanToUSBMemory)
             {
-                AclRegistration aci4 = new AclRegistration();
-                aci4.SetName(Properties.Resources.STR_SCANTOUSBMEMORY);
+                AclRegistration usbAcl = new AclRegistration();
+                usbAcl.SetName(Properties.Resources.STR_SCANTOUSBMEMORY);
 
                 List<string> pvList6 = new List<string>
                 {
@@ -453,25 +453,25 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci4.SetPossibleValues(pvList6);
+                usbAcl.SetPossibleValues(pvList6);
 
                 if (allowScanToUSBMemory)
                 {
-                    aci4.SetValue(Properties.Resources.STR_ON);
+                    usbAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci4.SetValue(Properties.Resources.STR_OFF);
+                    usbAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci4);
+                acd.Add(usbAcl);
             }
 
             // The copy entry depends on the PC-print flag, which was set from copy support.
             if (supportPCPrint)
             {
-                AclRegistration aci5 = new AclRegistration();
-                aci5.SetName(Properties.Resources.STR_COPY);
+                AclRegistration copyAcl = new AclRegistration();
+                copyAcl.SetName(Properties.Resources.STR_COPY);
 
                 List<string> pvList7 = new List<string>
                 {
@@ -479,26 +479,26 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci5.SetPossibleValues(pvList7);
+                copyAcl.SetPossibleValues(pvList7);
 
                 if (allowCopy)
                 {
-                    aci5.SetValue(Properties.Resources.STR_ON);
+                    copyAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci5.SetValue(Properties.Resources.STR_OFF);
+                    copyAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci5);
+                acd.Add(copyAcl);
             }
 
             // The color copy entry depends on the PC-print-color flag, which was set from color
             // copy support.
             if (supportPCPrintColor)
             {
-                AclRegistration aci6 = new AclRegistration();
-                aci6.SetName(Properties.Resources.STR_COPYCOLOR);
+                AclRegistration copyColorAcl = new AclRegistration();
+                copyColorAcl.SetName(Properties.Resources.STR_COPYCOLOR);
 
                 List<string> pvList8 = new List<string>
                 {
@@ -506,24 +506,24 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci6.SetPossibleValues(pvList8);
+                copyColorAcl.SetPossibleValues(pvList8);
 
                 if (allowColorCopy)
                 {
-                    aci6.SetValue(Properties.Resources.STR_ON);
+                    copyColorAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci6.SetValue(Properties.Resources.STR_OFF);
+                    copyColorAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci6);
+                acd.Add(copyColorAcl);
             }
 
             if (supportUsbPrint)
             {
-                AclRegistration aci7 = new AclRegistration();
-                aci7.SetName(Properties.Resources.STR_USBPRINT);
+                AclRegistration usbPrintAcl = new AclRegistration();
+                usbPrintAcl.SetName(Properties.Resources.STR_USBPRINT);
 
                 List<string> pvList9 = new List<string>
                 {
@@ -531,24 +531,24 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci7.SetPossibleValues(pvList9);
+                usbPrintAcl.SetPossibleValues(pvList9);
 
                 if (allowUsbPrint)
                 {
-                    aci7.SetValue(Properties.Resources.STR_ON);
+                    usbPrintAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci7.SetValue(Properties.Resources.STR_OFF);
+                    usbPrintAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci7);
+                acd.Add(usbPrintAcl);
             }
 
             if (supportUsbPrintColor)
             {
-                AclRegistration aci8 = new AclRegistration();
-                aci8.SetName(Properties.Resources.STR_USBCOLOR);
+                AclRegistration usbColorAcl = new AclRegistration();
+                usbColorAcl.SetName(Properties.Resources.STR_USBCOLOR);
 
                 List<string> pvList10 = new List<string>
                 {
@@ -556,24 +556,24 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci8.SetPossibleValues(pvList10);
+                usbColorAcl.SetPossibleValues(pvList10);
 
                 if (allowUsbColorPrint)
                 {
-                    aci8.SetValue(Properties.Resources.STR_ON);
+                    usbColorAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci8.SetValue(Properties.Resources.STR_OFF);
+                    usbColorAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci8);
+                acd.Add(usbColorAcl);
             }
 
             if (supportScanToFax)
             {
-                AclRegistration aci9 = new AclRegistration();
-                aci9.SetName(Properties.Resources.STR_SCANTOIFAX);
+                AclRegistration ifaxAcl = new AclRegistration();
+                ifaxAcl.SetName(Properties.Resources.STR_SCANTOIFAX);
 
                 List<string> pvList11 = new List<string>
                 {
@@ -581,24 +581,24 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci9.SetPossibleValues(pvList11);
+                ifaxAcl.SetPossibleValues(pvList11);
 
                 if (allowScanToIFax)
                 {
-                    aci9.SetValue(Properties.Resources.STR_ON);
+                    ifaxAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci9.SetValue(Properties.Resources.STR_OFF);
+                    ifaxAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci9);
+                acd.Add(ifaxAcl);
             }
 
             if (supportScanToFaxServer)
             {
-                AclRegistration aci10 = new AclRegistration();
-                aci10.SetName(Properties.Resources.STR_SCANTOFAXSERVER);
+                AclRegistration faxServerAcl = new AclRegistration();
+                faxServerAcl.SetName(Properties.Resources.STR_SCANTOFAXSERVER);
 
                 List<string> pvList12 = new List<string>
                 {
@@ -606,18 +606,18 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     Properties.Resources.STR_OFF
                 };
 
-                aci10.SetPossibleValues(pvList12);
+                faxServerAcl.SetPossibleValues(pvList12);
 
                 if (allowScanToFaxServer)
                 {
-                    aci10.SetValue(Properties.Resources.STR_ON);
+                    faxServerAcl.SetValue(Properties.Resources.STR_ON);
                 }
                 else
                 {
-                    aci10.SetValue(Properties.Resources.STR_OFF);
+                    faxServerAcl.SetValue(Properties.Resources.STR_OFF);
                 }
 
-                acd.Add(aci10);
+                acd.Add(faxServerAcl);
             }
 
             // The returned list is never null. It is empty when nothing is supported.
