@@ -595,10 +595,10 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     ent.AuthenticationType = AuthenticationTypes.Secure;
                     ent.Username = user;
                     ent.Password = pwd;
-                    var arks = ent.Children;
+                    var userEntries = ent.Children;
                     // Only "User" children are kept, which drops groups and services that the
                     // WinNT provider also lists under a computer.
-                    return arks.Cast<DirectoryEntry>().Where(en => en.SchemaClassName == "User").Select(en => en.Name).ToList();
+                    return userEntries.Cast<DirectoryEntry>().Where(en => en.SchemaClassName == "User").Select(en => en.Name).ToList();
                      
                 }
                 catch { }
@@ -613,8 +613,8 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 try
                 {
                     ent.AuthenticationType = AuthenticationTypes.None;
-                    var arks = ent.Children;
-                    return arks.Cast<DirectoryEntry>().Where(en => en.SchemaClassName == "User").Select(en => en.Name).ToList();
+                    var userEntries = ent.Children;
+                    return userEntries.Cast<DirectoryEntry>().Where(en => en.SchemaClassName == "User").Select(en => en.Name).ToList();
                    
                 }
                 catch { }

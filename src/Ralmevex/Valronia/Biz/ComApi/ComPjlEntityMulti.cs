@@ -53,7 +53,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
         private string _command;
         private IntPtr _pointerDataSize;
         private IntPtr _pointerCancel;
-        private IntPtr _pointerufferSize;
+        private IntPtr _pointerBufferSize;
         private IntPtr _pointerBuffer;
         /// <summary>
         /// The entity moves between CLOSED and OPENED. Sending while CLOSED does nothing, and
@@ -296,7 +296,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
             _pointerCancel = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(UInt32)));
 
-            _pointerufferSize = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Int32)));
+            _pointerBufferSize = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Int32)));
 
             _pointerBuffer = Marshal.AllocHGlobal(BUFFERSIZE);
 
@@ -457,7 +457,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
             _pointerCancel = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(UInt32)));
 
-            _pointerufferSize = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Int32)));
+            _pointerBufferSize = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Int32)));
 
             _pointerBuffer = Marshal.AllocHGlobal(BUFFERSIZE);
 
@@ -533,7 +533,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
             // The buffer size cell is reset before every read. The native read overwrites it with
             // the number of bytes it received.
-            Marshal.StructureToPtr(BUFFERSIZE, _pointerufferSize, false);
+            Marshal.StructureToPtr(BUFFERSIZE, _pointerBufferSize, false);
 
             #endregion
 
@@ -541,7 +541,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
             for (int i = 0; i <= _retryNum; i++)
             {
-                resultInt2 = CommonAPI.PortRead(_portData, _pointerBuffer, _pointerufferSize, (UInt32)(_timeOut * 1000), _pointerCancel);
+                resultInt2 = CommonAPI.PortRead(_portData, _pointerBuffer, _pointerBufferSize, (UInt32)(_timeOut * 1000), _pointerCancel);
                 if (resultInt2 == 0)
                 {
                     break;
@@ -553,7 +553,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             // exactly 256 bytes therefore needs one more read, which ends on timeout or failure.
             while (resultInt2 == RESULTOK)
             {
-                int int32Val = (int)Marshal.PtrToStructure(_pointerufferSize, typeof(Int32));
+                int int32Val = (int)Marshal.PtrToStructure(_pointerBufferSize, typeof(Int32));
 
                 byte[] byteArray = new byte[int32Val];
 
@@ -581,7 +581,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 }
 
                 //  すべてのデータを読み出すためにタイムアウト、リトライの区間ループ
-                resultInt2 = CommonAPI.PortRead(_portData, _pointerBuffer, _pointerufferSize, (UInt32)(_timeOut * 1000), _pointerCancel);
+                resultInt2 = CommonAPI.PortRead(_portData, _pointerBuffer, _pointerBufferSize, (UInt32)(_timeOut * 1000), _pointerCancel);
             }
 
             #endregion
@@ -630,11 +630,11 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
             _pointerCancel = IntPtr.Zero;
 
-            Marshal.DestroyStructure(_pointerufferSize, typeof(Int32));
+            Marshal.DestroyStructure(_pointerBufferSize, typeof(Int32));
 
-            Marshal.FreeHGlobal(_pointerufferSize);
+            Marshal.FreeHGlobal(_pointerBufferSize);
 
-            _pointerufferSize = IntPtr.Zero;
+            _pointerBufferSize = IntPtr.Zero;
 
             Marshal.FreeHGlobal(_pointerBuffer);
 

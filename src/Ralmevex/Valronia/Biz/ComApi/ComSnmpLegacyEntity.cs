@@ -43,16 +43,16 @@ namespace Ralmevex.Valronia.Biz.ComApi
         /// </summary>
         private readonly System.DateTime privatetime = System.DateTime.Now;
         private SnmpProc snmpProc;
-        private int miball;
+        private int sentMibCount;
         private DateTime staTime;
 
         private const int OPENED = 1;
         private const int CLOSED = 0;
         private IntPtr key;
         private int states = CLOSED;
-        private int badnum;
+        private int failedSendCount;
         private int goodNum = 0;
-        private int numall;
+        private int resultCallCount;
         private MibInfo mibInfo;
 
         private SnmpInfo snmpInfo;
@@ -82,13 +82,13 @@ namespace Ralmevex.Valronia.Biz.ComApi
         /// </summary>
         public int SnmpPostMessage(PrinterMibInfo printerMibInfo)
         {
-            var dstart = DateTime.Now.ToUniversalTime();
+            var postStart = DateTime.Now.ToUniversalTime();
             this.printerMibInfo = printerMibInfo;
             timeOut = int.Parse(GetSystemInfo(POLLINGTIMEOUT));
             snmpTimeOut = int.Parse(GetSystemInfo(SNMPTIMEOUT));
             snmpPort = int.Parse(GetSystemInfo(SNMPPORT));
             snmpVersion = int.Parse(GetSystemInfo(SNMPVERSION));
-            var ratrynum = int.Parse(GetSystemInfo(SNMPRETRYNUM));
+            var retriesLeft = int.Parse(GetSystemInfo(SNMPRETRYNUM));
             var threadRun = new ThreadRunDelegate(SnmpProcess);
             var inst = ComThreadManager.GetInstance();
 
@@ -123,7 +123,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 {
                     continue;
                 }
-                if (ratrynum > 0)
+                if (retriesLeft > 0)
                 {
                     overFlg = false;
                     try
@@ -137,17 +137,17 @@ namespace Ralmevex.Valronia.Biz.ComApi
                                                 GaiaError.ERR_COMMON_SNMP, GaiaLevel.LEVEL_2);
                     }
 
-                    ratrynum--;
+                    retriesLeft--;
                 }
                 else
                 {
                     break;
                 }
             }
-            System.Diagnostics.Trace.WriteLine("goodnum:" + goodNum + "   allnum:" + numall + "   miball:" + miball + "   badnum:" + badnum + "private " + privatetime);
+            System.Diagnostics.Trace.WriteLine("goodnum:" + goodNum + "   allnum:" + resultCallCount + "   miball:" + sentMibCount + "   badnum:" + failedSendCount + "private " + privatetime);
             System.Diagnostics.Trace.Flush();
-            var dend = DateTime.Now.ToUniversalTime();
-            Trace.WriteLine(" snmp Execute :" + (dend - dstart) + "private " + privatetime);
+            var postEnd = DateTime.Now.ToUniversalTime();
+            Trace.WriteLine(" snmp Execute :" + (postEnd - postStart) + "private " + privatetime);
 
             return ret;
         }
@@ -169,15 +169,15 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     overFlg = true;
                     return;
                 }
-                var sstart = DateTime.Now.ToUniversalTime();
+                var processStart = DateTime.Now.ToUniversalTime();
                 // Keeping the delegate in a field keeps it reachable while the native layer may
                 // call it back.
                 snmpProc = DealSnmpResult;
-                var cc = 0;
-                var minum = printerMibInfo.MibList.Count;
-                for (cc = 0; cc < minum; cc++)
+                var mibIndex = 0;
+                var mibCount = printerMibInfo.MibList.Count;
+                for (mibIndex = 0; mibIndex < mibCount; mibIndex++)
                 {
-                    var mi = printerMibInfo.MibList[cc];
+                    var mib = printerMibInfo.MibList[mibIndex];
                     // This is a one-MIB copy, so each request carries a single OID. It is released
                     // after its wait.
                     var process = new PrinterMibInfo
@@ -185,7 +185,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                         Address = printerMibInfo.Address,
                         Community = printerMibInfo.Community,
                         SType = printerMibInfo.SType,
-                        MibList = new List<MibInfo> { mi }
+                        MibList = new List<MibInfo> { mib }
                     };
                     var snmpinfo = process.GetSnmpInfo();
                     // The first timer slot is in ms. Example: 3 s gives 3000.
@@ -196,18 +196,18 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     snmpinfo.DstPort = (ushort)snmpPort;
                     snmpinfo.Param = IntPtr.Zero;
                     delOverFlg = false;
-                    miball++;
+                    sentMibCount++;
                     var sendRet = NetworkAPI.SnmpPostMessageEx(handle, ref snmpinfo);
                     if (sendRet != 0)
                     {
-                        badnum++;
+                        failedSendCount++;
                     }
                     // The send result is only counted, so a 0 in ret can only come from
                     // DealSnmpResult.
                     // Example: a 3 s timeout gives 30 polls of 100 ms, after a first 40 ms pause.
-                    var toi = snmpTimeOut * 1000 / 100;
+                    var pollCount = snmpTimeOut * 1000 / 100;
                     Thread.Sleep(40);
-                    for (var i = 0; i < toi; i++)
+                    for (var i = 0; i < pollCount; i++)
                     {
                         Trace.WriteLine("time out  delOverFlg " + delOverFlg + "i is " + i + "private :" + privatetime);
                         if (delOverFlg)
@@ -227,15 +227,15 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 NetworkAPI.SnmpClosePortEx(handle);
 
 
-                var ssend = DateTime.Now.ToUniversalTime();
-                Trace.WriteLine(" all Execute :" + (ssend - sstart) +
+                var processEnd = DateTime.Now.ToUniversalTime();
+                Trace.WriteLine(" all Execute :" + (processEnd - processStart) +
                                                        "private time " + privatetime);
                 System.Diagnostics.Trace.Flush();
                 overFlg = true;
             }
             catch (Exception e)
             {
-                var aa = e.Message;
+                var errorMessage = e.Message;
             }
         }
 
@@ -245,7 +245,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
         /// </summary>
         private void DealSnmpResult(IntPtr param, IntPtr snmpMsg)
         {
-            numall++;
+            resultCallCount++;
             if (snmpMsg == IntPtr.Zero)
             {
                 overFlg = true;
@@ -322,9 +322,9 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     continue;
                 }
                 // This waits twice the SNMP timeout. Example: 3 s gives 60 polls, about 6 s.
-                var toi = 2 * snmpTimeOut * 1000 / 100;
+                var pollCount = 2 * snmpTimeOut * 1000 / 100;
                 Thread.Sleep(40);
-                for (var i = 0; i < toi; i++)
+                for (var i = 0; i < pollCount; i++)
                 {
                     if (delOverFlg)
                     {
@@ -369,9 +369,9 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     Thread.Sleep(100);
                     continue;
                 }
-                var toi = 2 * snmpTimeOut * 1000 / 100;
+                var pollCount = 2 * snmpTimeOut * 1000 / 100;
                 Thread.Sleep(40);
-                for (var i = 0; i < toi; i++)
+                for (var i = 0; i < pollCount; i++)
                 {
                     if (delOverFlg)
                     {
@@ -422,8 +422,8 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 }
                 else
                 {
-                    var mibp = snmp.PointerMib;
-                    var mib = (SnmpMibInfo)Marshal.PtrToStructure(mibp,
+                    var mibPointer = snmp.PointerMib;
+                    var mib = (SnmpMibInfo)Marshal.PtrToStructure(mibPointer,
                                                  typeof(SnmpMibInfo));
 
                     mibInfo.ReturnMib = mib.Oid;

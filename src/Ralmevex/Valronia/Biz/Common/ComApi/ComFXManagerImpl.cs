@@ -228,14 +228,14 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
                 // GetRootPath of a file path gives the folder that holds the file. For example,
                 // "C:\app\log\KakinLog\oklog.tmp" gives "C:\app\log\KakinLog", so the kept file
                 // stays in the KakinLog folder.
-                string rootr = GetRootPath(fileName);
+                string folderPath = GetRootPath(fileName);
                 // This gives an 18-digit timestamp with no extension, such as "201501021304050123"
                 // for 13:04:05.0123 on 2 Jan 2015. File.Move throws if a file of that name already
                 // exists.
                 string strName = DateTime.Now.ToString("yyyyMMddHHmmssffff");
                 if (File.Exists(fileName))
                 {
-                    File.Move(fileName, rootr + @"\" + strName);
+                    File.Move(fileName, folderPath + @"\" + strName);
                 }
 
             }
