@@ -222,7 +222,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             }
             // The img src is relative, one level up from the page, while the file is written under
             // Gaia.AbsPath.
-            string viMgPath = "../" + relativePath + "/AggImg/";
+            string imageUrlPath = "../" + relativePath + "/AggImg/";
             // A new GUID per image keeps concurrent requests from overwriting each other's files.
             string imageId = System.Guid.NewGuid().ToString() + ".png";
             string absoluteFileName = Path.Combine(absolutePath, imageId);
@@ -239,7 +239,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     bytes = mStream.ToArray();
                     System.IO.File.WriteAllBytes(absoluteFileName, bytes);
                     // The tag is closed with the literal text "/img>".
-                    imageStr = "<img src='" + viMgPath + imageId + "' /img>";
+                    imageStr = "<img src='" + imageUrlPath + imageId + "' /img>";
                 }
                 catch (Exception)
                 {

@@ -99,8 +99,8 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 			{
 				// Columns 1 through currentColDataIndex are fitted, the last column the writers
 				// left in that counter.
-				var rangeAA = workSheet.Range[workSheet.Columns[i, Missing.Value], workSheet.Columns[i, Missing.Value]];
-				rangeAA.EntireColumn.AutoFit();//自动调节列宽 
+				var columnRange = workSheet.Range[workSheet.Columns[i, Missing.Value], workSheet.Columns[i, Missing.Value]];
+				columnRange.EntireColumn.AutoFit();//自动调节列宽 
 			}
 
 			//保存

@@ -19,7 +19,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 // Tested before the month pattern because a full date also starts with a month
                 // prefix; "2023-05-17 Qty" yields "2023-05-17", not "2023-05".
                 const string SECONDPARTTEN = @"^[0-9]{4}[-][0-9]{2}[-][0-9]{2}";
-                if (DoJustice(columnName.ToString(), SECONDPARTTEN, ref lstDateColumn))
+                if (AddMatchedPrefix(columnName.ToString(), SECONDPARTTEN, ref lstDateColumn))
                 {
                     continue;
                 }
@@ -29,7 +29,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 // Case-sensitive and anchored at the start, so "12WEEK" matches but "week12" does
                 // not.
                 const string WEEKPARTTEN = @"^[0-9]{1,2}WEEK";
-                if (DoJustice(columnName.ToString(), WEEKPARTTEN, ref lstDateColumn))
+                if (AddMatchedPrefix(columnName.ToString(), WEEKPARTTEN, ref lstDateColumn))
                 {
                     continue;
                 }
@@ -37,7 +37,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
                 #region month
                 const string MONTHPARTTEN = @"^[0-9]{4}[-][0-9]{2}";
-                if (DoJustice(columnName.ToString(), MONTHPARTTEN, ref lstDateColumn))
+                if (AddMatchedPrefix(columnName.ToString(), MONTHPARTTEN, ref lstDateColumn))
                 {
                     continue;
                 }
@@ -51,9 +51,9 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         /// Adds only the matched prefix, not the whole column name, so two columns sharing a date
         /// prefix give one entry.
         /// </summary>
-        private static bool DoJustice(string column, string partten, ref List<string> columnResult)
+        private static bool AddMatchedPrefix(string column, string pattern, ref List<string> columnResult)
         {
-            Match match = Regex.Match(column, partten);
+            Match match = Regex.Match(column, pattern);
             if (!match.Success) return false;
             var temp = match.ToString();
             if (!columnResult.Contains(temp))

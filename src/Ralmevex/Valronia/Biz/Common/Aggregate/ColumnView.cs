@@ -540,7 +540,7 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
                 return string.Empty;
             }
             MatchCollection matchs;
-            string datax;
+            string placeholder;
             string key;
             try
             {
@@ -549,15 +549,15 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
                     matchs = Regex.Matches(html, "[@]\\w+");
                     foreach (Match match in matchs)
                     {
-                        datax = match.ToString();
-                        key = datax.Substring(1, datax.Length - 1);
+                        placeholder = match.ToString();
+                        key = placeholder.Substring(1, placeholder.Length - 1);
                         if (!dataRow.Table.Columns.Contains(key))
                         {
                             return html;
                         }
                         try
                         {
-                            html = html.Replace(datax, dataRow[key].ToString());
+                            html = html.Replace(placeholder, dataRow[key].ToString());
                         }
                         catch (Exception)
                         {

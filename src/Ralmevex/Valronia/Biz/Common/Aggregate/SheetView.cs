@@ -10,7 +10,7 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
         private List<RangeView> heads;
         private List<RangeView> rows;
         private List<RangeView> cols;
-        private List<RangeView> rs;
+        private List<RangeView> rowView;
         private List<RangeView> foots;
         private List<ColumnView> columns;
 
@@ -25,7 +25,7 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
             cols = new List<RangeView>();
             foots = new List<RangeView>();
             columns = new List<ColumnView>();
-            rs = new List<RangeView>();
+            rowView = new List<RangeView>();
         }
 
         public List<ColumnView> GetColumns()
@@ -107,16 +107,16 @@ namespace Ralmevex.Valronia.Biz.Common.Aggregate
         }
 
         /// <summary>
-        /// The rs list is separate from rows and is reached only through SetRowView and GetRowView.
+        /// The rowView list is separate from rows and is reached only through SetRowView and GetRowView.
         /// </summary>
         public void SetRowView(List<RangeView> list)
         {
-            rs = list;
+            rowView = list;
         }
 
         public List<RangeView> GetRowView()
         {
-            return rs;
+            return rowView;
         }
     }
 }
