@@ -81,7 +81,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                     }
                                     #endregion
 
-                                    string coloumnName = (string)LanguageFormat(column.Name);
+                                    string coloumnName = LanguageFormat(column.Name);
                                     string dateStr = string.Empty;
                                     if (!string.IsNullOrEmpty(column.DateFormater))
                                     {

@@ -606,7 +606,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
             // A layout without head ranges, or with heads as null, gives a width of 0; each range
             // counts a colspan of 0 or below as a single column.
-            return listInt.Count == 0 ? 0 : listInt.Max(i => (int)i);
+            return listInt.Count == 0 ? 0 : listInt.Max(i => i);
         }
 
         // 创建Titles

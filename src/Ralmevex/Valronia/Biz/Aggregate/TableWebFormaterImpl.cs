@@ -309,7 +309,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             foreach (var item in columns.FindAll(view => view is RegexColumn).Select(view => view as RegexColumn))
             {
                 newColumnViews = item.GetColumnViews(data.Columns, "StringColumn");
-                columns.InsertRange(columns.IndexOf((ColumnView)item), newColumnViews);
+                columns.InsertRange(columns.IndexOf(item), newColumnViews);
             }
 
             sb.Append("<tr>");
@@ -410,7 +410,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             foreach (var item in columns.FindAll(view => view is RegexColumn).Select(view => view as RegexColumn))
             {
                 newColumnViews = item.GetColumnViews(data.Columns, "StringColumn");
-                columns.InsertRange(columns.IndexOf((ColumnView)item), newColumnViews);
+                columns.InsertRange(columns.IndexOf(item), newColumnViews);
             }
             // When isAjax is true, only bare <tr> rows are returned, for a caller to place inside
             // its own table; totalWidth then stays 0.
