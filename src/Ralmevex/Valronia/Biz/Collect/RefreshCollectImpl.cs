@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Collect
         public ICollectData RefreshPrinter(int printerId, string propertyInfo)
         {
             IPrinter printer = GetPrinter(printerId);
-            printer.Refresh((object)propertyInfo);
+            printer.Refresh(propertyInfo);
             return Result(new List<IPrinter> { printer });
         }
 
