@@ -41,8 +41,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 throw new GaiaException("reportId is null", GaiaError.ParameterIsNull);
             }
 
-            IAggregateObject agg = new AggregateObjectImpl(xmlFileId);
-            return agg;
+            return new AggregateObjectImpl(xmlFileId);
         }
 
         #endregion
@@ -154,8 +153,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 throw new GaiaException("reportId is null", GaiaError.ParameterIsNull);
             }
 
-            ITransformer transform = new Transformer(reportId);
-            return transform;
+            return new Transformer(reportId);
         }
     }
 }

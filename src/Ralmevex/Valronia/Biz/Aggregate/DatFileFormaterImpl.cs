@@ -242,9 +242,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             if (nodeLang != null && nodeLang.Attributes != null && nodeLang.Attributes["value"] != null &&
                 languages.Contains(nodeLang.Attributes["value"].Value.Trim()))
             {
-                string result = nodeLang.Attributes["value"].Value.Trim();
-
-                return result;
+                return nodeLang.Attributes["value"].Value.Trim();
             }
             return LANG_EN_PATH;
         }

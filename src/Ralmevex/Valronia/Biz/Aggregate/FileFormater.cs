@@ -90,9 +90,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                             }
 
                             // The formater attribute is a path relative to the application root.
-                            string reportXmlPath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), node.Attributes["formater"].Value);
-
-                            return reportXmlPath;
+                            return Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), node.Attributes["formater"].Value);
                         }
                     }
                 }

@@ -56,8 +56,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
             document.Load(fileName);
 
-            XmlNodeList list = document.SelectNodes("/Typemapping/type");
-            return list;
+            return document.SelectNodes("/Typemapping/type");
         }
     }
 }

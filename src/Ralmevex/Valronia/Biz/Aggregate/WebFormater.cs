@@ -126,8 +126,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 else
                 {
                     ISetting setting = SettingFactory.GetInstance().GetComponent();
-                    string result = setting.GetSystemSetting("language") == null ? "GUI.Lang.EN" : setting.GetSystemSetting("language").ToString();
-                    return result;
+                    return setting.GetSystemSetting("language") == null ? "GUI.Lang.EN" : setting.GetSystemSetting("language").ToString();
                 }
             }
             else
