@@ -61,9 +61,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
         public ComMail CreateMail()
         {
             // Every call returns a new, separate mail object.
-            ComMail comMail = new ComMail();
-
-            return comMail;
+            return new ComMail();
         }
 
         #endregion

@@ -85,8 +85,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             entity.encoding = encoding;
             entity.setting = setting;
 
-            string ret = entity.GetHtml(url);
-            return ret;
+            return entity.GetHtml(url);
         }
         private string GetHtml(string url, string httpMethod, Dictionary<string, string> postData, Encoding encoding, Dictionary<string, string> setting)
         {
@@ -97,8 +96,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             entity.encoding = encoding;
             entity.setting = setting;
 
-            string ret = entity.GetHtml(url);
-            return ret;
+            return entity.GetHtml(url);
         }
 
         #endregion

@@ -554,8 +554,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 			// Counts occurrences of "@PJL" from the shrinkage in length after removing them, 4
 			// characters each. For example, two markers in a 40-character string leave 32, giving
 			// 2.
-			int number = (pjlResponse.Length - pjlResponse.Replace("@PJL", string.Empty).Length)/4;
-			return number;
+			return (pjlResponse.Length - pjlResponse.Replace("@PJL", string.Empty).Length)/4;
 		}
 
 		/// <summary>PING方法</summary>

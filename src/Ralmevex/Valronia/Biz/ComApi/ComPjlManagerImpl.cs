@@ -209,9 +209,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             // with the caller.
             var entity2 = (ComPjlEntity)sender;
 
-            string ret2 = entity2.PjlPostMessage(command, data, hasResponse);
-
-            return ret2;
+            return entity2.PjlPostMessage(command, data, hasResponse);
         }
 
         /// <summary>
@@ -314,14 +312,10 @@ namespace Ralmevex.Valronia.Biz.ComApi
 
                 // Both branches reuse the caller's open sender, so it must be a ComPjlEntity
                 // whatever the port name is.
-                var ret = ((ComPjlEntity) sender).PjlPostBytes(command);
-
-                return ret;
+                return ((ComPjlEntity) sender).PjlPostBytes(command);
             }
 
-            var ret2 = ((ComPjlEntity) sender).PjlPostBytes(command);
-
-            return ret2;
+            return ((ComPjlEntity) sender).PjlPostBytes(command);
         }
 
         /// <summary>
@@ -373,9 +367,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             // The caller owns the sender's lifetime, so it is not opened or closed here.
             var entity = (ComPjlEntity) sender;
 
-            var ret = entity.PjlPostBytesEx(command, data, hasResponse);
-
-            return ret;
+            return entity.PjlPostBytesEx(command, data, hasResponse);
         }
 
         /// <summary>

@@ -479,9 +479,7 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
             // DefaultLanguage exits.
             if (node != null && node.Attributes != null && node.Attributes["value"] != null && languages.Contains(node.Attributes["value"].Value.Trim()))
             {
-                String defaultLanguage = node.Attributes["value"].Value.Trim();
-
-                return defaultLanguage;
+                return node.Attributes["value"].Value.Trim();
             }
             // DefaultLanguage not exits.
             else
