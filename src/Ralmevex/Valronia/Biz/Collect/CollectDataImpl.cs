@@ -38,8 +38,7 @@ namespace Ralmevex.Valronia.Biz.Collect
             }
             else
             {
-                string value = this.dataList[key].ToString();
-                return value;
+                return this.dataList[key].ToString();
             }
         }
 
