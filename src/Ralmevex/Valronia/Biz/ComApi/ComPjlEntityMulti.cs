@@ -377,7 +377,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                         resultInt = CommonAPI.PortInit((UInt32)PortType.USB, _portName, _portMode, _pointerPortData);
                     else
                         resultInt = CommonAPI.PortInit((UInt32)PortType.IPv6, _portName, _portMode, _pointerPortData);
-                    if (resultInt == 0)
+                    if (resultInt == RESULTOK)
                     {
                         break;
                     }
@@ -404,7 +404,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                 for (int i = 0; i <= _retryNum; i++)
                 {
                     resultInt = CommonAPI.PortOpen(_portData);
-                    if (resultInt == 0)
+                    if (resultInt == RESULTOK)
                     {
                         break;
                     }
@@ -507,7 +507,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             for (int i = 0; i <= _retryNum; i++)
             {
                 resultInt2 = CommonAPI.PortWrite(_portData, _command, _pointerDataSize, _pointerCancel);
-                if (resultInt2 == 0)
+                if (resultInt2 == RESULTOK)
                 {
                     break;
                 }
@@ -542,7 +542,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
             for (int i = 0; i <= _retryNum; i++)
             {
                 resultInt2 = CommonAPI.PortRead(_portData, _pointerBuffer, _pointerBufferSize, (UInt32)(_timeOut * 1000), _pointerCancel);
-                if (resultInt2 == 0)
+                if (resultInt2 == RESULTOK)
                 {
                     break;
                 }
