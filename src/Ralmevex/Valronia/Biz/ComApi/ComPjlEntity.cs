@@ -41,7 +41,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
 		/// </summary>
 		private const int OPENED = 1;
 		private const int CLOSED = 0;
-		private int states = 0;
+		private int states = CLOSED;
 		private IntPtr pointerRawData = new IntPtr();
 		private IntPtr rawData = new IntPtr();
 		private string response = string.Empty;
