@@ -113,11 +113,11 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             }
             //append
             sb.Append("\n");
-            foreach (DataRow data1 in data.Rows)
+            foreach (DataRow dataRow in data.Rows)
             {
                 foreach (ColumnView item in list.FindAll(p => p.Visible && p.GetType() != typeof(RegexColumn)))
                 {
-                    sb.Append(ProcessSpeicalChar(item.ToHtml(data1, langDic,null) + "")+",");
+                    sb.Append(ProcessSpeicalChar(item.ToHtml(dataRow, langDic,null) + "")+",");
                 }
                 //append
                 sb.Append("\n");
@@ -233,9 +233,9 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                             {
                                 #region 从数据表格头取值
                                 string col = column.Data.Replace("row.", "");
-                                foreach (DataRow data1 in data.Rows)
+                                foreach (DataRow dataRow in data.Rows)
                                 {
-                                    sb.Append(GetDataRowColumnValue(data1, col) + ",");
+                                    sb.Append(GetDataRowColumnValue(dataRow, col) + ",");
 
                                     #region 补齐跨列
 
@@ -311,9 +311,9 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                             {
                                 #region 从数据表格头取值
                                 string col = column.Data.Replace("row.column.{date}", date);
-                                foreach (DataRow data1 in data.Rows)
+                                foreach (DataRow dataRow in data.Rows)
                                 {
-                                    sb.Append(GetDataRowColumnValue(data1, col) + ",");
+                                    sb.Append(GetDataRowColumnValue(dataRow, col) + ",");
 
                                     #region 补齐跨列
 
@@ -345,7 +345,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             }
 
             //Data Title头(日总)
-            foreach (DataRow data1 in data.Rows)
+            foreach (DataRow dataRow in data.Rows)
             {
                 // Row templates with no groupby produce one line per data row for each template.
                 foreach (var rangeView in sheetView.GeRows().FindAll(p => string.IsNullOrEmpty(p.GroupBy)))
@@ -377,7 +377,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                     {
                                         #region 从数据表格头取值
 
-                                        sb.Append(GetDataRowColumnValue(data1, strs[i]) + ",");
+                                        sb.Append(GetDataRowColumnValue(dataRow, strs[i]) + ",");
                                         #endregion
                                     }
                                     #region 补齐跨列
@@ -405,7 +405,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                     {
                                         #region 从数据表格头取值
 
-                                        sb.Append(GetDataRowColumnValue(data1, strs[i]) + ",");
+                                        sb.Append(GetDataRowColumnValue(dataRow, strs[i]) + ",");
                                         #endregion
                                     }
                                     #region 补齐跨列
@@ -419,7 +419,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                 else
                                 {
                                     #region 从数据表格头取值
-                                    sb.Append(GetDataRowColumnValue(data1, column.Data) + ",");
+                                    sb.Append(GetDataRowColumnValue(dataRow, column.Data) + ",");
                                     #endregion
                                     #region 补齐跨列
 
@@ -470,9 +470,9 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                             #region 从数据表格头取值
 
                             string col = column.Data.Replace("row.", "");
-                            foreach (DataRow data1 in data.Rows)
+                            foreach (DataRow dataRow in data.Rows)
                             {
-                                sb.Append(GetDataRowColumnValue(data1, col) + ",");
+                                sb.Append(GetDataRowColumnValue(dataRow, col) + ",");
 
                                 #region 补齐跨列
 

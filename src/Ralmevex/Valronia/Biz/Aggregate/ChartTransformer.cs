@@ -149,20 +149,20 @@ namespace Ralmevex.Valronia.Biz.Aggregate
            series["PieDrawingStyle"] = "SoftEdge";
 
            DataPoint point;
-           double data1;
+           double yValue;
            string col;
            foreach (System.Data.DataRow row in data.Rows)
            {
-               data1 = 0;
+               yValue = 0;
 
                try
                {
                    // Values that do not parse, including DBNull, are plotted as 0.
-                   data1 = double.Parse(row[seriesName].ToString());
+                   yValue = double.Parse(row[seriesName].ToString());
                }
                catch (Exception)
                {
-                   data1 = 0;
+                   yValue = 0;
                }
 
                // Each row's aggType field names the column that gives that point's axis label.
@@ -171,7 +171,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                point = new DataPoint()
                {
                    AxisLabel = row[col].ToString(),
-                   YValues = new double[] { data1 }
+                   YValues = new double[] { yValue }
                };
 
                series.Points.Add(point);

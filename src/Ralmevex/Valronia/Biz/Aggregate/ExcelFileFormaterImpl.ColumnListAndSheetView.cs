@@ -362,23 +362,23 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
             GC.Collect();
 
-            string Sheetdata = "";
-            string Sheetdata2 = "";
+            string headerRowXml = "";
+            string dataRowsXml = "";
             var cols = list.FindAll(p => p.Visible && p.GetType() != typeof(RegexColumn));
-            Sheetdata += "<Row>\r\n";
+            headerRowXml += "<Row>\r\n";
             foreach (var item in cols)
             {
-                Sheetdata += "<Cell  ss:StyleID=\"ColTitle\"><Data ss:Type=\"String\">" + ChangeLanguage(item.Name, langDic) + "</Data></Cell>\r\n";
+                headerRowXml += "<Cell  ss:StyleID=\"ColTitle\"><Data ss:Type=\"String\">" + ChangeLanguage(item.Name, langDic) + "</Data></Cell>\r\n";
             }
-            Sheetdata += "</Row>\r\n";
+            headerRowXml += "</Row>\r\n";
             foreach (DataRow dataRow in data.Rows)
             {
-                Sheetdata2 += "<Row>\r\n";
+                dataRowsXml += "<Row>\r\n";
                 foreach (FileColumn item in cols)
                 {
-                    Sheetdata2 += "<Cell ss:StyleID=\"Default\"><Data ss:Type=\"String\">" + item.ToHtml(dataRow, langDic) + "</Data></Cell>\r\n";
+                    dataRowsXml += "<Cell ss:StyleID=\"Default\"><Data ss:Type=\"String\">" + item.ToHtml(dataRow, langDic) + "</Data></Cell>\r\n";
                 }
-                Sheetdata2 += "</Row>\r\n";
+                dataRowsXml += "</Row>\r\n";
             }
 
 
@@ -391,8 +391,8 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 sw = new StreamWriter(filePath, true, System.Text.Encoding.UTF8);
                 sw.Write(XMLSSHEAD);
                 sw.Write(XMLSSSHEETB);
-                sw.Write(Sheetdata);
-                sw.Write(Sheetdata2);
+                sw.Write(headerRowXml);
+                sw.Write(dataRowsXml);
                 sw.Write(XMLSSSHEETE);
                 sw.Write(XMLSSEND);
             }

@@ -226,9 +226,9 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                         {
                             builder.AppendLine("    <" + childRow.NodeName + CreateAttributes(childRow, dr, null, s) + ">");
 
-                            foreach (XmlNodeColumn cildRow in childRow.ChildNodes)
+                            foreach (XmlNodeColumn grandchildRow in childRow.ChildNodes)
                             {
-                                builder.AppendLine("      <" + cildRow.NodeName + CreateAttributes(cildRow, dr, null,s) + "/>");
+                                builder.AppendLine("      <" + grandchildRow.NodeName + CreateAttributes(grandchildRow, dr, null,s) + "/>");
                             }
 
                             builder.AppendLine("    </" + childRow.NodeName + ">");
@@ -238,9 +238,9 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     {
                         builder.AppendLine("    <" + childRow.NodeName + CreateAttributes(childRow, dr,null,null) + ">");
 
-                        foreach (XmlNodeColumn cildRow in childRow.ChildNodes)
+                        foreach (XmlNodeColumn grandchildRow in childRow.ChildNodes)
                         {
-                            builder.AppendLine("      <" + cildRow.NodeName + CreateAttributes(cildRow, dr,null,null) + "/>");
+                            builder.AppendLine("      <" + grandchildRow.NodeName + CreateAttributes(grandchildRow, dr,null,null) + "/>");
                         }
 
                         builder.AppendLine("    </" + childRow.NodeName + ">");
