@@ -65,15 +65,15 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     info.SerialNumber = string.Empty;
                     continue;
                 }
-                var ret1 = pjlconn.PjlPostMessage(Command, true);
+                var pjlReply = pjlconn.PjlPostMessage(Command, true);
                 pjlconn.Close();
                 // The first line of the reply is dropped and the remaining line breaks are
                 // removed. Example: "@PJL DINQUIRE PRINTERSERIALNUMBER\r\nABC123\r\n" becomes
                 // "ABC123". If the reply has no CRLF, IndexOf returns -1 and Remove throws.
-                var indexNum = ret1.IndexOf("\r\n", StringComparison.Ordinal);
-                ret1 = ret1.Remove(0, indexNum);
-                ret1 = ret1.Replace("\r\n", "");
-                info.SerialNumber = ret1;
+                var indexNum = pjlReply.IndexOf("\r\n", StringComparison.Ordinal);
+                pjlReply = pjlReply.Remove(0, indexNum);
+                pjlReply = pjlReply.Replace("\r\n", "");
+                info.SerialNumber = pjlReply;
             }
             return printerList;
         }
