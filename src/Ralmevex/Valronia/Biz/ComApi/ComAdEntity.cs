@@ -128,7 +128,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                     searcher.SearchScope= SearchScope.Subtree;
                     List<ADUser> userSearchResults = new List<ADUser>();
                     SearchResultCollection userResults = searcher.FindAll();
-                    List<ADUser> userSearchResults1 = new List<ADUser>();
+                    List<ADUser> matchedUsers = new List<ADUser>();
                     foreach (SearchResult rs in userResults)
                     {
                         ADUser user = new ADUser { UserName = GetProperty(rs, ADUSERPRIMARYKEY), Properties = new Dictionary<string, string>() };
@@ -142,15 +142,15 @@ namespace Ralmevex.Valronia.Biz.ComApi
                         if (isGetLockedUser)
                         {
                             if (IsAccountActive(rs.GetDirectoryEntry()))
-                                userSearchResults1.Add(user);
+                                matchedUsers.Add(user);
                         }
                         else
                         {
                             if (!IsAccountLocked(rs.GetDirectoryEntry()) && IsAccountActive(rs.GetDirectoryEntry()))
-                                userSearchResults1.Add(user);
+                                matchedUsers.Add(user);
                         }
                     }
-                    return userSearchResults1;
+                    return matchedUsers;
                 }
                 catch (Exception exp)
                 {

@@ -122,11 +122,11 @@ namespace Ralmevex.Valronia.Biz.ComApi
         {
             var buffer = new StringBuilder();
 
-            var encbigByte = encoding.GetBytes(str);
+            var encodedBytes = encoding.GetBytes(str);
 
-            for (var i = 0; i < encbigByte.Length; i++)
+            for (var i = 0; i < encodedBytes.Length; i++)
             {
-                buffer.Append("%" + Convert.ToString(encbigByte[i], 16));
+                buffer.Append("%" + Convert.ToString(encodedBytes[i], 16));
             }
 
             return buffer.ToString();

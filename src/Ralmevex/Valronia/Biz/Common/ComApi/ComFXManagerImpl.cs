@@ -1518,8 +1518,8 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
         {
             // Each call builds a new ComPjlEntity from the address. This object keeps no port
             // handle, so ClosePort works on a separate entity.
-            ComPjlEntity puginapi = new ComPjlEntity(address);
-            puginapi.Open();
+            ComPjlEntity pjlEntity = new ComPjlEntity(address);
+            pjlEntity.Open();
 
             // Always returns true. Any failure can only show up as an exception from Open.
             return true;
@@ -1531,8 +1531,8 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
         /// <param name="address">连接类型及连接地址</param>
         public bool ClosePort(string address)
         {
-            ComPjlEntity puginapi = new ComPjlEntity(address);
-            puginapi.Close();
+            ComPjlEntity pjlEntity = new ComPjlEntity(address);
+            pjlEntity.Close();
 
             // Always returns true. Any failure can only show up as an exception from Close.
             return true;
