@@ -133,10 +133,10 @@ namespace Ralmevex.Valronia.Biz.Collect
                 List<Property> list= new List<Property>();
                 foreach(var pro in item.PropertyList)
                 {
-                    Property pp = new Property();
-                    pp.Name = pro.Name;
-                    pp.Value = pro.Value;
-                    list.Add(pp);
+                    Property cloneProperty = new Property();
+                    cloneProperty.Name = pro.Name;
+                    cloneProperty.Value = pro.Value;
+                    list.Add(cloneProperty);
                 }
                 cloneItem.Name = item.Name;
                 cloneItem.PropertyList = list;
