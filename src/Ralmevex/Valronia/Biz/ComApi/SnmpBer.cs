@@ -63,11 +63,11 @@ namespace Ralmevex.Valronia.Biz.ComApi
             var list = new List<byte>();
             foreach (SnmpVarBind vb in pdu.VarBinds)
             {
-                list.AddRange(Tlv(0x30, Tlv(0x06, EncodeOid(vb.Oid)).Concat(Tlv(vb.Tag, vb.Data ?? new byte[0])).ToArray()));
+                list.AddRange(Tlv(0x30, Tlv(ValueType.TYPE_OBJECT_IDENTIFIER, EncodeOid(vb.Oid)).Concat(Tlv(vb.Tag, vb.Data ?? new byte[0])).ToArray()));
             }
-            byte[] body = Tlv(0x02, EncodeInt(pdu.RequestId)).Concat(Tlv(0x02, EncodeInt(pdu.ErrorStatus)))
-                .Concat(Tlv(0x02, EncodeInt(pdu.ErrorIndex))).Concat(Tlv(0x30, list.ToArray())).ToArray();
-            return Tlv(0x30, Tlv(0x02, EncodeInt(pdu.Version)).Concat(Tlv(0x04, Encoding.ASCII.GetBytes(pdu.Community ?? string.Empty)))
+            byte[] body = Tlv(ValueType.TYPE_INTEGER, EncodeInt(pdu.RequestId)).Concat(Tlv(ValueType.TYPE_INTEGER, EncodeInt(pdu.ErrorStatus)))
+                .Concat(Tlv(ValueType.TYPE_INTEGER, EncodeInt(pdu.ErrorIndex))).Concat(Tlv(0x30, list.ToArray())).ToArray();
+            return Tlv(0x30, Tlv(ValueType.TYPE_INTEGER, EncodeInt(pdu.Version)).Concat(Tlv(ValueType.TYPE_OCTET_PRIM_STRING, Encoding.ASCII.GetBytes(pdu.Community ?? string.Empty)))
                 .Concat(Tlv(pdu.PduType, body)).ToArray());
         }
 
@@ -79,19 +79,19 @@ namespace Ralmevex.Valronia.Biz.ComApi
             int pos = 0, p = 0, b = 0, l = 0, tag;
             byte[] msg = Read(data, ref pos, 0x30);
             var pdu = new SnmpPdu();
-            pdu.Version = (int)DecodeInt(Read(msg, ref p, 0x02));
-            pdu.Community = Encoding.ASCII.GetString(Read(msg, ref p, 0x04));
+            pdu.Version = (int)DecodeInt(Read(msg, ref p, ValueType.TYPE_INTEGER));
+            pdu.Community = Encoding.ASCII.GetString(Read(msg, ref p, ValueType.TYPE_OCTET_PRIM_STRING));
             byte[] body = Read(msg, ref p, out tag);
             pdu.PduType = tag;
-            pdu.RequestId = (int)DecodeInt(Read(body, ref b, 0x02));
-            pdu.ErrorStatus = (int)DecodeInt(Read(body, ref b, 0x02));
-            pdu.ErrorIndex = (int)DecodeInt(Read(body, ref b, 0x02));
+            pdu.RequestId = (int)DecodeInt(Read(body, ref b, ValueType.TYPE_INTEGER));
+            pdu.ErrorStatus = (int)DecodeInt(Read(body, ref b, ValueType.TYPE_INTEGER));
+            pdu.ErrorIndex = (int)DecodeInt(Read(body, ref b, ValueType.TYPE_INTEGER));
             byte[] list = Read(body, ref b, 0x30);
             while (l < list.Length)
             {
                 byte[] vb = Read(list, ref l, 0x30);
                 int v = 0;
-                var item = new SnmpVarBind { Oid = DecodeOid(Read(vb, ref v, 0x06)) };
+                var item = new SnmpVarBind { Oid = DecodeOid(Read(vb, ref v, ValueType.TYPE_OBJECT_IDENTIFIER)) };
                 item.Data = Read(vb, ref v, out tag);
                 item.Tag = tag;
                 pdu.VarBinds.Add(item);
