@@ -131,7 +131,7 @@ namespace Ralmevex.Valronia.Biz.ComApi
                         }
                         answered[index] = true;
                         remaining--;
-                        if (response.ErrorStatus == 0 && response.VarBinds.Count > 0)
+                        if (response.ErrorStatus == (int)SNMP_ERROR_STATUS.SNMP_ERRORSTATUS_NOERROR && response.VarBinds.Count > 0)
                         {
                             answers[index] = response.VarBinds[0];
                         }
