@@ -232,15 +232,15 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 
 
 
-                foreach (ChartSeries sel in charts)
+                foreach (ChartSeries chartSeries in charts)
                 {
                     int start = 1;
 
                     //创建图形
-                    Series series = new Series() { Name = ParseTextLanguage(sel.Name) };
+                    Series series = new Series() { Name = ParseTextLanguage(chartSeries.Name) };
                     SeriesChartType type = SeriesChartType.StackedColumn;
                     // A missing or unrecognised type falls back to StackedColumn.
-                    if (!Enum.TryParse<SeriesChartType>(sel.Type, true, out type))
+                    if (!Enum.TryParse<SeriesChartType>(chartSeries.Type, true, out type))
                     {
                         type = SeriesChartType.StackedColumn;
                     }
@@ -250,14 +250,14 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     ColorConverter colorConvert = new ColorConverter();
                     // ConvertFromString throws on an unrecognised color string, so a bad color in
                     // the definition stops the whole chart.
-                    object colorObj=colorConvert.ConvertFromString(sel.Color);
+                    object colorObj=colorConvert.ConvertFromString(chartSeries.Color);
                     if (colorObj != null )
                     {
                         series.Color = (System.Drawing.Color)colorObj;
                     }
                     
                     // A series without a point node has no data points to add.
-                    if (sel.Point == null)
+                    if (chartSeries.Point == null)
                     {
                         listSeries.Add(series);
                         continue;
@@ -271,16 +271,16 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                             {
                                 foreach (string date in dateColumns)
                                 {
-                                    string axisLable = sel.Point.AxisLabel;
+                                    string axisLable = chartSeries.Point.AxisLabel;
                                     if (axisLable.Contains("column.{date}"))
                                     {
                                         axisLable = axisLable.Replace("column.{date}", date);
                                     }
 
-                                    string yValues = sel.Point.YValues;
+                                    string yValues = chartSeries.Point.YValues;
                                     if (yValues.Contains("column.{date}"))
                                     {
-                                        yValues = sel.Point.YValues.Replace("column.{date}", date);
+                                        yValues = chartSeries.Point.YValues.Replace("column.{date}", date);
                                     }
 
                                     // In row mode the axis label takes the date in place of the
@@ -300,12 +300,12 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                             foreach (string date in dateColumns)
                             {
                                 //处理label的多列
-                                List<string> lableColumns = sel.Point.AxisLabel.Split('+').ToList<string>();
+                                List<string> lableColumns = chartSeries.Point.AxisLabel.Split('+').ToList<string>();
 
-                                string yValues = sel.Point.YValues;
+                                string yValues = chartSeries.Point.YValues;
                                 if (yValues.Contains("column.{date}"))
                                 {
-                                    yValues = sel.Point.YValues.Replace("column.{date}", date);
+                                    yValues = chartSeries.Point.YValues.Replace("column.{date}", date);
                                 }
 
                                 foreach(DataRow data_row in data.Rows){

@@ -44,10 +44,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                             }
                             //取得对应列宽度
                             int colSpan = GetColSpan(data, column);
-                            // cs is the number of extra rows below the first one. For example,
-                            // rowSpan 3 gives cs 2, so the range runs from rowNum to rowNum + 2.
-                            // rowSpan 0 or 1 gives cs 0.
-                            int cs = rowSpan > 1 ? rowSpan - 1 : 0;
+                            // extraRows is the number of extra rows below the first one. For example,
+                            // rowSpan 3 gives extraRows 2, so the range runs from rowNum to rowNum + 2.
+                            // rowSpan 0 or 1 gives extraRows 0.
+                            int extraRows = rowSpan > 1 ? rowSpan - 1 : 0;
                             if (column.Name != null)
                             {
                                 // A name starting with "column.{date}" becomes one cell per
@@ -60,28 +60,28 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                         // The range end is inclusive. colSpan 2 covers colNum
                                         // through colNum + 2, three columns, so the next cell
                                         // starts at colNum + colSpan + 1.
-                                        var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum + cs, colNum + colSpan] });
+                                        var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum + extraRows, colNum + colSpan] });
                                         // Only the width is checked here, so a cell that is one
                                         // column wide but spans several rows is left unmerged,
-                                        // even though cs rows are still included in the range.
+                                        // even though extraRows rows are still included in the range.
                                         if (colSpan >= 1)
                                         {
-                                            range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                            cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                         }
-                                        range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { date });
+                                        cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { date });
                                         colNum = colNum + colSpan + 1;
                                     }
                                 }
                                 else
                                 {
-                                    var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum + cs, colNum + colSpan] });
+                                    var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum + extraRows, colNum + colSpan] });
                                     // Merging happens if the cell spans more than one column or
                                     // more than one row. A single cell is written without Merge.
-                                    if (colSpan >= 1 || cs >= 1)
+                                    if (colSpan >= 1 || extraRows >= 1)
                                     {
-                                        range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                        cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                     }
-                                    range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { this.LanguageFormat(column.Name) });
+                                    cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { this.LanguageFormat(column.Name) });
                                     colNum = colNum + colSpan + 1;
                                 }
                             }
@@ -102,12 +102,12 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                                 // the child cell, so every child gets the same
                                                 // width.
                                                 int colSpan1 = GetColSpan(data, column);
-                                                var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum, colNum + colSpan1] });
+                                                var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum, colNum + colSpan1] });
                                                 if (colSpan1 >= 1)
                                                 {
-                                                    range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                                    cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                                 }
-                                                range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { this.LanguageFormat(row.Name) });
+                                                cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { this.LanguageFormat(row.Name) });
                                                 colNum = colNum + colSpan1 + 1;
                                             }
                                         }
@@ -134,12 +134,12 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                                     colname = row.Data;
                                                 }
                                                 int colSpan1 = GetColSpan(data, column);
-                                                var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rownum, colNum], sheet.Cells[rownum, colNum + colSpan1] });
+                                                var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rownum, colNum], sheet.Cells[rownum, colNum + colSpan1] });
                                                 if (colSpan1 >= 1)
                                                 {
-                                                    range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                                    cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                                 }
-                                                range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { this.LanguageFormat(colname) });
+                                                cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { this.LanguageFormat(colname) });
                                                 rownum++;
                                             }
                                             colNum++;
@@ -147,12 +147,12 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                         else
                                         {
                                             int colSpan1 = GetColSpan(data, column);
-                                            var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum, colNum + colSpan1] });
+                                            var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum, colNum + colSpan1] });
                                             if (colSpan1 >= 1)
                                             {
-                                                range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                                cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                             }
-                                            range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { this.LanguageFormat(col.Name) });
+                                            cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { this.LanguageFormat(col.Name) });
                                             colNum = colNum + colSpan1 + 1;
                                         }
                                     }
@@ -191,7 +191,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                 }
                                 //取得对应列宽度
                                 int colSpan = GetColSpan(data, column);
-                                int cs = rowSpan > 1 ? rowSpan - 1 : 0;
+                                int extraRows = rowSpan > 1 ? rowSpan - 1 : 0;
 
                                 if (column.Loop)
                                 {
@@ -221,15 +221,15 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                                             colname = this.GetDataRowColumnValue(dr, tmpColumnData);
                                                         }
                                                         int colSpan1 = GetColSpan(data, column);
-                                                        var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rownum, colNum], sheet.Cells[rownum, colNum + colSpan1] });
+                                                        var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rownum, colNum], sheet.Cells[rownum, colNum + colSpan1] });
                                                         if (colSpan1 >= 1)
                                                         {
-                                                            range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                                            cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                                         }
                                                         // Values from data rows are written without
                                                         // LanguageFormat. Only the fallback header names
                                                         // further down go through translation.
-                                                        range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { colname });
+                                                        cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { colname });
                                                         rownum++;
                                                     }
                                                     // Each date gets one column of stacked values per
@@ -240,12 +240,12 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                                 else
                                                 {
                                                     int colSpan1 = GetColSpan(data, column);
-                                                    var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum, colNum + colSpan1] });
+                                                    var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum, colNum + colSpan1] });
                                                     if (colSpan1 >= 1)
                                                     {
-                                                        range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                                        cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                                     }
-                                                    range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { this.LanguageFormat(row.Name) });
+                                                    cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { this.LanguageFormat(row.Name) });
                                                     colNum = colNum + colSpan1 + 1;
                                                 }
                                             }
@@ -272,12 +272,12 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                                     colname = this.GetDataRowColumnValue(dr, row.Data);
                                                 }
                                                 int colSpan1 = GetColSpan(data, column);
-                                                var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rownum, colNum], sheet.Cells[rownum, colNum + colSpan1] });
+                                                var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rownum, colNum], sheet.Cells[rownum, colNum + colSpan1] });
                                                 if (colSpan1 >= 1)
                                                 {
-                                                    range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                                    cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                                 }
-                                                range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { colname });
+                                                cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { colname });
                                                 rownum++;
                                             }
                                             colNum++;
@@ -285,15 +285,15 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                         else
                                         {
                                             int colSpan1 = GetColSpan(data, column);
-                                            var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum, colNum + colSpan1] });
+                                            var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum, colNum + colSpan1] });
                                             if (colSpan1 >= 1)
                                             {
-                                                range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                                cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                             }
                                             // The child name is written as it is, without
                                             // LanguageFormat, unlike the same case in the header
                                             // ranges.
-                                            range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { col.Name });
+                                            cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { col.Name });
                                             colNum = colNum + colSpan1 + 1;
                                         }
                                     }
@@ -309,12 +309,12 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                             colname = this.GetDataRowColumnValue(dr, row.Data);
                                         }
                                         int colSpan1 = GetColSpan(data, column);
-                                        var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rownum, colNum], sheet.Cells[rownum, colNum + colSpan1] });
+                                        var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rownum, colNum], sheet.Cells[rownum, colNum + colSpan1] });
                                         if (colSpan1 >= 1)
                                         {
-                                            range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                            cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                         }
-                                        range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { colname });
+                                        cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { colname });
                                         rownum++;
                                     }
                                     colNum++;
@@ -329,15 +329,15 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                         // into every data block.
                                         columeValue = this.GetDataRowColumnValue(dr, column.Data);
                                     }
-                                    // This is the only data-block cell that uses cs, so a plain
+                                    // This is the only data-block cell that uses extraRows, so a plain
                                     // value can be merged across several rows as well as across
                                     // columns.
-                                    var range1 = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum + cs, colNum + colSpan] });
-                                    if (colSpan >= 1 || cs >= 1)
+                                    var cellRange = (Range)excel.GetType().InvokeMember("Range", System.Reflection.BindingFlags.GetProperty, null, excel, new object[] { sheet.Cells[rowNum, colNum], sheet.Cells[rowNum + extraRows, colNum + colSpan] });
+                                    if (colSpan >= 1 || extraRows >= 1)
                                     {
-                                        range1.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, range1, null);
+                                        cellRange.GetType().InvokeMember("Merge", System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
                                     }
-                                    range1.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, range1, new object[] { columeValue });
+                                    cellRange.GetType().InvokeMember("Value2", System.Reflection.BindingFlags.SetProperty, null, cellRange, new object[] { columeValue });
                                     colNum = colNum + colSpan + 1;
                                     #endregion
                                 }

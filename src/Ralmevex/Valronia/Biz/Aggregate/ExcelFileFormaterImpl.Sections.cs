@@ -79,7 +79,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                         {
                             endColNum = startColNum + colSpan - 1;
                         }
-                        var temp = excel.Range[sheet.Cells[startRowNum, startColNum], sheet.Cells[endRowNum, endColNum]];
+                        var range = excel.Range[sheet.Cells[startRowNum, startColNum], sheet.Cells[endRowNum, endColNum]];
 
                         #region 包含样式的设置
 
@@ -87,8 +87,8 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                         // those merged ranges.
                         if (endRowNum - startRowNum > 0 || endColNum - startColNum > 0)
                         {
-                            temp.Merge();
-                            temp.VerticalAlignment = c.VerticalAlignment;
+                            range.Merge();
+                            range.VerticalAlignment = c.VerticalAlignment;
                         }
                         string v = string.Empty;
                         DateTime date = DateTime.MaxValue;
@@ -119,15 +119,15 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 
 
                         Int32 num = Int32.MinValue;
-                        var t = rangeView.Threshold;
+                        var threshold = rangeView.Threshold;
                         // The threshold is tested before DataFormater and LanguageFormat run, so
                         // it compares the raw value. A threshold of 0 or less disables the red
                         // font. Non-integer text is never coloured.
-                        if (t > 0 && Int32.TryParse(v, out num))
+                        if (threshold > 0 && Int32.TryParse(v, out num))
                         {
-                            if (num < t)
+                            if (num < threshold)
                             {
-                                temp.Font.Color = Color.Red;
+                                range.Font.Color = Color.Red;
                             }
                         }
                         if (!string.IsNullOrEmpty(c.DataFormater))
@@ -137,18 +137,18 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                             v = String.Format(c.DataFormater, dataValues.ToArray());
                         }
                         v = LanguageFormat(v);
-                        temp.Value2 = v;
-                        temp.HorizontalAlignment = c.HorizontalAlignment;
+                        range.Value2 = v;
+                        range.HorizontalAlignment = c.HorizontalAlignment;
                         // An empty InteriorColor leaves the cell's existing background untouched.
                         if (!c.InteriorColor.IsEmpty)
                         {
-                            temp.Interior.Color = c.InteriorColor;
+                            range.Interior.Color = c.InteriorColor;
                         }
                         // Every written cell gets thin continuous grey borders, whether or not it
                         // has a value or a colour.
-                        temp.Borders.Color = Color.Gainsboro;
-                        temp.Borders.LineStyle = XlLineStyle.xlContinuous;
-                        temp.Borders.Weight = XlBorderWeight.xlThin;
+                        range.Borders.Color = Color.Gainsboro;
+                        range.Borders.LineStyle = XlLineStyle.xlContinuous;
+                        range.Borders.Weight = XlBorderWeight.xlThin;
                         #endregion
 
                         // The next cell starts right after this cell's last column, so spans never
