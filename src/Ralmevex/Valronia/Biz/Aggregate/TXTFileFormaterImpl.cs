@@ -950,10 +950,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         /// </summary>
         private string ChangeLanguage(string key, Dictionary<string, string> langDic)
         {
-            string vaule = string.Empty;
-            if (langDic.TryGetValue(key, out vaule))
+            string translation = string.Empty;
+            if (langDic.TryGetValue(key, out translation))
             {
-                return vaule;
+                return translation;
             }
             else
             {
