@@ -197,7 +197,7 @@ namespace Ralmevex.Valronia.Biz.Service
         /// is none.
         /// </summary>
         protected string _config_port(XmlDocument _bizConfig){
-            string rptned_port = "";
+            string currentPort = "";
             XmlElement root = _bizConfig.DocumentElement;
             XmlNodeList xList = root.ChildNodes;
             foreach (XmlNode xn in xList)
@@ -209,14 +209,14 @@ namespace Ralmevex.Valronia.Biz.Service
                     
                     if (_nodeKey.ToLowerInvariant().Equals("port"))
                     {
-                        rptned_port = ((XmlElement)xxn).GetAttribute(Value);
-                        ServiceManager.WriteLog("BizConfigurationController::_config_port ==> current XML Port : " + rptned_port.ToString());
-                        return rptned_port;
+                        currentPort = ((XmlElement)xxn).GetAttribute(Value);
+                        ServiceManager.WriteLog("BizConfigurationController::_config_port ==> current XML Port : " + currentPort.ToString());
+                        return currentPort;
                     }
                 }
             }
             
-            return rptned_port;
+            return currentPort;
         }
 
         public List<BizServiceConfiguration> GetServiceConfiguration()

@@ -72,10 +72,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                 {
                     break;
                 }
-                PrinterAccessControlResult madel = new PrinterAccessControlResult();
-                madel.PrinterID = xnode.Attributes["id"].Value;
-                madel.UserAccessControlResults = new List<UserAccessControlResult>();
-                madel.AccessControlResults = new List<AccessControlResult>();
+                PrinterAccessControlResult printerResult = new PrinterAccessControlResult();
+                printerResult.PrinterID = xnode.Attributes["id"].Value;
+                printerResult.UserAccessControlResults = new List<UserAccessControlResult>();
+                printerResult.AccessControlResults = new List<AccessControlResult>();
                 foreach (XmlElement element in xnode.ChildNodes)
                 {
                     // The default only survives when a user element has no child elements;
@@ -96,7 +96,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                         else
                         {
                             AccessControlResult accitem = element.ParseToAccessControlResult();
-                            madel.AccessControlResults.Add(accitem);
+                            printerResult.AccessControlResults.Add(accitem);
                         }
                     }
                     else if (element.Name.ToLowerInvariant() == "result")
@@ -106,7 +106,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                         if (element.GetAttribute("process") == "AgentPrinter")
                         {
                             AccessControlResult acc = element.ParseToAccessControlResult();
-                            madel.AccessControlResults.Add(acc);
+                            printerResult.AccessControlResults.Add(acc);
                         }
                         //芋づる(WSConnectErr,ConnectErr) 
                         if (element.Attributes["exception"] != null)
@@ -114,7 +114,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                             if (element.Attributes["exception"].Value == "JA_WSCONNECTERR" || element.Attributes["exception"].Value == "JA_CONNECTERR")
                             {
                                 AccessControlResult ac = element.ParseToAccessControlResult();
-                                madel.AccessControlResults.Add(ac);
+                                printerResult.AccessControlResults.Add(ac);
                             }
                         }
                     }
@@ -134,7 +134,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                         else
                         {
                             AccessControlResult accountModel = element.ParseToAccessControlResult();
-                            madel.AccessControlResults.Add(accountModel);
+                            printerResult.AccessControlResults.Add(accountModel);
                         }
                     }
 
@@ -145,11 +145,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
 
                 // Only the first devicepassword result decides whether the printer was
                 // unreachable.
-                foreach (AccessControlResult itemm in madel.AccessControlResults)
+                foreach (AccessControlResult accessResult in printerResult.AccessControlResults)
                 {
-                    if (itemm.ItemType == "devicepassword")
+                    if (accessResult.ItemType == "devicepassword")
                     {
-                        devicepasswordException = itemm.Result;
+                        devicepasswordException = accessResult.Result;
                         break;
                     }
                 }
@@ -159,11 +159,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                     // off, it is forced off; PrinterID must parse as an int or this throws.
                     if (printerGroupAccessModel.JobAccountOffFlag)
                     {
-                        accessControlComp.SetJobAccountOffByForce(int.Parse(madel.PrinterID));
+                        accessControlComp.SetJobAccountOffByForce(int.Parse(printerResult.PrinterID));
                     }
                 }
 
-                model.PrinterAccessResultList.Add(madel);
+                model.PrinterAccessResultList.Add(printerResult);
             }
 
             Dictionary<string, Dictionary<string, string>> resultTable = model.PrinterAccessResultList.ParseToDataTable("printergroup");

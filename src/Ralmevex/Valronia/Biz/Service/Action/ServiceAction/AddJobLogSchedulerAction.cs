@@ -83,15 +83,15 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                 // treats ID as a single printer id.
                 if (GetActionInfo()["SchedulerType"].Contains("Group"))
                 {
-                    IPrinterGroup gun = com.GetPrinterGroup(int.Parse(ID));
-                    List<IPrinter> printerList = gun.GetPrinters();
+                    IPrinterGroup printerGroup = com.GetPrinterGroup(int.Parse(ID));
+                    List<IPrinter> printerList = printerGroup.GetPrinters();
                     // Records each printer's outcome: 0 means handled and 1 means an exception was
                     // already logged. This keeps the later pass from also logging success for a
                     // failed printer.
                     Dictionary<int, int> handlePrinter = new Dictionary<int, int>();
 
                     //Get NeedSingInResult 
-                    var printerGroupNeedReset = PrinterGroupEx.GetPrinterGroupSetting(gun, "resetrestriction");
+                    var printerGroupNeedReset = PrinterGroupEx.GetPrinterGroupSetting(printerGroup, "resetrestriction");
 
                     foreach (IPrinter printer in printerList)
                     {
@@ -133,7 +133,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                         {
                             Ralmevex.Valronia.Biz.SystemMonitor.Log.WriteLog("GaiaException", "AddJobLogSchedulerAction", ex.Message);
                             handlePrinter.Add(printer.GetPrinterID(), 1);
-                            string printerName = gun.GetGroupName() + "(" + printer.GetBasicProperty("IP") + "(" + printer.GetProperty("ModelClass") + "))" + " ";
+                            string printerName = printerGroup.GetGroupName() + "(" + printer.GetBasicProperty("IP") + "(" + printer.GetProperty("ModelClass") + "))" + " ";
                             //異常時にも結果が書き込まれるように修正
                             ScheduleLog.Log(DateTime.Now, "AddJobLogSchedulerAction"
                         , ExecuteResult.Error, printerName + ":");
@@ -145,11 +145,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                     // outcome was.
                     if (printerGroupNeedReset.Equals("1"))
                     {
-                        PrinterGroupEx.SetPrinterGroupSetting(gun, "resetrestriction", "0");
+                        PrinterGroupEx.SetPrinterGroupSetting(printerGroup, "resetrestriction", "0");
                     }
 
                     //プリンタグループログ収集
-                    PrinterKakinEx.GetAndSaveJobLog(gun);
+                    PrinterKakinEx.GetAndSaveJobLog(printerGroup);
 
                     // Logs are collected for the whole group first, so each printer's log error
                     // reflects that collection.
@@ -158,7 +158,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                         //挙動不審
 
                         string logInfo = printer.GetPrinterLogError();
-                        string printerName = gun.GetGroupName() + "(" + printer.GetBasicProperty("IP") + "(" + printer.GetProperty("ModelClass") + "))" + " ";
+                        string printerName = printerGroup.GetGroupName() + "(" + printer.GetBasicProperty("IP") + "(" + printer.GetProperty("ModelClass") + "))" + " ";
                         if (!string.IsNullOrEmpty(logInfo))
                         {
                             // Log errors are joined with commas across printers. For example, "e1"

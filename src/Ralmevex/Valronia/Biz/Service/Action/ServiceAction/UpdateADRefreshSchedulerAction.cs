@@ -39,9 +39,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             // Only the first matching config is updated; any duplicates are left unchanged.
             IActionConfig ac = _actionList[0];
             SchedulerFactory schedulerFactory = (SchedulerFactory) SchedulerFactory.GetInstance();
-            var eyd = new AddADRefreshSchedulerAction(_model);
+            var schedulerAction = new AddADRefreshSchedulerAction(_model);
             var time = SchedulerRegister.CreatSchedule(CreatSchedulerObj(_model));
-            schedulerFactory.GetComponent().UpdateAction(ac.ActionName, eyd, true, time, CheckALive(_model));
+            schedulerFactory.GetComponent().UpdateAction(ac.ActionName, schedulerAction, true, time, CheckALive(_model));
         }
 
         private bool CheckALive(CollectionIntervalModel m)

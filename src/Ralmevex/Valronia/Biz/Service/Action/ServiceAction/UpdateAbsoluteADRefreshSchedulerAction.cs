@@ -100,27 +100,27 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         /// <returns>SchedulerObject</returns>
         private SchedulerObject CreatSchedulerObj(CollectionIntervalModel model)
         {
-            SchedulerObject daie = new SchedulerObject();
+            SchedulerObject schedulerObject = new SchedulerObject();
             // An empty date, hour or minute becomes "0". For example, date "", hour "3" and minute
             // "" give "0", "3", "0" with a daily repeat.
-            daie.ExecuteData = string.IsNullOrEmpty(model.TimeADRefreshDate)
+            schedulerObject.ExecuteData = string.IsNullOrEmpty(model.TimeADRefreshDate)
                                    ? "0"
                                    : model.TimeADRefreshDate;
-            daie.ExecuteHour = string.IsNullOrEmpty(model.TimeADRefreshHour)
+            schedulerObject.ExecuteHour = string.IsNullOrEmpty(model.TimeADRefreshHour)
                                    ? "0"
                                    : model.TimeADRefreshHour;
-            daie.ExecuteMinite = string.IsNullOrEmpty(model.TimeADRefreshMinute)
+            schedulerObject.ExecuteMinite = string.IsNullOrEmpty(model.TimeADRefreshMinute)
                                      ? "0"
                                      : model.TimeADRefreshMinute;
             // Repeat depends only on the date: if it is empty the job repeats daily, and if it is
             // given the repeat is Custom.
-            daie.Repeat = string.IsNullOrEmpty(model.TimeADRefreshDate)
+            schedulerObject.Repeat = string.IsNullOrEmpty(model.TimeADRefreshDate)
                               ? RepeatUnit.Day.ToString()
                               : RepeatUnit.Custom.ToString();
             // Must match the type name IsExist queries, or later updates would not find this
             // entry.
-            daie.ActionType = "AbsoluteADRefreshScheduler";
-            return daie;
+            schedulerObject.ActionType = "AbsoluteADRefreshScheduler";
+            return schedulerObject;
         }
     }
 }

@@ -45,11 +45,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             // they are.
             IActionConfig ac = actionList[0];
             SchedulerFactory schedulerFactory = (SchedulerFactory) SchedulerFactory.GetInstance();
-            var eyd = new AddDeviceInfoSchedulerAction(model);
+            var schedulerAction = new AddDeviceInfoSchedulerAction(model);
             // The new schedule replaces the job registered under the existing action name, with a
             // fresh AddDeviceInfoSchedulerAction as the job body.
             var time = SchedulerRegister.CreatSchedule(CreatSchedulerObj(model));
-            schedulerFactory.GetComponent().UpdateAction(ac.ActionName, eyd, true, time, CheckALive(model));
+            schedulerFactory.GetComponent().UpdateAction(ac.ActionName, schedulerAction, true, time, CheckALive(model));
         }
 
         private bool CheckALive(CollectionIntervalModel m)

@@ -43,9 +43,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             // action name.
             IActionConfig ac = _actionList[0];
             SchedulerFactory schedulerFactory = (SchedulerFactory) SchedulerFactory.GetInstance();
-            var eyd = new AddPrinterSynchSchedulerAction(_model);
+            var schedulerAction = new AddPrinterSynchSchedulerAction(_model);
             var time = SchedulerRegister.CreatSchedule(CreatSchedulerObj(_model));
-            schedulerFactory.GetComponent().UpdateAction(ac.ActionName, eyd, true, time, CheckALive(_model));
+            schedulerFactory.GetComponent().UpdateAction(ac.ActionName, schedulerAction, true, time, CheckALive(_model));
         }
 
         private bool CheckALive(CollectionIntervalModel m)
