@@ -23,7 +23,6 @@ namespace Ralmevex.Valronia.Biz.Service
     [System.CodeDom.Compiler.GeneratedCode("System.ServiceModel", "3.0.0.0")]
     public class PrinterServiceAction : BizAction
     {
-        #region bvvd
         #region Discovery
         /// <summary>
         /// Discovery printer
@@ -64,7 +63,6 @@ namespace Ralmevex.Valronia.Biz.Service
             return action.GetResult<List<IPrinter>>();
         }
 
-        #endregion
         #endregion
 
         #region PrinterGroup
