@@ -54,7 +54,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ReportAction
             // Unknown or missing formats fall back to "Table" instead of failing later at output
             // time.
             if (!Formats.Contains(ReportFormat)) ReportFormat = "Table";
-            if (condition.ContainsKey("user")) UserId = condition["user"].FirstOrDefault(); //#39125
+            if (condition.ContainsKey("user")) UserId = condition["user"].FirstOrDefault();
             Language = !condition.ContainsKey("language") ? EN : condition["language"].FirstOrDefault();
 
             // 判断抽取条件设定
