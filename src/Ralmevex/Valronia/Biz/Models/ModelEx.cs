@@ -468,7 +468,7 @@ namespace Ralmevex.Valronia.Biz.Models
         /// </summary>
         public static void WebGroupUserToMode(PrinterAccessControlModel model)
         {
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             List<string> memberList = new List<string>();
             List<string> userList = new List<string>();
             foreach (UserAccessControlModel userModel in model.UserAccessControlModels)
@@ -532,7 +532,7 @@ namespace Ralmevex.Valronia.Biz.Models
         /// </summary>
         public static XmlElement ToXmlElementOpenAPIStandard(this UserAccessControlModel model, XmlDocument parent)
         {
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             if (model.UserKind == "user")
             {
                 // A user without an ID is looked up by UserName, in the AD domain first and then

@@ -151,7 +151,7 @@ namespace Ralmevex.Valronia.Biz.Service
         private void Init()
         {
             XmlDocument xmlDoc = new XmlDocument();
-            string filePath = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\BizServerXML\\Configuration.xml");
+            string filePath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\BizServerXML\\Configuration.xml");
             xmlDoc.Load(filePath);
 
             #region Configuration of XML preset  
@@ -163,7 +163,7 @@ namespace Ralmevex.Valronia.Biz.Service
             if (port != assert_port.ToString())
             {
                 string flag_path = filePath;
-                string preSetFlag_path = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\PreServerXML\\Configuration.xml");
+                string preSetFlag_path = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\PreServerXML\\Configuration.xml");
                 _renewal_port(flag_path, preSetFlag_path, assert_port);
             }
             xmlDoc.Load(filePath);

@@ -39,7 +39,7 @@ namespace Ralmevex.Valronia.Biz.Service
         /// </summary>
         public void Save()
         {
-            LogFactory factory = (LogFactory)LogFactory.GetInstance();
+            LogFactory factory = LogFactory.GetInstance();
             Log.LogComponent log = (Log.LogComponent)factory.GetBasicComponent();
 
             Dictionary<string, object> propertys = MakePropertys();

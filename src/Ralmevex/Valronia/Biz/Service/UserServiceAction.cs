@@ -477,7 +477,7 @@ namespace Ralmevex.Valronia.Biz.Service
             var sessionCom = ((Common.Session.SessionFactory)Common.Session.SessionFactory.GetInstance()).GetComponent();
             var session = sessionCom.GetSession(sessionId);
 
-            var userCom = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            var userCom = UserFactory.GetInstance().GetComponent();
             IUser user = userCom.GetUser(userId);
             if (user != null && user.GetUserKind() == UserKind.AD)
             {

@@ -31,10 +31,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         public override void DoExecute(Action act)
         {           
             // 取工场和组件(user)
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             // The result reflects only the attribute change; the sync below cannot alter it.
             bool result =  userComponent.ChangUserAttribute(_attributeNames, _oldattributeNames);
-            IUserComponent userComp = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComp = UserFactory.GetInstance().GetComponent();
             try
             {
                 // A failed directory sync is swallowed so the attribute change still reports its

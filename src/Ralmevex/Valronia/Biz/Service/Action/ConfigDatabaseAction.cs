@@ -63,7 +63,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 								// A missing file is reported as size 0.
 								databaseSize = fileInfo.Length;
 							}
-							InformFactory informFactory = (InformFactory)InformFactory.GetInstance();
+							InformFactory informFactory = InformFactory.GetInstance();
 							IDBSizeExceedEventHandler handler = informFactory.GetComponent().GetDBSizeExceedHandler();
 							if (handler != null)
 							{

@@ -41,7 +41,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         public override void DoExecute(Action act)
         {
             // 取工场和组件(Printer)
-            IPrinterComponent printerComponent = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent printerComponent = PrinterFactory.GetInstance().GetComponent();
             // 取组
             IPrinterGroup printerGroup = printerComponent.GetPrinterGroup(gGroupID);
             // 取Printer

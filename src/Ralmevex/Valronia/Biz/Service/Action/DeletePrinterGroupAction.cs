@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         }
         public override void DoExecute(Action act)
         {
-            IPrinterComponent c = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent c = PrinterFactory.GetInstance().GetComponent();
             IPrinterGroup gp = c.GetPrinterGroup(this.gGroupID);
             gp.Delete();
         }

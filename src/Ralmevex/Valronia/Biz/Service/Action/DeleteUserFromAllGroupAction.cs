@@ -43,7 +43,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
            
             // 取工场和组件(user)
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             // 取用户
             IUser iUser = userComponent.GetUser(userId);
             // Each group is saved right after the user is removed, so a failure partway leaves

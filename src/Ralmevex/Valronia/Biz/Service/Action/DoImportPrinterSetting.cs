@@ -130,7 +130,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 SystemMonitor.Log.WriteLogByTime("DoImportPrinterSetting", "printerId error.", "PrinterId is " + printerId);
                 return;
             }
-            IAccessControlComponent accessController = ((AccessControlFactory)AccessControlFactory.GetInstance()).GetComponent();
+            IAccessControlComponent accessController = AccessControlFactory.GetInstance().GetComponent();
             // A missing access controller is only logged. The merge below still runs and changes
             // the synch document, but no restriction is sent.
             if (accessController == null)

@@ -23,7 +23,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
         //开始执行
         public override void DoExecute(Action act) {
             // 取工场和组件(user)
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             IUserGroup group = null;
             // With groupId of zero or less nothing is loaded or saved and the result is null.
             if (this.groupId > 0) {

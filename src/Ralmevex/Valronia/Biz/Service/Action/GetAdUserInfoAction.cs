@@ -66,7 +66,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// <param name="act"></param>
         public override void DoExecute(Action act)
         {
-            CollectFactory collectFactory = (CollectFactory)CollectFactory.GetInstance();
+            CollectFactory collectFactory = CollectFactory.GetInstance();
             // 收集Component
             CollectUnitImpl collectComponent = (CollectUnitImpl)collectFactory.GetComponent().CreateCollectUnit();
             

@@ -64,18 +64,18 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 else if(printer.StartsWith("G"))
                 {
                     var groupId = printer.Substring(2);
-                    var lstPrinter = ((PrinterFactory) PrinterFactory.GetInstance()).GetComponent().GetPrinterGroup(Convert.ToInt32(groupId)).GetPrinters();
+                    var lstPrinter = PrinterFactory.GetInstance().GetComponent().GetPrinterGroup(Convert.ToInt32(groupId)).GetPrinters();
                     lstResult.AddRange(lstPrinter.Select(p => p.GetPrinterID()));
                 }
                 else
                 {
-                    var lstPrinter = ((PrinterFactory) PrinterFactory.GetInstance()).GetComponent().GetAllPrinters().GetPrinters();
+                    var lstPrinter = PrinterFactory.GetInstance().GetComponent().GetAllPrinters().GetPrinters();
                     lstResult.AddRange(lstPrinter.Select(p => p.GetPrinterID()));
                 }
             }
             else 
             { 
-                var lstPrinter = ((PrinterFactory) PrinterFactory.GetInstance()).GetComponent().GetAllPrinters().GetPrinters();
+                var lstPrinter = PrinterFactory.GetInstance().GetComponent().GetAllPrinters().GetPrinters();
                 lstResult.AddRange(lstPrinter.Select(p => p.GetPrinterID()));
             }
             return lstResult;

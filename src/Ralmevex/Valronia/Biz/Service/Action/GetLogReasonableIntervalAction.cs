@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         }
         public override void DoExecute(Action act)
         {
-            AccessControlFactory af = (AccessControlFactory)AccessControlFactory.GetInstance();
+            AccessControlFactory af = AccessControlFactory.GetInstance();
             IAccessControlComponent ac = af.GetComponent();
             // The dictionary comes straight from the component and is handed on without checks or
             // copying.

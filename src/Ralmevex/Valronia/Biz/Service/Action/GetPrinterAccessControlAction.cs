@@ -97,7 +97,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 PrinterAccessControlModel model;
                 try
                 {
-                    IAccessControlComponent component = (IAccessControlComponent)AccessControlFactory.GetInstance().GetComponent();
+                    IAccessControlComponent component = AccessControlFactory.GetInstance().GetComponent();
                     XmlElement xe = component.GetRestriction(printersDoc);
 
                     // The reply mirrors the request, so its first child is the single "printer"
@@ -241,7 +241,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 PrinterAccessControlModel model;
                 try
                 {
-                    IAccessControlComponent component = (IAccessControlComponent)AccessControlFactory.GetInstance().GetComponent();
+                    IAccessControlComponent component = AccessControlFactory.GetInstance().GetComponent();
                     XmlElement xe = component.GetRestriction(printersDoc);
 					
                     model = Tools.ParseToPrinterAccessControlModel("printer", (XmlElement)xe.ChildNodes[0]);

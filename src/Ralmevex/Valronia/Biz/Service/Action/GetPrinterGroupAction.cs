@@ -25,7 +25,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DoExecute(Action act)
         {
-            IPrinterComponent comp = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent comp = PrinterFactory.GetInstance().GetComponent();
 
             // The switch maps the id check to 1 or 0, so the default branch is never reached.
             switch (this.printerGroupID >= 0 ? 1 : 0)

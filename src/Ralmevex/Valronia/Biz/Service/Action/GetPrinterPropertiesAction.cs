@@ -26,7 +26,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 act.SetResult(new Dictionary<string, string>());
                 return;
             }
-            IPrinterComponent prinComp = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent prinComp = PrinterFactory.GetInstance().GetComponent();
             IPrinter printer = prinComp.GetPrinter(_printerId);
             // If the printer is not found, no result is set at all, which differs from the empty
             // dictionary used for a missing ID.

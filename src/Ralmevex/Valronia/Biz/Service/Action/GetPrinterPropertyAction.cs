@@ -40,7 +40,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 return;
             }
 
-            IPrinterComponent printerComponent = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent printerComponent = PrinterFactory.GetInstance().GetComponent();
             IPrinter printer = printerComponent.GetPrinter(this.printerID);
             // Computed once up front because IsPrinterControl, IsPrinterPolicy and IsFxPrinter all
             // depend on it.

@@ -28,7 +28,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
         /// <returns>执行之后的action</returns>
         public override void DoExecute(Action act) {
             //得到已存在的真实用户
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             // The user is handed to the action passed in, not to this instance, so the caller
             // reads the result from act.
             act.SetResult(userComponent.GetUser(this.userID));

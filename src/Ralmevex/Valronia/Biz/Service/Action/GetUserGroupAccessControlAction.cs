@@ -21,7 +21,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             // Starts empty so a non-positive id gives an empty dictionary instead of a component
             // call.
             Dictionary<string, string> userGroupDictionary = new Dictionary<string, string>();
-            AccessControlFactory accessControlFactory = (AccessControlFactory)AccessControlFactory.GetInstance();
+            AccessControlFactory accessControlFactory = AccessControlFactory.GetInstance();
             IAccessControlComponent component = accessControlFactory.GetComponent();
             // Ids of zero or below are treated as "no group" and never reach the component.
             if (this.userGroupId > 0)

@@ -32,7 +32,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// <param name="act"></param>
         public override void DoExecute(Action act)
         {
-            var userCom = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            var userCom = UserFactory.GetInstance().GetComponent();
 
             //ユーザグループ情報取得
             act.SetResult(userCom.GetGroup(gourID));

@@ -194,7 +194,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         private void RollBackCurrent()
         {
-            SettingFactory settingFactory = (SettingFactory)SettingFactory.GetInstance();
+            SettingFactory settingFactory = SettingFactory.GetInstance();
             ISetting settingComponent = settingFactory.GetComponent();
             string parentDir = settingComponent.GetSystemSetting("Gaia.AbsPath");
             string tempPath = settingComponent.GetSystemSetting("Biz.TempFiles.Path");
@@ -245,7 +245,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         private void DoImport(KeyValuePair<string, List<string>> table)
         {
-            IDatabaseAccess access = ((DatabaseAccessFactory)DatabaseAccessFactory.GetInstance()).DatabaseAccess;
+            IDatabaseAccess access = DatabaseAccessFactory.GetInstance().DatabaseAccess;
             IDataStore store = access.CreateDataStore();
 
             // Only one table format is kept at a time; the earlier one is deleted before the next

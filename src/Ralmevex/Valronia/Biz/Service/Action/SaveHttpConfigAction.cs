@@ -25,7 +25,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DoExecute(Action act)
         {
-            InformComponent ic = (InformComponent)InformFactory.GetInstance().GetComponent();
+            InformComponent ic = InformFactory.GetInstance().GetComponent();
             IHttpManager mm = ic.GetHttpManager();
             HttpServer serverInfo = mm.GetHttpServer();
             if (_model.HttpId != null)

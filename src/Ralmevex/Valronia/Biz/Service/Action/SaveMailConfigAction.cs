@@ -16,7 +16,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DoExecute(Action act) 
         {
-            InformComponent inform = ((InformFactory)InformFactory.GetInstance()).GetComponent();
+            InformComponent inform = InformFactory.GetInstance().GetComponent();
             IMailManager mailMng = inform.GetMailManager();
             MailServer mailServer = mailMng.GetMailServer();
             // Only the three recognised keys (case-insensitive) are applied. An empty or

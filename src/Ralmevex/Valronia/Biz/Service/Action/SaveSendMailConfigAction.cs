@@ -28,7 +28,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DoExecute(Action act)
         {
-            InformComponent ic = (InformComponent)InformFactory.GetInstance().GetComponent();
+            InformComponent ic = InformFactory.GetInstance().GetComponent();
             MailManager mm = (MailManager)ic.GetMailManager();
             MailServer serverInfo = mm.GetMailServer();
             serverInfo.FileLimitedEnabled = sendMailConfigInfo.IsAttachmentLimit;

@@ -73,7 +73,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
         {
             // Resolves the session's user and language. The session must already hold both "User"
             // and "Language", or the casts or GetUserID below throw before any field is set.
-            SessionFactory sessionFactory = (SessionFactory)SessionFactory.GetInstance();
+            SessionFactory sessionFactory = SessionFactory.GetInstance();
             ISessionComponent sessionComponent = sessionFactory.GetComponent();
             ISession session = sessionComponent.GetSession(sessionId);
             IUser user = (IUser)session.GetProperty("User");
@@ -247,7 +247,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
         private void GetScheduleComment(string stype)
         {
             string result = string.Empty;
-            IPrinterComponent prinComp = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent prinComp = PrinterFactory.GetInstance().GetComponent();
             List<IPrinter> printerL = new List<IPrinter>();
             switch (stype)
             {
@@ -565,7 +565,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
         /// </summary>
         private DateTime CalculateCutOffDate(int year, int month)
         {
-            int cutOffDay = int.Parse(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("CutOffDay") ?? "31");
+            int cutOffDay = int.Parse(SettingFactory.GetInstance().GetComponent().GetSystemSetting("CutOffDay") ?? "31");
             int dateTime = cutOffDay;
             if ((year % 4 == 0 && year % 100 != 0) || year % 400 == 0)
             {

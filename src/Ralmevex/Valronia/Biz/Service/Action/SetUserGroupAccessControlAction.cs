@@ -27,7 +27,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DoExecute(Action act)
         {
-            AccessControlFactory factory = (AccessControlFactory)AccessControlFactory.GetInstance();
+            AccessControlFactory factory = AccessControlFactory.GetInstance();
             IAccessControlComponent component = factory.GetComponent();
             if (userGroupId > 0)
             {

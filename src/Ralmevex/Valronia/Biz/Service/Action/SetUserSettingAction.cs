@@ -38,7 +38,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         public override void DoExecute(Action act)
         {
             // 取工场和组件(user)
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             // These two keys are applied to every user and userId is ignored; any other key
             // touches only that one user.
             if (this.key == "PrinterList_Custom" || this.key == "AllPrinterList_Custom")
@@ -63,7 +63,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             try
             {
                 // 获取权限工场
-                AccessControlFactory controlFactory = (AccessControlFactory)AccessControlFactory.GetInstance();
+                AccessControlFactory controlFactory = AccessControlFactory.GetInstance();
                 // 获取权限组件
                 IAccessControlComponent accessControlComponent = controlFactory.GetComponent();
 

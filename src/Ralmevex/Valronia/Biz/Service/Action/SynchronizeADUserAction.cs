@@ -16,7 +16,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
     {
         public override void DoExecute(Action act)
         {
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             // The sync runs before counting, so the counts reflect the directory as it is after
             // the sync.
             userComponent.SynchronizeADUserNew(string.Empty);
@@ -29,7 +29,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             if (userCount < 1 && userGroupCount < 1)//if there are no AD users in WebPA, do not execute this action.
                 return;
 
-            XmlElement notificationResult = ((AccessControlFactory)AccessControlFactory.GetInstance()).GetComponent().SyncronizeUser();
+            XmlElement notificationResult = AccessControlFactory.GetInstance().GetComponent().SyncronizeUser();
 
             Dictionary<string, string> result = new Dictionary<string, string>();
 
@@ -69,7 +69,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                         if (printerNode != null && printerNode.Attributes != null && printerNode.Attributes["id"] != null)
                         {
                             int printerId = Convert.ToInt32(printerNode.Attributes["id"].Value);
-                            IPrinter printer = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().GetPrinter(printerId);
+                            IPrinter printer = PrinterFactory.GetInstance().GetComponent().GetPrinter(printerId);
 
                             string printerKey = printer.GetBasicProperty("IP") + "_" + printer.GetProperty("Discovery.Name");
 

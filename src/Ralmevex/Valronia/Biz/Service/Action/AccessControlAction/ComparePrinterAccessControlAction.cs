@@ -19,7 +19,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
         public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
             var ele = printerAccessModel.ToXmlElement();
-            var objAccessCtrlFactory = (AccessControlFactory)AccessControlFactory.GetInstance();
+            var objAccessCtrlFactory = AccessControlFactory.GetInstance();
             var componentAccessCtrl = objAccessCtrlFactory.GetComponent();
             bool b = componentAccessCtrl.CompareRestriction(ele);
             act.SetResult(b);

@@ -25,7 +25,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
         /// </summary>
         public override void DoExecute(Action act) 
         {
-            IJobAccountComponent jb = ((JobAccountFactory)JobAccountFactory.GetInstance()).GetComponent();
+            IJobAccountComponent jb = JobAccountFactory.GetInstance().GetComponent();
             XmlElement element = jb.CreateFormula(this._costName, this._printerId, this._spec);
             FormulaModel res = new FormulaModel();
             Dictionary<string, string> dic = new Dictionary<string, string>();

@@ -15,7 +15,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
         }
         public override void DoExecute(Action act)
         {
-            IJobAccountComponent jac = (IJobAccountComponent)JobAccountFactory.GetInstance().GetComponent();
+            IJobAccountComponent jac = JobAccountFactory.GetInstance().GetComponent();
             // Every child node is cast to XmlElement; a text or comment child would throw an
             // InvalidCastException.
             var formula = jac.GetAllPrinterFormula();

@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
         /// </summary>
         public override void DoExecute(Action act)
         {
-            IJobAccountComponent jac = (IJobAccountComponent)JobAccountFactory.GetInstance().GetComponent();
+            IJobAccountComponent jac = JobAccountFactory.GetInstance().GetComponent();
             var formula = jac.GetFormula(costName);
             FormulaModel fm = null;
             if (formula != null)

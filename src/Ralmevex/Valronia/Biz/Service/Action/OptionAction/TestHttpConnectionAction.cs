@@ -28,7 +28,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.OptionAction
 
         public override void DoExecute(Action act)
         {
-            InformFactory factory = (InformFactory)InformFactory.GetInstance();
+            InformFactory factory = InformFactory.GetInstance();
             InformComponent component = factory.GetComponent();
             IHttpManager httpServerManager = component.GetHttpManager();
             HttpServer httpServer = httpServerManager.GetHttpServer();

@@ -55,12 +55,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         /// <param name="act"></param>
         public override void DoExecute(SchedulerAction act)
         {
-            var collectFactory = ((CollectFactory) CollectFactory.GetInstance());
+            var collectFactory = CollectFactory.GetInstance();
             var collect = collectFactory.GetComponent();
             var RefreshCollect = collect.GetRefreshCollect();
             // All device data is refreshed before any printer's relative time is set.
             RefreshCollect.RefreshAll();
-            var p = ((PrinterFactory) PrinterFactory.GetInstance()).GetComponent();
+            var p = PrinterFactory.GetInstance().GetComponent();
             var printers = p.GetAllPrinters();
             // Either level may be null, in which case no relative times are set.
             if (printers != null)

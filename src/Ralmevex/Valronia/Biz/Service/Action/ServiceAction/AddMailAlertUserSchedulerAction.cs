@@ -84,7 +84,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                     terminateDays = int.Parse(GetActionInfo()["UsageMailBeforeExpireTerm"]);
                 }
 
-                InformComponent informCom = ((InformFactory)InformFactory.GetInstance()).GetComponent();
+                InformComponent informCom = InformFactory.GetInstance().GetComponent();
                 MailManager mailManager = (MailManager)informCom.GetMailManager();
                 IMailTemplate mailTemplate = mailManager.GetMailTemplate("ResetDay");
 
@@ -108,7 +108,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                 string content = value0 + DateTime.Now.AddDays(terminateDays - 1).ToString("yyyy/MM/dd") + value1;
                 string userType = this.GetActionInfo()["UserType"];
 
-                IUserComponent userCom = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+                IUserComponent userCom = UserFactory.GetInstance().GetComponent();
                 Mail mail = (Mail)mailManager.CreateMail();
                 mail.SetMailTitle(mailTemplate.Title);
 

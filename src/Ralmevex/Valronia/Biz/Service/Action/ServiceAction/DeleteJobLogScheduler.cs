@@ -38,7 +38,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         public override void DoExecute(Action act)
         {
-            IScheduler sc = ((SchedulerFactory)SchedulerFactory.GetInstance()).GetComponent();
+            IScheduler sc = SchedulerFactory.GetInstance().GetComponent();
             
             List<IActionConfig> actions = new List<IActionConfig>(); 
             // A "g." prefix marks a group id: group job-log actions are searched and the prefix is

@@ -33,7 +33,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             // list. Jobs already unregistered before the failure stay removed.
             try
             {
-                IScheduler scheduler = ((SchedulerFactory) SchedulerFactory.GetInstance()).GetComponent();
+                IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
                 List<IActionConfig> list = scheduler.GetActionConfigByType("MailAlert");
                 foreach (IActionConfig config in list)
                 {

@@ -25,12 +25,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         public override void DoExecute(Action act)
         {
-            IScheduler c = ((SchedulerFactory)SchedulerFactory.GetInstance()).GetComponent();
+            IScheduler c = SchedulerFactory.GetInstance().GetComponent();
             // The schedule is removed first, so it cannot fire for a handler that is being
             // deleted.
             c.Unregister(actionName);
 
-            IPrinterComponent com = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent com = PrinterFactory.GetInstance().GetComponent();
             com.DeleteAlertEventHandler(actionName);
 
         }

@@ -23,7 +23,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         }
         public override void DoExecute(Action act)
         {
-            IScheduler c = ((SchedulerFactory)SchedulerFactory.GetInstance()).GetComponent();
+            IScheduler c = SchedulerFactory.GetInstance().GetComponent();
             List<IActionConfig> listActionConfig = new List<IActionConfig>();
             if (PrinterID.StartsWith("g."))
             {

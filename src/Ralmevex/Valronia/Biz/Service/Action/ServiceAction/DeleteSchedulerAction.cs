@@ -18,7 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         /// </summary>
         public override void DoExecute(Action act)
         {
-            SchedulerFactory schedulerFactory = (SchedulerFactory)SchedulerFactory.GetInstance();
+            SchedulerFactory schedulerFactory = SchedulerFactory.GetInstance();
             IScheduler schedulerRegister = schedulerFactory.GetComponent();
             schedulerRegister.Unregister(actionName);
         }

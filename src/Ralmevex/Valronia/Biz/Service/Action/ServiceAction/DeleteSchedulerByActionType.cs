@@ -22,7 +22,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         public override void  DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
-            IScheduler component = (IScheduler)SchedulerFactory.GetInstance().GetComponent();
+            IScheduler component = SchedulerFactory.GetInstance().GetComponent();
             // Every configuration of this type whose PrinterID matches is unregistered, not only
             // the first one.
             List<IActionConfig> list = component.GetActionConfigByType(actionType);

@@ -10,7 +10,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         {
             Dictionary<String, String> dict = new Dictionary<String, String>();
 
-            IScheduler component = (IScheduler)SchedulerFactory.GetInstance().GetComponent();
+            IScheduler component = SchedulerFactory.GetInstance().GetComponent();
             List<IActionConfig> deleteLog = component.GetActionConfigByType("DeleteLogScheduler");
             // When no configuration exists, the result is an empty dictionary and not null.
             if (deleteLog != null && deleteLog.Count != 0)

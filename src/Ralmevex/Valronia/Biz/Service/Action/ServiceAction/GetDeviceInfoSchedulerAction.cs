@@ -13,7 +13,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             // leaves both keys out, and "false" is never written.
             Dictionary<String, String> dict = new Dictionary<String, String>();
 
-            IScheduler component = (IScheduler)SchedulerFactory.GetInstance().GetComponent();
+            IScheduler component = SchedulerFactory.GetInstance().GetComponent();
             List<IActionConfig> deviceInfo = component.GetActionConfigByType("DeviceInfoScheduler");
             if (deviceInfo !=null && deviceInfo.Count != 0)
             {

@@ -38,7 +38,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         public override void DoExecute(Action act)
         {
-            IScheduler sc = ((SchedulerFactory)SchedulerFactory.GetInstance()).GetComponent();
+            IScheduler sc = SchedulerFactory.GetInstance().GetComponent();
 
             List<IActionConfig> actions = sc.GetActionConfigByType(actionType);
             List<string> result = new List<string>();

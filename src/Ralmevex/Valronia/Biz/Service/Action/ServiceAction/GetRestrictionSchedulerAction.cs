@@ -22,7 +22,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         }
         public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
-            IScheduler component = (IScheduler)SchedulerFactory.GetInstance().GetComponent();
+            IScheduler component = SchedulerFactory.GetInstance().GetComponent();
             List<IActionConfig> acList = component.GetActionConfigByType(actionType);
             List<String> list=new List<String>();
 

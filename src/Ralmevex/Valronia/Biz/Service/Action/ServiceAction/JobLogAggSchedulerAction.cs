@@ -98,7 +98,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction {
                     mail = this.GetActionInfo()["mail"];
                 }
             }
-            InformComponent inform = ((InformFactory)InformFactory.GetInstance()).GetComponent();
+            InformComponent inform = InformFactory.GetInstance().GetComponent();
             MailManager mailMng = (MailManager)inform.GetMailManager();
             IMailTemplate templ = mailMng.GetMailTemplate(this.GetActionType());
             templ.Properties = new Dictionary<string, string>() { { "Message", comment } };
@@ -138,7 +138,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction {
             }
 
             //set mail To
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             string toType = string.Empty;
             // The target "g.<id>" means a user group and every member receives the mail; otherwise
             // the value must be a numeric user ID, or int.Parse throws.
@@ -162,7 +162,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction {
 
             mailE.Server = mailMng.GetMailServer();
             string searchKey = this.Condtions["searchKey"][0];
-            IPrinterComponent prinComp = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent prinComp = PrinterFactory.GetInstance().GetComponent();
             string printerName = string.Empty;
             // The same searchKey convention as in SchedulerAction: "P" is one printer, "G" a
             // group, SQL_ALL_VALUE all printers. A key with both "P" and "G" ends with the group
@@ -232,7 +232,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction {
                 ISystemMonitorComponent systemMonitorComponent = systemMonitorFactory.GetSystemMonitorComponent();
                 ISystemEditor systemEditor = systemMonitorComponent.GetSystemEditor();
                 string driverFilePath = systemEditor.GetValue(AGGREGATEXMLFOLDER).GetSystemConfigValue();
-                string absolutePath = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath");
+                string absolutePath = SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath");
                 string myDriverPath = Path.Combine(absolutePath, driverFilePath);
 
                 result = Path.Combine(myDriverPath, fileName);
@@ -247,7 +247,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction {
             ISystemMonitorComponent systemMonitorComponent = systemMonitorFactory.GetSystemMonitorComponent();
             ISystemEditor systemEditor = systemMonitorComponent.GetSystemEditor();
             string driverFilePath = systemEditor.GetValue(AGGREGATEXMLFOLDER).GetSystemConfigValue();
-            string absolutePath = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath");
+            string absolutePath = SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath");
             string myDriverPath = Path.Combine(absolutePath, driverFilePath);
 
             return myDriverPath;

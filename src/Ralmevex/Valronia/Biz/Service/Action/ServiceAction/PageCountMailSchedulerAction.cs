@@ -16,12 +16,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
 		public override void DoExecute(SchedulerAction act)
 		{
-			InformComponent component = ((InformFactory)InformFactory.GetInstance()).GetComponent();
+			InformComponent component = InformFactory.GetInstance().GetComponent();
 			MailManager manager = (MailManager)component.GetMailManager();
 			// Template is chosen by the task's ActionType.
 			IMailTemplate mailTemplate = manager.GetMailTemplate(obj.ActionType);
 			Mail mail = (Mail)mailTemplate.CreateMail();
-			IUserComponent component2 = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+			IUserComponent component2 = UserFactory.GetInstance().GetComponent();
 			// Recipient comes from dic["user"]; int.Parse throws if the key's value is not an
 			// integer.
 			mail.SetTo(component2.GetUser(int.Parse(dic["user"])));

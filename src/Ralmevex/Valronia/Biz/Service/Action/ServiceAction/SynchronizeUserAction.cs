@@ -46,7 +46,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         }
         public override void DoExecute(SchedulerAction act)
         {
-            IUserComponent userComponent = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             // Uses the older sync methods with a null filter, not the New variants with an empty
             // string used by SynchronizeADUserAction.
             userComponent.SynchronizeADUser(null);

@@ -66,7 +66,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
           // Relative job-log types update only the first matching config, regardless of time.
           if (obj.ActionType == "GetJobLogRelative" || obj.ActionType == "GetGroupJobLogRelative")
           {
-              SchedulerFactory fac = (SchedulerFactory)SchedulerFactory.GetInstance();
+              SchedulerFactory fac = SchedulerFactory.GetInstance();
               AddJobLogSchedulerAction ti = new AddJobLogSchedulerAction(obj, time, sessionId);
               AbstractDateTimeConfig dateTimeconfig = SchedulerRegister.CreatSchedule(CreatSchedulerObj(obj));
               var sca = fac.GetComponent();
@@ -82,7 +82,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                   // replaced.
                   if ((action.ActionInfo.TryGetValue("time", out timeString)) && timeString == time)
                   {
-                      SchedulerFactory fac = (SchedulerFactory)SchedulerFactory.GetInstance();
+                      SchedulerFactory fac = SchedulerFactory.GetInstance();
                       AddJobLogSchedulerAction ti = new AddJobLogSchedulerAction(obj, time, sessionId);
                       AbstractDateTimeConfig dateTimeconfig = SchedulerRegister.CreatSchedule(CreatSchedulerObj(obj));
                       var sca = fac.GetComponent();

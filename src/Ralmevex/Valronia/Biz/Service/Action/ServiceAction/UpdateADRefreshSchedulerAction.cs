@@ -28,7 +28,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         private bool IsExist()
         {
-            IScheduler iSchedulerd = ((SchedulerFactory) SchedulerFactory.GetInstance()).GetComponent();
+            IScheduler iSchedulerd = SchedulerFactory.GetInstance().GetComponent();
             // A null or empty result for "ADRefreshScheduler" makes DoExecute do nothing.
             _actionList = iSchedulerd.GetActionConfigByType("ADRefreshScheduler");
             return _actionList != null && _actionList.Count != 0;
@@ -38,7 +38,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         {
             // Only the first matching config is updated; any duplicates are left unchanged.
             IActionConfig ac = _actionList[0];
-            SchedulerFactory schedulerFactory = (SchedulerFactory) SchedulerFactory.GetInstance();
+            SchedulerFactory schedulerFactory = SchedulerFactory.GetInstance();
             var schedulerAction = new AddADRefreshSchedulerAction(_model);
             var time = SchedulerRegister.CreatSchedule(CreatSchedulerObj(_model));
             schedulerFactory.GetComponent().UpdateAction(ac.ActionName, schedulerAction, true, time, CheckALive(_model));

@@ -50,7 +50,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                 // "time" is missing.
                 if (action.ActionInfo["time"] == model.AbsoultTimePrinterStatus)
                 {
-                    SchedulerFactory fac = (SchedulerFactory)SchedulerFactory.GetInstance();
+                    SchedulerFactory fac = SchedulerFactory.GetInstance();
                     var ti = new AddAbsolutePrinterStatusSchedulerAction(model);
 
                     AbstractDateTimeConfig dateTimeconfig = SchedulerRegister.CreatSchedule(CreatSchedulerObj(model));

@@ -32,7 +32,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         private bool IsExist()
         {
-            IScheduler eyescan = ((SchedulerFactory) SchedulerFactory.GetInstance()).GetComponent();
+            IScheduler eyescan = SchedulerFactory.GetInstance().GetComponent();
             // Only configs of type "DeviceInfoScheduler" are fetched; a null or empty list means
             // no job exists and DoExecute does nothing.
             actionList = eyescan.GetActionConfigByType("DeviceInfoScheduler");
@@ -44,7 +44,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             // Only the first matching config is updated; any others of the same type are left as
             // they are.
             IActionConfig ac = actionList[0];
-            SchedulerFactory schedulerFactory = (SchedulerFactory) SchedulerFactory.GetInstance();
+            SchedulerFactory schedulerFactory = SchedulerFactory.GetInstance();
             var schedulerAction = new AddDeviceInfoSchedulerAction(model);
             // The new schedule replaces the job registered under the existing action name, with a
             // fresh AddDeviceInfoSchedulerAction as the job body.

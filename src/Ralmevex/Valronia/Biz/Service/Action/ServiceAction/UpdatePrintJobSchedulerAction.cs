@@ -48,7 +48,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         private bool IsExist()
         {
-            IScheduler sc = ((SchedulerFactory)SchedulerFactory.GetInstance()).GetComponent();
+            IScheduler sc = SchedulerFactory.GetInstance().GetComponent();
             this.actionList = sc.GetActionConfigByType("PrintJobScheduler");
             // A null or empty list counts as not existing, so actionList[0] below is safe only
             // after this returns true.
@@ -59,7 +59,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         {
             // Only the first registered print-job action is updated; any others stay unchanged.
             IActionConfig list1 = this.actionList[0];
-            SchedulerFactory temp1 = (SchedulerFactory)SchedulerFactory.GetInstance();
+            SchedulerFactory temp1 = SchedulerFactory.GetInstance();
             AddPrintJobSchedulerAction newAction = new AddPrintJobSchedulerAction(model);
             AbstractDateTimeConfig  newx = SchedulerRegister.CreatSchedule(this.CreatSchedulerObj(this.model));
             // The last argument sets whether the updated action is alive, taken from the model

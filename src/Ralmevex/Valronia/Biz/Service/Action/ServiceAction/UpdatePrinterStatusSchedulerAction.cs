@@ -47,7 +47,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         private void UpDateScheduler()
         {
             IActionConfig configItem = actionList[0];
-            SchedulerFactory factory = (SchedulerFactory)SchedulerFactory.GetInstance();
+            SchedulerFactory factory = SchedulerFactory.GetInstance();
             AddPrinterStatusSchedulerAction action = new AddPrinterStatusSchedulerAction(model);
             var daInfo = SchedulerRegister.CreatSchedule(CreatSchedulerObj(model));
             factory.GetComponent().UpdateAction(configItem.ActionName, action, true, daInfo, CheckALive(model));

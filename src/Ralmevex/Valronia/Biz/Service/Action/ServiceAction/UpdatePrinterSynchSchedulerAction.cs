@@ -32,7 +32,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         {
             // The lookup result is stored in _actionList because UpDateScheduler depends on
             // IsExist having run first.
-            IScheduler iSchedulerd = ((SchedulerFactory) SchedulerFactory.GetInstance()).GetComponent();
+            IScheduler iSchedulerd = SchedulerFactory.GetInstance().GetComponent();
             _actionList = iSchedulerd.GetActionConfigByType("PrinterSynchScheduler");
             return _actionList != null && _actionList.Count != 0;
         }
@@ -42,7 +42,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             // Only the first "PrinterSynchScheduler" config is rescheduled, under its existing
             // action name.
             IActionConfig ac = _actionList[0];
-            SchedulerFactory schedulerFactory = (SchedulerFactory) SchedulerFactory.GetInstance();
+            SchedulerFactory schedulerFactory = SchedulerFactory.GetInstance();
             var schedulerAction = new AddPrinterSynchSchedulerAction(_model);
             var time = SchedulerRegister.CreatSchedule(CreatSchedulerObj(_model));
             schedulerFactory.GetComponent().UpdateAction(ac.ActionName, schedulerAction, true, time, CheckALive(_model));

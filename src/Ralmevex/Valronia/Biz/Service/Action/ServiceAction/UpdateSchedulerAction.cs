@@ -61,8 +61,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         {
             // The component is fetched once more from the same factory before the update; only the
             // second fetch is used.
-            SchedulerFactory temp1 = (SchedulerFactory)SchedulerFactory.GetInstance();
-            ((SchedulerFactory)SchedulerFactory.GetInstance()).GetComponent();
+            SchedulerFactory temp1 = SchedulerFactory.GetInstance();
+            SchedulerFactory.GetInstance().GetComponent();
             // The schedule is built from obj, and obj.ActionName picks which registered action is
             // replaced.
             AbstractDateTimeConfig newx = SchedulerRegister.CreatSchedule(obj);
