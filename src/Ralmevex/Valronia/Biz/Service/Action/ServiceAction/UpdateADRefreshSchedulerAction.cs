@@ -28,9 +28,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         private bool IsExist()
         {
-            IScheduler iSchedulerd = SchedulerFactory.GetInstance().GetComponent();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
             // A null or empty result for "ADRefreshScheduler" makes DoExecute do nothing.
-            _actionList = iSchedulerd.GetActionConfigByType("ADRefreshScheduler");
+            _actionList = scheduler.GetActionConfigByType("ADRefreshScheduler");
             return _actionList != null && _actionList.Count != 0;
         }
 

@@ -32,10 +32,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
 
         private bool IsExist()
         {
-            IScheduler eyescan = SchedulerFactory.GetInstance().GetComponent();
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
             // Only configs of type "DeviceInfoScheduler" are fetched; a null or empty list means
             // no job exists and DoExecute does nothing.
-            actionList = eyescan.GetActionConfigByType("DeviceInfoScheduler");
+            actionList = scheduler.GetActionConfigByType("DeviceInfoScheduler");
             return actionList != null && actionList.Count != 0;
         }
 

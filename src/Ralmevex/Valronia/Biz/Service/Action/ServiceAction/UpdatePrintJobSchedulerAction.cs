@@ -59,12 +59,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         {
             // Only the first registered print-job action is updated; any others stay unchanged.
             IActionConfig list1 = this.actionList[0];
-            SchedulerFactory temp1 = SchedulerFactory.GetInstance();
+            SchedulerFactory schedulerFactory = SchedulerFactory.GetInstance();
             AddPrintJobSchedulerAction newAction = new AddPrintJobSchedulerAction(model);
             AbstractDateTimeConfig  newx = SchedulerRegister.CreatSchedule(this.CreatSchedulerObj(this.model));
             // The last argument sets whether the updated action is alive, taken from the model
             // flag.
-            temp1.GetComponent().UpdateAction(list1.ActionName, newAction, true, newx, CheckALive(model));
+            schedulerFactory.GetComponent().UpdateAction(list1.ActionName, newAction, true, newx, CheckALive(model));
         }
 
         private bool CheckALive(CollectionIntervalModel m)

@@ -32,8 +32,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         {
             // The lookup result is stored in _actionList because UpDateScheduler depends on
             // IsExist having run first.
-            IScheduler iSchedulerd = SchedulerFactory.GetInstance().GetComponent();
-            _actionList = iSchedulerd.GetActionConfigByType("PrinterSynchScheduler");
+            IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
+            _actionList = scheduler.GetActionConfigByType("PrinterSynchScheduler");
             return _actionList != null && _actionList.Count != 0;
         }
 

@@ -61,12 +61,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         {
             // The component is fetched once more from the same factory before the update; only the
             // second fetch is used.
-            SchedulerFactory temp1 = SchedulerFactory.GetInstance();
+            SchedulerFactory schedulerFactory = SchedulerFactory.GetInstance();
             SchedulerFactory.GetInstance().GetComponent();
             // The schedule is built from obj, and obj.ActionName picks which registered action is
             // replaced.
             AbstractDateTimeConfig newx = SchedulerRegister.CreatSchedule(obj);
-            temp1.GetComponent().UpdateAction(this.obj.ActionName, this.newAction, true, newx);
+            schedulerFactory.GetComponent().UpdateAction(this.obj.ActionName, this.newAction, true, newx);
         }
     }
 }
