@@ -67,8 +67,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 							IDBSizeExceedEventHandler handler = informFactory.GetComponent().GetDBSizeExceedHandler();
 							if (handler != null)
 							{
-								bool sent = handler.Send(_configInfo["language"], databaseSize);
-								act.SetResult(sent);
+								act.SetResult(handler.Send(_configInfo["language"], databaseSize));
 								return;
 							}
 						}

@@ -18,8 +18,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             try
             {
                 var conn = new ConnShareRes();
-                var list = conn.NetShareList(selectPath);
-                act.SetResult(list);
+                act.SetResult(conn.NetShareList(selectPath));
             }
             catch 
             {

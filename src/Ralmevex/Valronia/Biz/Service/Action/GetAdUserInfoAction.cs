@@ -87,8 +87,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
                 
                 obj.InitOutputFormater("Table");
-                string result = obj.Execute(resultTable, sessionId);
-                act.SetResult(result);
+                act.SetResult(obj.Execute(resultTable, sessionId));
             }
             catch (GaiaException)
             {

@@ -224,8 +224,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             ISystemEditor systemEditor =
                 systemMonitorComponent.GetSystemEditor();
             var obj = systemEditor.GetValue(key);
-            string returnResult = obj.GetSystemConfigValue();
-            return returnResult;
+            return obj.GetSystemConfigValue();
         }
 
         private static string CheckDataColumn(string data)

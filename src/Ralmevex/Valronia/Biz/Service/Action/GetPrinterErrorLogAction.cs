@@ -83,8 +83,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     IPrinterGroup pg = printerComponent.GetAllPrinters();
                     logfile = PrinterErrorEx.SaveErrorLog(pg, sysInfo);
                 }
-                var result = new Dictionary<string, string> { { "File", logfile }, { "HTMLPATH", "" }, { "ISCOMPLETED", "1" } };
-                act.SetResult(result);
+                act.SetResult(new Dictionary<string, string> { { "File", logfile }, { "HTMLPATH", "" }, { "ISCOMPLETED", "1" } });
             }
             catch
             {

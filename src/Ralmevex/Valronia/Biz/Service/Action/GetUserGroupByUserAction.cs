@@ -22,8 +22,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             IUserComponent uc = UserFactory.GetInstance().GetComponent();
             IUser user = uc.GetUser(userId);
-            List<IUserGroup> userGroups = user.GetUserGroup();
-            SetResult(userGroups);
+            SetResult(user.GetUserGroup());
         }
     }
 }

@@ -49,8 +49,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
             // The connection check message, not an exception, is what the caller receives.
             DBManager db = new DBManager(_databaseType, _configInfo);
-            string msg = db.CheckConnection();
-            act.SetResult(msg);
+            act.SetResult(db.CheckConnection());
         }
     }
 }

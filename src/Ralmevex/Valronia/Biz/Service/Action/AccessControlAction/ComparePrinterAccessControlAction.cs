@@ -21,8 +21,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
             var ele = printerAccessModel.ToXmlElement();
             var objAccessCtrlFactory = AccessControlFactory.GetInstance();
             var componentAccessCtrl = objAccessCtrlFactory.GetComponent();
-            bool b = componentAccessCtrl.CompareRestriction(ele);
-            act.SetResult(b);
+            act.SetResult(componentAccessCtrl.CompareRestriction(ele));
         }
     }
 }

@@ -163,8 +163,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.AccessControlAction
                     "GetResult Exception is ",
                     ex.Message);
 
-                PrinterAccessControlResult result = new PrinterAccessControlResult();
-                return result;
+                return new PrinterAccessControlResult();
             }
         }
     }

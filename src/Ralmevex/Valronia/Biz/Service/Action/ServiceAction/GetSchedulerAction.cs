@@ -14,8 +14,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
         public override void DoExecute(Action act)
         {
             IScheduler schCompo = SchedulerFactory.GetInstance().GetComponent();
-            IActionConfig actionConfig = schCompo.GetActionConfig(actionName);
-            SetResult(actionConfig);
+            SetResult(schCompo.GetActionConfig(actionName));
         }
     }
 }

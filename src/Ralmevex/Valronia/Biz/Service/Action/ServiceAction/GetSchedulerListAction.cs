@@ -280,8 +280,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             string language = setting.GetSystemSetting("language") == null ? "GUI.Lang.EN" : setting.GetSystemSetting("language").ToString(CultureInfo.InvariantCulture);
             LanguagePackage languagePackage = new LanguagePackage(language);
             var dictionary = languagePackage.GetLangDic();
-            var value = ChangeLanguage(name, dictionary);
-            return value;
+            return ChangeLanguage(name, dictionary);
         }
 
 
