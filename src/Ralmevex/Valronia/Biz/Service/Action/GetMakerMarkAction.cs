@@ -43,7 +43,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             char[] kakinVersionSplitRe = kakinVersion.ToCharArray();
             Array.Reverse(kakinVersionSplitRe);
-            act.SetResult(new string(kakinVersionSplitRe).Substring(6, 1));
+            act.SetResult(new string(kakinVersionSplitRe).Substring(MAKERMARK, 1));
 
         }
 

@@ -16,7 +16,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         const int Errorprinterid = -1;
 
         private readonly List<string> _type;
-        private readonly int _printerId = -1;
+        private readonly int _printerId = Errorprinterid;
 
         /// <summary>
         /// コンストラクタ
@@ -41,7 +41,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         public override void DoExecute(Action act)
         {
             // An empty dictionary is returned when no ID was given.
-            if (_printerId == -1)
+            if (_printerId == Errorprinterid)
             {
                 act.SetResult(new Dictionary<string, string>());
                 return;
