@@ -39,7 +39,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 this.xmlSynchChangedCountNodeList = this.xmlSynchChangedCount.SelectNodes("/ChangedCount/ChangedCount");
             }
 
-            //20182020147-00 Add Start
             tmpFile = importFiles.Find(file => Regex.Replace(new FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "ChangedCountTheNew");
 
             xmlImportChangedCountTheNew = new XmlDocument();
@@ -57,7 +56,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 xmlSynchChangedCountTheNew.Load(tmpFile);
                 this.xmlSynchChangedCountTheNewNodeList = this.xmlSynchChangedCountTheNew.SelectNodes("/ChangedCountTheNew/ChangedCountTheNew");
             }
-            //20182020147-00 Add End
         }
 
         /// <summary>
@@ -78,7 +76,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            //20182020147-00 Add Start
             if (this.xmlImportChangedCountTheNewNodeList != null)
             {
                 foreach (XmlElement node in xmlImportChangedCountTheNewNodeList)
@@ -89,7 +86,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     }
                 }
             }
-            //20182020147-00 Add End
         }
 
         /// <summary>
@@ -111,7 +107,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             xmlImportChangedCount.InnerXml = xml21.InnerXml;
             xmlImportChangedCountNodeList = xmlImportChangedCount.SelectNodes("/ChangedCount/ChangedCount");
 
-            //20182020147-00 Add Start
             if (xmlImportChangedCountTheNew.DocumentElement == null) return;
             var xml4 = new XmlDocument();
             xml4.LoadXml(xmlImportChangedCountTheNew.InnerXml);
@@ -127,7 +122,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             xmlImportChangedCountTheNew.InnerXml = xml4.InnerXml;
             xmlImportChangedCountTheNewNodeList = xmlImportChangedCountTheNew.SelectNodes("/ChangedCountTheNew/ChangedCountTheNew");
 
-            //20182020147-00 Add End
         }
 
         /// <summary>
@@ -143,7 +137,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 node.SelectSingleNode("PrinterId").InnerText = b;
             }
 
-            //20182020147-00 Add Start
             if (xmlImportChangedCountTheNewNodeList != null)
             foreach (XmlElement node in xmlImportChangedCountTheNewNodeList)
             {
@@ -151,7 +144,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 var b = a.Replace("_S", string.Empty);
                 node.SelectSingleNode("PrinterId").InnerText = b;
             }
-            //20182020147-00 Add End
         }
 
         /// <summary>
@@ -241,9 +233,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             this.xmlSynchChangedCount.Save(Path.Combine(path, "ChangedCount_X.xml"));            
 
-            //20182020147-00 Add Start
             this.xmlSynchChangedCountTheNew.Save(Path.Combine(path, "ChangedCountTheNew_X.xml"));
-            //20182020147-00 Add End
         }
     }
 }

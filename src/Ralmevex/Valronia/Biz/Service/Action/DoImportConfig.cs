@@ -39,7 +39,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 this.xmlSynchConfigNodeList = this.xmlSynchConfig.SelectNodes("/Config/Config");
             }
 
-            //20182020147-00 Add Start
             tmpFile = importFiles.Find(file => Regex.Replace(new FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "ConfigTheNew");
 
             xmlImportConfigTheNew = new XmlDocument();
@@ -57,7 +56,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 xmlSynchConfigTheNew.Load(tmpFile);
                 this.xmlSynchConfigTheNewNodeList = this.xmlSynchConfigTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
             }
-            //20182020147-00 Add End
         }
 
         /// <summary>
@@ -76,7 +74,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            //20182020147-00 Add Start
             if (xmlImportConfigTheNewNodeList != null)
             foreach (XmlElement node in xmlImportConfigTheNewNodeList)
             {
@@ -86,7 +83,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     printerIdNode.InnerText = (synchPrinterId + "_S");
                 }
             }
-            //20182020147-00 Add end
         }
 
         /// <summary>
@@ -108,7 +104,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             xmlImportConfig.InnerXml = xml21.InnerXml;
             xmlImportConfigNodeList = xmlImportConfig.SelectNodes("/Config/Config");
 
-            //20182020147-00 Add Start
             if (xmlImportConfigTheNew.DocumentElement != null)
             {
             var xml22 = new XmlDocument();
@@ -125,7 +120,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             xmlImportConfigTheNew.InnerXml = xml22.InnerXml;
             }
             xmlImportConfigTheNewNodeList = xmlImportConfigTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
-            //20182020147-00 Add End
         }
 
         /// <summary>
@@ -144,7 +138,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            //20182020147-00 Add Start
             foreach (XmlElement node in xmlImportConfigTheNewNodeList)
             {
                 XmlNode printerIdNode = node.SelectSingleNode("PrinterId");
@@ -155,7 +148,6 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     printerIdNode.InnerText = b;
                 }
             }
-            //20182020147-00 Add End
         }
 
         /// <summary>
@@ -236,9 +228,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             xmlSynchConfig.Save(Path.Combine(path, "Config_X.xml"));
 
-            //20182020147-00 Add Start
             xmlSynchConfigTheNew.Save(Path.Combine(path, "ConfigTheNew_X.xml"));
-            //20182020147-00 Add End
         }
     }
 }
