@@ -93,33 +93,33 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteWithoutS()
         {
-            var xml21 = new XmlDocument();
-            xml21.LoadXml(xmlImportChangedCount.InnerXml);
-            var xml11 = xml21.SelectNodes("/ChangedCount/ChangedCount");
-            for (int i = xml11.Count - 1; i >= 0; i--)
+            var tempXmlDoc = new XmlDocument();
+            tempXmlDoc.LoadXml(xmlImportChangedCount.InnerXml);
+            var nodes = tempXmlDoc.SelectNodes("/ChangedCount/ChangedCount");
+            for (int i = nodes.Count - 1; i >= 0; i--)
             {
-                var device = xml11.Item(i);
-                if (!xml11.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
+                var device = nodes.Item(i);
+                if (!nodes.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
                 {
                     device.ParentNode.RemoveChild(device);
                 }
             }
-            xmlImportChangedCount.InnerXml = xml21.InnerXml;
+            xmlImportChangedCount.InnerXml = tempXmlDoc.InnerXml;
             xmlImportChangedCountNodeList = xmlImportChangedCount.SelectNodes("/ChangedCount/ChangedCount");
 
             if (xmlImportChangedCountTheNew.DocumentElement == null) return;
-            var xml4 = new XmlDocument();
-            xml4.LoadXml(xmlImportChangedCountTheNew.InnerXml);
-            var xml3 = xml4.SelectNodes("/ChangedCountTheNew/ChangedCountTheNew");
-            for (int i = xml3.Count - 1; i >= 0; i--)
+            var tempXmlDocTheNew = new XmlDocument();
+            tempXmlDocTheNew.LoadXml(xmlImportChangedCountTheNew.InnerXml);
+            var nodesTheNew = tempXmlDocTheNew.SelectNodes("/ChangedCountTheNew/ChangedCountTheNew");
+            for (int i = nodesTheNew.Count - 1; i >= 0; i--)
             {
-                var device = xml3.Item(i);
-                if (!xml3.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
+                var device = nodesTheNew.Item(i);
+                if (!nodesTheNew.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
                 {
                     device.ParentNode.RemoveChild(device);
                 }
             }
-            xmlImportChangedCountTheNew.InnerXml = xml4.InnerXml;
+            xmlImportChangedCountTheNew.InnerXml = tempXmlDocTheNew.InnerXml;
             xmlImportChangedCountTheNewNodeList = xmlImportChangedCountTheNew.SelectNodes("/ChangedCountTheNew/ChangedCountTheNew");
 
         }

@@ -90,34 +90,34 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteWithoutS()
         {
-            var xml21 = new XmlDocument();
-            xml21.LoadXml(xmlImportConfig.InnerXml);
-            var xml11 = xml21.SelectNodes("/Config/Config");
-            for (int i = xml11.Count - 1; i >= 0; i--)
+            var tempXmlDoc = new XmlDocument();
+            tempXmlDoc.LoadXml(xmlImportConfig.InnerXml);
+            var nodes = tempXmlDoc.SelectNodes("/Config/Config");
+            for (int i = nodes.Count - 1; i >= 0; i--)
             {
-                var device = xml11.Item(i);
-                if (!xml11.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
+                var device = nodes.Item(i);
+                if (!nodes.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
                 {
                     device.ParentNode.RemoveChild(device);
                 }
             }
-            xmlImportConfig.InnerXml = xml21.InnerXml;
+            xmlImportConfig.InnerXml = tempXmlDoc.InnerXml;
             xmlImportConfigNodeList = xmlImportConfig.SelectNodes("/Config/Config");
 
             if (xmlImportConfigTheNew.DocumentElement != null)
             {
-            var xml22 = new XmlDocument();
-            xml22.LoadXml(xmlImportConfigTheNew.InnerXml);
-            var xml12 = xml22.SelectNodes("/ConfigTheNew/ConfigTheNew");
-            for (int i = xml12.Count - 1; i >= 0; i--)
+            var tempXmlDocTheNew = new XmlDocument();
+            tempXmlDocTheNew.LoadXml(xmlImportConfigTheNew.InnerXml);
+            var nodesTheNew = tempXmlDocTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
+            for (int i = nodesTheNew.Count - 1; i >= 0; i--)
             {
-                var device = xml12.Item(i);
-                if (!xml12.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
+                var device = nodesTheNew.Item(i);
+                if (!nodesTheNew.Item(i).SelectSingleNode("PrinterId").InnerText.ToString().Contains("_S"))
                 {
                     device.ParentNode.RemoveChild(device);
                 }
             }
-            xmlImportConfigTheNew.InnerXml = xml22.InnerXml;
+            xmlImportConfigTheNew.InnerXml = tempXmlDocTheNew.InnerXml;
             }
             xmlImportConfigTheNewNodeList = xmlImportConfigTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
         }

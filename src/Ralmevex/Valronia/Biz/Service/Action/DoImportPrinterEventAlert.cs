@@ -82,24 +82,24 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             {
                 return;
             }
-            var xml21 = new XmlDocument();
-            xml21.LoadXml(xmlImportPrinterEventAlert.InnerXml);
-            var xml11 = xml21.SelectNodes("/PrinterEventAlert/PrinterEventAlert");
-            for (int i = xml11.Count - 1; i >= 0; i--)
+            var tempXmlDoc = new XmlDocument();
+            tempXmlDoc.LoadXml(xmlImportPrinterEventAlert.InnerXml);
+            var nodes = tempXmlDoc.SelectNodes("/PrinterEventAlert/PrinterEventAlert");
+            for (int i = nodes.Count - 1; i >= 0; i--)
             {
-                var device = xml11.Item(i);
+                var device = nodes.Item(i);
 
-                if (xml11.Item(i).SelectSingleNode("EventHandler").InnerText.ToString().Contains("<a:printerId"))
+                if (nodes.Item(i).SelectSingleNode("EventHandler").InnerText.ToString().Contains("<a:printerId"))
                 { 
                     //プリンタマージは「<a:printerId」がある場合はYES,ない場合はNO
-                    if (!xml11.Item(i).SelectSingleNode("EventHandler").InnerText.ToString().Contains("_S"))
+                    if (!nodes.Item(i).SelectSingleNode("EventHandler").InnerText.ToString().Contains("_S"))
                     {
                         //条件１「<a:printerId」があり、「S」がないものは削除
                         device.ParentNode.RemoveChild(device);
                     }
                 }
             }
-            xmlImportPrinterEventAlert.InnerXml = xml21.InnerXml;
+            xmlImportPrinterEventAlert.InnerXml = tempXmlDoc.InnerXml;
             xmlImportPrinterEventAlertNodeList = xmlImportPrinterEventAlert.SelectNodes("/PrinterEventAlert/PrinterEventAlert");
 
             foreach (XmlElement node in xmlImportPrinterEventAlertNodeList)

@@ -119,19 +119,19 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             {
                 return;
             }
-            var xml21 = new XmlDocument();
-            xml21.LoadXml(xmlImportPrinterKakinLog.InnerXml);
-            var xml11 = xml21.SelectNodes("/PrinterKakinLog/PrinterKakinLog");
-            for (int i = xml11.Count - 1; i >= 0; i--)
+            var tempXmlDoc = new XmlDocument();
+            tempXmlDoc.LoadXml(xmlImportPrinterKakinLog.InnerXml);
+            var nodes = tempXmlDoc.SelectNodes("/PrinterKakinLog/PrinterKakinLog");
+            for (int i = nodes.Count - 1; i >= 0; i--)
             {
-                var device = xml11.Item(i);
+                var device = nodes.Item(i);
                 var devicePrinterIdNode = device.SelectSingleNode("PrinterId");
                 if (devicePrinterIdNode == null || !devicePrinterIdNode.InnerText.Contains("_S"))
                 {
                     device.ParentNode.RemoveChild(device);
                 }
             }
-            xmlImportPrinterKakinLog.InnerXml = xml21.InnerXml;
+            xmlImportPrinterKakinLog.InnerXml = tempXmlDoc.InnerXml;
             _xmlImportPrinterKakinLogNodeList = xmlImportPrinterKakinLog.SelectNodes("/PrinterKakinLog/PrinterKakinLog");
         }
 
