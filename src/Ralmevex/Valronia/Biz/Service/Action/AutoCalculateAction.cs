@@ -71,7 +71,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     break;
             }
 
-            IJobAccountComponent Factory = (JobAccountFactory.GetInstance() as JobAccountFactory).GetComponent();
+            IJobAccountComponent Factory = JobAccountFactory.GetInstance().GetComponent();
             // The returned element is read for all supply kinds, whatever item was, so fields not
             // produced by this calculation come back as "0".
             XmlElement resultElement = Factory.CreateFormula(null, MyID, element);
@@ -116,7 +116,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
             // Limits are read from the stored printer settings, not from the values just sent, so
             // the model reflects what is saved for MyID.
-            ISettingComponent componentSetting = (SettingFactory.GetInstance() as SettingFactory).GetComponent();
+            ISettingComponent componentSetting = SettingFactory.GetInstance().GetComponent();
             //Get Setting value from database
             SettingInfo settingInfo = componentSetting.GetNormalSetting("PrinterSetting", MyID.ToString());
             if (settingInfo != null)

@@ -23,9 +23,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DoExecute(Action act)
         {
-            IUserComponent userComponent = (UserFactory.GetInstance() as UserFactory).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             IUser user = userComponent.GetUser(this.userId);
-            List<ISession> sessionList = (SessionFactory.GetInstance() as SessionFactory).GetComponent().GetSession();
+            List<ISession> sessionList = SessionFactory.GetInstance().GetComponent().GetSession();
             foreach (ISession session in sessionList)
             {
                 IUser sessionUser = session.GetProperty("user") as IUser;
@@ -48,12 +48,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         private void DeleteUser()
         {
-            IUserComponent userComponent = (UserFactory.GetInstance() as UserFactory).GetComponent();
+            IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             IUser user = userComponent.GetUser(this.userId);
             // Access control is synchronised after the delete so it no longer refers to the
             // removed user.
             user.Delete();
-            (AccessControlFactory.GetInstance() as AccessControlFactory).GetComponent().SyncronizeUser();
+            AccessControlFactory.GetInstance().GetComponent().SyncronizeUser();
         }
     }
 }

@@ -122,7 +122,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         private static DateTime CalcCutOffDate(DateTime theDate)
         {
-            string strCutOffDay = ((SettingFactory.GetInstance() as SettingFactory).GetComponent().GetSystemSetting("CutOffDay"));
+            string strCutOffDay = (SettingFactory.GetInstance().GetComponent().GetSystemSetting("CutOffDay"));
 
             int iCutOffDay;
             if (!int.TryParse(strCutOffDay, out iCutOffDay))

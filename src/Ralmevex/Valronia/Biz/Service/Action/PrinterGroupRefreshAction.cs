@@ -19,7 +19,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DoExecute(Action act)
         {
-            IPrinterComponent Factory = (PrinterFactory.GetInstance() as PrinterFactory).GetComponent();
+            IPrinterComponent Factory = PrinterFactory.GetInstance().GetComponent();
             // The group is reloaded by id, so only the id of the passed-in object is used.
             IPrinterGroup gGroup = Factory.GetPrinterGroup(this.gGroup.GetGroupId());
             gGroup.Refresh();

@@ -23,7 +23,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
         /// </summary>
         public override  void DoExecute(Action act) {
             bool resultFlag=true;
-            IAccessControlComponent accessControlComponent = (AccessControlFactory.GetInstance() as AccessControlFactory).GetComponent();
+            IAccessControlComponent accessControlComponent = AccessControlFactory.GetInstance().GetComponent();
             CreateXmlElement (pid.ToString());
             XmlDocument doc=new XmlDocument();
 
@@ -36,7 +36,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                     { "id", pid.ToString(CultureInfo.InvariantCulture) }}, doc);
             printers.AppendChild(printer);
 
-            IPrinterComponent printerComponent = (PrinterFactory.GetInstance() as PrinterFactory).GetComponent();
+            IPrinterComponent printerComponent = PrinterFactory.GetInstance().GetComponent();
             IPrinter printTemp1 = printerComponent.GetPrinter(pid);
             // The section list depends on the printer's OpenAPI mode. STANDARD adds local users
             // and groups, guest, roles, LDAP and supported permissions. Other modes instead add

@@ -23,7 +23,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DoExecute(Action act)
         {
-            IPrinterComponent component = (PrinterFactory.GetInstance() as PrinterFactory).GetComponent();
+            IPrinterComponent component = PrinterFactory.GetInstance().GetComponent();
             IPrinter printer = component.GetPrinter(this._printerId);
             // For an unknown printer, no result is set.
             if (printer == null)

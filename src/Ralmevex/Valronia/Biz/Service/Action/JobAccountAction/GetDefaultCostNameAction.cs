@@ -21,7 +21,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
 
         public override void DoExecute(Action act)
         {
-            IJobAccountComponent Factory = (JobAccountFactory.GetInstance() as JobAccountFactory).GetComponent();
+            IJobAccountComponent Factory = JobAccountFactory.GetInstance().GetComponent();
             act.SetResult(Factory.IsDefaultCostName(this.costName));
         }
     }

@@ -20,7 +20,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
 
         public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
-            IJobAccountComponent Factory = (JobAccountFactory.GetInstance() as JobAccountFactory).GetComponent();
+            IJobAccountComponent Factory = JobAccountFactory.GetInstance().GetComponent();
             Dictionary<string, string> dicResult = new Dictionary<string, string>();
 
             XmlElement currentElement = Factory.GetUserGroupCurrentUsage(userGroupId);
