@@ -71,10 +71,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     break;
             }
 
-            IJobAccountComponent Factory = JobAccountFactory.GetInstance().GetComponent();
+            IJobAccountComponent jobAccountComponent = JobAccountFactory.GetInstance().GetComponent();
             // The returned element is read for all supply kinds, whatever item was, so fields not
             // produced by this calculation come back as "0".
-            XmlElement resultElement = Factory.CreateFormula(null, MyID, element);
+            XmlElement resultElement = jobAccountComponent.CreateFormula(null, MyID, element);
         
 
             billingAmountInfo.ColortonerLevel0 = GetValue(resultElement, "colortonerlevel0");

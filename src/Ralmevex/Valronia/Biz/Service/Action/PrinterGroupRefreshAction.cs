@@ -19,13 +19,13 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DoExecute(Action act)
         {
-            IPrinterComponent Factory = PrinterFactory.GetInstance().GetComponent();
+            IPrinterComponent printerComponent = PrinterFactory.GetInstance().GetComponent();
             // The group is reloaded by id, so only the id of the passed-in object is used.
-            IPrinterGroup gGroup = Factory.GetPrinterGroup(this.gGroup.GetGroupId());
+            IPrinterGroup gGroup = printerComponent.GetPrinterGroup(this.gGroup.GetGroupId());
             gGroup.Refresh();
             // A second lookup returns the state after Refresh rather than the instance that was
             // refreshed.
-            act.SetResult(Factory.GetPrinterGroup(this.gGroup.GetGroupId()));
+            act.SetResult(printerComponent.GetPrinterGroup(this.gGroup.GetGroupId()));
         }
 
     }

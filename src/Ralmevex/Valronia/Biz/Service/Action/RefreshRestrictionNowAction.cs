@@ -37,11 +37,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
             printers.AppendChild(printer);
 
             IPrinterComponent printerComponent = PrinterFactory.GetInstance().GetComponent();
-            IPrinter printTemp1 = printerComponent.GetPrinter(pid);
+            IPrinter printerObj = printerComponent.GetPrinter(pid);
             // The section list depends on the printer's OpenAPI mode. STANDARD adds local users
             // and groups, guest, roles, LDAP and supported permissions. Other modes instead add
             // pins, logins and namepasswords.
-            if (PrinterEx.GetOpenAPIMode(printTemp1) == "STANDARD") {
+            if (PrinterEx.GetOpenAPIMode(printerObj) == "STANDARD") {
                 printer.AppendChild(Common.Tools.ParseToElement("users", null, doc));
                 printer.AppendChild(Common.Tools.ParseToElement("usergroups", null, doc));
                 printer.AppendChild(Common.Tools.ParseToElement("applications", null, doc));
@@ -88,7 +88,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
             string resetRestrictionFlagTemp;
             // Only the exact string "1" triggers a reset. Any other value goes straight to
             // synchronization.
-            resetRestrictionFlagTemp = PrinterEx.GetPrinterSetting(printTemp1, "resetrestriction");
+            resetRestrictionFlagTemp = PrinterEx.GetPrinterSetting(printerObj, "resetrestriction");
             try {
                 // A null setting value makes Equals throw, which lands in the catch and reports
                 // false.
@@ -100,7 +100,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                     // stays "1", so the next run resets again.
                     if (userAccessControlResponse.InnerText.Contains("SUCEEDEDSUCEEDED")) {
                             //Update restriction flag to 0 for next sync
-                            PrinterEx.SetPrinterSetting(printTemp1, "resetrestriction", "0");
+                            PrinterEx.SetPrinterSetting(printerObj, "resetrestriction", "0");
                             accessControlComponent.Syncronize (printers, true);
 
                         } 

@@ -21,8 +21,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
 
         public override void DoExecute(Action act)
         {
-            IJobAccountComponent Factory = JobAccountFactory.GetInstance().GetComponent();
-            act.SetResult(Factory.IsDefaultCostName(this.costName));
+            IJobAccountComponent jobAccountComponent = JobAccountFactory.GetInstance().GetComponent();
+            act.SetResult(jobAccountComponent.IsDefaultCostName(this.costName));
         }
     }
 }

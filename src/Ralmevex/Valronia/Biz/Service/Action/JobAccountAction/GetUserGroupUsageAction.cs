@@ -20,10 +20,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
 
         public override void DoExecute(Ralmevex.Valronia.Biz.Service.Action.Action act)
         {
-            IJobAccountComponent Factory = JobAccountFactory.GetInstance().GetComponent();
+            IJobAccountComponent jobAccountComponent = JobAccountFactory.GetInstance().GetComponent();
             Dictionary<string, string> dicResult = new Dictionary<string, string>();
 
-            XmlElement currentElement = Factory.GetUserGroupCurrentUsage(userGroupId);
+            XmlElement currentElement = jobAccountComponent.GetUserGroupCurrentUsage(userGroupId);
             string currentPaper = GetSelectedNodeInnerText(currentElement, "paper");
             string currentCost = GetSelectedNodeInnerText(currentElement, "cost");
             string currentStaple = GetSelectedNodeInnerText(currentElement, "staple");
@@ -31,7 +31,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
             dicResult.Add("currentCost", currentCost);
             dicResult.Add("currentStaple", currentStaple);
 
-            XmlElement restElement = Factory.GetUserGroupRestUsage(userGroupId);
+            XmlElement restElement = jobAccountComponent.GetUserGroupRestUsage(userGroupId);
             string restPaper = GetSelectedNodeInnerText(restElement, "paper");
             string restCost = GetSelectedNodeInnerText(restElement, "cost");
             string restStaple = GetSelectedNodeInnerText(restElement, "staple");
