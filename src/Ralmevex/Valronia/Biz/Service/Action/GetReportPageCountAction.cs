@@ -513,7 +513,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     {
                         result.Columns.Add(new DataColumn() { ColumnName = colName, DataType = typeof(int), DefaultValue = 0 });
                     }
-                    row[colName] = (int)tempCount;
+                    row[colName] = tempCount;
                     colName = string.Format("{0}AVG", s);
                     if (!result.Columns.Contains(colName))
                     {
@@ -601,7 +601,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     {
                         result.Columns.Add(new DataColumn() { ColumnName = colName, DataType = typeof(int), DefaultValue = 0 });
                     }
-                    row[colName] = (int)tempCount;
+                    row[colName] = tempCount;
                     colName = string.Format("{0}AVG", s);
                     if (!result.Columns.Contains(colName))
                     {
@@ -689,7 +689,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     {
                         result.Columns.Add(new DataColumn() { ColumnName = colName, DataType = typeof(int), DefaultValue = 0 });
                     }
-                    row[colName] = (int)tempCount;
+                    row[colName] = tempCount;
                     colName = string.Format("{0}AVG", s);
                     if (!result.Columns.Contains(colName))
                     {
