@@ -84,7 +84,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                 {
                     foreach (XmlNode node in xlmRestrictionNodeList)
                     {
-                        XmlElement xetime = null;
+                        XmlElement serverItem = null;
                         if (node.Attributes != null)
                         {
                             string id = node.Attributes["id"].Value;
@@ -93,22 +93,22 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                                 {
                                     if (serverNode.Attributes != null && serverNode.Attributes["id"].Value == id)
                                     {
-                                        xetime = (XmlElement)serverNode;
+                                        serverItem = (XmlElement)serverNode;
                                         break;
                                     }
                                 }
-                            if (xetime != null)
+                            if (serverItem != null)
                             {
-                                xetime.InnerXml = node.InnerXml;
+                                serverItem.InnerXml = node.InnerXml;
                             }
                             else
                             {
-                                xetime = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
-                                xetime.SetAttribute("id", id);
-                                xetime.InnerXml = node.InnerXml;
+                                serverItem = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                                serverItem.SetAttribute("id", id);
+                                serverItem.InnerXml = node.InnerXml;
                                 if (serverxmlRootNode != null)
                                 {
-                                    serverxmlRootNode.AppendChild(xetime);
+                                    serverxmlRootNode.AppendChild(serverItem);
                                 }
                             }
 
@@ -251,26 +251,26 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                 XmlNodeList serverRestrictionNodeList = serverXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
                 foreach (XmlNode node in xlmRestrictionNodeList)
                 {
-                    XmlElement xetime = null;
+                    XmlElement serverItem = null;
                     string id = node.Attributes["id"].Value;
                     foreach (XmlNode serverNode in serverRestrictionNodeList)
                     {
                         if (serverNode.Attributes["id"].Value == id)
                         {
-                            xetime = (XmlElement)serverNode;
+                            serverItem = (XmlElement)serverNode;
                             break;
                         }
                     }
                     //新旧pin相同
-                    if (xetime != null)
+                    if (serverItem != null)
                     {
-                        XmlNode serverPinNode = xetime.SelectSingleNode("assignedpin");
+                        XmlNode serverPinNode = serverItem.SelectSingleNode("assignedpin");
                         XmlNode importPinNode = node.SelectSingleNode("assignedpin");
                         if ((serverPinNode == null ? null : serverPinNode.InnerText) == (importPinNode == null ? null : importPinNode.InnerText))
                         {
                             foreach (XmlNode childnode in node.ChildNodes)
                             {
-                                XmlNode tmpNode = xetime.SelectSingleNode(childnode.Name);
+                                XmlNode tmpNode = serverItem.SelectSingleNode(childnode.Name);
                                 if (tmpNode!=null)
                                 {
                                     tmpNode.InnerText = childnode.InnerText;
@@ -279,7 +279,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                                 {
                                     XmlElement xeNode = serverXmlDoc.CreateElement(childnode.Name);
                                     xeNode.InnerText = childnode.InnerText;
-                                    xetime.AppendChild(xeNode);
+                                    serverItem.AppendChild(xeNode);
                                 }
                             }
                         }
@@ -299,10 +299,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                         }
                         if (flag)
                         {
-                            xetime = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
-                            xetime.SetAttribute("id", id);
-                            xetime.InnerXml = node.InnerXml;
-                            serverxmlRootNode.AppendChild(xetime);
+                            serverItem = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                            serverItem.SetAttribute("id", id);
+                            serverItem.InnerXml = node.InnerXml;
+                            serverxmlRootNode.AppendChild(serverItem);
                         }
                     }
                 }
@@ -342,28 +342,28 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                 XmlNodeList serverRestrictionNodeList = serverXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
                 foreach (XmlNode node in xlmRestrictionNodeList)
                 {
-                    XmlElement xetime = null;
+                    XmlElement serverItem = null;
                     string id = node.Attributes["id"].Value;
                     foreach (XmlNode serverNode in serverRestrictionNodeList)
                     {
                         if (serverNode.Attributes["id"].Value == id)
                         {
-                            xetime = (XmlElement)serverNode;
+                            serverItem = (XmlElement)serverNode;
                             break;
                         }
                     }
-                    if (xetime != null)
+                    if (serverItem != null)
                     {
-                        xetime.InnerXml = node.InnerXml;
+                        serverItem.InnerXml = node.InnerXml;
                     }
                     else
                     {
-                        xetime = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
-                        xetime.SetAttribute("id", id);
-                        xetime.InnerXml = node.InnerXml;
+                        serverItem = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                        serverItem.SetAttribute("id", id);
+                        serverItem.InnerXml = node.InnerXml;
                         if (serverxmlRootNode != null)
                         {
-                            serverxmlRootNode.AppendChild(xetime);
+                            serverxmlRootNode.AppendChild(serverItem);
                         }
                     }
 
@@ -407,26 +407,26 @@ namespace Ralmevex.Valronia.Biz.Service.Action {
                 XmlNodeList serverRestrictionNodeList = serverXmlDoc.SelectNodes("/" + targetNode.Name + "/" + targetNode.Name.Substring(0, targetNode.Name.Length - 1));
                 foreach (XmlNode node in xlmRestrictionNodeList)
                 {
-                    XmlElement xetime = null;
+                    XmlElement serverItem = null;
                     string id = node.Attributes["id"].Value;
                     foreach (XmlNode serverNode in serverRestrictionNodeList)
                     {
                         if (serverNode.Attributes["id"].Value == id)
                         {
-                            xetime = (XmlElement)serverNode;
+                            serverItem = (XmlElement)serverNode;
                             break;
                         }
                     }
-                    if (xetime != null)
+                    if (serverItem != null)
                     {
-                        xetime.InnerXml = node.InnerXml;
+                        serverItem.InnerXml = node.InnerXml;
                     }
                     else
                     {
-                        xetime = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
-                        xetime.SetAttribute("id", id);
-                        xetime.InnerXml = node.InnerXml;
-                        serverxmlRootNode.AppendChild(xetime);
+                        serverItem = serverXmlDoc.CreateElement(targetNode.Name.Substring(0, targetNode.Name.Length - 1));
+                        serverItem.SetAttribute("id", id);
+                        serverItem.InnerXml = node.InnerXml;
+                        serverxmlRootNode.AppendChild(serverItem);
                     }
                 }
 
