@@ -67,10 +67,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
           if (obj.ActionType == "GetJobLogRelative" || obj.ActionType == "GetGroupJobLogRelative")
           {
               SchedulerFactory fac = SchedulerFactory.GetInstance();
-              AddJobLogSchedulerAction ti = new AddJobLogSchedulerAction(obj, time, sessionId);
+              AddJobLogSchedulerAction schedulerAction = new AddJobLogSchedulerAction(obj, time, sessionId);
               AbstractDateTimeConfig dateTimeconfig = SchedulerRegister.CreatSchedule(CreatSchedulerObj(obj));
               var sca = fac.GetComponent();
-              sca.UpdateAction(actionList[0].ActionName, ti, true, dateTimeconfig, isAlive);//一般用于外部插入调度配置
+              sca.UpdateAction(actionList[0].ActionName, schedulerAction, true, dateTimeconfig, isAlive);//一般用于外部插入调度配置
 
           }
           else
@@ -83,10 +83,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                   if ((action.ActionInfo.TryGetValue("time", out timeString)) && timeString == time)
                   {
                       SchedulerFactory fac = SchedulerFactory.GetInstance();
-                      AddJobLogSchedulerAction ti = new AddJobLogSchedulerAction(obj, time, sessionId);
+                      AddJobLogSchedulerAction schedulerAction = new AddJobLogSchedulerAction(obj, time, sessionId);
                       AbstractDateTimeConfig dateTimeconfig = SchedulerRegister.CreatSchedule(CreatSchedulerObj(obj));
                       var sca = fac.GetComponent();
-                      sca.UpdateAction(action.ActionName, ti, true, dateTimeconfig, isAlive);//一般用于外部插入调度配置
+                      sca.UpdateAction(action.ActionName, schedulerAction, true, dateTimeconfig, isAlive);//一般用于外部插入调度配置
                   }
 
               }

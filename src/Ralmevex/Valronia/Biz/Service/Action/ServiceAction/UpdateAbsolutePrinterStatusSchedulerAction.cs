@@ -51,11 +51,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
                 if (action.ActionInfo["time"] == model.AbsoultTimePrinterStatus)
                 {
                     SchedulerFactory fac = SchedulerFactory.GetInstance();
-                    var ti = new AddAbsolutePrinterStatusSchedulerAction(model);
+                    var schedulerAction = new AddAbsolutePrinterStatusSchedulerAction(model);
 
                     AbstractDateTimeConfig dateTimeconfig = SchedulerRegister.CreatSchedule(CreatSchedulerObj(model));
                     var sca = fac.GetComponent();
-                    sca.UpdateAction(action.ActionName, ti, true, dateTimeconfig, CheckALive(model));//一般用于外部插入调度配置
+                    sca.UpdateAction(action.ActionName, schedulerAction, true, dateTimeconfig, CheckALive(model));//一般用于外部插入调度配置
                 } 
 
             }

@@ -61,10 +61,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             IActionConfig list1 = this.actionList[0];
             SchedulerFactory schedulerFactory = SchedulerFactory.GetInstance();
             AddPrintJobSchedulerAction newAction = new AddPrintJobSchedulerAction(model);
-            AbstractDateTimeConfig  newx = SchedulerRegister.CreatSchedule(this.CreatSchedulerObj(this.model));
+            AbstractDateTimeConfig  newSchedule = SchedulerRegister.CreatSchedule(this.CreatSchedulerObj(this.model));
             // The last argument sets whether the updated action is alive, taken from the model
             // flag.
-            schedulerFactory.GetComponent().UpdateAction(list1.ActionName, newAction, true, newx, CheckALive(model));
+            schedulerFactory.GetComponent().UpdateAction(list1.ActionName, newAction, true, newSchedule, CheckALive(model));
         }
 
         private bool CheckALive(CollectionIntervalModel m)

@@ -65,8 +65,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action.ServiceAction
             SchedulerFactory.GetInstance().GetComponent();
             // The schedule is built from obj, and obj.ActionName picks which registered action is
             // replaced.
-            AbstractDateTimeConfig newx = SchedulerRegister.CreatSchedule(obj);
-            schedulerFactory.GetComponent().UpdateAction(this.obj.ActionName, this.newAction, true, newx);
+            AbstractDateTimeConfig newSchedule = SchedulerRegister.CreatSchedule(obj);
+            schedulerFactory.GetComponent().UpdateAction(this.obj.ActionName, this.newAction, true, newSchedule);
         }
     }
 }
