@@ -104,7 +104,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         }
 
         /// <summary>
-        /// The printer's session. 003's TargetPrinter shares one operation counter between its PJL Connect and its
+        /// The printer's session. TargetPrinter (AccessControl) shares one operation counter between its PJL Connect and its
         /// WSConnect, so a SOAP call can come while only the PJL session was opened: it logs in then, and the session
         /// lasts until the next logout.
         /// </summary>
