@@ -240,7 +240,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private static Dictionary<string, List<string>> InitCapmLoginNamePossibleAttributesEx(IComPjlSender sender, string ip)
         {
             sender.ResetResponse();
-            var printerId = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().GetPrinterIdByIp(ip);
+            var printerId = PrinterFactory.GetInstance().GetComponent().GetPrinterIdByIp(ip);
             string result = GetPossibleAttributes(printerId, "loginNameAttributes");
             if (string.IsNullOrEmpty(result))
             {
@@ -262,7 +262,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private static Dictionary<string, List<string>> InitCapmApplicationPossibleAttributesEx(IComPjlSender sender, string ip)
         {
             sender.ResetResponse();
-            var printerId = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().GetPrinterIdByIp(ip);
+            var printerId = PrinterFactory.GetInstance().GetComponent().GetPrinterIdByIp(ip);
             string result = GetPossibleAttributes(printerId, "applicationAttributes");
             if (string.IsNullOrEmpty(result))
             {
@@ -279,7 +279,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private static Dictionary<string, List<string>> InitCapmDocumentPossibleAttributesEx(IComPjlSender sender, string ip)
         {
             sender.ResetResponse();
-            var printerId = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().GetPrinterIdByIp(ip);
+            var printerId = PrinterFactory.GetInstance().GetComponent().GetPrinterIdByIp(ip);
             string result = GetPossibleAttributes(printerId, "documentAttributes");
             if (string.IsNullOrEmpty(result))
             {
@@ -296,7 +296,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private static Dictionary<string, List<string>> InitCapmHostNamePossibleAttributesEx(IComPjlSender sender, string ip)
         {
             sender.ResetResponse();
-            var printerId = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().GetPrinterIdByIp(ip);
+            var printerId = PrinterFactory.GetInstance().GetComponent().GetPrinterIdByIp(ip);
             string result = GetPossibleAttributes(printerId, "hostAttributes");
             if (string.IsNullOrEmpty(result))
             {
@@ -313,7 +313,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private static Dictionary<string, List<string>> InitPinPossibleAttributesEx(IComPjlSender sender, string ip)
         {
             sender.ResetResponse();
-            var printerId = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().GetPrinterIdByIp(ip);
+            var printerId = PrinterFactory.GetInstance().GetComponent().GetPrinterIdByIp(ip);
             string result = GetPossibleAttributes(printerId, "pinAttributes");
             if (string.IsNullOrEmpty(result))
             {

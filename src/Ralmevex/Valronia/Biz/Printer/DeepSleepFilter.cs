@@ -43,7 +43,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             // Opens one SNMP sender for this printer's IP and disposes it by the using block once
             // the chain call returns or throws.
-            var comEngineComponent = (ComApiFactory)ComApiFactory.GetInstance();
+            var comEngineComponent = ComApiFactory.GetInstance();
 
             var component = comEngineComponent.GetComponent();
             var sender = component.GetSnmpManager().GetSnmpSender(printer.GetBasicProperty("IP"));

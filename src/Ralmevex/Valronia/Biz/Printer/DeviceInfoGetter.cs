@@ -57,7 +57,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// </summary>
         public static string GetMac(string ip)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             IComApiComponent component = factory.GetComponent();
             IComSnmpSender sender = component.GetSnmpManager().GetSnmpSender(ip);
             sender.Open();

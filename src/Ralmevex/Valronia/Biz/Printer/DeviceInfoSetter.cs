@@ -26,7 +26,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                     communityName = "public";
                 }
 
-                var comApi = ((ComApiFactory)ComApiFactory.GetInstance()).GetComponent();
+                var comApi = ComApiFactory.GetInstance().GetComponent();
                 using (var snmpProcess = comApi.GetSnmpManager().GetSnmpSender(ip))
                 {
                     snmpProcess.Open();

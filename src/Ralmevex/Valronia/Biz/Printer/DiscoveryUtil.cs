@@ -105,7 +105,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             // The database is matched by serial number only, because agent data may carry no
             // network MAC.
-            var factory = (PrinterFactory)PrinterFactory.GetInstance();
+            var factory = PrinterFactory.GetInstance();
             IPrinterComponent compInstance = factory.GetComponent();
             IPrinterGroup allPrinters = compInstance.GetAllPrinters();
 
@@ -175,7 +175,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>打印机的集合</returns>
         public IEnumerable<IPrinter> DiscoveryPlural(List<string> broadcastIP, List<string> excludeList, List<string> readSnmpCommunitynames)
         {
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfoTotal = new List<PrinterInfo>();
 
@@ -243,7 +243,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             var deleteAgentPrinters = new List<IPrinter>();
             var ignorePrinterInfos = new List<PrinterInfo>();
 
-            var factory = (PrinterFactory)PrinterFactory.GetInstance();
+            var factory = PrinterFactory.GetInstance();
             var compInstance = factory.GetComponent();
             var allPrinters = compInstance.GetAllPrinters();
             var printersExist = new List<IPrinter>();
@@ -969,7 +969,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>打印机信息的列表</returns>
         private List<PrinterInfo> GetDiscoveryPrinterInfos(List<string> broadcastIP, ICollection<string> excludeList, IEnumerable<string> readSnmpCommunitynames)
         {
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfoTotal = new List<PrinterInfo>();
 
@@ -997,7 +997,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
             var saveToDBTemp = new List<PrinterInfo>();
             var updatePrinterInfos = new List<PrinterInfo>();
-            var factory = (PrinterFactory)PrinterFactory.GetInstance();
+            var factory = PrinterFactory.GetInstance();
             var compInstance = factory.GetComponent();
             var allPrinters = compInstance.GetAllPrinters();
 
@@ -1103,7 +1103,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 throw new GaiaException("broadcastIP is null", GaiaError.NullArgument, GaiaLevel.Error);
             }
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfos = comComponent.GetDiscoveryManager().Discovery(broadcastIP);
             return DoSavePrinter(printerInfos);
@@ -1119,7 +1119,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             var printerInfos = new List<PrinterInfo>();
             if (broadcasts != null)
             {
-                var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+                var comApiFactory = ComApiFactory.GetInstance();
                 var comComponent = comApiFactory.GetComponent();
                 foreach (var broadcast in broadcasts)
                 {
@@ -1168,7 +1168,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 throw new GaiaException("toIP is null", GaiaError.NullArgument, GaiaLevel.Error);
             }
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfos = comComponent.GetDiscoveryManager().DiscoveryRange(fromIP, toIP);
             return DoSavePrinter(printerInfos);
@@ -1279,7 +1279,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 throw new GaiaException("broadcastIP is null", GaiaError.NullArgument, GaiaLevel.Error);
             }
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfos = comComponent.GetDiscoveryManager().Discovery(broadcastIP);
             return DoExcludeSavePrinter(printerInfos, eIP);
@@ -1302,7 +1302,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 throw new GaiaException("toIP is null", GaiaError.NullArgument, GaiaLevel.Error);
             }
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfos = comComponent.GetDiscoveryManager().DiscoveryRange(fromIP, toIP);
             return DoExcludeSavePrinter(printerInfos, eIP);
@@ -1551,7 +1551,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
             }
 
-            ((SettingFactory)SettingFactory.GetInstance()).GetComponent().SetMultiNormalSettings("PrinterSetting", printerInfosAll);
+            SettingFactory.GetInstance().GetComponent().SetMultiNormalSettings("PrinterSetting", printerInfosAll);
 
             if (printersRes != null && printersRes.Count > 0)
             {
@@ -1730,7 +1730,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // replaces them for every callback that arrives after it.
             handler = h;
             excludeIP = eIP;
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             comComponent.GetDiscoveryManager().Discovery(broadcastIP, ComApiDiscoveryHandler);
         }
@@ -1789,7 +1789,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             excludeIP = eIP;
             handler = h;
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             comComponent.GetDiscoveryManager().Discovery(fromIP, toIP, ComApiDiscoveryHandler);
         }
@@ -1816,7 +1816,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // The single-printer broadcast search has no exclusions. The field is cleared so a
             // list left over from an earlier exclude search on this instance is not applied here.
             excludeIP = null;
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             comComponent.GetDiscoveryManager().Discovery(broadCastIP, ComApiDiscoveryHandler);
         }
@@ -1845,7 +1845,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // inherit the exclude list of the previous exclude search.
             excludeIP = null;
             handler = h;
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             comComponent.GetDiscoveryManager().Discovery(fromIP, toIP, ComApiDiscoveryHandler);
         }
@@ -1865,7 +1865,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 throw new GaiaException("broadcastIP is null", GaiaError.NullArgument, GaiaLevel.Error);
             }
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfoTotal = new List<PrinterInfo>();
 
@@ -1897,7 +1897,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>打印机的集合</returns>
         public IEnumerable<IPrinter> Discovery(List<string> broadcastIP, List<string> excludeList, List<string> readSnmpCommunitynames)
         {
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfoTotal = new List<PrinterInfo>();
 
@@ -1928,7 +1928,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             try
             {
-                var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+                var comApiFactory = ComApiFactory.GetInstance();
                 var comComponent = comApiFactory.GetComponent();
                 if (string.IsNullOrEmpty(printerInfo.Port))
                 {
@@ -1965,7 +1965,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             string macStr = string.Empty;
             try
             {
-                var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+                var comApiFactory = ComApiFactory.GetInstance();
                 var comComponent = comApiFactory.GetComponent();
                 if (string.IsNullOrEmpty(port))
                 {
@@ -2023,7 +2023,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// </summary>
         public IEnumerable<IPrinter> Discovery()
         {
-            var comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            var comApiFactory = ComApiFactory.GetInstance();
             var comComponent = comApiFactory.GetComponent();
             var printerInfos = comComponent.GetDiscoveryManager().DiscoveryLocal();
             return DoSavePrinter(printerInfos);

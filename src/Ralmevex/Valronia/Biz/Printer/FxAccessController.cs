@@ -419,7 +419,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<Attribute> GetPinPossibleAttributes(IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             var attr = GetPrinterSetting(printer, "fxPinAttributes1");
@@ -457,7 +457,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<Attribute> GetPinPossibleAttributes(IComPjlSender sender, IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             var attr = GetPrinterSetting(printer, "fxPinAttributes1");
@@ -613,7 +613,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>Pin的对象</returns>
         public Pin AddPin(IPrinter printer, String pinId)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -688,7 +688,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>Pin的对象</returns>
         public Pin GetPin(IPrinter printer, String pinId)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -840,7 +840,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>Pin的对象</returns>
         public List<Pin> GetPin(IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -874,7 +874,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<Pin> GetPin(IComPjlSender sender, IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -912,7 +912,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<KeyValuePair<string, string>> GetNamePinList(IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -951,7 +951,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public List<KeyValuePair<string, string>> GetNamePinList(IComPjlSender sender, IPrinter printer)
 
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -988,7 +988,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="namePins"></param>
         public List<KeyValuePair<string, string>> SetNamePin(IPrinter printer, List<KeyValuePair<string, string>> namePins)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -1025,7 +1025,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<KeyValuePair<string, string>> SetNamePin(IComPjlSender sender, IPrinter printer, List<KeyValuePair<string, string>> namePins)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -1112,7 +1112,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public int GetPinMaxCount(IPrinter printer)
         {
 
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -1144,7 +1144,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public int GetPinMaxCount(IComPjlSender sender, IPrinter printer)
         {
 
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2320,7 +2320,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             var pinId = Convert.ToUInt32(id);
 
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2354,7 +2354,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             uint attr, attr2;
             CommonAttributesToFx(attributes, out attr, out attr2);
             var pinId = Convert.ToUInt32(id);
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2436,7 +2436,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="printer">指定打印机</param>
         public void DeleteAllPin(IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2463,7 +2463,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="printer">指定打印机</param>
         public void DeleteAllPin(IComPjlSender sender, IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2492,7 +2492,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>BDC的日志语言版本</returns>
         public int GetJobLogVersion(IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2515,7 +2515,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>BDC的日志语言版本</returns>
         public int GetJobLogVersion(IComPjlSender sender, IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2537,7 +2537,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>是否支持信息管理</returns>
         public bool SupportAccessControl(IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2569,7 +2569,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>是否支持信息管理</returns>
         public bool SupportAccessControl(IComPjlSender sender, IPrinter printer)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2601,7 +2601,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="printer">打印机</param>
         public void SetDuplexMode(IPrinter printer, int value)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2621,7 +2621,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="printer">打印机</param>
         public void SetDuplexMode(IComPjlSender sender, IPrinter printer, int value)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2690,7 +2690,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public bool RegistPassword(IPrinter printer,string password)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -2712,7 +2712,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public bool RegistPassword(IComPjlSender sender, IPrinter printer, string password)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             try
@@ -3026,7 +3026,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public static void InitAccessCommandString()
         {
             var dic = new Dictionary<string, string>();
-            var s = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath");
+            var s = SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath");
             var p = Path.Combine(s, @"xml\Printer\AccessCommand\CommandString.xml");
             var xd = new XmlDocument();
             xd.XmlResolver = null;
@@ -3142,7 +3142,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private static string GetPrinterSetting(IPrinter printer, string key)
         {
             var printerId = printer.GetPrinterID();
-            var setting = ((SettingFactory)(SettingFactory.GetInstance())).GetComponent().GetNormalSetting("PrinterSetting", Convert.ToString(printerId));
+            var setting = SettingFactory.GetInstance().GetComponent().GetNormalSetting("PrinterSetting", Convert.ToString(printerId));
             if (setting == null || setting.Info == null)
             {
                 return null;
@@ -3162,7 +3162,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private static void SavePrinterSetting(IPrinter printer, string key, string value)
         {
             var printerId = printer.GetPrinterID();
-            ((SettingFactory)(SettingFactory.GetInstance())).GetComponent().SetNormalSetting("PrinterSetting", new SettingInfo()
+            SettingFactory.GetInstance().GetComponent().SetNormalSetting("PrinterSetting", new SettingInfo()
             {
                 Key = Convert.ToString(printerId),
                 Info = new Dictionary<string, string>(){
@@ -3195,7 +3195,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             const string category = "PrinterSetting";
             var key = printer.GetPrinterID().ToString(CultureInfo.InvariantCulture);
-            var setting = ((SettingFactory)(SettingFactory.GetInstance())).GetComponent().GetNormalSetting(category, key);
+            var setting = SettingFactory.GetInstance().GetComponent().GetNormalSetting(category, key);
             if (setting != null && setting.Info.ContainsKey("devicepassword") && !String.IsNullOrEmpty(setting.Info["devicepassword"]))
             {
                 var tempPassword = setting.Info["devicepassword"];
@@ -3262,7 +3262,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>Pin的对象</returns>
         public List<Pin> AddPin(IComPjlSender sender, IPrinter printer, List<string> pinId)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             var pins = new List<Pin>();
@@ -3348,7 +3348,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<Pin> GetPin(IComPjlSender sender, IPrinter printer, List<string> pinId)
         {
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             var pinlist = new List<Pin>();
@@ -3451,7 +3451,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public List<KeyValuePair<string, string>> SavePin(IComPjlSender sender, IPrinter printer, List<Pin> pinList)
         {
             var rs = new List<KeyValuePair<string, string>>();
-            var factory = (ComApiFactory)ComApiFactory.GetInstance();
+            var factory = ComApiFactory.GetInstance();
             var interfaces = factory.GetComponent();
             var FxManager = interfaces.GetFxManager();
             foreach (var item in pinList)
@@ -3614,7 +3614,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             foreach (var item in pinList)
             {
                 var pinId = Convert.ToUInt32(item);
-                var factory = (ComApiFactory)ComApiFactory.GetInstance();
+                var factory = ComApiFactory.GetInstance();
                 var interfaces = factory.GetComponent();
                 var FxManager = interfaces.GetFxManager();
                 try
@@ -3652,7 +3652,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             foreach (var item in pinList)
             {
                 var pinId = Convert.ToUInt32(item);
-                var factory = (ComApiFactory)ComApiFactory.GetInstance();
+                var factory = ComApiFactory.GetInstance();
                 var interfaces = factory.GetComponent();
                 var FxManager = interfaces.GetFxManager();
                 try

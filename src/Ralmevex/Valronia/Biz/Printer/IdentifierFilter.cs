@@ -11,7 +11,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// </summary>
         public override bool Chain(Printer printer)
         {
-            ComApiFactory factory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory factory = ComApiFactory.GetInstance();
             IComApiComponent component = factory.GetComponent();
             IComSnmpSender sender = component.GetSnmpManager().GetSnmpSender(printer.GetBasicProperty("IP"));
             // Opened before the using block, so an exception from Open leaves the sender

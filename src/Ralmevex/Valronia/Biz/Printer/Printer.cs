@@ -627,7 +627,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private void AttachObserver()
         {
             // attach component observer.
-            PrinterFactory factory = (PrinterFactory)PrinterFactory.GetInstance();
+            PrinterFactory factory = PrinterFactory.GetInstance();
             // The printer component observer is attached first and the group map second, so both
             // are registered before the Add notification below is sent.
             IObserver observer = (IObserver)factory.GetComponent();
@@ -686,7 +686,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 try
                 {
                      //<P04>-START
-                    ((SettingFactory)SettingFactory.GetInstance()).GetComponent().DeleteNormalSetting(
+                    SettingFactory.GetInstance().GetComponent().DeleteNormalSetting(
                         "PrinterSetting", this.printerId.ToString(CultureInfo.InvariantCulture));
                     //<P04>-END
                     string where = string.Format("{0} = {1}", PrinterMetaFixedColumn.PrinterId, this.printerId);
@@ -774,7 +774,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns>List printerGroup</returns>
         public List<IPrinterGroup> GetParents()
         {
-            var printerComponent = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            var printerComponent = PrinterFactory.GetInstance().GetComponent();
             List<IPrinterGroup> printerGroup = printerComponent.GetPrinterGroup();
             // Groups whose printer list is null are skipped first, so Exists is never called on a
             // null list. Membership is matched by id, not by reference.
@@ -1144,7 +1144,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // handler.
             this.GroupRefresh(true);
             Dictionary<string, IAlertEventHandler> handlers =
-                ((PrinterComponent)((PrinterFactory)PrinterFactory.GetInstance()).GetComponent()).GetAlertEventHandlerList();
+                ((PrinterComponent)PrinterFactory.GetInstance().GetComponent()).GetAlertEventHandlerList();
             foreach (KeyValuePair<string, IAlertEventHandler> pair in handlers)
             {
                 string hKey = pair.Key;
@@ -1161,7 +1161,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             this.GroupRefreshDBASynCWakeUp(true);
             Dictionary<string, IAlertEventHandler> handlers =
-                ((PrinterComponent)((PrinterFactory)PrinterFactory.GetInstance()).GetComponent()).GetAlertEventHandlerList();
+                ((PrinterComponent)PrinterFactory.GetInstance().GetComponent()).GetAlertEventHandlerList();
             foreach (KeyValuePair<string, IAlertEventHandler> pair in handlers)
             {
                 string hKey = pair.Key;
@@ -1184,7 +1184,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             this.GroupRefreshDBASynC(true);
             Dictionary<string, IAlertEventHandler> handlers =
-                ((PrinterComponent)((PrinterFactory)PrinterFactory.GetInstance()).GetComponent()).GetAlertEventHandlerList();
+                ((PrinterComponent)PrinterFactory.GetInstance().GetComponent()).GetAlertEventHandlerList();
             foreach (KeyValuePair<string, IAlertEventHandler> pair in handlers)
             {
                 string hKey = pair.Key;
@@ -1282,7 +1282,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             if (propertyInfoName.Equals("Status") || propertyInfoName.Equals("Supply"))
             {
                 Dictionary<string, IAlertEventHandler> handlers =
-                    ((PrinterComponent)((PrinterFactory)PrinterFactory.GetInstance()).GetComponent()).GetAlertEventHandlerList();
+                    ((PrinterComponent)PrinterFactory.GetInstance().GetComponent()).GetAlertEventHandlerList();
                 foreach (KeyValuePair<string, IAlertEventHandler> pair in handlers)
                 {
                     string hKey = pair.Key;
@@ -1730,7 +1730,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                                 return true;
                             }
 
-                            ISetting setting = ((SettingFactory)SettingFactory.GetInstance()).GetComponent();
+                            ISetting setting = SettingFactory.GetInstance().GetComponent();
                             SettingInfo settingInfo = new SettingInfo
                                                           {
                                                               Key = this.printerId.ToString(CultureInfo.InvariantCulture), 
@@ -2348,7 +2348,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
             // to legacy add 
             object value = string.Empty;
-            ComApiFactory comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory comApiFactory = ComApiFactory.GetInstance();
             IComApiComponent comapiComponent = comApiFactory.GetComponent();
             try
             {
@@ -2405,7 +2405,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
             if (string.IsNullOrEmpty(discovertyPrinterInfo.SysName))
             {
-                ComApiFactory comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+                ComApiFactory comApiFactory = ComApiFactory.GetInstance();
                 IComApiComponent comapiComponent = comApiFactory.GetComponent();
                 // The type must define a Discovery node with a Name property. Otherwise the [0] or
                 // the CommandForMIB access throws.
@@ -2456,7 +2456,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // can still be added with its old or empty name.
             try
             {
-                ComApiFactory comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+                ComApiFactory comApiFactory = ComApiFactory.GetInstance();
                 IComApiComponent comapiComponent = comApiFactory.GetComponent();
                 MibInfo mibInfo = this.type.GetInfos()
                     .FindAll(p => p.Name == PrinterMetaFixedNode.Discovery.ToString())[0].GetExecuteableProperty(
@@ -2498,7 +2498,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 return;
             }
 
-            ComApiFactory comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory comApiFactory = ComApiFactory.GetInstance();
             IComApiComponent comapiComponent = comApiFactory.GetComponent();
             MibInfo mibInfo = this.type.GetInfos()
                 .FindAll(p => p.Name == PrinterMetaFixedNode.Discovery.ToString())[0].GetExecuteableProperty(

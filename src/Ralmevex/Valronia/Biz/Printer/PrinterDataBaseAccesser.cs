@@ -41,11 +41,11 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         private PrinterDataBaseAccesser()
         {
-            DatabaseAccessFactory dataBaseAccesserFactory = (DatabaseAccessFactory)DatabaseAccessFactory
+            DatabaseAccessFactory dataBaseAccesserFactory = DatabaseAccessFactory
                 .GetInstance();
             this.databaseAccessImpl = dataBaseAccesserFactory.DatabaseAccess;
             this._dataStore = this.databaseAccessImpl.CreateDataStore();
-            var syssetting = (SettingFactory)SettingFactory.GetInstance();
+            var syssetting = SettingFactory.GetInstance();
             var absPath = syssetting.GetComponent().GetSystemSetting("Gaia.AbsPath");
 
             // All tables live in folders under <Gaia.AbsPath>\xml\Printer\Tables, one folder per
@@ -96,7 +96,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 printerGroups = new List<IPrinterGroup>();
 
                 // Initilize Printers
-                var factory = (PrinterFactory)PrinterFactory.GetInstance();
+                var factory = PrinterFactory.GetInstance();
                 var observer = factory.printerInstance;
                 InitPrinters(printers, observer);
 
@@ -127,7 +127,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 printerGroups = new List<IPrinterGroup>();
 
                 // Initilize Printers
-                var factory = (PrinterFactory)PrinterFactory.GetInstance();
+                var factory = PrinterFactory.GetInstance();
                 var observer = factory.printerInstance;
 
                 InitPrinters(printers, observer);
@@ -334,7 +334,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
                 catch (Exception)
                 {
-                    ((LogFactory)LogFactory.GetInstance()).GetBasicComponent().GetDebugLogger().AddDebugLog("Map Init Error" + mapId);
+                    LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog("Map Init Error" + mapId);
                 }
 
                 if (mapId.HasValue)
@@ -2156,7 +2156,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // the cached job-log table format and record list, so the next GetPrinterJobLog
             // rereads the file and sees the new rows.
             dataStore.WriteDBDataSet(tableFormat);
-            ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().ClearJobLogDBconnect();
+            PrinterFactory.GetInstance().GetComponent().ClearJobLogDBconnect();
         }
 
 
@@ -2574,7 +2574,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public List<PrinterJobLog> GetPrinterJobLog(int printerID, DateTime? fromDateTime, DateTime? toDateTime, string pin, string userId,
             string loginName, string userName, int count)
         {
-            var printer = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().GetPrinter(printerID);
+            var printer = PrinterFactory.GetInstance().GetComponent().GetPrinter(printerID);
             
             try
             {
@@ -3031,7 +3031,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 dataStore.WriteDBDataSet(tableFormat);
             }
 
-            ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().ClearJobLogDBconnect();
+            PrinterFactory.GetInstance().GetComponent().ClearJobLogDBconnect();
         }
 
         /// <summary>

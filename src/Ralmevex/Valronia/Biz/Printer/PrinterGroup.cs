@@ -121,7 +121,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                     GaiaError.DataBaseOperatorError, 
                     GaiaLevel.LevelC);
             }
-            PrinterFactory pf = (PrinterFactory)PrinterFactory.GetInstance();
+            PrinterFactory pf = PrinterFactory.GetInstance();
             IObserver breceiver = (IObserver)pf.GetComponent();
             AttachObserver(breceiver);
             NotifyObservers(ObservableAction.Add);
@@ -351,7 +351,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             }
             Log.WriteLogByTime("Refresh_task_trace", "scedule DoSavePrinterProperty save: ", "end...................");
             //向警告事件处理器发送通知
-            Dictionary<string, IAlertEventHandler> alertEventHandlerList = ((PrinterComponent)((PrinterFactory)PrinterFactory.GetInstance()).GetComponent()).GetAlertEventHandlerList();
+            Dictionary<string, IAlertEventHandler> alertEventHandlerList = ((PrinterComponent)PrinterFactory.GetInstance().GetComponent()).GetAlertEventHandlerList();
             foreach (KeyValuePair<string, IAlertEventHandler> item in alertEventHandlerList)
             {
                 string key = item.Key;
@@ -580,7 +580,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // reaches the caller.
             if (propertyInfo.Equals("Status") || propertyInfo.Equals("Supply"))
             {
-                Dictionary<string, IAlertEventHandler> alertEventHandlerList = ((PrinterComponent)((PrinterFactory)PrinterFactory.GetInstance()).GetComponent()).GetAlertEventHandlerList();
+                Dictionary<string, IAlertEventHandler> alertEventHandlerList = ((PrinterComponent)PrinterFactory.GetInstance().GetComponent()).GetAlertEventHandlerList();
                 foreach (KeyValuePair<string, IAlertEventHandler> item in alertEventHandlerList)
                 {
                     string key = item.Key;
@@ -1057,7 +1057,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         private void ChangeGroupName(string value)
         {
-            List<IPrinterGroup> groups = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().GetPrinterGroup();
+            List<IPrinterGroup> groups = PrinterFactory.GetInstance().GetComponent().GetPrinterGroup();
             // Names are compared with ordinal, case-sensitive equality. The group's own ID is
             // excluded, so renaming a group to its current name is allowed.
             if (groups.Any(printerGroup => printerGroup.GetGroupName() == value && !(printerGroup.GetGroupId() == groupId)))
@@ -1195,7 +1195,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // The RefreshNum setting sets how many printer refreshes may run at once, with 30 when
             // it is empty. A value that does not parse throws, and on the asynchronous path that
             // exception is lost.
-            string str = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("RefreshNum");
+            string str = SettingFactory.GetInstance().GetComponent().GetSystemSetting("RefreshNum");
             if (!string.IsNullOrEmpty(str))
             {
                 try

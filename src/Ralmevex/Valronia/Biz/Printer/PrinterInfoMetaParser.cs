@@ -15,7 +15,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         protected PrinterInfoMetaParser()
         {
-            metaFile = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\Printer\\GroupMeta\\PrinterInfo.xml");
+            metaFile = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\Printer\\GroupMeta\\PrinterInfo.xml");
         }
 
         public static PrinterInfoMetaParser GetInstance()

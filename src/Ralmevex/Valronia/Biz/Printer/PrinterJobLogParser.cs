@@ -129,7 +129,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// </summary>
         public void RunInitTables()
         {
-            ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent().ClearJobLogDBconnect();
+            PrinterFactory.GetInstance().GetComponent().ClearJobLogDBconnect();
         }
 
         private List<PrinterJobLog> ReadAndSave(IPrinter printer, bool doInit, string command, bool idLog)

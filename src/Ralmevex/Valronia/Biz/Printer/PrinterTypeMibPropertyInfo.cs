@@ -49,7 +49,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="sender">用来发送SNMP命令的sender</param>
         public override List<PrinterPropertyInfo> CallPrinterPropertyInfo(Printer printer, IComSnmpSender sender)
         {
-            ComApiFactory factory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory factory = ComApiFactory.GetInstance();
             IComApiComponent component = factory.GetComponent();
             if (Properties == null)
             {
@@ -96,7 +96,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 return CallPrinterPropertyInfo(printer, resultStr);
             }
 
-            ComApiFactory factory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory factory = ComApiFactory.GetInstance();
             IComApiComponent component = factory.GetComponent();
             using (sender = component.GetPjlManager().GetPjlSender(printer.GetBasicProperty("IP")))
             {

@@ -20,7 +20,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// </summary>
         public ServerIdFilter()
         {
-            serverID = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("ServerID");
+            serverID = SettingFactory.GetInstance().GetComponent().GetSystemSetting("ServerID");
         }
 
         /// <summary>

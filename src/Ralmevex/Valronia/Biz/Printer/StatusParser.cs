@@ -52,7 +52,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                         }
 
                         //update status
-                        IPrinterComponent pcomponent = (IPrinterComponent)PrinterFactory.GetInstance().GetComponent();
+                        IPrinterComponent pcomponent = PrinterFactory.GetInstance().GetComponent();
 
                         // The device list is fetched again for each status code, so the last code
                         // processed determines the stored status.

@@ -27,7 +27,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         /// </summary>
         public void Delete()
         {
-            var pc = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            var pc = PrinterFactory.GetInstance().GetComponent();
             var printer = pc.GetPrinterByIp(this.ip);
             if (printer != null)
             {
@@ -74,7 +74,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         /// </summary>
         public void Save()
         {
-            var pc = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            var pc = PrinterFactory.GetInstance().GetComponent();
             var printer = pc.GetPrinterByIp(this.ip);
             if (printer != null)
             {

@@ -35,7 +35,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         public void Delete() {
             // Looks the printer up by IP on every call rather than holding it, so a printer
             // removed since construction makes Delete do nothing.
-            var factory = (PrinterFactory)PrinterFactory.GetInstance();
+            var factory = PrinterFactory.GetInstance();
             var scomponent = factory.GetComponent();
             var printer = scomponent.GetPrinterByIp(ip);
             if (printer != null)
@@ -95,7 +95,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         ///     保存
         /// </summary>
         public void Save() {
-            var factory = (PrinterFactory)PrinterFactory.GetInstance();
+            var factory = PrinterFactory.GetInstance();
             var scomponent = factory.GetComponent();
             var printer = scomponent.GetPrinterByIp(ip);
             // Attributes go by ref, so the controller may replace the list this document holds.

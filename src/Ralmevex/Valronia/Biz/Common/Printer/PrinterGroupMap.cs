@@ -62,7 +62,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
 
             // The map image is the file named after Name under GroupMaps in the configured
             // absolute path. Name must be set first, because a null Name makes Path.Combine throw.
-            var mapFilePathFolder = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), "GroupMaps");
+            var mapFilePathFolder = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "GroupMaps");
             var imageFilePath = Path.Combine(mapFilePathFolder, this.Name);
             int imageWidth;
             int imageHeight;
