@@ -771,8 +771,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // parsing or default.
             var valroniaSetting = SettingFactory.GetInstance();
             var setting = valroniaSetting.GetComponent();
-            var value = setting.GetSystemSetting(infoName);
-            return value;
+            return setting.GetSystemSetting(infoName);
         }
 
         /// <summary>

@@ -27,8 +27,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // returned.
             foreach (string line in from s in resultlines where !s.StartsWith("@PJL") && !String.IsNullOrEmpty(s) select s)
             {
-                string newline = Regex.Replace(line, "[\"]", String.Empty);
-                return newline;
+                return Regex.Replace(line, "[\"]", String.Empty);
             }
 
             return String.Empty;
@@ -49,8 +48,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // removed; an empty string is returned if there is none.
             foreach (string line in from s in resultlines where !s.StartsWith("@PJL") && !String.IsNullOrEmpty(s) select s)
             {
-                string newline = Regex.Replace(line, "[\"]", String.Empty);
-                return newline;
+                return Regex.Replace(line, "[\"]", String.Empty);
             }
 
             return String.Empty;

@@ -181,16 +181,14 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             // Each parsed key becomes one Attribute with its list of values; list order follows
             // the dictionary's enumeration order.
-            List<Attribute> pinpos = InitPinPossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return pinpos;
+            return InitPinPossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetPinPossibleAttributes(IComPjlSender sender, IPrinter printer)
         {
             // Cleared here and again inside InitPinPossibleAttributes? No: the PIN helper takes
             // only the IP, so this reset is the only one before the exchange.
             sender.ResetResponse();
-            List<Attribute> pinpos = InitPinPossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return pinpos;
+            return InitPinPossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         /// <summary>
         /// Reads only the stored copy and never contacts the printer, so nothing is fetched when no
@@ -198,76 +196,64 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// </summary>
         public List<Attribute> GetPinPossibleAttributesFromDB(IPrinter printer)
         {
-            List<Attribute> pinpos = InitPinPossibleAttributesFromDB(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return pinpos;
+            return InitPinPossibleAttributesFromDB(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetCapmLoginNamePossibleAttributes(IPrinter printer)
         {
-            List<Attribute> loginnamepos = InitCapmLoginNamePossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return loginnamepos;
+            return InitCapmLoginNamePossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetCapmLoginNamePossibleAttributes(IComPjlSender sender, IPrinter printer)
         {
             sender.ResetResponse();
-            List<Attribute> loginnamepos = InitCapmLoginNamePossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return loginnamepos;
+            return InitCapmLoginNamePossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetCapmApplicationPossibleAttributes(IPrinter printer)
         {
-            List<Attribute> applicationpos = InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return applicationpos;
+            return InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetCapmApplicationPossibleAttributes(IComPjlSender sender, IPrinter printer)
         {
             sender.ResetResponse();
-            List<Attribute> applicationpos = InitCapmApplicationPossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return applicationpos;
+            return InitCapmApplicationPossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         /// <summary>
         /// Stored copy only; no printer request is made.
         /// </summary>
         public List<Attribute> GetCapmApplicationPossibleAttributesDB(IPrinter printer)
         {
-            List<Attribute> applicationpos = InitCapmApplicationPossibleAttributesDB(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return applicationpos;
+            return InitCapmApplicationPossibleAttributesDB(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetCapmHostNamePossibleAttributes(IPrinter printer)
         {
-            List<Attribute> hostnamepos = InitCapmHostNamePossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return hostnamepos;
+            return InitCapmHostNamePossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetCapmHostNamePossibleAttributes(IComPjlSender sender, IPrinter printer)
         {
             sender.ResetResponse();
-            List<Attribute> hostnamepos = InitCapmHostNamePossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return hostnamepos;
+            return InitCapmHostNamePossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         /// <summary>
         /// Stored copy only; no printer request is made.
         /// </summary>
         public List<Attribute> GetCapmHostNamePossibleAttributesDB(IPrinter printer)
         {
-            List<Attribute> hostnamepos = InitCapmHostNamePossibleAttributesDB(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return hostnamepos;
+            return InitCapmHostNamePossibleAttributesDB(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetCapmDocumentPossibleAttributes(IPrinter printer)
         {
-            List<Attribute> documentpos = InitCapmDocumentPossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return documentpos;
+            return InitCapmDocumentPossibleAttributes(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         public List<Attribute> GetCapmDocumentPossibleAttributes(IComPjlSender sender, IPrinter printer)
         {
             sender.ResetResponse();
-            List<Attribute> documentpos = InitCapmDocumentPossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return documentpos;
+            return InitCapmDocumentPossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
         /// <summary>
         /// Stored copy only; no printer request is made.
         /// </summary>
         public List<Attribute> GetCapmDocumentPossibleAttributesDB(IPrinter printer)
         {
-            List<Attribute> documentpos = InitCapmDocumentPossibleAttributesDB(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
-            return documentpos;
+            return InitCapmDocumentPossibleAttributesDB(printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
 
         /// <summary>

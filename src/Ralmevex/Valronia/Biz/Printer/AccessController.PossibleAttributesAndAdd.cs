@@ -234,8 +234,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             }
             // The reply is read a second time to fill in the attributes of the item that was just
             // added.
-            CapmApplication capmapp = InitCapmApplication(printer.GetBasicProperty("IP"), capmApplicationName, InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")));
-            return capmapp;
+            return InitCapmApplication(printer.GetBasicProperty("IP"), capmApplicationName, InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")));
         }
         #endregion
 
@@ -257,8 +256,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 return null;
             }
-            CapmDocument capmdoc = InitCapmDocument(printer.GetBasicProperty("IP"), capmDocument, InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")));
-            return capmdoc;
+            return InitCapmDocument(printer.GetBasicProperty("IP"), capmDocument, InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")));
         }
         #endregion
 
@@ -280,8 +278,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 return null;
             }
-            CapmHostName capmhost = InitCapmHostName(printer.GetBasicProperty("IP"), capmHostName, InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")));
-            return capmhost;
+            return InitCapmHostName(printer.GetBasicProperty("IP"), capmHostName, InitCapmApplicationPossibleAttributes(printer.GetBasicProperty("IP")));
         }
         #endregion
 
@@ -303,8 +300,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 return null;
             }
-            CapmLoginName capmLogin = InitCapmLoginName(printer.GetBasicProperty("IP"), capmLoginName, InitCapmLoginNamePossibleAttributes(printer.GetBasicProperty("IP")));
-            return capmLogin;
+            return InitCapmLoginName(printer.GetBasicProperty("IP"), capmLoginName, InitCapmLoginNamePossibleAttributes(printer.GetBasicProperty("IP")));
         }
         #endregion
 
@@ -326,8 +322,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 return null;
             }
-            Pin pi = InitPin(printer.GetBasicProperty("IP"), pinId, InitPinPossibleAttributes(printer.GetBasicProperty("IP")));
-            return pi;
+            return InitPin(printer.GetBasicProperty("IP"), pinId, InitPinPossibleAttributes(printer.GetBasicProperty("IP")));
         }
         #endregion
 

@@ -184,8 +184,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         public static Dictionary<string, string> GetPrinterInfoForPJL(List<PJLinfo> pjls, IComPjlSender sender)
         {
-            var result = GetPjlCal(pjls, sender);
-            return result;
+            return GetPjlCal(pjls, sender);
         }
 
         public static object GetPrinterInfo(string mib, string communityName, IComSnmpSender sender)
@@ -317,8 +316,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         private static Dictionary<string, string> DoGetSingleMibInfo(MibInfo mib, IComSnmpSender sender)
         {
-            Dictionary<string, string> kvp = DoGetSnmp(new List<MibInfo>() { mib }, sender);
-            return kvp;
+            return DoGetSnmp(new List<MibInfo>() { mib }, sender);
         }
 
         private static Dictionary<string, string> GetPjlCal(ICollection<PJLinfo> pjls, IComPjlSender sender)
@@ -327,8 +325,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 return new Dictionary<string, string>();
             }
-            var result = DoGetPjl(pjls, sender);
-            return result;
+            return DoGetPjl(pjls, sender);
         }
         private static Dictionary<string, string> DoGetSnmp(ICollection<MibInfo> mibs, IComSnmpSender sender)
         {

@@ -149,8 +149,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                         return null;
                     }
 
-                    Printer printer = new Printer(printerInfo);
-                    return printer;
+                    return new Printer(printerInfo);
                 }
                 catch
                 {
@@ -168,8 +167,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 return null;
             }
 
-            Printer printer = new Printer(printerInfo, "agent");
-            return printer;
+            return new Printer(printerInfo, "agent");
         }
         private Printer InitOnePrinter()
         {
@@ -182,8 +180,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 return null;
             }
 
-            Printer printer = new Printer(printerInfo, false);
-            return printer;
+            return new Printer(printerInfo, false);
         }
         private Printer CreatOnePrinter()
         {

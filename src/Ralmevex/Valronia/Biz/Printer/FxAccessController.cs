@@ -639,8 +639,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
                 else
                 {
-                    Pin pin = new Pin(pinId, printer.GetBasicProperty("IP"));
-                    return pin;
+                    return new Pin(pinId, printer.GetBasicProperty("IP"));
                 }
 
             }
@@ -745,8 +744,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmApplication> GetCapmApplication(IComPjlSender sender, IPrinter printer)
         {
-            var rs = new List<CapmApplication>();
-            return rs;
+            return new List<CapmApplication>();
         }
         /// <summary>
         /// 根据应用名获取具体信息
@@ -755,8 +753,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmApplication> GetCapmApplication(IPrinter printer)
         {
-            var rs = new List<CapmApplication>();
-            return rs;
+            return new List<CapmApplication>();
         }
         #endregion
 
@@ -768,8 +765,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmDocument> GetCapmDocument(IPrinter printer)
         {
-            var rs = new List<CapmDocument>();
-            return rs;
+            return new List<CapmDocument>();
         }
         /// <summary>
         /// 根据文档名获取信息
@@ -779,8 +775,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmDocument> GetCapmDocument(IComPjlSender sender, IPrinter printer)
         {
-            var rs = new List<CapmDocument>();
-            return rs;
+            return new List<CapmDocument>();
         }
         #endregion
 
@@ -792,8 +787,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmHostName> GetCapmHostName(IPrinter printer)
         {
-            var rs = new List<CapmHostName>();
-            return rs;
+            return new List<CapmHostName>();
         }
         /// <summary>
         /// 根据用户名获取打印机信息
@@ -803,8 +797,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmHostName> GetCapmHostName(IComPjlSender sender, IPrinter printer)
         {
-            var rs = new List<CapmHostName>();
-            return rs;
+            return new List<CapmHostName>();
         }
         #endregion
 
@@ -816,8 +809,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmLoginName> GetCapmLoginName(IPrinter printer)
         {
-            var rs = new List<CapmLoginName>();
-            return rs;
+            return new List<CapmLoginName>();
         }
         /// <summary>
         /// 根据登录名获取打印机信息
@@ -827,8 +819,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmLoginName> GetCapmLoginName(IComPjlSender sender, IPrinter printer)
         {
-            var rs = new List<CapmLoginName>();
-            return rs;
+            return new List<CapmLoginName>();
         }
         #endregion
 
@@ -1127,8 +1118,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 {
                     FxManager.InfoMaxUserID(printer.GetBasicProperty("IP"), out attrNum, DecryptedData(printer));
                 }
-                int n = (int)attrNum;
-                return n;
+                return (int)attrNum;
             }
             catch (GaiaException ex)
             {
@@ -1158,8 +1148,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 {
                     FxManager.InfoMaxUserID(printer.GetBasicProperty("IP"), out attrNum, DecryptedData(printer));
                 }
-                int n = (int)attrNum;
-                return n;
+                return (int)attrNum;
             }
             catch (GaiaException ex)
             {
@@ -3231,20 +3220,17 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         public List<Attribute> GetCapmHostNamePossibleAttributesDB(IPrinter printer)
         {
-            var list = new List<Attribute>();
-            return list;
+            return new List<Attribute>();
         }
 
         public List<Attribute> GetCapmDocumentPossibleAttributesDB(IPrinter printer)
         {
-            var list = new List<Attribute>();
-            return list;
+            return new List<Attribute>();
         }
 
         public List<Attribute> GetCapmApplicationPossibleAttributesDB(IPrinter printer)
         {
-            var list = new List<Attribute>();
-            return list;
+            return new List<Attribute>();
         }
 
 
@@ -3301,8 +3287,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmLoginName> AddCapmLoginName(IComPjlSender sender, IPrinter printer, List<string> capmLoginName)
         {
-            var capm = new List<CapmLoginName>();
-            return capm;
+            return new List<CapmLoginName>();
         }
         /// <summary>
         /// 批量添加应用名
@@ -3312,8 +3297,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmApplication> AddCapmApplication(IComPjlSender sender, IPrinter printer, List<string> capmApplication)
         {
-            var capm = new List<CapmApplication>();
-            return capm;
+            return new List<CapmApplication>();
         }
         /// <summary>
         /// 批量添加文档名
@@ -3323,8 +3307,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmDocument> AddCapmDocument(IComPjlSender sender, IPrinter printer, List<string> capmDocument)
         {
-            var cap = new List<CapmDocument>();
-            return cap;
+            return new List<CapmDocument>();
         }
         /// <summary>
         /// 批量添加用户名
@@ -3334,8 +3317,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmHostName> AddCapmHostName(IComPjlSender sender, IPrinter printer, List<string> hostName)
         {
-            var caphost = new List<CapmHostName>();
-            return caphost;
+            return new List<CapmHostName>();
         }
         #endregion
 
@@ -3402,8 +3384,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmLoginName> GetCapmLoginName(IComPjlSender sender, IPrinter printer, List<string> capmLoginName)
         {
-            var capm = new List<CapmLoginName>();
-            return capm;
+            return new List<CapmLoginName>();
         }
 
         /// <summary>
@@ -3414,8 +3395,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmApplication> GetCapmApplication(IComPjlSender sender, IPrinter printer, List<string> capmApplication)
         {
-            var cap = new List<CapmApplication>();
-            return cap;
+            return new List<CapmApplication>();
         }
         /// <summary>
         /// 批量获取文档名
@@ -3425,8 +3405,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmDocument> GetCapmDocument(IComPjlSender sender, IPrinter printer, List<string> capmDocument)
         {
-            var list = new List<CapmDocument>();
-            return list;
+            return new List<CapmDocument>();
         }
 
         /// <summary>
@@ -3437,8 +3416,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         public List<CapmHostName> GetCapmHostName(IComPjlSender sender, IPrinter printer, List<string> capmHostName)
         {
-            var list = new List<CapmHostName>();
-            return list;
+            return new List<CapmHostName>();
         }
         #endregion
 
@@ -3562,8 +3540,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="printer"></param>
         public List<KeyValuePair<string, string>> SaveCapmLoginName(IComPjlSender sender, IPrinter printer, List<CapmLoginName> capmLoginNameList)
         {
-            var temp = new List<KeyValuePair<string, string>>();
-            return temp;
+            return new List<KeyValuePair<string, string>>();
         }
 
         /// <summary>
@@ -3573,8 +3550,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="printer"></param>
         public List<KeyValuePair<string, string>> SaveCapmApplication(IComPjlSender sender, IPrinter printer, List<CapmApplication> capmApplicatonList)
         {
-            var temp = new List<KeyValuePair<string, string>>();
-            return temp;
+            return new List<KeyValuePair<string, string>>();
 
         }
 
@@ -3585,8 +3561,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="printer"></param>
         public List<KeyValuePair<string, string>> SaveCapmDocument(IComPjlSender sender, IPrinter printer, List<CapmDocument> capmDocumentList)
         {
-            var temp = new List<KeyValuePair<string, string>>();
-            return temp;
+            return new List<KeyValuePair<string, string>>();
         }
 
         /// <summary>
@@ -3596,8 +3571,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="printer"></param>
         public List<KeyValuePair<string, string>> SaveCapmHostName(IComPjlSender sender, IPrinter printer, List<CapmHostName> capmHostNameList)
         {
-            var temp = new List<KeyValuePair<string, string>>();
-            return temp;
+            return new List<KeyValuePair<string, string>>();
 
         }
         #endregion
@@ -3687,8 +3661,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="capmLoginNameList"></param>
         public List<KeyValuePair<string, string>> DeleteCapmLoginName(IComPjlSender sender, IPrinter printer, List<string> capmLoginNameList)
         {
-            var rs = new List<KeyValuePair<string, string>>();
-            return rs;
+            return new List<KeyValuePair<string, string>>();
         }
         /// <summary>
         /// 删除应用名
@@ -3697,8 +3670,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="capmApplicationList"></param>
         public List<KeyValuePair<string, string>> DeleteCapmApplication(IComPjlSender sender, IPrinter printer, List<string> capmApplicationList)
         {
-            var rs = new List<KeyValuePair<string, string>>();
-            return rs;
+            return new List<KeyValuePair<string, string>>();
         }
         /// <summary>
         ///  删除文档名
@@ -3707,8 +3679,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="capmDocumentList"></param>
         public List<KeyValuePair<string, string>> DeleteCapmDocument(IComPjlSender sender, IPrinter printer, List<string> capmDocumentList)
         {
-            var rs = new List<KeyValuePair<string, string>>();
-            return rs;
+            return new List<KeyValuePair<string, string>>();
         }
 
         /// <summary>
@@ -3718,8 +3689,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <param name="capmHostNameList"></param>
         public List<KeyValuePair<string, string>> DeleteCapmHostName(IComPjlSender sender, IPrinter printer, List<string> capmHostNameList)
         {
-            var rs = new List<KeyValuePair<string, string>>();
-            return rs;
+            return new List<KeyValuePair<string, string>>();
         }
         #endregion
         #endregion

@@ -71,8 +71,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 
                 IComApiComponent com = ComApiFactory.GetInstance().GetComponent();
                 IComPjlManager pjlManager = com.GetPjlManager();
-                string result = pjlManager.PjlPostMessage(ip, command,hasResponse);
-                return result;
+                return pjlManager.PjlPostMessage(ip, command,hasResponse);
             }
             catch (System.Exception)
             {
@@ -98,8 +97,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 IComApiComponent com = ComApiFactory.GetInstance().GetComponent();
                 IComPjlManager pjlManager = com.GetPjlManager();
-                string result = pjlManager.PjlPostMessage(sender, ip, command, hasResponse);
-                return result;
+                return pjlManager.PjlPostMessage(sender, ip, command, hasResponse);
             }
             catch (System.Exception)
             {
@@ -124,8 +122,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 IComApiComponent com = ComApiFactory.GetInstance().GetComponent();
                 IComPjlManager pjlManager = com.GetPjlManager();
-                List<byte> result = pjlManager.PjlPostBytesEx(ip, command, bytes, true);
-                return result;
+                return pjlManager.PjlPostBytesEx(ip, command, bytes, true);
             }
             catch (System.Exception)
             {
@@ -151,8 +148,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 IComApiComponent com = ComApiFactory.GetInstance().GetComponent();
                 IComPjlManager pjlManager = com.GetPjlManager();
-                List<byte> result = pjlManager.PjlPostBytesEx(sender, ip, command, bytes, true);
-                return result;
+                return pjlManager.PjlPostBytesEx(sender, ip, command, bytes, true);
             }
             catch (System.Exception)
             {
@@ -180,8 +176,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 IComApiComponent com = ComApiFactory.GetInstance().GetComponent();
                 IComPjlManager pjlManager = com.GetPjlManager();
-                List<byte> result = pjlManager.PjlPostBytesEx(ip, command, data, hasResponse);
-                return result;
+                return pjlManager.PjlPostBytesEx(ip, command, data, hasResponse);
             }
             catch (System.Exception)
             {
@@ -208,8 +203,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 IComApiComponent com = ComApiFactory.GetInstance().GetComponent();
                 IComPjlManager pjlManager = com.GetPjlManager();
-                List<byte> result = pjlManager.PjlPostBytesEx(sender, ip, command, data, hasResponse);
-                return result;
+                return pjlManager.PjlPostBytesEx(sender, ip, command, data, hasResponse);
             }
             catch (System.Exception)
             {
@@ -236,8 +230,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 IComApiComponent com = ComApiFactory.GetInstance().GetComponent();
                 IComPjlManager pjlManager = com.GetPjlManager();
-                string result = pjlManager.PjlPostMessage(ip, command, data, hasResponse);
-                return result;
+                return pjlManager.PjlPostMessage(ip, command, data, hasResponse);
             }
             catch (System.Exception)
             {
@@ -265,8 +258,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 IComApiComponent com = ComApiFactory.GetInstance().GetComponent();
                 IComPjlManager pjlManager = com.GetPjlManager();
-                string result = pjlManager.PjlPostMessage(sender, ip, command, data, hasResponse);
-                return result;
+                return pjlManager.PjlPostMessage(sender, ip, command, data, hasResponse);
             }
             catch (System.Exception)
             {

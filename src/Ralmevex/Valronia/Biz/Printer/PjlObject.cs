@@ -110,8 +110,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 _exeCommand = Command;
             } 
             System.Diagnostics.Trace.WriteLine("exe Command : " + _exeCommand);
-            var resultByteList = PJLInfoGetter.GetPJLInfoWithBytesDataEx(ip, _exeCommand + "\r\n", null, true);
-            return resultByteList;
+            return PJLInfoGetter.GetPJLInfoWithBytesDataEx(ip, _exeCommand + "\r\n", null, true);
         }
 
 

@@ -1200,8 +1200,7 @@ namespace Ralmevex.Valronia.Biz.Printer {
             AnalyzeStarIP(ref broadcasts);
 
             DiscoveryUtil discoveryUtil = new DiscoveryUtil();
-            List<PrinterInfo> ret = discoveryUtil.Discovery(broadcasts);
-            return ret;
+            return discoveryUtil.Discovery(broadcasts);
         }
 
         /// <summary>

@@ -1381,8 +1381,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             var tableFormat = dataStore.CreateUserTableFormat(tableName, lastFile);
             dataStore.ReadDBDataSet(tableFormat);
             var recordList = dataStore.GetDataRecordList(tableFormat);
-            var recordCollection = recordList.GetDataRecordCollection(condition, sort);
-            return recordCollection;
+            return recordList.GetDataRecordCollection(condition, sort);
         }
 
         public void DeleteRecordList(string tableName, string condition)

@@ -683,8 +683,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 logic.AddOpration(this.GetPrintertypeOperation(xmlOperation));
             }
 
-            var conditions = new PrinterTypeCondition(logic);
-            return conditions;
+            return new PrinterTypeCondition(logic);
         }
 
         private PrinterTypeOperation GetPrintertypeOperation(XmlNode xmlOperation)

@@ -357,8 +357,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 // false.
                 if (typePropertyInfo.Name == infoName)
                 {
-                    var var = typePropertyInfo.SetPrinterProperty(propertyName, value, printer);
-                    return var;
+                    return typePropertyInfo.SetPrinterProperty(propertyName, value, printer);
                 }
             }
             return false;
