@@ -262,7 +262,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 {
                     foreach (var result in asyncResults)
                     {
-                        handler.EndInvoke((IAsyncResult)result);
+                        handler.EndInvoke(result);
                     }
 
                     asyncResults = new List<IAsyncResult>();
@@ -275,7 +275,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             // last printers were added, and their exceptions would be lost.
             foreach (var result in asyncResults)
             {
-                handler.EndInvoke((IAsyncResult)result);
+                handler.EndInvoke(result);
             }
         }
 
