@@ -136,10 +136,10 @@ namespace Ralmevex.Valronia.Biz.Printer
 
                     // An existing record matched by MAC, or by serial number when there is no MAC,
                     // is updated and returned instead of creating a duplicate.
-                    Printer por = this.UpdatePrinter();
-                    if (por != null)
+                    Printer updatedPrinter = this.UpdatePrinter();
+                    if (updatedPrinter != null)
                     {
-                        return por;
+                        return updatedPrinter;
                     }
 
                     // A new record needs at least one identifier; with neither a serial number nor

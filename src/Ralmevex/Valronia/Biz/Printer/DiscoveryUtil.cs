@@ -592,8 +592,8 @@ namespace Ralmevex.Valronia.Biz.Printer
                 // database rows.
                 if (printerInfo != null && !string.IsNullOrEmpty(printerInfo.MacAddress))
                 {
-                    bool exitTes = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
-                    if (!exitTes)
+                    bool exists = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
+                    if (!exists)
                     {
                         filterPrinter.Add(printerInfo);
                     }
@@ -645,8 +645,8 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 if (printerInfo != null && !string.IsNullOrEmpty(printerInfo.MacAddress))
                 {
-                    bool exitTes = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
-                    if (!exitTes)
+                    bool exists = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
+                    if (!exists)
                     {
                         filterPrinter.Add(printerInfo);
                     }
@@ -701,8 +701,8 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 if (printerInfo != null && !string.IsNullOrEmpty(printerInfo.MacAddress))
                 {
-                    bool exitTes = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
-                    if (!exitTes)
+                    bool exists = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
+                    if (!exists)
                     {
                         filterPrinter.Add(printerInfo);
                     }
@@ -758,8 +758,8 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 if (printerInfo != null && !string.IsNullOrEmpty(printerInfo.MacAddress))
                 {
-                    bool exitTes = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
-                    if (!exitTes)
+                    bool exists = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
+                    if (!exists)
                     {
                         filterPrinter.Add(printerInfo);
                     }
@@ -794,8 +794,8 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 if (printerInfo != null && !string.IsNullOrEmpty(printerInfo.MacAddress))
                 {
-                    bool exitTes = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
-                    if (!exitTes)
+                    bool exists = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
+                    if (!exists)
                     {
                         filterPrinter.Add(printerInfo);
                     }
@@ -1453,8 +1453,8 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 if (printerInfo != null && !string.IsNullOrEmpty(printerInfo.MacAddress))
                 {
-                    bool exitTes = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
-                    if (!exitTes)
+                    bool exists = filterPrinter.Exists(printerInfoNeedNew => printerInfoNeedNew.MacAddress == printerInfo.MacAddress);
+                    if (!exists)
                     {
                         filterPrinter.Add(printerInfo);
                     }

@@ -706,17 +706,17 @@ namespace Ralmevex.Valronia.Biz.Printer
                 List<Attribute> attrs = FxPinAttributesToCommon(attrNum, attrNum2);
                 foreach (Attribute item in snmpFxAttrs)
                 {
-                    bool bo = false;
+                    bool found = false;
                     foreach (Attribute item1 in attrs)
                     {
                         if (item1.Name == item.Name)
                         {
                             item1.PossibleValues = item.PossibleValues;
-                            bo = true;
+                            found = true;
                             break;
                         }
                     }
-                    if (!bo)
+                    if (!found)
                     {
                         item.Value = "ON";
                         attrs.Add(item);
@@ -919,11 +919,11 @@ namespace Ralmevex.Valronia.Biz.Printer
                     FxManager.GetFxUserIDUserName(printer.GetBasicProperty("IP"), s, DecryptedData(printer));
                 }
 
-                string[] s3 = s.ToString().Split('\n');
-                for (int i = 0; i < s3.Length - 1; i++) // 多余的\n过滤掉
+                string[] lines = s.ToString().Split('\n');
+                for (int i = 0; i < lines.Length - 1; i++) // 多余的\n过滤掉
                 {
-                    string[] s4 = s3[i].Replace("\r", string.Empty).Split('\t');
-                    namePins.Add(new KeyValuePair<string, string>(s4[0], s4[1]));
+                    string[] columns = lines[i].Replace("\r", string.Empty).Split('\t');
+                    namePins.Add(new KeyValuePair<string, string>(columns[0], columns[1]));
                 }
                 return namePins;
 
@@ -958,11 +958,11 @@ namespace Ralmevex.Valronia.Biz.Printer
                     FxManager.GetFxUserIDUserName(printer.GetBasicProperty("IP"), s, DecryptedData(printer));
                 }
 
-                string[] s3 = s.ToString().Split('\n');
-                for (int i = 0; i < s3.Length - 1; i++) // 多余的\n过滤掉
+                string[] lines = s.ToString().Split('\n');
+                for (int i = 0; i < lines.Length - 1; i++) // 多余的\n过滤掉
                 {
-                    string[] s4 = s3[i].Replace("\r", string.Empty).Split('\t');
-                    namePins.Add(new KeyValuePair<string, string>(s4[0], s4[1]));
+                    string[] columns = lines[i].Replace("\r", string.Empty).Split('\t');
+                    namePins.Add(new KeyValuePair<string, string>(columns[0], columns[1]));
                 }
                 return namePins;
 

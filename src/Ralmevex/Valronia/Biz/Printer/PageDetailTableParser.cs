@@ -60,19 +60,19 @@ namespace Ralmevex.Valronia.Biz.Printer
                     if (v.Contains(','))
                     {
                         string[] values = v.Split(',');
-                        foreach (var vv in values)
+                        foreach (var part in values)
                         {
                             // Only size, type and weight pass through the code mapping, and only
                             // when they arrive inside a comma-separated cell; a single-value cell
                             // is stored as read.
                             if (columns[c] == "PAPERSIZE" || columns[c] == "MEDIATYPE" || columns[c] == "MEDIAWEIGHT")
                             {
-                                string vvValue = CorrectionOtherPageDetailValues(columns[c], vv);
-                                p.AddProperty(columns[c], vvValue);
+                                string mappedPart = CorrectionOtherPageDetailValues(columns[c], part);
+                                p.AddProperty(columns[c], mappedPart);
                             }
                             else
                             {
-                                p.AddProperty(columns[c], vv);
+                                p.AddProperty(columns[c], part);
                             }
                             c++;
                         }

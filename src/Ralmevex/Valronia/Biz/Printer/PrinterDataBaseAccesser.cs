@@ -2698,9 +2698,9 @@ namespace Ralmevex.Valronia.Biz.Printer
                     // Rows that carry a Mac are picked up only by the final Mac query below, which
                     // keeps each row from being counted twice.
                     macstring = string.Empty;
-                    foreach (var int0 in pidIntList)
+                    foreach (var pid in pidIntList)
                     {
-                        var condition = MakeTheCondition((int)int0, macstring, fromDateTime,
+                        var condition = MakeTheCondition((int)pid, macstring, fromDateTime,
                         toDateTime, pin, userId, loginName, userName);
 
                         var recList = _recordList.GetDataRecordCollection(condition, "updateTime ASC");
@@ -2792,9 +2792,9 @@ namespace Ralmevex.Valronia.Biz.Printer
                         if (pidIntList.Count > 0)
                         {
                             macstring = string.Empty;
-                            foreach (var int0 in pidIntList)
+                            foreach (var pid in pidIntList)
                             {
-                                var condition = MakeTheCondition((int)int0, macstring, fromDateTime,
+                                var condition = MakeTheCondition((int)pid, macstring, fromDateTime,
                                 toDateTime, pin, userId, loginName, userName);
 
                                 var recList = _recordList.GetDataRecordCollection(condition, "updateTime ASC");
