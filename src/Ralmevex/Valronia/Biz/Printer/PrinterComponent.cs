@@ -700,9 +700,7 @@ namespace Ralmevex.Valronia.Biz.Printer {
                 }
                 // The new group is not put into printerGroupList. It is listed only after an
                 // Insert notification or a reload.
-                PrinterGroup group = new PrinterGroup(groupName);
-
-                return group;
+                return new PrinterGroup(groupName);
             }
         }
 
@@ -734,9 +732,7 @@ namespace Ralmevex.Valronia.Biz.Printer {
                 {
                     return this.printerGroupList.Find(delegate (IPrinterGroup p) { return p.GetGroupName() == groupName; });
                 }
-                PrinterGroup group = new PrinterGroup(groupName);
-
-                return group;
+                return new PrinterGroup(groupName);
             }
         }
 

@@ -1369,9 +1369,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             var lastFile = GetLastFile(printerTablePath, tableName);
             var tableFormat = dataStore.CreateUserTableFormat(tableName, lastFile);
             dataStore.ReadDBDataSet(tableFormat);
-            var recordList = dataStore.GetDataRecordList(tableFormat);
-
-            return recordList;
+            return dataStore.GetDataRecordList(tableFormat);
         }
 
         public List<IDataRec> GetAllRecordList(string tableName, string condition, string sort)
@@ -2091,9 +2089,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             var buffer = encoder.GetBytes(inputString);
             using (var ms = new MemoryStream(buffer))
             {
-                var EventHandler = (IAlertEventHandler)serializer.ReadObject(ms);
-
-                return EventHandler;
+                return (IAlertEventHandler)serializer.ReadObject(ms);
             }
         }
 

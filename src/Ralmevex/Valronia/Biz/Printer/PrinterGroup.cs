@@ -1397,9 +1397,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             }
             
             PrinterDataBaseAccesser accesser = PrinterDataBaseAccesser.GetInstance();
-            Dictionary<IPrinter, List<List<IPrinterProperty>>> infoDic = accesser.GetPrinterPropertys(GetPrinters(), propertyInfoName, fromDate, endDate);
-            
-            return infoDic;
+            return accesser.GetPrinterPropertys(GetPrinters(), propertyInfoName, fromDate, endDate);
         }
 
         public static void task_log(string log)

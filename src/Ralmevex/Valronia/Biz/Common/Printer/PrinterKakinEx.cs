@@ -71,9 +71,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
         public static List<PrinterJobLog> GetJobLogByInfo(this IPrinterComponent component, DateTime? fromDateTime
             , DateTime? toDateTime, string pin, string userId, string loginName, string userName)
         {
-             var rstPjlList= PrinterDataBaseAccesser.GetInstance().GetPrinterJobLog(fromDateTime, toDateTime, pin, userId, loginName, userName);
-           
-            return rstPjlList;
+            return PrinterDataBaseAccesser.GetInstance().GetPrinterJobLog(fromDateTime, toDateTime, pin, userId, loginName, userName);
         }
 
         public static List<PrinterJobLog> GetJobLogByInfo(this IPrinterComponent component, int printerId, DateTime? fromDateTime
