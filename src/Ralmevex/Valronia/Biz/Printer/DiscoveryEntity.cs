@@ -311,7 +311,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private bool GetSpecilPrinerMac()
         {
             bool bResult = false;
-            ComApiFactory capif = ComApiFactory.GetInstance() as ComApiFactory;
+            ComApiFactory capif = ComApiFactory.GetInstance();
             IComApiComponent capic = capif.GetComponent();
 
             IComSnmpSender icss = capic.GetSnmpManager().GetSnmpSender(printerInfo.Port);
@@ -364,7 +364,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         private Printer UpdateAgentPrinterBacInfo()
         {
-            PrinterFactory factory = PrinterFactory.GetInstance() as PrinterFactory;
+            PrinterFactory factory = PrinterFactory.GetInstance();
             IPrinterComponent component = factory.GetComponent();
             IPrinterGroup printerGroup = component.GetAllPrinters();
             if (printerGroup != null && printerGroup.GetPrinters() != null)
@@ -382,7 +382,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         private Printer UpdateAgentToNetPrinterBacInfo()
         {
-            PrinterFactory factory = PrinterFactory.GetInstance() as PrinterFactory;
+            PrinterFactory factory = PrinterFactory.GetInstance();
             IPrinterComponent component = factory.GetComponent();
             IPrinterGroup printerGroup = component.GetAllPrinters();
             if (printerGroup != null && printerGroup.GetPrinters() != null)
@@ -403,7 +403,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         private Printer UpdatePrinterMermery()
         {
-            PrinterFactory factory = PrinterFactory.GetInstance() as PrinterFactory;
+            PrinterFactory factory = PrinterFactory.GetInstance();
             IPrinterComponent component = factory.GetComponent();
             IPrinterGroup printerGroup = component.GetAllPrinters();
             if (printerGroup != null && printerGroup.GetPrinters() != null)
@@ -427,7 +427,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         }
         private Printer UpdatePrinterMermeryData()
         {
-            PrinterFactory factory = PrinterFactory.GetInstance() as PrinterFactory;
+            PrinterFactory factory = PrinterFactory.GetInstance();
             IPrinterComponent component = factory.GetComponent();
             IPrinterGroup printerGroup = component.GetAllPrinters();
             if (printerGroup != null && printerGroup.GetPrinters() != null)
@@ -451,7 +451,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         }
         private List<IPrinter> ChangePrinterMermery()
         {
-            PrinterFactory factory = PrinterFactory.GetInstance() as PrinterFactory;
+            PrinterFactory factory = PrinterFactory.GetInstance();
             IPrinterComponent component = factory.GetComponent();
             IPrinterGroup printerGroup = component.GetAllPrinters();
             List<IPrinter> printers=new List<IPrinter>();
@@ -500,7 +500,7 @@ namespace Ralmevex.Valronia.Biz.Printer
 
         private Printer UpdatePrinter()
         {
-            PrinterFactory factory = PrinterFactory.GetInstance() as PrinterFactory;
+            PrinterFactory factory = PrinterFactory.GetInstance();
             IPrinterComponent component = factory.GetComponent();
             IPrinterGroup printerGroup = component.GetAllPrinters();
             if (printerGroup != null && printerGroup.GetPrinters() != null)

@@ -20,7 +20,7 @@ namespace Ralmevex.Valronia.Biz.Printer
             {
                 throw new GaiaException("PrinterInfo is null", GaiaError.CMN_SYSTEM_ERROR);
             }
-            PrinterFactory printerFactory = PrinterFactory.GetInstance() as PrinterFactory;
+            PrinterFactory printerFactory = PrinterFactory.GetInstance();
             IPrinterComponent printerComponet = printerFactory.GetComponent();
             var IPs = printerComponet.GetAllPrinters().GetPrinters().Where(p =>
                                                       {

@@ -995,7 +995,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 {
                     // The live printer's UpdateTime is refreshed on a best-effort basis. A missing
                     // printer or a failed cast is ignored.
-                    var factory = PrinterFactory.GetInstance() as PrinterFactory;
+                    var factory = PrinterFactory.GetInstance();
                     var component = factory.GetComponent();
                     var printer2 = component.GetPrinter(printerId) as Printer;
                     printer2.UpdateTime = DateTime.Now;

@@ -51,7 +51,7 @@ namespace Ralmevex.Valronia.Biz.Common.Printer
                 handler.EndInvoke(result);
             }
 
-            var jobLogParser = PrinterJobLogParser.GetInstance() as PrinterJobLogParser;
+            var jobLogParser = PrinterJobLogParser.GetInstance();
             // Runs only after every printer's call has ended.
             jobLogParser.RunInitTables();
 
