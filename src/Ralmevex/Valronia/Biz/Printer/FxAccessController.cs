@@ -3352,17 +3352,17 @@ namespace Ralmevex.Valronia.Biz.Printer
                     var attrs = FxPinAttributesToCommon(attrNum, attrNum2);
                     foreach (var item1 in snmpFxAttrs)
                     {
-                        bool b = false;
+                        bool found = false;
                         foreach (var item2 in attrs)
                         {
                             if (item2.Name == item1.Name)
                             {
                                 item2.PossibleValues = item1.PossibleValues;
-                                b = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if (!b)
+                        if (!found)
                         {
                             item1.Value = "ON";
                             attrs.Add(item1);
