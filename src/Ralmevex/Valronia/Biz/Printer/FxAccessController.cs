@@ -2531,9 +2531,9 @@ namespace Ralmevex.Valronia.Biz.Printer
             var FxManager = interfaces.GetFxManager();
             try
             {
-                string attrss = GetPrinterSetting(printer, "SupportAccessControl");
+                string storedValue = GetPrinterSetting(printer, "SupportAccessControl");
                 uint attrNum;
-                if (string.IsNullOrEmpty(attrss))
+                if (string.IsNullOrEmpty(storedValue))
                 {
                     
                     attrNum = FxManager.SupportFxAccessControl(printer.GetBasicProperty("IP"));
@@ -2542,8 +2542,8 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
                 else
                 {
-                    uint attrNumss = uint.Parse(attrss);
-                    return attrNumss != 0;
+                    uint storedNum = uint.Parse(storedValue);
+                    return storedNum != 0;
                 }
             }
             catch (GaiaException ex)
@@ -2563,9 +2563,9 @@ namespace Ralmevex.Valronia.Biz.Printer
             var FxManager = interfaces.GetFxManager();
             try
             {
-                string attrss = GetPrinterSetting(printer, "SupportAccessControl");
+                string storedValue = GetPrinterSetting(printer, "SupportAccessControl");
                 uint attrNum;
-                if (string.IsNullOrEmpty(attrss))
+                if (string.IsNullOrEmpty(storedValue))
                 {
 
                     attrNum = FxManager.SupportFxAccessControl(printer.GetBasicProperty("IP"));
@@ -2574,8 +2574,8 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
                 else
                 {
-                    uint attrNumss = uint.Parse(attrss);
-                    return attrNumss != 0;
+                    uint storedNum = uint.Parse(storedValue);
+                    return storedNum != 0;
                 }
             }
             catch (GaiaException ex)

@@ -2987,9 +2987,9 @@ namespace Ralmevex.Valronia.Biz.Printer
                 {
                     // next
                     macstring = string.Empty;
-                    foreach (var item0 in pidList)
+                    foreach (var pid in pidList)
                     {
-                        condition0 = MakeTheCondition((int)item0, macstring, fromDateTime, toDateTime, null, null, null, null);
+                        condition0 = MakeTheCondition((int)pid, macstring, fromDateTime, toDateTime, null, null, null, null);
 
                         var recList00 = recordList.GetDataRecordCollection(condition0);
                         if (recList00.Count > 0)
