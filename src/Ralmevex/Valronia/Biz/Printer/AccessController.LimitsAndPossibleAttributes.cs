@@ -185,8 +185,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         }
         public List<Attribute> GetPinPossibleAttributes(IComPjlSender sender, IPrinter printer)
         {
-            // Cleared here and again inside InitPinPossibleAttributes? No: the PIN helper takes
-            // only the IP, so this reset is the only one before the exchange.
+            // Cleared here and again at the start of InitPinPossibleAttributes(sender, ip).
             sender.ResetResponse();
             return InitPinPossibleAttributes(sender, printer.GetBasicProperty("IP")).Select(value => new Attribute(value.Key, value.Value)).ToList();
         }
