@@ -1406,13 +1406,13 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// 保存打印机
         /// </summary>
         /// <param name="printerInfos">打印机信息</param>
-        /// <param name="h">不须搜索的IP范围</param>
+        /// <param name="excludeIPs">不须搜索的IP范围</param>
         /// <returns>打印机列表</returns>
-        private List<IPrinter> DoExcludeSavePrinter(IEnumerable<PrinterInfo> printerInfos, IEnumerable<string> h)
+        private List<IPrinter> DoExcludeSavePrinter(IEnumerable<PrinterInfo> printerInfos, IEnumerable<string> excludeIPs)
         {
             // Each DiscoveryEntity gets the exclude list. Every printer returned is saved with its
             // Discovery and Variables nodes before it is added.
-            var threads = printerInfos.Select(printerInfo => new DiscoveryEntity(printerInfo, h)).Select(discovertyEntity => discovertyEntity.Discovery()).ToList();
+            var threads = printerInfos.Select(printerInfo => new DiscoveryEntity(printerInfo, excludeIPs)).Select(discovertyEntity => discovertyEntity.Discovery()).ToList();
             var printers = new List<IPrinter>();
             foreach (var printer in threads.Select(thread => (Printer)thread.Result()).Where(printer => printer != null))
             {

@@ -1260,14 +1260,14 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <summary>
         /// Inits the printer.
         /// </summary>
-        /// <param name="o">The o.</param>
+        /// <param name="handler">The handler.</param>
         /// Added for Exclusion Control
-        private void InitPrinter(object o)
+        private void InitPrinter(object handler)
         {
             // The full refresh, including alerts, finishes before the handler is invoked with this
             // printer.
             this.Refresh();
-            ((DiscoverySingleHandler)o).Invoke(this);
+            ((DiscoverySingleHandler)handler).Invoke(this);
         }
 
         /// <summary>
