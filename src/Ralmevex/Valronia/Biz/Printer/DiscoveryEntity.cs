@@ -23,7 +23,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         private readonly List<IPAddress> excludeIP;
         private PrinterInfo printerInfo=new PrinterInfo();
         private PinterLogonStatus _discoveryType;
-        private PinterLogonStatus _discoveryType1;
+        private PinterLogonStatus _oldPrinterDiscoveryType;
         public DiscoveryEntity(List<PrinterInfo> printerInfos)
         {
             this.printerInfos = printerInfos;
@@ -44,7 +44,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         public DiscoveryEntity(PrinterInfo printerInfo, PinterLogonStatus type1, PinterLogonStatus type2)
         {
             _discoveryType = type1;
-            _discoveryType1 = type2;
+            _oldPrinterDiscoveryType = type2;
             this.printerInfo = printerInfo;
         }
         /// <summary>
@@ -485,7 +485,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                     // Must run after the snapshot above; it writes the newly discovered values
                     // onto the old record.
                     this.ChangePropertyMermery(oldPrinter);
-                    oldPrinter.SetLogonStatus(_discoveryType1);
+                    oldPrinter.SetLogonStatus(_oldPrinterDiscoveryType);
                     // The result holds the updated old record first and the snapshot record
                     // second; it is an empty list when nothing matched or no printer group is
                     // available.
