@@ -159,8 +159,8 @@ namespace Ralmevex.Valronia.Biz.Printer
             // kaidai has no line ending because it is matched as a line prefix.
             var kaidai = Encoding.Default.GetString(new byte[] { 0x4A, 0x4F, 0x42, 0x4E, 0x41, 0x4D, 0x45, 0x3D, 0x22 });
             List<byte[]> byteList = new List<byte[]>();
-            List<List<byte[]>> indiaList = new List<List<byte[]>>();
-            List<byte[]> jobLogByteList2 = new List<byte[]>();
+            List<List<byte[]>> records = new List<List<byte[]>>();
+            List<byte[]> currentRecord = new List<byte[]>();
             string jobLogStr = string.Empty;
             int last = 0;
             try
@@ -185,20 +185,20 @@ namespace Ralmevex.Valronia.Biz.Printer
 
                 }
                 // A record ends at a dispalyLog or ks line and includes that line. Lines after the
-                // last such marker are not added to indiaList.
+                // last such marker are not added to records.
                 foreach (var byteArray in byteList)
                 {
-                    jobLogByteList2.Add(byteArray);
+                    currentRecord.Add(byteArray);
                     var rowStr = Encoding.Default.GetString(byteArray);
                     if (rowStr == dispalyLog || rowStr == ks)
                     {
-                        indiaList.Add(jobLogByteList2);
-                        jobLogByteList2 = new List<byte[]>();
+                        records.Add(currentRecord);
+                        currentRecord = new List<byte[]>();
                     }
 
                 }
                 //Analyse row 
-                foreach (var row in indiaList)
+                foreach (var row in records)
                 {
                     //"FUNCTION=EMailToPrint"
                     if (ContainsByte(row, functionEmail))
