@@ -264,7 +264,6 @@ namespace Ralmevex.Valronia.Biz.Printer
                 }
             }
         }
-        //<P04>-START
         private void DoCreatNetWorkPrinter(PrinterInfo discovertyPrinterInfo)
         {
             PrinterMetaParser parser = PrinterMetaParser.GetInstance();
@@ -328,7 +327,6 @@ namespace Ralmevex.Valronia.Biz.Printer
             this.Refresh(PrinterMetaFixedNode.Discovery.ToString());
             this.Refresh("Number");
         }
-        //<P04>-END
 
         /// <summary>
         /// Does the save network printer e.
@@ -685,10 +683,8 @@ namespace Ralmevex.Valronia.Biz.Printer
                 dbAccesser.StartTransaction();
                 try
                 {
-                     //<P04>-START
                     SettingFactory.GetInstance().GetComponent().DeleteNormalSetting(
                         "PrinterSetting", this.printerId.ToString(CultureInfo.InvariantCulture));
-                    //<P04>-END
                     string where = string.Format("{0} = {1}", PrinterMetaFixedColumn.PrinterId, this.printerId);
                     dbAccesser.DeleteRecordList(
                         PrinterMetaFixedTable.PrinterInfo.ToString(), where);
@@ -866,7 +862,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                     // variables.
                     if (variables.GetAllPropertys().Count > 0)
                     {
-                        if (save.Name == "Discovery") //<st04>
+                        if (save.Name == "Discovery")
                         {
                             try
                             {
@@ -1085,9 +1081,7 @@ namespace Ralmevex.Valronia.Biz.Printer
                 // the refresh.
                 List<PrinterPropertyInfo> results = this.type.CallPrinterPropertyInfo(this);
                 
-                // <P04>-START
                 this.GetPrinterName();
-                // <P04>-END
 
                 if (results == null || !results.Any())
                 {
@@ -2217,7 +2211,6 @@ namespace Ralmevex.Valronia.Biz.Printer
             return true;
         }
 
-        //<P06>_START
         /// <summary>
         /// Gets the connect.
         /// </summary>
@@ -2237,7 +2230,6 @@ namespace Ralmevex.Valronia.Biz.Printer
         {
             this.isConnect = connectStatus;
         }
-        //<P06>_END
 
         //ドライバレベルで WF連携状態の情報
         /// <summary>
@@ -2443,7 +2435,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         }
 
         /// <summary>
-        /// Gets the name of the printer.//<P04>-START
+        /// Gets the name of the printer.
         /// </summary>
         /// <param name="discovertyPrinterInfo">The discoverty printer information.</param>
         private void GetPrinterName(PrinterInfo discovertyPrinterInfo)
@@ -2488,7 +2480,7 @@ namespace Ralmevex.Valronia.Biz.Printer
         }
 
         /// <summary>
-        /// Gets the name of the printer.//<P04>-END
+        /// Gets the name of the printer.
         /// </summary>
 
         private void GetPrinterName()
