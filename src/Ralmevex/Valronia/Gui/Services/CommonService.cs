@@ -8,7 +8,7 @@ namespace Ralmevex.Valronia.Gui.Services
     {
         protected CompositionContainer container;
         /// <summary>
-        /// Shared by all instances: the Pre services of 015. A catalog over the bin folder would fail on Mono
+        /// Shared by all instances: the WCF client services of Ralmevex.Valronia.Pre. A catalog over the bin folder would fail on Mono
         /// as soon as one type of the library cannot be loaded there.
         /// </summary>
         private static readonly TypeCatalog catalog = new TypeCatalog(
