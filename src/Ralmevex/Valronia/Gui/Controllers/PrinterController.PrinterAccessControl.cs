@@ -407,44 +407,44 @@ namespace Ralmevex.Valronia.Gui.Controllers
                     }                                          
 
                     //human 从read文件中获取
-                    string string0 = MvcApplication.GetText(Session["language"], "000310");//设备
-                    string string1 = MvcApplication.GetText(Session["language"], "000475");//结果
-                    string string2 = MvcApplication.GetText(Session["language"], "000369");//用户
-                    string string22 = MvcApplication.GetText(Session["language"], "0801359");//角色
-                    string string222 = MvcApplication.GetText(Session["language"], "0801361");//映射
-                    string string3 = MvcApplication.GetText(Session["language"], "000257");
-                    string string4 = MvcApplication.GetText(Session["language"], "000323");
-                    string string5 = MvcApplication.GetText(Session["language"], "000133");//Application
-                    string string6 = MvcApplication.GetText(Session["language"], "000978");//设置
-                    string string6Suffix = MvcApplication.GetText(Session["language"], "0009781");
-                    string string7 = MvcApplication.GetText(Session["language"], "000980");//成功
-                    string string8 = MvcApplication.GetText(Session["language"], "000979");//失败
-                    string string9 = MvcApplication.GetText(Session["language"], "000118");//重复的卡片设置失败
-                    string string91 = MvcApplication.GetText(Session["language"], "051548");//设备自身卡表删除失败
-                    string string92 = MvcApplication.GetText(Session["language"], "051549");
-                    string string93 = MvcApplication.GetText(Session["language"], "051551");
-                    string string94 = MvcApplication.GetText(Session["language"], "051552");
-                    string string10 = MvcApplication.GetText(Session["language"], "000999"); ;//用户密码错误,登录失败
-                    string string11 = MvcApplication.GetText(Session["language"], "0109010328");//账户已达登录上限书，登录失败
-                    string string12 = MvcApplication.GetText(Session["language"], "0109010329");//不支持服务器认证方式，登录失败
-                    string string13 = MvcApplication.GetText(Session["language"], "0109010330");//预设用户登录失败
-                    string string14 = MvcApplication.GetText(Session["language"], "0801318");//设备未加入该范围的打印机组；
-                    string string15 = MvcApplication.GetText(Session["language"], "000177");//组
-                    string string16 = MvcApplication.GetText(Session["language"], "0801485");//因痴ae系统角色，用户认证切换至计数器层失败
-                    string string17 = MvcApplication.GetText(Session["language"], "0801470");//添加共有账户失败
-                    string string18 = MvcApplication.GetText(Session["language"], "0801471");//添加组失败
-                    string string19 = MvcApplication.GetText(Session["language"], "0801473");//给组中用户失败
-                    string string20 = MvcApplication.GetText(Session["language"], "0801472");//添加角色失败
-                    string string21 = MvcApplication.GetText(Session["language"], "0801474");//给角色添加用户失败
-                    string string23 = MvcApplication.GetText(Session["language"], "0801475");//添加认证失败
-                    string string24 = MvcApplication.GetText(Session["language"], "0801634");//因chae日志系统角色，用户认证切换至计数器层失败
-                    string string25 = string6 + string2 + string6Suffix;//设置用户成功
-                    string string25v2 = string6 + string22 + string6Suffix;//设置角色成功
-                    string string25v3 = string6 + string222 + string6Suffix;//设置映射成功
-                    string string26 = string6 + string4 + string6Suffix;
-                    string string27 = string6 + string3 + string6Suffix;
-                    string string28 = string6 + string5 + string6Suffix;//设置Application成功
-                    string string29 = string6 + string15 + string6Suffix;//设置组成功
+                    string resultColumnDevice = MvcApplication.GetText(Session["language"], "000310");//设备
+                    string resultColumnResult = MvcApplication.GetText(Session["language"], "000475");//结果
+                    string textUser = MvcApplication.GetText(Session["language"], "000369");//用户
+                    string textRole = MvcApplication.GetText(Session["language"], "0801359");//角色
+                    string textRule = MvcApplication.GetText(Session["language"], "0801361");//映射
+                    string textDocument = MvcApplication.GetText(Session["language"], "000257");
+                    string textHost = MvcApplication.GetText(Session["language"], "000323");
+                    string textApplication = MvcApplication.GetText(Session["language"], "000133");//Application
+                    string textSettingOf = MvcApplication.GetText(Session["language"], "000978");//设置
+                    string textSettingOfSuffix = MvcApplication.GetText(Session["language"], "0009781");
+                    string textSucceeded = MvcApplication.GetText(Session["language"], "000980");//成功
+                    string textFailed = MvcApplication.GetText(Session["language"], "000979");//失败
+                    string messageDuplicateCardFailed = MvcApplication.GetText(Session["language"], "000118");//重复的卡片设置失败
+                    string messageCardTableDeleteFailed = MvcApplication.GetText(Session["language"], "051548");//设备自身卡表删除失败
+                    string messageResetFailed = MvcApplication.GetText(Session["language"], "051549");
+                    string messageWrongPassword = MvcApplication.GetText(Session["language"], "051551");
+                    string messageAlreadySet = MvcApplication.GetText(Session["language"], "051552");
+                    string messageLogOnWrongPassword = MvcApplication.GetText(Session["language"], "000999"); ;//用户密码错误,登录失败
+                    string messageLogOnLimitReached = MvcApplication.GetText(Session["language"], "0109010328");//账户已达登录上限书，登录失败
+                    string messageServerAuthNotSupported = MvcApplication.GetText(Session["language"], "0109010329");//不支持服务器认证方式，登录失败
+                    string messagePresetUserLogOnFailed = MvcApplication.GetText(Session["language"], "0109010330");//预设用户登录失败
+                    string messageNotInGroupScope = MvcApplication.GetText(Session["language"], "0801318");//设备未加入该范围的打印机组；
+                    string textGroup = MvcApplication.GetText(Session["language"], "000177");//组
+                    string messageSystemRoleSwitchFailed = MvcApplication.GetText(Session["language"], "0801485");//因痴ae系统角色，用户认证切换至计数器层失败
+                    string messageAddSharedAccountFailed = MvcApplication.GetText(Session["language"], "0801470");//添加共有账户失败
+                    string messageAddGroupFailed = MvcApplication.GetText(Session["language"], "0801471");//添加组失败
+                    string messageAddUsersToGroupFailed = MvcApplication.GetText(Session["language"], "0801473");//给组中用户失败
+                    string messageAddRoleFailed = MvcApplication.GetText(Session["language"], "0801472");//添加角色失败
+                    string messageAddUsersToRoleFailed = MvcApplication.GetText(Session["language"], "0801474");//给角色添加用户失败
+                    string messageAddAuthenticationFailed = MvcApplication.GetText(Session["language"], "0801475");//添加认证失败
+                    string messageLogSystemRoleSwitchFailed = MvcApplication.GetText(Session["language"], "0801634");//因chae日志系统角色，用户认证切换至计数器层失败
+                    string messageSettingOfUser = textSettingOf + textUser + textSettingOfSuffix;//设置用户成功
+                    string messageSettingOfRole = textSettingOf + textRole + textSettingOfSuffix;//设置角色成功
+                    string messageSettingOfRule = textSettingOf + textRule + textSettingOfSuffix;//设置映射成功
+                    string messageSettingOfHost = textSettingOf + textHost + textSettingOfSuffix;
+                    string messageSettingOfDocument = textSettingOf + textDocument + textSettingOfSuffix;
+                    string messageSettingOfApplication = textSettingOf + textApplication + textSettingOfSuffix;//设置Application成功
+                    string messageSettingOfGroup = textSettingOf + textGroup + textSettingOfSuffix;//设置组成功
                     // modeCount counts the successes of the current device and is reset for each
                     // device.
                     int modeCount = 0;
@@ -459,10 +459,10 @@ namespace Ralmevex.Valronia.Gui.Controllers
                     sb.Append("<table class=\"DataTable\">");
                     sb.Append("<tr class=\"subhead\">");
                     sb.Append("<th width=120>");
-                    sb.Append(string0.Trim());
+                    sb.Append(resultColumnDevice.Trim());
                     sb.Append("</th>");
                     sb.Append("<th width=120>");
-                    sb.Append(string1.Trim());
+                    sb.Append(resultColumnResult.Trim());
                     sb.Append("</th>");
                     sb.Append("</tr>");
 
@@ -493,23 +493,23 @@ namespace Ralmevex.Valronia.Gui.Controllers
                                         // in the group's list.
                                         if (printerlist.Contains(InitialPrinter))
                                         {
-                                            foreach (IPrinter item1d in printerlist)
+                                            foreach (IPrinter memberPrinter in printerlist)
                                             {
-                                                if (!(object.Equals(item1d, InitialPrinter)))
+                                                if (!(object.Equals(memberPrinter, InitialPrinter)))
                                                 {
-                                                    string test = item1d.GetBasicProperty("OpenApiMode");
+                                                    string memberOpenApiMode = memberPrinter.GetBasicProperty("OpenApiMode");
                                                     // Removal happens when the requested mode moves the
                                                     // printer between standard and legacy while another
                                                     // member of the same group stays in the other mode.
                                                     // The first such member triggers removal from that
                                                     // group. The break then moves on to the next group.
-                                                    bool check = (model.OpenAPIMode == "STANDARD") && (extensionEditable != false) && (modechange == "LEGACY") && (test == "STANDARD");
-                                                    bool check2 = (model.OpenAPIMode == "LEGACY") && (extensionEditable == false) && (modechange == "STANDARD") && (test != "STANDARD");
+                                                    bool check = (model.OpenAPIMode == "STANDARD") && (extensionEditable != false) && (modechange == "LEGACY") && (memberOpenApiMode == "STANDARD");
+                                                    bool check2 = (model.OpenAPIMode == "LEGACY") && (extensionEditable == false) && (modechange == "STANDARD") && (memberOpenApiMode != "STANDARD");
 
                                                     if (check || check2)
                                                     {
                                                         PrinterGroupService.DeletePrinterFromGroup(item2.GetGroupId(), int.Parse(model.SelectPrinterID));
-                                                        sb.Append(string14.Trim());
+                                                        sb.Append(messageNotInGroupScope.Trim());
                                                         sb.Append("</br>");
                                                         break;
                                                     }
@@ -520,7 +520,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
 
                                     }
 
-                                    sb.Append(string7.Trim());
+                                    sb.Append(textSucceeded.Trim());
                                 }
 
                                 // On success, the user item's result is copied onto the result
@@ -545,109 +545,109 @@ namespace Ralmevex.Valronia.Gui.Controllers
                                     {
                                         case "JA_LOGINFAILED":
                                         case "JA_INCORRECTPWD":
-                                            sb.Append(string10.Trim());
+                                            sb.Append(messageLogOnWrongPassword.Trim());
                                             sb.Append("</br>");
                                             break;
                                         case "JA_LIMITREACHED":
-                                            sb.Append(string11.Trim());
+                                            sb.Append(messageLogOnLimitReached.Trim());
                                             sb.Append("</br>");
                                             break;
                                         case "JA_SERVERAUTH":
-                                            sb.Append(string12.Trim());
+                                            sb.Append(messageServerAuthNotSupported.Trim());
                                             sb.Append("</br>");
                                             break;
                                         case "JA_CUSTOMROLE":
-                                            sb.Append(string13.Trim());
+                                            sb.Append(messagePresetUserLogOnFailed.Trim());
                                             sb.Append("</br>");
                                             break;
                                         default:
-                                            sb.Append(string8.Trim());
+                                            sb.Append(textFailed.Trim());
                                             sb.Append("</br>");
                                             break;
                                     }
                                 }
                                 if (item1.Key == "JobaccountMode" && item1.Value == "DISABLE_GAIASYSTEMROLE")
                                 {
-                                    sb.Append(string16.ToString());
+                                    sb.Append(messageSystemRoleSwitchFailed.ToString());
                                     sb.Append("</br>");
                                 }
                                 if (item1.Key == "JobaccountMode" && item1.Value == "DISABLE_LOGGINGABLE")
                                 {
-                                    sb.Append(string24.ToString());
+                                    sb.Append(messageLogSystemRoleSwitchFailed.ToString());
                                     sb.Append("</br>");
                                 }
 
                                 if (item1.Key == "User")
                                 {
-                                    sb.Append(string25.Trim());
+                                    sb.Append(messageSettingOfUser.Trim());
                                     sb.Append("</br>");
                                 }
 
                                 if (item1.Key == "Role")
                                 {
-                                    sb.Append(string25v2.ToString());
+                                    sb.Append(messageSettingOfRole.ToString());
                                     sb.Append("</br>");
                                 }
 
                                 if (item1.Key == "Rules")
                                 {
-                                    sb.Append(string25v3.ToString());
+                                    sb.Append(messageSettingOfRule.ToString());
                                     sb.Append("</br>");
                                 }
 
                                 if (item1.Key == "Host")
                                 {
-                                    sb.Append(string26.Trim());
+                                    sb.Append(messageSettingOfHost.Trim());
                                     sb.Append("</br>");
                                 }
 
                                 if (item1.Key == "Document")
                                 {
-                                    sb.Append(string27.Trim());
+                                    sb.Append(messageSettingOfDocument.Trim());
                                     sb.Append("</br>");
                                 }
 
 
                                 if (item1.Key == "Application")
                                 {
-                                    sb.Append(string28.Trim());
+                                    sb.Append(messageSettingOfApplication.Trim());
                                     sb.Append("</br>");
                                 }
 
                                 if (item1.Key == "Group")
                                 {
-                                    sb.Append(string29.Trim());
+                                    sb.Append(messageSettingOfGroup.Trim());
                                     sb.Append("</br>");
                                 }
 
                                 if (item1.Key == "AddUser")
                                 {
-                                    sb.Append(string17.Trim());
+                                    sb.Append(messageAddSharedAccountFailed.Trim());
                                     sb.Append("</br>");
                                 }
                                 if (item1.Key == "AddUserToRole")
                                 {
-                                    sb.Append(string21.Trim());
+                                    sb.Append(messageAddUsersToRoleFailed.Trim());
                                     sb.Append("</br>");
                                 }
                                 if (item1.Key == "AddGroup")
                                 {
-                                    sb.Append(string18.Trim());
+                                    sb.Append(messageAddGroupFailed.Trim());
                                     sb.Append("</br>");
                                 }
                                 if (item1.Key == "AddUserToGroup")
                                 {
-                                    sb.Append(string19.Trim());
+                                    sb.Append(messageAddUsersToGroupFailed.Trim());
                                     sb.Append("</br>");
                                 }
                                 if (item1.Key == "AddRole")
                                 {
-                                    sb.Append(string20.Trim());
+                                    sb.Append(messageAddRoleFailed.Trim());
                                     sb.Append("</br>");
                                 }
                                 if (item1.Key == "AddLdap")
                                 {
-                                    sb.Append(string23.Trim());
+                                    sb.Append(messageAddAuthenticationFailed.Trim());
                                     sb.Append("</br>");
                                 }
 
@@ -665,27 +665,27 @@ namespace Ralmevex.Valronia.Gui.Controllers
                             // case.
                             if (resultstr.ToUpper() == "DISABLE_CREATE_CARDTABLE")
                             {
-                                sb.Append(string9.Trim());
+                                sb.Append(messageDuplicateCardFailed.Trim());
                                 sb.Append("</br>");
                             }
                             if (resultstr.ToUpper() == "NOT_FOUND_CARDTABLE")
                             {
-                                sb.Append(string91.Trim());
+                                sb.Append(messageCardTableDeleteFailed.Trim());
                                 sb.Append("</br>");
                             }
                             if (resultstr.ToUpper() == "OVERLAP_CARDID")
                             {
-                                sb.Append(string92.Trim());
+                                sb.Append(messageResetFailed.Trim());
                                 sb.Append("</br>");
                             }
                             if (resultstr.ToUpper() == "EXCEED_MAX_NUM")
                             {
-                                sb.Append(string93.Trim());
+                                sb.Append(messageWrongPassword.Trim());
                                 sb.Append("</br>");
                             }
                             if (resultstr.ToUpper() == "FAILED")
                             {
-                                sb.Append(string94.Trim());
+                                sb.Append(messageAlreadySet.Trim());
                                 sb.Append("</br>");
                             }
                         }
