@@ -325,46 +325,46 @@ namespace Ralmevex.Valronia.Gui.Controllers
             string resultColumnStatus = MvcApplication.GetText(Session["language"], "000475");
             string resultStatusUser = MvcApplication.GetText(Session["language"], "000369");
             string resultStatusRole = MvcApplication.GetText(Session["language"], "0801359");
-            string resultStatusHost = MvcApplication.GetText(Session["language"], "0801361");
+            string resultStatusRule = MvcApplication.GetText(Session["language"], "0801361");
             string resultStatusDoc = MvcApplication.GetText(Session["language"], "000257");
-            string resultStatusApp = MvcApplication.GetText(Session["language"], "000323");
-            string resultStatusGroup = MvcApplication.GetText(Session["language"], "000133");
-            string resultMessageGroup1 = MvcApplication.GetText(Session["language"], "000978");
-            string resultMessageGroup1_1 = MvcApplication.GetText(Session["language"], "0009781");
-            string resultMessageGroup2 = MvcApplication.GetText(Session["language"], "000980");
-            string resultMessageGroup3 = MvcApplication.GetText(Session["language"], "000979");
-            string resultMessageFailed = MvcApplication.GetText(Session["language"], "000118");
+            string resultStatusHost = MvcApplication.GetText(Session["language"], "000323");
+            string resultStatusApp = MvcApplication.GetText(Session["language"], "000133");
+            string resultMessageSettingOf = MvcApplication.GetText(Session["language"], "000978");
+            string resultMessageSettingOfSuffix = MvcApplication.GetText(Session["language"], "0009781");
+            string resultMessageSucceeded = MvcApplication.GetText(Session["language"], "000980");
+            string resultMessageSettingFailed = MvcApplication.GetText(Session["language"], "000979");
+            string resultMessageDuplicateCardFailed = MvcApplication.GetText(Session["language"], "000118");
             //新規
-            string resultMessageXinzeng = MvcApplication.GetText(Session["language"], "051548");
-            string resultMessageZhongqing = MvcApplication.GetText(Session["language"], "051549");
+            string resultMessageCardTableDeleteFailed = MvcApplication.GetText(Session["language"], "051548");
+            string resultMessageResetFailed = MvcApplication.GetText(Session["language"], "051549");
             string resultMessagePassword = MvcApplication.GetText(Session["language"], "051551");
             string resultMessageHaveBeen = MvcApplication.GetText(Session["language"], "051552");
 
             string resultMessagePwdInvaild = MvcApplication.GetText(Session["language"], "000999");
-            string resultMessageTerminal = MvcApplication.GetText(Session["language"], "0109010328");
-            string resultMessageCOUNTER = MvcApplication.GetText(Session["language"], "0109010329");
+            string resultMessageLimitReached = MvcApplication.GetText(Session["language"], "0109010328");
+            string resultMessageServerAuth = MvcApplication.GetText(Session["language"], "0109010329");
             string resultMessageCUSTOMROLE = MvcApplication.GetText(Session["language"], "0109010330");
             //Failed To Set
             string resultFailedToSet = MvcApplication.GetText(Session["language"], "0801323");
-            string resultStatusTwe = MvcApplication.GetText(Session["language"], "000177");
-            string resultMessageAddGroupSuccessed = MvcApplication.GetText(Session["language"], "0801485");
+            string resultStatusGroup = MvcApplication.GetText(Session["language"], "000177");
+            string resultMessageSystemRoleSwitchFailed = MvcApplication.GetText(Session["language"], "0801485");
 
-            string resultMessageAddUserSuccessed = MvcApplication.GetText(Session["language"], "0801470");
-            string resultMessageAddGroupaSuccessed = MvcApplication.GetText(Session["language"], "0801471");
-            string resultMessageAddUserToGroupSuccessed = MvcApplication.GetText(Session["language"], "0801473");
-            string resultMessageAddRoleSuccessed = MvcApplication.GetText(Session["language"], "0801472");
-            string resultMessageAddUserToRoleSuccessed = MvcApplication.GetText(Session["language"], "0801474");
-            string resultMessageAddLdapSuccessed = MvcApplication.GetText(Session["language"], "0801475");
-            string NamePinErrorMessage = MvcApplication.GetText(Session["language"], "0801634");
+            string resultMessageAddSharedAccountFailed = MvcApplication.GetText(Session["language"], "0801470");
+            string resultMessageAddGroupFailed = MvcApplication.GetText(Session["language"], "0801471");
+            string resultMessageAddUserToGroupFailed = MvcApplication.GetText(Session["language"], "0801473");
+            string resultMessageAddRoleFailed = MvcApplication.GetText(Session["language"], "0801472");
+            string resultMessageAddUserToRoleFailed = MvcApplication.GetText(Session["language"], "0801474");
+            string resultMessageAddLdapFailed = MvcApplication.GetText(Session["language"], "0801475");
+            string resultMessageLogSystemRoleSwitchFailed = MvcApplication.GetText(Session["language"], "0801634");
             // Each message is built as prefix + category label + suffix, so word order in every
             // language comes from the two fixed parts.
-            string resultUser = resultMessageGroup1 + resultStatusUser + resultMessageGroup1_1;
-            string resultRole = resultMessageGroup1 + resultStatusRole + resultMessageGroup1_1;
-            string resultRules = resultMessageGroup1 + resultStatusHost + resultMessageGroup1_1;
-            string resultApp = resultMessageGroup1 + resultStatusGroup + resultMessageGroup1_1;
-            string resultDoc = resultMessageGroup1 + resultStatusDoc + resultMessageGroup1_1;
-            string resultHost = resultMessageGroup1 + resultStatusApp + resultMessageGroup1_1;
-            string resultGroup = resultMessageGroup1 + resultStatusTwe + resultMessageGroup1_1;
+            string resultUser = resultMessageSettingOf + resultStatusUser + resultMessageSettingOfSuffix;
+            string resultRole = resultMessageSettingOf + resultStatusRole + resultMessageSettingOfSuffix;
+            string resultRules = resultMessageSettingOf + resultStatusRule + resultMessageSettingOfSuffix;
+            string resultApp = resultMessageSettingOf + resultStatusApp + resultMessageSettingOfSuffix;
+            string resultDoc = resultMessageSettingOf + resultStatusDoc + resultMessageSettingOfSuffix;
+            string resultHost = resultMessageSettingOf + resultStatusHost + resultMessageSettingOfSuffix;
+            string resultGroup = resultMessageSettingOf + resultStatusGroup + resultMessageSettingOfSuffix;
 
             // This can be null. It is checked before use, while AccessControlResultTable is
             // assumed to be present.
@@ -390,7 +390,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                 //設定の成否flag
                 int allSUCEEDED = 0;
                 bool FailedFlag = false;
-                string failedTwe = "";
+                string cardTableError = "";
 
                 //Device IP
                 resultTable.Append("<tr class=\"odd\">");
@@ -407,7 +407,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                     {
                         if (failed.Key == resultRow.Key)
                         {
-                            failedTwe = failed.Value;
+                            cardTableError = failed.Value;
                             FailedFlag = true;
                             break;
                         }
@@ -424,7 +424,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                         //全部Sucessed
                         if (allSUCEEDED == resultRow.Value.Count && !FailedFlag)
                         {
-                            resultTable.Append(resultMessageGroup2.ToString());
+                            resultTable.Append(resultMessageSucceeded.ToString());
                         }
                         if (StatusRow.Key == "User")
                         {
@@ -434,7 +434,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                         // it twice.
                         if (StatusRow.Key == "AgentPrinter")
                         {
-                            resultTable.Append(resultMessageGroup2.ToString());
+                            resultTable.Append(resultMessageSucceeded.ToString());
                         }
                         continue;
                     }
@@ -509,11 +509,11 @@ namespace Ralmevex.Valronia.Gui.Controllers
                                         resultTable.Append("</br>");
                                         break;
                                     case "JA_LIMITREACHED":
-                                        resultTable.Append(resultMessageTerminal.Trim());
+                                        resultTable.Append(resultMessageLimitReached.Trim());
                                         resultTable.Append("</br>");
                                         break;
                                     case "JA_SERVERAUTH":
-                                        resultTable.Append(resultMessageCOUNTER.Trim());
+                                        resultTable.Append(resultMessageServerAuth.Trim());
                                         resultTable.Append("</br>");
                                         break;
                                     case "JA_CUSTOMROLE":
@@ -521,7 +521,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                                         resultTable.Append("</br>");
                                         break;
                                     default:
-                                        resultTable.Append(resultMessageGroup3.Trim());
+                                        resultTable.Append(resultMessageSettingFailed.Trim());
                                         resultTable.Append("</br>");
                                         break;
                                 }
@@ -531,18 +531,18 @@ namespace Ralmevex.Valronia.Gui.Controllers
                         // sin sso
                         if (StatusRow.Key == "JobaccountMode" && StatusRow.Value == "DISABLE_GAIASYSTEMROLE")
                         {
-                            resultTable.Append(resultMessageAddGroupSuccessed.ToString());
+                            resultTable.Append(resultMessageSystemRoleSwitchFailed.ToString());
                             resultTable.Append("</br>");
                         }
                         if (StatusRow.Key == "JobaccountMode" && StatusRow.Value == "DISABLE_LOGGINGABLE")
                         {
-                            resultTable.Append(NamePinErrorMessage.ToString());
+                            resultTable.Append(resultMessageLogSystemRoleSwitchFailed.ToString());
                             resultTable.Append("</br>");
                         }
 
                         if (StatusRow.Key == "AgentPrinter")
                         {
-                            resultTable.Append(resultMessageGroup2.ToString());
+                            resultTable.Append(resultMessageSucceeded.ToString());
                             resultTable.Append("</br>");
                         }
                         if (StatusRow.Key == "User")
@@ -582,32 +582,32 @@ namespace Ralmevex.Valronia.Gui.Controllers
                         }
                         if (StatusRow.Key == "AddUser")
                         {
-                            resultTable.Append(resultMessageAddUserSuccessed.Trim());
+                            resultTable.Append(resultMessageAddSharedAccountFailed.Trim());
                             resultTable.Append("</br>");
                         }
                         if (StatusRow.Key == "AddUserToRole")
                         {
-                            resultTable.Append(resultMessageAddUserToRoleSuccessed.Trim());
+                            resultTable.Append(resultMessageAddUserToRoleFailed.Trim());
                             resultTable.Append("</br>");
                         }
                         if (StatusRow.Key == "AddGroup")
                         {
-                            resultTable.Append(resultMessageAddGroupaSuccessed.Trim());
+                            resultTable.Append(resultMessageAddGroupFailed.Trim());
                             resultTable.Append("</br>");
                         }
                         if (StatusRow.Key == "AddUserToGroup")
                         {
-                            resultTable.Append(resultMessageAddUserToGroupSuccessed.Trim());
+                            resultTable.Append(resultMessageAddUserToGroupFailed.Trim());
                             resultTable.Append("</br>");
                         }
                         if (StatusRow.Key == "AddRole")
                         {
-                            resultTable.Append(resultMessageAddRoleSuccessed.Trim());
+                            resultTable.Append(resultMessageAddRoleFailed.Trim());
                             resultTable.Append("</br>");
                         }
                         if (StatusRow.Key == "AddLdap")
                         {
-                            resultTable.Append(resultMessageAddLdapSuccessed.Trim());
+                            resultTable.Append(resultMessageAddLdapFailed.Trim());
                             resultTable.Append("</br>");
                         }
 
@@ -618,27 +618,27 @@ namespace Ralmevex.Valronia.Gui.Controllers
                 // does not matter. A value outside this list adds no text.
                 if (FailedFlag)
                 {
-                    if (failedTwe.ToUpper() == "DISABLE_CREATE_CARDTABLE" || failedTwe.ToUpper() == "DISABLE_JVM" || failedTwe.ToUpper() == "DISABLE_HDD")
+                    if (cardTableError.ToUpper() == "DISABLE_CREATE_CARDTABLE" || cardTableError.ToUpper() == "DISABLE_JVM" || cardTableError.ToUpper() == "DISABLE_HDD")
                     {
-                        resultTable.Append(resultMessageFailed.ToString());
+                        resultTable.Append(resultMessageDuplicateCardFailed.ToString());
                         resultTable.Append("</br>");
                     }
-                    if (failedTwe.ToUpper() == "NOT_FOUND_CARDTABLE")
+                    if (cardTableError.ToUpper() == "NOT_FOUND_CARDTABLE")
                     {
-                        resultTable.Append(resultMessageXinzeng.ToString());
+                        resultTable.Append(resultMessageCardTableDeleteFailed.ToString());
                         resultTable.Append("</br>");
                     }
-                    if (failedTwe.ToUpper() == "OVERLAP_CARDID")
+                    if (cardTableError.ToUpper() == "OVERLAP_CARDID")
                     {
-                        resultTable.Append(resultMessageZhongqing.ToString());
+                        resultTable.Append(resultMessageResetFailed.ToString());
                         resultTable.Append("</br>");
                     }
-                    if (failedTwe.ToUpper() == "EXCEED_MAX_NUM")
+                    if (cardTableError.ToUpper() == "EXCEED_MAX_NUM")
                     {
                         resultTable.Append(resultMessagePassword.ToString());
                         resultTable.Append("</br>");
                     }
-                    if (failedTwe.ToUpper() == "FAILED")
+                    if (cardTableError.ToUpper() == "FAILED")
                     {
                         resultTable.Append(resultMessageHaveBeen.ToString());
                         resultTable.Append("</br>");
@@ -676,7 +676,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                     }
                     else if (deleteprinter.Count == group.GetPrinters().Count)
                     {
-                        resultTable.Replace(resultFailedToSet.Trim(), resultMessageGroup3.Trim());
+                        resultTable.Replace(resultFailedToSet.Trim(), resultMessageSettingFailed.Trim());
                     }
                 }
             }
