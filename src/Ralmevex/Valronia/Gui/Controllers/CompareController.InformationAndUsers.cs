@@ -764,8 +764,8 @@ namespace Ralmevex.Valronia.Gui.Controllers
             foreach (var groupId in ugiList)
             {
 
-                bool hasass = currentUserGroups.Select(x => x.GetGroupID()).Any(x => x.ToString(CultureInfo.InvariantCulture) == groupId);
-                if (!hasass)
+                bool hasGroup = currentUserGroups.Select(x => x.GetGroupID()).Any(x => x.ToString(CultureInfo.InvariantCulture) == groupId);
+                if (!hasGroup)
                 {
                     return true;
                 }
@@ -790,8 +790,8 @@ namespace Ralmevex.Valronia.Gui.Controllers
             {
                 if (!string.IsNullOrEmpty(groupId))
                 {
-                    bool hasass = currentUserGroups.Select(x => x.GetGroupID()).Any(x => x.ToString(CultureInfo.InvariantCulture) == groupId);
-                    if (!hasass)
+                    bool hasGroup = currentUserGroups.Select(x => x.GetGroupID()).Any(x => x.ToString(CultureInfo.InvariantCulture) == groupId);
+                    if (!hasGroup)
                     {
                         return true;
                     }

@@ -1159,7 +1159,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
         {
             var dic = OptionService.GetSystemConfig("Database");
             string dataType = GetDictionaryStringValue(dic, "DatabaseType");
-            InfomationAddModel oldient = new InfomationAddModel
+            InfomationAddModel defaultModel = new InfomationAddModel
             {
                 TonerRemains = "10",
                 ImageDrumLife = "10",
@@ -1171,8 +1171,8 @@ namespace Ralmevex.Valronia.Gui.Controllers
             // Receiver falls back to "1" whenever the default instance has no receiver set; only
             // when it already holds one is the submitted value copied in, which makes that field
             // compare equal.
-            oldient.Receiver = !string.IsNullOrEmpty(oldient.Receiver) ? model.Receiver : "1";
-            return CheckAddInformationCoreData(model, oldient);
+            defaultModel.Receiver = !string.IsNullOrEmpty(defaultModel.Receiver) ? model.Receiver : "1";
+            return CheckAddInformationCoreData(model, defaultModel);
         }
         #endregion
 

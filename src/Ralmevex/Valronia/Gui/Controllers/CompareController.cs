@@ -839,19 +839,19 @@ namespace Ralmevex.Valronia.Gui.Controllers
             }
             if (!String.IsNullOrEmpty(model.GroupId))
             {
-                int iid = 0;
+                int groupId = 0;
                 try
                 {
                     // int.Parse throws on text that is not a number or that overflows Int32. Such
                     // ids are compared against defaults rather than a stored group.
-                    iid = int.Parse(model.GroupId);
+                    groupId = int.Parse(model.GroupId);
                 }
                 catch
                 {
                     return CompareDefaltPrinterGroupEditCore(model, lang);
                 }
 
-                var targetGroup = PrinterGroupService.GetPrinterGroup(iid);
+                var targetGroup = PrinterGroupService.GetPrinterGroup(groupId);
                 // Properties are checked before job access control, which is skipped once a
                 // difference is found.
                 if (PrinterGroupPropertyCompare(model, targetGroup))
@@ -859,7 +859,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                     return true;
                 }
 
-                if (PrinterGroupJobAcessControlCompare(model, targetGroup, iid, lang))
+                if (PrinterGroupJobAcessControlCompare(model, targetGroup, groupId, lang))
                 {
                     return true;
                 }

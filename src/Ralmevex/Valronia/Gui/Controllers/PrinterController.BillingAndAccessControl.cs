@@ -438,12 +438,12 @@ namespace Ralmevex.Valronia.Gui.Controllers
             
             #endregion
 
-            //「OomakeFlag」「DropdownListFlag」作成、判断
-            byte[] oomake = new byte[] { Convert.ToByte(7) };
+            //「ItemSeparator」「DropdownListFlag」作成、判断
+            byte[] itemSeparator = new byte[] { Convert.ToByte(7) };
             byte[] dropdownList = new byte[] { Convert.ToByte(11) };
 
             //描述図片フラグ
-            model.strSplitSign = new string[2] { Encoding.ASCII.GetString(oomake), Encoding.ASCII.GetString(dropdownList) };
+            model.strSplitSign = new string[2] { Encoding.ASCII.GetString(itemSeparator), Encoding.ASCII.GetString(dropdownList) };
 
             //return
             return View(model);

@@ -250,25 +250,25 @@ namespace Ralmevex.Valronia.Gui.Models
                             }
                         }
 
-                        string guseMailstering = string.Empty;
+                        string localusermemberString = string.Empty;
                         if (item.LocalusermemberList != null)
                         {
                             //用户邮箱LocalusermemberList
                             foreach (string LocalusermemberList in item.LocalusermemberList)
                             {
-                                guseMailstering += LocalusermemberList;
-                                guseMailstering += strSplitSign;
+                                localusermemberString += LocalusermemberList;
+                                localusermemberString += strSplitSign;
                             }
                         }
 
-                        string guseMailstering2 = string.Empty;
+                        string usermemberString = string.Empty;
                         if (item.UsermemberList != null)
                         {
                             //用户组邮箱
                             foreach (string UsermemberList in item.UsermemberList)
                             {
-                                guseMailstering2 += UsermemberList;
-                                guseMailstering2 += strSplitSign;
+                                usermemberString += UsermemberList;
+                                usermemberString += strSplitSign;
                             }
                         }
                         // The same escaping order applies here: backslash first, then single
@@ -293,15 +293,15 @@ namespace Ralmevex.Valronia.Gui.Models
                             //权限组
                             this.PrinterAccessControlModel.UserInfoListArray[i, 4] = powerGroupstring.Replace("\\", "\\\\").Replace("'", "\\'"); 
                         }
-                        if (!string.IsNullOrEmpty(guseMailstering))
+                        if (!string.IsNullOrEmpty(localusermemberString))
                         {
                             //用户邮箱    
-                            this.PrinterAccessControlModel.UserInfoListArray[i, 5] = guseMailstering.Replace("\\", "\\\\").Replace("'", "\\'"); ;
+                            this.PrinterAccessControlModel.UserInfoListArray[i, 5] = localusermemberString.Replace("\\", "\\\\").Replace("'", "\\'"); ;
                         }
-                        if (!string.IsNullOrEmpty(guseMailstering2))
+                        if (!string.IsNullOrEmpty(usermemberString))
                         {
                             //用户组邮箱
-                            this.PrinterAccessControlModel.UserInfoListArray[i, 6] = guseMailstering2.Replace("\\", "\\\\").Replace("'", "\\'");
+                            this.PrinterAccessControlModel.UserInfoListArray[i, 6] = usermemberString.Replace("\\", "\\\\").Replace("'", "\\'");
                         }
 
                         // Unlike the role loop, every user gets a row, so row i always corresponds
