@@ -28,7 +28,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
                         model.GroupName = group.GetGroupName();
                         model.PrinterCount = group.GetPrinters().Count;
                         var printers = new List<SelectListItem>() {new SelectListItem(){Text="",Value="0"}};
-                        printers.AddRange(group.GetPrinters().Select(printer => new SelectListItem() { Text = ((IPrinter)printer).GetProperty("IP").ToString() + ((IPrinter)printer).GetProperty("Discovery.Name"), Value = ((IPrinter)printer).GetPrinterID().ToString(CultureInfo.InvariantCulture) }));
+                        printers.AddRange(group.GetPrinters().Select(printer => new SelectListItem() { Text = printer.GetProperty("IP").ToString() + printer.GetProperty("Discovery.Name"), Value = printer.GetPrinterID().ToString(CultureInfo.InvariantCulture) }));
                         model.Printers = printers;
 
                         if (mapId != null)
