@@ -118,8 +118,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             }
             input["Method"] = model.MethodSelected;
 
-            var ret = PrinterAccessController.GetDebugAcessControlMessage(input);
-            return ret;
+            return PrinterAccessController.GetDebugAcessControlMessage(input);
         }            
         #endregion
     }

@@ -75,8 +75,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
 
         private Dictionary<string, string> GetJoblogAcquireStatusEntity(string printer, List<string> types)
         {
-            Dictionary<string, string> results = this.EditPrinterInfoService.GetPrinterInfoFromPJL(printer, types);
-            return results;
+            return this.EditPrinterInfoService.GetPrinterInfoFromPJL(printer, types);
         }
 
         [HttpPost]

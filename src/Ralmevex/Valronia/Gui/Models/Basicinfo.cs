@@ -371,8 +371,7 @@ namespace Ralmevex.Valronia.Gui.Models
                     tempday = AverageYear[day.Month - 1];
                 }
             }
-            var cutoffDate = new DateTime(day.Year, day.Month, tempday, 0, 0, 0);
-            return cutoffDate;
+            return new DateTime(day.Year, day.Month, tempday, 0, 0, 0);
         }
         /// <summary>
         /// get next lot cutoff day

@@ -306,8 +306,7 @@ namespace Ralmevex.Valronia.Gui.Services.Interface
         /// <returns>true: display the message; false: not display the message</returns>
         public bool GetDisabledPrintRoleNameMsgFlag(List<string> printerIDList)
         {
-            var returnBln = PrinterPropertyGetter.GetDisabledPrintRoleNameMsgFlag(printerIDList);
-            return returnBln;
+            return PrinterPropertyGetter.GetDisabledPrintRoleNameMsgFlag(printerIDList);
         }
         #endregion
 

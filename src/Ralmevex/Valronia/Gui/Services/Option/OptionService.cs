@@ -754,8 +754,7 @@ namespace Ralmevex.Valronia.Gui.Services.Option
         /// <returns></returns>
         private static GuiLanguagePackage InitLanguage(string lang)
         {
-            var languagePackage = new GuiLanguagePackage(lang);
-            return languagePackage;
+            return new GuiLanguagePackage(lang);
         }
         /// <summary>
         /// The column list.

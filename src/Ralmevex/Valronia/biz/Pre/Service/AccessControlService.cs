@@ -67,19 +67,16 @@ namespace Ralmevex.Valronia.biz.Pre.Service
         public bool ComparePrinterAccess(PrinterAccessControlModel model)
         {
             global::Ralmevex.Valronia.Biz.Models.PrinterAccessControlModel bmodel = model.ToBizModel();
-             bool result = this.HostPre.ComparePrinterAccess(bmodel, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-             return result;
+             return this.HostPre.ComparePrinterAccess(bmodel, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public bool ComparePrinterServerID(string printerID,string serverID)
         {
-            bool result = this.HostPre.ComparePrinterServerID(printerID, serverID, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return result;
+            return this.HostPre.ComparePrinterServerID(printerID, serverID, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
         public bool SetPrinterPassWord(string printerID, string passWord)
         {
-            bool result = this.HostPre.SetPrinterPassWord(printerID, passWord, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return result;
+            return this.HostPre.SetPrinterPassWord(printerID, passWord, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public PrinterAccessControlResult SetPrinterGroupAccess(PrinterAccessControlModel model)
@@ -91,8 +88,7 @@ namespace Ralmevex.Valronia.biz.Pre.Service
 
         public bool GetPrinterJobLogOff(string type, int printerID)
         {
-            bool flag = HostPre.GetPrinterJobLogOff(type,printerID);
-            return flag;
+            return HostPre.GetPrinterJobLogOff(type,printerID);
         }
 
         public PrinterAccessControlModel GetPrinterAccess(int printerID, bool syncronize)
@@ -115,8 +111,7 @@ namespace Ralmevex.Valronia.biz.Pre.Service
 
         public string GetUserGroupPriority()
         {
-            var gorup = this.HostPre.GetUserGroupPriority(Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return gorup;
+            return this.HostPre.GetUserGroupPriority(Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public void SetUserGroupPriority(string groupOrder)
@@ -131,32 +126,27 @@ namespace Ralmevex.Valronia.biz.Pre.Service
 
         public Dictionary<string,string> GetUserAccessControl(int userId)
         {
-            var propertys = this.HostPre.GetUserAccessControl(userId, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return propertys;
+            return this.HostPre.GetUserAccessControl(userId, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public Dictionary<string, string> GetUserGroupAccessControl(int userGroupId)
         {
-            var propertys = this.HostPre.GetUserGroupAccessControl(userGroupId, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return propertys;
+            return this.HostPre.GetUserGroupAccessControl(userGroupId, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public Dictionary<string,int> GetLogReasonableInterval(int pid)
         {
-            var propertys = this.HostPre.GetLogReasonableInterval(pid, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return propertys;
+            return this.HostPre.GetLogReasonableInterval(pid, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public Dictionary<string, int> GetRestrictionReasonableInterval(string actionType,int pid)
         {
-            var propertys = this.HostPre.GetRestrictionReasonableInterval(actionType,pid, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return propertys;
+            return this.HostPre.GetRestrictionReasonableInterval(actionType,pid, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public bool RefreshRestrictionNow(int pid)
         {
-            var res = this.HostPre.RefreshRestrictionNow(pid, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return res;
+            return this.HostPre.RefreshRestrictionNow(pid, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public void SetUserGroupAccessControl(int userGroupId, Dictionary<string, string> propertys)
@@ -166,14 +156,12 @@ namespace Ralmevex.Valronia.biz.Pre.Service
 
         public List<string> GetKaKinProperty(string property)
         {
-            var result = this.HostPre.GetKaKinProperty(property, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return result;
+            return this.HostPre.GetKaKinProperty(property, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         public List<string> GetComputerName(string adPath,string loginName,string adPassword)
         {
-            var result = this.HostPre.GetComputerName(adPath,loginName,adPassword, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
-            return result;
+            return this.HostPre.GetComputerName(adPath,loginName,adPassword, Web.HttpContext.Current.ApplicationInstance.Session.SessionID);
         }
 
         #endregion

@@ -274,8 +274,7 @@ namespace Ralmevex.Valronia.Gui.Services.Printer.Interface
                                                                 "GroupName", name
                                                                 }
                                                         };
-            IPrinterGroup result = GrouperEditor.EditPrinterGroup(groupId, properties);
-            return result;
+            return GrouperEditor.EditPrinterGroup(groupId, properties);
         }
 
         public IPrinterGroup SaveGroup(int groupId, string parentGroup, string subPrinterList, Dictionary<string, string> properties)
