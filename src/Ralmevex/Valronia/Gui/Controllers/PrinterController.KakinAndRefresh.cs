@@ -516,7 +516,7 @@ namespace Ralmevex.Valronia.Gui.Controllers
             DateTime now = new DateTime(nowDate.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0);
             int cutOfDay = int.Parse(this.SystemSetting.GetSystemSetting("CutOffDay").ToString());
             int temp = cutOfDay;
-            if ((now.Year % 4 == 0 && now.Year % DEFAULTUSERID != 0) || now.Year % 400 == 0)
+            if ((now.Year % 4 == 0 && now.Year % 100 != 0) || now.Year % 400 == 0)
             {
                 if (cutOfDay > leapYear[now.Month - 1])
                 {
