@@ -10,8 +10,8 @@ namespace Ralmevex.Valronia.Pre.Common.Service
     {
         protected PreService()
         {
-            string[] temparly = GetType().ToString().Split('.');
-            Name = temparly[temparly.Length - 1];
+            string[] typeNameParts = GetType().ToString().Split('.');
+            Name = typeNameParts[typeNameParts.Length - 1];
             Init();
         }
 
