@@ -506,10 +506,10 @@ namespace Ralmevex.Valronia.Gui.Models
         {
             // The one-byte 0x07 value joins list items into a single string without clashing with
             // ordinary text.
-            byte[] nulsplit = { 0x07 };
+            byte[] splitSignBytes = { 0x07 };
             // This local shadows the strListSplitSign property; only the local separator is used
             // below.
-            string strListSplitSign = Encoding.ASCII.GetString(nulsplit);
+            string strListSplitSign = Encoding.ASCII.GetString(splitSignBytes);
 
             // 抽出管理タイプ：=>役割ラベル
             if (this.PrinterAccessControlModel.RoleAccessControlModels != null)
