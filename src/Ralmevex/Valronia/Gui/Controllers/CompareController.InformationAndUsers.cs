@@ -18,309 +18,309 @@ namespace Ralmevex.Valronia.Gui.Controllers
         /// </summary>
         /// <param name="model"></param>
         /// <returns></returns>
-        private bool CheckAddInformationCoreData(InfomationAddModel model, InfomationAddModel oidMode)
+        private bool CheckAddInformationCoreData(InfomationAddModel model, InfomationAddModel oldModel)
         {
-            if (!string.IsNullOrEmpty(model.PrinterId) || !string.IsNullOrEmpty(oidMode.PrinterId))
+            if (!string.IsNullOrEmpty(model.PrinterId) || !string.IsNullOrEmpty(oldModel.PrinterId))
             {
-                if (model.PrinterId != oidMode.PrinterId)
+                if (model.PrinterId != oldModel.PrinterId)
                 {
                     return true;
                 }
             }
 
-            if (model.CoverOpenError != oidMode.CoverOpenError)
+            if (model.CoverOpenError != oldModel.CoverOpenError)
             {
                 return true;
             }
 
-            if (model.CoverOpenWarning != oidMode.CoverOpenWarning)
+            if (model.CoverOpenWarning != oldModel.CoverOpenWarning)
             {
                 return true;
             }
 
-            if (model.DataError != oidMode.DataError)
+            if (model.DataError != oldModel.DataError)
             {
                 return true;
             }
 
-            if (model.DataWarning != oidMode.DataWarning)
+            if (model.DataWarning != oldModel.DataWarning)
             {
                 return true;
             }
 
-            if (model.FinisherError != oidMode.FinisherError)
+            if (model.FinisherError != oldModel.FinisherError)
             {
                 return true;
             }
 
-            if (model.FinisherWarning != oidMode.FinisherWarning)
+            if (model.FinisherWarning != oldModel.FinisherWarning)
             {
                 return true;
             }
 
-            if (model.FirmwareError != oidMode.FirmwareError)
+            if (model.FirmwareError != oldModel.FirmwareError)
             {
                 return true;
             }
 
-            if (model.FirmwareWarning != oidMode.FirmwareWarning)
+            if (model.FirmwareWarning != oldModel.FirmwareWarning)
             {
                 return true;
             }
 
-            if (model.HardwareError != oidMode.HardwareError)
+            if (model.HardwareError != oldModel.HardwareError)
             {
                 return true;
             }
 
-            if (model.HardwareWarning != oidMode.HardwareWarning)
+            if (model.HardwareWarning != oldModel.HardwareWarning)
             {
                 return true;
             }
 
-            if (model.JobCanceledError != oidMode.JobCanceledError)
+            if (model.JobCanceledError != oldModel.JobCanceledError)
             {
                 return true;
             }
 
-            if (model.JobCanceled != oidMode.JobCanceled)
+            if (model.JobCanceled != oldModel.JobCanceled)
             {
                 return true;
             }
 
-            if (model.MediaError != oidMode.MediaError)
+            if (model.MediaError != oldModel.MediaError)
             {
                 return true;
             }
 
-            if (model.MediaWarning != oidMode.MediaWarning)
+            if (model.MediaWarning != oldModel.MediaWarning)
             {
                 return true;
             }
 
-            if (model.MFPError != oidMode.MFPError)
+            if (model.MFPError != oldModel.MFPError)
             {
                 return true;
             }
 
-            if (model.MFPWarning != oidMode.MFPWarning)
+            if (model.MFPWarning != oldModel.MFPWarning)
             {
                 return true;
             }
 
-            if (model.NetworkError != oidMode.NetworkError)
+            if (model.NetworkError != oldModel.NetworkError)
             {
                 return true;
             }
 
-            if (model.NetworkWarning != oidMode.NetworkWarning)
+            if (model.NetworkWarning != oldModel.NetworkWarning)
             {
                 return true;
             }
 
-            if (model.SecurityError != oidMode.SecurityError)
+            if (model.SecurityError != oldModel.SecurityError)
             {
                 return true;
             }
 
-            if (model.SecurityWarning != oidMode.SecurityWarning)
+            if (model.SecurityWarning != oldModel.SecurityWarning)
             {
                 return true;
             }
 
-            if (model.SensorError != oidMode.SensorError)
+            if (model.SensorError != oldModel.SensorError)
             {
                 return true;
             }
 
-            if (model.SensorWarning != oidMode.SensorWarning)
+            if (model.SensorWarning != oldModel.SensorWarning)
             {
                 return true;
             }
 
-            if (model.ServiceCall != oidMode.ServiceCall)
+            if (model.ServiceCall != oldModel.ServiceCall)
             {
                 return true;
             }
 
-            if (model.ServiceCallWarning != oidMode.ServiceCallWarning)
+            if (model.ServiceCallWarning != oldModel.ServiceCallWarning)
             {
                 return true;
             }
 
-            if (model.StackerError != oidMode.StackerError)
+            if (model.StackerError != oldModel.StackerError)
             {
                 return true;
             }
 
-            if (model.StackerWarning != oidMode.StackerWarning)
+            if (model.StackerWarning != oldModel.StackerWarning)
             {
                 return true;
             }
 
-            if (model.StorageError != oidMode.StorageError)
+            if (model.StorageError != oldModel.StorageError)
             {
                 return true;
             }
 
-            if (model.StorageWarning != oidMode.StorageWarning)
+            if (model.StorageWarning != oldModel.StorageWarning)
             {
                 return true;
             }
 
-            if (model.SuppliesError != oidMode.SuppliesError)
+            if (model.SuppliesError != oldModel.SuppliesError)
             {
                 return true;
             }
 
-            if (model.SuppliesWarning != oidMode.SuppliesWarning)
+            if (model.SuppliesWarning != oldModel.SuppliesWarning)
             {
                 return true;
             }
 
-            if (model.TonerRemainsChoose != oidMode.TonerRemainsChoose)
+            if (model.TonerRemainsChoose != oldModel.TonerRemainsChoose)
             {
                 return true;
             }
 
             if (model.TonerRemainsChoose)
             {
-                if (model.TonerRemains != oidMode.TonerRemains)
+                if (model.TonerRemains != oldModel.TonerRemains)
                 {
                     return true;
                 }
             }
 
-            if (model.ImageDrumLifeChoose != oidMode.ImageDrumLifeChoose)
+            if (model.ImageDrumLifeChoose != oldModel.ImageDrumLifeChoose)
             {
                 return true;
             }
 
             if (model.ImageDrumLifeChoose)
             {
-                if (model.ImageDrumLife != oidMode.ImageDrumLife)
+                if (model.ImageDrumLife != oldModel.ImageDrumLife)
                 {
                     return true;
                 }
             }
 
-            if (model.BeltUnitLifeChoose != oidMode.BeltUnitLifeChoose)
+            if (model.BeltUnitLifeChoose != oldModel.BeltUnitLifeChoose)
             {
                 return true;
             }
 
             if (model.BeltUnitLifeChoose)
             {
-                if (model.BeltUnitLife != oidMode.BeltUnitLife)
+                if (model.BeltUnitLife != oldModel.BeltUnitLife)
                 {
                     return true;
                 }
             }
 
-            if (model.StapleLifeChoose != oidMode.StapleLifeChoose)
+            if (model.StapleLifeChoose != oldModel.StapleLifeChoose)
             {
                 return true;
             }
 
             if (model.StapleLifeChoose)
             {
-                if (model.StapleLife != oidMode.StapleLife)
+                if (model.StapleLife != oldModel.StapleLife)
                 {
                     return true;
                 }
             }
 
-            if (model.DiscardTonerBoxChoose != oidMode.DiscardTonerBoxChoose)
+            if (model.DiscardTonerBoxChoose != oldModel.DiscardTonerBoxChoose)
             {
                 return true;
             }
 
             if (model.DiscardTonerBoxChoose)
             {
-                if (model.DiscardTonerBox != oidMode.DiscardTonerBox)
+                if (model.DiscardTonerBox != oldModel.DiscardTonerBox)
                 {
                     return true;
                 }
             }
 
-            if (model.Timeout != oidMode.Timeout)
+            if (model.Timeout != oldModel.Timeout)
             {
                 return true;
             }
 
-            if (model.TimeoutWarning != oidMode.TimeoutWarning)
+            if (model.TimeoutWarning != oldModel.TimeoutWarning)
             {
                 return true;
             }
 
-            if (model.Other != oidMode.Other)
+            if (model.Other != oldModel.Other)
             {
                 return true;
             }
 
-            if (model.OtherWarning != oidMode.OtherWarning)
+            if (model.OtherWarning != oldModel.OtherWarning)
             {
                 return true;
             }
 
-            if (model.DataBaseError != oidMode.DataBaseError)
+            if (model.DataBaseError != oldModel.DataBaseError)
             {
                 return true;
             }
 
-            if (model.DataBaseSizeChooseEnable != oidMode.DataBaseSizeChooseEnable)
+            if (model.DataBaseSizeChooseEnable != oldModel.DataBaseSizeChooseEnable)
             {
                 return true;
             }
 
             if (model.DataBaseSizeChooseEnable)
             {
-                if (model.DataBaseSizeChoose != oidMode.DataBaseSizeChoose)
+                if (model.DataBaseSizeChoose != oldModel.DataBaseSizeChoose)
                 {
                     return true;
                 }
 
                 if (model.DataBaseSizeChoose)
                 {
-                    if (string.IsNullOrEmpty(oidMode.DataBaseSize))
+                    if (string.IsNullOrEmpty(oldModel.DataBaseSize))
                     {
-                        oidMode.DataBaseSize = "3072";
+                        oldModel.DataBaseSize = "3072";
                     }
-                    if (model.DataBaseSize != oidMode.DataBaseSize)
+                    if (model.DataBaseSize != oldModel.DataBaseSize)
                     {
                         return true;
                     }
                 }
             }
 
-            if (model.ReportWarning != oidMode.ReportWarning)
+            if (model.ReportWarning != oldModel.ReportWarning)
             {
                 return true;
             }
 
-            if (model.IcCardWarning != oidMode.IcCardWarning)
+            if (model.IcCardWarning != oldModel.IcCardWarning)
             {
                 return true;
             }
 
-            if (model.Protocol != oidMode.Protocol)
+            if (model.Protocol != oldModel.Protocol)
             {
                 return true;
             }
 
-            if (model.Receiver != oidMode.Receiver)
+            if (model.Receiver != oldModel.Receiver)
             {
                 return true;
             }
 
-            if (model.Interval != oidMode.Interval)
+            if (model.Interval != oldModel.Interval)
             {
                 return true;
             }
 
-            if (!string.IsNullOrEmpty(model.Description) || !string.IsNullOrEmpty(oidMode.Description))
+            if (!string.IsNullOrEmpty(model.Description) || !string.IsNullOrEmpty(oldModel.Description))
             {
-                if (model.Description != oidMode.Description)
+                if (model.Description != oldModel.Description)
                 {
                     return true;
                 }
