@@ -104,7 +104,7 @@ namespace Ralmevex.Valronia.Biz.Inform
                                         GaiaLevel.DEV);
             }
 
-            SettingFactory sf = (SettingFactory)SettingFactory.GetInstance();
+            SettingFactory sf = SettingFactory.GetInstance();
             ISetting si = sf.GetComponent();
             // The key string must match the one read in GetMaxHttpRequestSize exactly.
             si.SetSystemSetting("MaxHttpReuestSize", size.ToString());
@@ -117,7 +117,7 @@ namespace Ralmevex.Valronia.Biz.Inform
         /// </summary>
         public int GetMaxHttpRequestSize()
         {
-            SettingFactory sf = (SettingFactory)SettingFactory.GetInstance();
+            SettingFactory sf = SettingFactory.GetInstance();
             ISetting si = sf.GetComponent();
             string strSize = si.GetSystemSetting("MaxHttpReuestSize");
             

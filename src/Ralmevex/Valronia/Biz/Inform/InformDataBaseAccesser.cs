@@ -30,7 +30,7 @@ namespace Ralmevex.Valronia.Biz.Inform
         private InformDataBaseAccesser()
         {
             dataStore = DatabaseAccessFactory.GetInstance().DatabaseAccess.CreateDataStore();
-            var setting = ((SettingFactory)SettingFactory.GetInstance()).GetComponent();
+            var setting = SettingFactory.GetInstance().GetComponent();
             tablePath = Path.Combine(setting.GetSystemSetting("Gaia.AbsPath"), @"xml\Inform\Tables");
             CreateTable(SETTINGTABLE, "InformKey", "InformValue");
             CreateTable(ENTITYTABLE, "ActionName", ENTITYTABLE);

@@ -451,10 +451,10 @@ namespace Ralmevex.Valronia.Biz.Inform
             {
                 // The server is looked up lazily so a caller can inject a different server, such
                 // as for a test mail, before sending.
-                Server = ((InformFactory)InformFactory.GetInstance()).GetComponent().GetMailManager().GetMailServer();
+                Server = InformFactory.GetInstance().GetComponent().GetMailManager().GetMailServer();
             }
 
-            InformFactory informFactory = ((InformFactory)InformFactory.GetInstance());
+            InformFactory informFactory = InformFactory.GetInstance();
             IInformErrorEventHandler handle = informFactory.GetComponent().GetHandler();
             bool isAttachmentVal = false;
             bool isAttachVariable = false;
@@ -463,7 +463,7 @@ namespace Ralmevex.Valronia.Biz.Inform
             {
                 if (Server.FileLimitedEnabled)
                 {
-                    ISettingComponent setting=((SettingFactory)SettingFactory.GetInstance()).GetComponent();
+                    ISettingComponent setting=SettingFactory.GetInstance().GetComponent();
                     // MaxFileSize is in KB; for example 2048 gives a limit of 2,097,152 bytes.
                     var size= Server.MaxFileSize * 1024;
                     // Each path is opened with FileInfo here, so a missing file throws before any
@@ -507,7 +507,7 @@ namespace Ralmevex.Valronia.Biz.Inform
                 }
             }
 
-            ComApiFactory comApiFactory = ((ComApiFactory)ComApiFactory.GetInstance());
+            ComApiFactory comApiFactory = ComApiFactory.GetInstance();
             IComApiComponent comApi = comApiFactory.GetComponent();
             IComEmailManager emailManager = comApi.GetEmailManager();
             ComMail comMail = emailManager.CreateMail();

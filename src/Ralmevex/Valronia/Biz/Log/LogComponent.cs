@@ -283,7 +283,7 @@ namespace Ralmevex.Valronia.Biz.Log
                 this.level = InitializeLevel.SecondEnd;
                 // Dropping the factory's reference is what allows GetBasicComponent(string) to
                 // create a new component later.
-                LogFactory logFactory = (LogFactory)LogFactory.GetInstance();
+                LogFactory logFactory = LogFactory.GetInstance();
                 logFactory.ClearInstance();
                 tmpObserver.SetEvent(new GaiaException("Second Finalize Successful", GaiaError.Success, GaiaLevel.Info));
             }

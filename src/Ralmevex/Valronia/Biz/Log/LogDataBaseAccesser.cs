@@ -117,7 +117,7 @@ namespace Ralmevex.Valronia.Biz.Log
             }
             catch (Exception)
             {
-                ((LogFactory)LogFactory.GetInstance()).GetBasicComponent().GetDebugLogger().AddDebugLog("Add Log Failed");
+                LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog("Add Log Failed");
                 return LoggerResult.Failed;
             }
         }

@@ -71,7 +71,7 @@ namespace Ralmevex.Valronia.Biz.LogComponent
         internal void Init()
         {
             // ディレクトリ取得
-            string logParaPath = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), @"xml\Log");
+            string logParaPath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), @"xml\Log");
 
             // Path.Combine never returns null here, so this branch does not fire.
             if (logParaPath == null)

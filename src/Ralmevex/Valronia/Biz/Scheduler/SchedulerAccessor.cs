@@ -37,7 +37,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
             dataBaseAccess = DatabaseAccessFactory.Instance.DatabaseAccess;
             // Table files live under the Gaia.AbsPath setting, in xml\Scheduler\ followed by the
             // table name.
-            metaDataPath = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\Scheduler");
+            metaDataPath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\Scheduler");
         }
         ~SchedulerAccessor() {
             Dispose(false);

@@ -747,7 +747,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 			}
 			// The factory instance is cleared even when the stage fails or the level does not
 			// match, so the next lookup gets a new scheduler.
-			var factory = (SchedulerFactory)SchedulerFactory.GetInstance();
+			var factory = SchedulerFactory.GetInstance();
 			factory.ClearInstance();
 			//---> ロック外 ------------------------------
 			obs.SetEvent(evt);

@@ -44,7 +44,7 @@ namespace Ralmevex.Valronia.Biz.Session
 			if(("User" == name) && (null == retObj))
 			{
 				
-				IUserComponent userComponent= ((UserFactory)UserFactory.GetInstance()).GetComponent();
+				IUserComponent userComponent= UserFactory.GetInstance().GetComponent();
 				List<IUser> userList = userComponent.GetUser();
 
 				return userList.FirstOrDefault(user => (user.GetUserName() == "Guest") && (user.GetUserKind() == UserKind.Guest));

@@ -120,7 +120,7 @@ namespace Ralmevex.Valronia.Biz.Session
 			{
 				ISystemObserver castSystemObserver = (ISystemObserver)observer;
 				GaiaException infoException = new GaiaException("Finalize Successful");
-				SessionFactory sessionFactory = (SessionFactory)SessionFactory.GetInstance();
+				SessionFactory sessionFactory = SessionFactory.GetInstance();
 				sessionFactory.ClearInstance();
 
 				SessionManager.GetInstance().Release();

@@ -487,7 +487,7 @@ namespace Ralmevex.Valronia.Biz.Setting
                     return;
                 }
 
-                SettingFactory settingFactory = (SettingFactory)SettingFactory.GetInstance();
+                SettingFactory settingFactory = SettingFactory.GetInstance();
                 settingFactory.ClearInstance();
 
                 level = InitializeLevel.SecondEnd;

@@ -106,7 +106,7 @@ namespace Ralmevex.Valronia.Biz.Setting
                 _dataBaseAccess = _databaseAccessFactory.DatabaseAccess;
                 _dataStore = _dataBaseAccess.CreateDataStore();
                 //系统设置的路径
-                string path = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\SettingTablePath");
+                string path = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\SettingTablePath");
                 //拼接路径
                 string path2 = Path.Combine(path, "NormalSetting.xml");
                 // The setting types come from the child elements of NormalSetting.xml, one type

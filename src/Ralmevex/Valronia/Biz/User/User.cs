@@ -324,8 +324,8 @@ namespace Ralmevex.Valronia.Biz.User
             // The keys that carry the IC card and the language code are system settings. If either
             // is unset it becomes an empty string, and then only an empty input key would match
             // it.
-            string iccardProName = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("APIICCardCreatAttributeid") ?? string.Empty;
-            string languageProName = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("APILanguageCodeAttributeid") ?? string.Empty;
+            string iccardProName = SettingFactory.GetInstance().GetComponent().GetSystemSetting("APIICCardCreatAttributeid") ?? string.Empty;
+            string languageProName = SettingFactory.GetInstance().GetComponent().GetSystemSetting("APILanguageCodeAttributeid") ?? string.Empty;
             // The null check comes after the property list has already been reset. A null argument
             // therefore throws but still leaves the user with default properties.
             if (values == null)
@@ -535,7 +535,7 @@ namespace Ralmevex.Valronia.Biz.User
                     throw new GaiaException("GaiaAccount number is more than one", GaiaError.DataExists, GaiaLevel.Error);
                 }
 
-                UserFactory userFactory = (UserFactory)Biz.Common.User.UserFactory.GetInstance();
+                UserFactory userFactory = Biz.Common.User.UserFactory.GetInstance();
                 UserManager userManager = (UserManager)userFactory.GetComponent();
                 // A login type and identity pair must not belong to any user, including this one.
                 // Any match is treated as a duplicate.
@@ -628,7 +628,7 @@ namespace Ralmevex.Valronia.Biz.User
                 db.Commit();
 
                 //回调函数
-                var events = ((UserFactory)Biz.Common.User.UserFactory.GetInstance()).GetComponent().GetUserChangeEventHandler();
+                var events = Biz.Common.User.UserFactory.GetInstance().GetComponent().GetUserChangeEventHandler();
                 foreach (IUserChangeHandler ev in events.Values)
                 {
                     ev.DoUserChange(this);
@@ -818,7 +818,7 @@ namespace Ralmevex.Valronia.Biz.User
             // Group membership is not stored on the user. It is found by scanning every group in
             // the manager for this user ID, so the cost grows with the number of groups times the
             // number of members. If the manager cast fails, the list is empty.
-            var userFactory = (UserFactory)Biz.Common.User.UserFactory.GetInstance();
+            var userFactory = Biz.Common.User.UserFactory.GetInstance();
             var userManager = userFactory.GetComponent() as UserManager;
             var results = new List<IUserGroup>();
             if (userManager != null)
@@ -862,7 +862,7 @@ namespace Ralmevex.Valronia.Biz.User
             }
 
             //回调函数
-            var events = ((UserFactory)Biz.Common.User.UserFactory.GetInstance()).GetComponent().GetUserChangeEventHandler();
+            var events = Biz.Common.User.UserFactory.GetInstance().GetComponent().GetUserChangeEventHandler();
             // A handler that throws here goes up to the caller after the commit has already
             // happened, so the remaining handlers are skipped.
             foreach (var ev in events.Values)
@@ -902,14 +902,14 @@ namespace Ralmevex.Valronia.Biz.User
             }
 
             //更新本地管理器中的用户信息
-            var manager = ((UserFactory)Biz.Common.User.UserFactory.GetInstance()).GetComponent();
+            var manager = Biz.Common.User.UserFactory.GetInstance().GetComponent();
             // The setting is written through the managed instance found by ID, not through this
             // object, and it throws if that user is not in the manager.
             var user = manager.GetUser(GetUserID());
             user.SetUserSetting(key, value);
 
             //回调函数
-            var events = ((UserFactory)Biz.Common.User.UserFactory.GetInstance()).GetComponent().GetUserChangeEventHandler();
+            var events = Biz.Common.User.UserFactory.GetInstance().GetComponent().GetUserChangeEventHandler();
             foreach (var ev in events.Values)
             {
                 // Handler exceptions are swallowed here so that one handler cannot block the
@@ -953,7 +953,7 @@ namespace Ralmevex.Valronia.Biz.User
         {
             // Only local users are checked for a name clash, and a match with the same ID counts
             // as a rename of the user itself. The name is changed only in memory until Save.
-            var userFactory = (UserFactory)Biz.Common.User.UserFactory.GetInstance();
+            var userFactory = Biz.Common.User.UserFactory.GetInstance();
             var userManager = (UserManager)userFactory.GetComponent();
             if (string.IsNullOrEmpty(name))
             {

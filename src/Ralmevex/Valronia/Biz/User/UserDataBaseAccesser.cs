@@ -42,7 +42,7 @@ namespace Ralmevex.Valronia.Biz.User
         {
             databaseAccess = DatabaseAccessFactory.GetInstance().DatabaseAccess;
             dataStore = databaseAccess.CreateDataStore();
-            var setting = ((SettingFactory)SettingFactory.GetInstance()).GetComponent();
+            var setting = SettingFactory.GetInstance().GetComponent();
             tablePath = Path.Combine(setting.GetSystemSetting("Gaia.AbsPath"), @"xml\User\Tables");
         }
 
@@ -534,7 +534,7 @@ namespace Ralmevex.Valronia.Biz.User
 
         private static UserManager GetManager()
         {
-            return (UserManager)((UserFactory)UserFactory.GetInstance()).GetComponent();
+            return (UserManager)UserFactory.GetInstance().GetComponent();
         }
         #endregion
 

@@ -210,7 +210,7 @@ namespace Ralmevex.Valronia.Biz.User
                 }
                 try
                 {
-                    CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
+                    CollectFactory factory = CollectFactory.GetInstance();
                     var collectUnit = factory.GetComponent().CreateCollectUnit();
                     // The directory is searched by account name. Records without that name are
                     // skipped, and only the first match is added.
@@ -257,7 +257,7 @@ namespace Ralmevex.Valronia.Biz.User
                     }
                     try
                     {
-                        CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
+                        CollectFactory factory = CollectFactory.GetInstance();
                         CollectUnitImpl collectUnit = factory.GetComponent().CreateCollectUnit();
                         // Each name is looked up on its own. A name with no match gives a null
                         // entry, which is left out of collectDatas.
@@ -560,7 +560,7 @@ namespace Ralmevex.Valronia.Biz.User
                 try
                 {
 
-                    CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
+                    CollectFactory factory = CollectFactory.GetInstance();
                     var collectUnit = factory.GetComponent().CreateCollectUnit();
                     // The directory is searched by group name. Only a record whose name matches,
                     // ignoring case in the current culture, is used.
@@ -702,7 +702,7 @@ namespace Ralmevex.Valronia.Biz.User
             //取得数据源的用户
             try
             {
-                CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
+                CollectFactory factory = CollectFactory.GetInstance();
                 var collectUnit = factory.GetComponent().CreateCollectUnit();
                 // The search is a group request, but the key is the user key constant.
                 List<ICollectData> datas = collectUnit.ExecuteADCollection(RequestType.Group, new Dictionary<string, string>() { { ADUSERPRIMARYKEY, groupName } });
@@ -880,7 +880,7 @@ namespace Ralmevex.Valronia.Biz.User
             {
                 throw new GaiaException("UserComponent is not Initialized", GaiaError.NOINIT, GaiaLevel.HIGH);
             }
-            CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
+            CollectFactory factory = CollectFactory.GetInstance();
             var collectUnit = factory.GetComponent().CreateCollectUnit();
             // All directory users are fetched before the lock, so the directory call does not
             // block other list users.
@@ -939,7 +939,7 @@ namespace Ralmevex.Valronia.Biz.User
 
             adUserTemplates.Add(SEARCHCONDITION, userList);
 
-            CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
+            CollectFactory factory = CollectFactory.GetInstance();
             var collectUnit = factory.GetComponent().CreateCollectUnit();
             var allADDatas = collectUnit.ExecuteADCollectionByNames(RequestType.Normal, adUserTemplates);
 
@@ -1036,7 +1036,7 @@ namespace Ralmevex.Valronia.Biz.User
 
             adGroupTemplates.Add(SEARCHCONDITION, groupList);
 
-            CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
+            CollectFactory factory = CollectFactory.GetInstance();
             var collectUnit = factory.GetComponent().CreateCollectUnit();
             var allADDatas = collectUnit.ExecuteADCollectionByNames(RequestType.Group, adGroupTemplates);
             
@@ -1076,7 +1076,7 @@ namespace Ralmevex.Valronia.Biz.User
             {
                 throw new GaiaException("UserComponent is not Initialized", GaiaError.NOINIT, GaiaLevel.HIGH);
             }
-            CollectFactory factory = (CollectFactory)CollectFactory.GetInstance();
+            CollectFactory factory = CollectFactory.GetInstance();
             var collectUnit = factory.GetComponent().CreateCollectUnit();
             var allADDatas = collectUnit.ExecuteADCollection(RequestType.Group, null);
 
@@ -1423,7 +1423,7 @@ namespace Ralmevex.Valronia.Biz.User
                     userdataAccesser.Release();
                     UserPropertyConfig.ClearInstance();
                     GroupPropertyConfig.ClearInstance();
-                    UserFactory factory = (UserFactory)UserFactory.GetInstance();
+                    UserFactory factory = UserFactory.GetInstance();
                     factory.StopServer();//停止server
 
                 }
@@ -1461,13 +1461,13 @@ namespace Ralmevex.Valronia.Biz.User
                     userdataAccesser.InitializeTables();
 
                     //get user limited number
-                    string databaseName = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("User.Limited.Number");
+                    string databaseName = SettingFactory.GetInstance().GetComponent().GetSystemSetting("User.Limited.Number");
                     int limitNumber;
                     // A missing or non-numeric setting means no limit: Int32.MaxValue.
                     limitedUserNumber = int.TryParse(databaseName, out limitNumber) ? limitNumber : Int32.MaxValue;
 
                     //get group limited number
-                    databaseName = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("UserGroup.Limited.Number");
+                    databaseName = SettingFactory.GetInstance().GetComponent().GetSystemSetting("UserGroup.Limited.Number");
                     limitedGroupNumber = int.TryParse(databaseName, out limitNumber) ? limitNumber : Int32.MaxValue;
 
 
@@ -1627,7 +1627,7 @@ namespace Ralmevex.Valronia.Biz.User
             user.AttachObserver(this);
             // The handlers are taken from the factory's component and not from this instance's
             // dictionary.
-            Dictionary<UserChangeEventType, IUserChangeHandler> hander =((UserFactory)UserFactory.GetInstance()).GetComponent().GetUserChangeEventHandler();
+            Dictionary<UserChangeEventType, IUserChangeHandler> hander =UserFactory.GetInstance().GetComponent().GetUserChangeEventHandler();
             foreach (var item in hander.Values)
             {
                 item.DoUserChange(user);
@@ -1684,7 +1684,7 @@ namespace Ralmevex.Valronia.Biz.User
 
             // Each handler is called once with null, not once for each user, to report a batch
             // change.
-            Dictionary<UserChangeEventType, IUserChangeHandler> hander =((UserFactory)UserFactory.GetInstance()).GetComponent().GetUserChangeEventHandler();
+            Dictionary<UserChangeEventType, IUserChangeHandler> hander =UserFactory.GetInstance().GetComponent().GetUserChangeEventHandler();
             foreach (var item in hander.Values)
             {
                 item.DoUserChange(null);
@@ -1710,7 +1710,7 @@ namespace Ralmevex.Valronia.Biz.User
 
             //LoginAccount
             Dictionary<int, LoginAccount> dic = new Dictionary<int, LoginAccount>();
-            IUserComponent userComp = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent userComp = UserFactory.GetInstance().GetComponent();
             foreach (IUser user in userList)
             {
                 string name = user.GetUserName();
@@ -1772,7 +1772,7 @@ namespace Ralmevex.Valronia.Biz.User
                 }
                 ((User)iUser).AttachObserver(this);
             }
-            SettingFactory settingFac = (SettingFactory)SettingFactory.GetInstance();
+            SettingFactory settingFac = SettingFactory.GetInstance();
             // All collected settings are written in one call after the login accounts are
             // committed, so the user IDs they use as keys already exist.
             settingFac.GetComponent().SetMultiNormalSetting("UserSetting", settingInfoList);
@@ -1811,7 +1811,7 @@ namespace Ralmevex.Valronia.Biz.User
                 pin = sb.ToString();
                 // The stored user settings are read again on every try, so each draw is checked
                 // against the current data and not an earlier snapshot.
-                settingInfoList = (List<SettingInfo>)((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetNormalSetting("UserSetting");
+                settingInfoList = SettingFactory.GetInstance().GetComponent().GetNormalSetting("UserSetting");
             } while (settingInfoList.Any(settingInfo => settingInfo.Info["Pin"].Equals(pin)));//判断是否存在
             return pin;
         }

@@ -25,7 +25,7 @@ namespace Ralmevex.Valronia.Biz.Common.Log
             if (!string.IsNullOrEmpty(logMessage))
             {
                 
-                ((LogFactory)LogFactory.GetInstance()).GetBasicComponent().GetDebugLogger().AddDebugLog(logMessage,DebugLogLevel.Info);
+                LogFactory.GetInstance().GetBasicComponent().GetDebugLogger().AddDebugLog(logMessage,DebugLogLevel.Info);
                 
             }
         }

@@ -99,7 +99,7 @@ namespace Ralmevex.Valronia.Biz.Common.User
             }
             else
             {
-                UserFactory factory = (UserFactory)UserFactory.GetInstance();
+                UserFactory factory = UserFactory.GetInstance();
                 UserManager userManager = (UserManager)factory.GetComponent();
                 // The lookup goes through the UserManager singleton, so this is tied to the global
                 // user list rather than to this account.
