@@ -385,33 +385,33 @@ namespace Ralmevex.Valronia.Biz.Common.Inform
             smtpTestMailAddress = accesser.GetInformSetting(InformSettingKey.SmtpTestAddress.ToString()) ?? string.Empty;
 
             // Retry defaults to 1 when the setting is missing; if the stored text fails to parse,
-            // TryParse writes 0 into r, not the default.
-            int r = 1;
-            string re = accesser.GetInformSetting(InformSettingKey.SmtpRetry.ToString());
-            if (!string.IsNullOrEmpty(re))
+            // TryParse writes 0 into retry, not the default.
+            int retry = 1;
+            string retryText = accesser.GetInformSetting(InformSettingKey.SmtpRetry.ToString());
+            if (!string.IsNullOrEmpty(retryText))
             {
-                int.TryParse(re, out r);
+                int.TryParse(retryText, out retry);
             }
-            smtpRetry = r;
+            smtpRetry = retry;
 
             // Same pattern as retry: default 10, but unparsable text yields 0.
-            int s = 10;
-            string st = accesser.GetInformSetting(InformSettingKey.SmtpTimeOut.ToString());
-            if (!string.IsNullOrEmpty(st))
+            int timeOut = 10;
+            string timeOutText = accesser.GetInformSetting(InformSettingKey.SmtpTimeOut.ToString());
+            if (!string.IsNullOrEmpty(timeOutText))
             {
-                int.TryParse(st, out s);
+                int.TryParse(timeOutText, out timeOut);
             }
-            smtpTimeOut = s;
+            smtpTimeOut = timeOut;
 
-            bool t = false;
+            bool tls = false;
             // TryParse yields false for null, empty or any text other than "True"/"False" in any
             // letter case, so a missing value means no TLS.
-            bool.TryParse(accesser.GetInformSetting(InformSettingKey.SmtpTls.ToString()), out t);
-            smtpIsSupportTLS = t;
+            bool.TryParse(accesser.GetInformSetting(InformSettingKey.SmtpTls.ToString()), out tls);
+            smtpIsSupportTLS = tls;
 
-            bool k = false;
-            bool.TryParse(accesser.GetInformSetting(InformSettingKey.SmtpCrammd5.ToString()), out k);
-            smtpIsSupportCRAMMD5 = k;
+            bool cramMd5 = false;
+            bool.TryParse(accesser.GetInformSetting(InformSettingKey.SmtpCrammd5.ToString()), out cramMd5);
+            smtpIsSupportCRAMMD5 = cramMd5;
 
             // If the stored text is null or not a MailAuth name, TryParse leaves the enum's
             // default (zero) value.
@@ -424,50 +424,50 @@ namespace Ralmevex.Valronia.Biz.Common.Inform
             pop3UserName = accesser.GetInformSetting(InformSettingKey.Pop3UserName.ToString()) ?? string.Empty;
             pop3Password = accesser.GetInformSetting(InformSettingKey.Pop3Password.ToString()) ?? string.Empty;
 
-            int p = 10;
-            string pr = accesser.GetInformSetting(InformSettingKey.Pop3ReceiveSpan.ToString());
-            if (!string.IsNullOrEmpty(pr))
+            int receiveSpan = 10;
+            string receiveSpanText = accesser.GetInformSetting(InformSettingKey.Pop3ReceiveSpan.ToString());
+            if (!string.IsNullOrEmpty(receiveSpanText))
             {
-                int.TryParse(pr, out p);
+                int.TryParse(receiveSpanText, out receiveSpan);
             }
-            pop3ReceiveSpan = p;
+            pop3ReceiveSpan = receiveSpan;
 
-            bool q = false;
-            bool.TryParse(accesser.GetInformSetting(InformSettingKey.Pop3IsSupportTls.ToString()), out q);
-            pop3IsSupportTLS = q;
+            bool pop3Tls = false;
+            bool.TryParse(accesser.GetInformSetting(InformSettingKey.Pop3IsSupportTls.ToString()), out pop3Tls);
+            pop3IsSupportTLS = pop3Tls;
 
-            bool i = false;
-            bool.TryParse(accesser.GetInformSetting(InformSettingKey.Pop3IsSupportApop.ToString()), out i);
-            pop3IsSupportAPOP = i;
+            bool apop = false;
+            bool.TryParse(accesser.GetInformSetting(InformSettingKey.Pop3IsSupportApop.ToString()), out apop);
+            pop3IsSupportAPOP = apop;
 
 
-            bool b = false;
-            string a = accesser.GetInformSetting(InformSettingKey.IsAttachmentLimit.ToString());
-            if (!string.IsNullOrEmpty(a))
+            bool attachmentLimit = false;
+            string attachmentLimitText = accesser.GetInformSetting(InformSettingKey.IsAttachmentLimit.ToString());
+            if (!string.IsNullOrEmpty(attachmentLimitText))
             {
-                bool.TryParse(a, out b);
+                bool.TryParse(attachmentLimitText, out attachmentLimit);
             }
-            fileLimitedEnabled = b;
+            fileLimitedEnabled = attachmentLimit;
 
             // Starts from the field initializer 5120 so a missing setting keeps it; unparsable
             // text yields 0 instead.
-            int ms = maxFileSize;
-            string ms1 = accesser.GetInformSetting(InformSettingKey.MailFileMaxSize.ToString());
-            if (!string.IsNullOrEmpty(ms1))
+            int maxSize = maxFileSize;
+            string maxSizeText = accesser.GetInformSetting(InformSettingKey.MailFileMaxSize.ToString());
+            if (!string.IsNullOrEmpty(maxSizeText))
             {
-                int.TryParse(ms1, out ms);
+                int.TryParse(maxSizeText, out maxSize);
             }
-            maxFileSize = ms;
+            maxFileSize = maxSize;
 
             // Starts from the field initializer 10; a missing setting keeps it, unparsable text
             // yields 0.
-            int mn = maxFileNumber;
-            string mn1 = accesser.GetInformSetting(InformSettingKey.MailFileMaxNumber.ToString());
-            if (!string.IsNullOrEmpty(mn1))
+            int maxNumber = maxFileNumber;
+            string maxNumberText = accesser.GetInformSetting(InformSettingKey.MailFileMaxNumber.ToString());
+            if (!string.IsNullOrEmpty(maxNumberText))
             {
-                int.TryParse(mn1, out mn);
+                int.TryParse(maxNumberText, out maxNumber);
             }
-            maxFileNumber = mn;
+            maxFileNumber = maxNumber;
         }
 
         #endregion
