@@ -239,8 +239,8 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                 }
                 // The flags from InfoVelrotroSystem are handed to the totalling helper; -1 means
                 // they could not be read, so nothing is totalled.
-                int infokiinfo = this.InfoVelrotroSystem();
-                if (infokiinfo == -1)
+                int systemFlags = this.InfoVelrotroSystem();
+                if (systemFlags == -1)
                 {
                     return;
                 }
@@ -273,7 +273,7 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                                 // so one job matched by several fields is still added once.
                                 if ((logUserID == username) || (logPIN2 == pin2) || (loginName == username) || (logUsername == username))
                                 {
-                                    XmlUtility.GetInstance().GetUsageTotalInJobLog(allprop, usagetotal, infokiinfo);
+                                    XmlUtility.GetInstance().GetUsageTotalInJobLog(allprop, usagetotal, systemFlags);
                                 }
                             }
                         }
@@ -940,11 +940,11 @@ namespace Ralmevex.Valronia.Biz.JobAccount
         /// </summary>
         public Int32 InfoVelrotroSystem()
         {
-            String dbokisysinfo = DatabaseAccessor.GetInstance().GetStringData(JobAccount.Properties.Resources.STR_XML_PRINTERSETTING, this.PrinterID.ToString(System.Globalization.CultureInfo.InvariantCulture), JobAccount.Properties.Resources.STR_XML_INFOOKISYSTEM);
+            String storedFlags = DatabaseAccessor.GetInstance().GetStringData(JobAccount.Properties.Resources.STR_XML_PRINTERSETTING, this.PrinterID.ToString(System.Globalization.CultureInfo.InvariantCulture), JobAccount.Properties.Resources.STR_XML_INFOOKISYSTEM);
             // A stored value is used as is; Int32.Parse throws on text that is not a number.
-            if ((dbokisysinfo != null) && (dbokisysinfo != string.Empty))
+            if ((storedFlags != null) && (storedFlags != string.Empty))
             {
-                return Int32.Parse(dbokisysinfo);
+                return Int32.Parse(storedFlags);
             }
             else
             {
@@ -957,28 +957,28 @@ namespace Ralmevex.Valronia.Biz.JobAccount
                     {
                         try
                         {
-                            Dictionary<String, String> infookisys = PrinterEx.InfoVelrotroSystem(printer);
-                            if (infookisys == null)
+                            Dictionary<String, String> systemInfo = PrinterEx.InfoVelrotroSystem(printer);
+                            if (systemInfo == null)
                             {
                                 this.Disconnect();
                                 return -1;
                             }
-                            int chkinfookiifno = 0;
-                            if ((infookisys.ContainsKey(JobAccount.Properties.Resources.STR_IDTYPE) == true) && 
-                                (infookisys[JobAccount.Properties.Resources.STR_IDTYPE] == JobAccount.Properties.Resources.STR_4COLOR_COMBI))
+                            int systemFlags = 0;
+                            if ((systemInfo.ContainsKey(JobAccount.Properties.Resources.STR_IDTYPE) == true) && 
+                                (systemInfo[JobAccount.Properties.Resources.STR_IDTYPE] == JobAccount.Properties.Resources.STR_4COLOR_COMBI))
                             {
-                                chkinfookiifno = chkinfookiifno | 2;
+                                systemFlags = systemFlags | 2;
                             }
-                            if ((infookisys.ContainsKey(JobAccount.Properties.Resources.STR_TONERTYPE) == true) && 
-                                (infookisys[JobAccount.Properties.Resources.STR_TONERTYPE] == JobAccount.Properties.Resources.STR_COMBINATION))
+                            if ((systemInfo.ContainsKey(JobAccount.Properties.Resources.STR_TONERTYPE) == true) && 
+                                (systemInfo[JobAccount.Properties.Resources.STR_TONERTYPE] == JobAccount.Properties.Resources.STR_COMBINATION))
                             {
-                                chkinfookiifno = chkinfookiifno | 4;
+                                systemFlags = systemFlags | 4;
                             }
                             // The computed flags are stored so later calls read them from the
                             // database without asking the device.
-                            DatabaseAccessor.GetInstance().SetStringData(JobAccount.Properties.Resources.STR_XML_PRINTERSETTING, this.PrinterID.ToString(System.Globalization.CultureInfo.InvariantCulture),JobAccount.Properties.Resources.STR_XML_INFOOKISYSTEM, chkinfookiifno.ToString());
+                            DatabaseAccessor.GetInstance().SetStringData(JobAccount.Properties.Resources.STR_XML_PRINTERSETTING, this.PrinterID.ToString(System.Globalization.CultureInfo.InvariantCulture),JobAccount.Properties.Resources.STR_XML_INFOOKISYSTEM, systemFlags.ToString());
                             this.Disconnect();
-                            result = chkinfookiifno;
+                            result = systemFlags;
                         }
                         catch
                         { 
