@@ -158,18 +158,18 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
         /// <param name="srcList">string objects</param>
         protected string ConvertListToString(List<string> srcList, string conectString)
         {
-            string strEkigou = string.Empty;
+            string joined = string.Empty;
 
             foreach (string str in srcList)
             {
-                if (!string.IsNullOrWhiteSpace(strEkigou))
+                if (!string.IsNullOrWhiteSpace(joined))
                 {
-                    strEkigou = strEkigou + " " + conectString + " ";
+                    joined = joined + " " + conectString + " ";
                 }
-                strEkigou = strEkigou + str;
+                joined = joined + str;
             }
 
-            return strEkigou;
+            return joined;
         }
 
         /// <summary>JOIN句で使うChildのリストを作る</summary>
