@@ -1640,12 +1640,12 @@ namespace Ralmevex.Valronia.Biz.User
         public void SynchAllUser()
         {
             UserDataBaseAccesser userdataBA = UserDataBaseAccesser.GetInstance();
-            List<IUser> list1;
-            List<IUserGroup> list2;
-            userdataBA.GetUserAndGroupList(out list1, out list2);
+            List<IUser> users;
+            List<IUserGroup> groups;
+            userdataBA.GetUserAndGroupList(out users, out groups);
             // Only the user list is replaced; the group list that is read along with it is thrown
             // away.
-            this.userDataList = list1;
+            this.userDataList = users;
         }
 
         /// <summary>
