@@ -436,8 +436,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
                     stream.Read(objbytes, 0, objbytes.Length);
                     stream.Seek(0, SeekOrigin.Begin);
                     System.Text.UTF8Encoding utf = new System.Text.UTF8Encoding();
-                    string result = utf.GetString(objbytes);
-                    return result;
+                    return utf.GetString(objbytes);
                 }
             }
             catch {

@@ -206,8 +206,7 @@ namespace Ralmevex.Valronia.Biz.User
         {
             lock (dbLock)
             {
-                int id = InsertUser(user.GetUserName(), user.GetUserType(), user.GetUserKind(), user.GetPropertys(), user.IsDisable());
-                return id;
+                return InsertUser(user.GetUserName(), user.GetUserType(), user.GetUserKind(), user.GetPropertys(), user.IsDisable());
             }
         }
 
