@@ -126,7 +126,7 @@ namespace Ralmevex.Valronia.Biz.Inform
         }
 
         /// <summary>
-        /// メール送信ハンドラを DB アクセス（009）、アクセス制御（003）、通知（本コンポーネント）に登録する
+        /// メール送信ハンドラを DB アクセス（DatabaseAccess）、アクセス制御（AccessControl）、通知（本コンポーネント）に登録する
         /// </summary>
         public void RegistSystemErrorHandler()
         {
