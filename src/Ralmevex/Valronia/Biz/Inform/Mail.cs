@@ -25,8 +25,8 @@ namespace Ralmevex.Valronia.Biz.Inform
         //! @brief User's Property of Mail address
         private const string USERPROPERTYEMAIL = "email";
 
-        //! @var bbc
-        private List<IUser> bbc;
+        //! @var bcc
+        private List<IUser> bcc;
 
         //! @var cc
         private List<IUser> cc;
@@ -264,7 +264,7 @@ namespace Ralmevex.Valronia.Biz.Inform
         }
 
         /**
-         @brief      Setting mail BBC receivers.
+         @brief      Setting mail BCC receivers.
          @param      userGroup User group object
          @return     Not used
          */
@@ -277,22 +277,22 @@ namespace Ralmevex.Valronia.Biz.Inform
                                     GaiaLevel.WARNING);
             }
 
-            if (bbc == null)
+            if (bcc == null)
             {
-                bbc = new List<IUser>();
+                bcc = new List<IUser>();
             }
             List<IUser> Temp = userGroup.GetUser();
             foreach (IUser user in Temp)
             {
-                if (!bbc.Any(p => p.GetUserID() == user.GetUserID()))
+                if (!bcc.Any(p => p.GetUserID() == user.GetUserID()))
                 {
-                    bbc.Add(user);
+                    bcc.Add(user);
                 }
             }
         }
 
         /**
-         @brief      Setting mail BBC receivers.
+         @brief      Setting mail BCC receivers.
          @param      user user object
          @return     Not used
          */
@@ -305,13 +305,13 @@ namespace Ralmevex.Valronia.Biz.Inform
                                     GaiaLevel.WARNING);
             }
 
-            if (bbc == null)
+            if (bcc == null)
             {
-                bbc = new List<IUser>();
+                bcc = new List<IUser>();
             }            
-            if (!bbc.Any(p => p.GetUserID() == user.GetUserID()))
+            if (!bcc.Any(p => p.GetUserID() == user.GetUserID()))
             {
-                bbc.Add(user);
+                bcc.Add(user);
             }
         }
 
