@@ -117,15 +117,15 @@ namespace Ralmevex.Valronia.Biz.Common.IIS
                {
                   // idelTime is a count of minutes. A value of zero or below can never pass the
                   // check that follows.
-                  TimeSpan nspan = new TimeSpan(0,idelTime,0);
-                  TimeSpan ntime = i_appPool.Recycling.PeriodicRestart.Time;
-                  TimeSpan timespan = i_appPool.ProcessModel.IdleTimeout;
+                  TimeSpan newIdleTimeout = new TimeSpan(0,idelTime,0);
+                  TimeSpan recycleTime = i_appPool.Recycling.PeriodicRestart.Time;
+                  TimeSpan idleTimeout = i_appPool.ProcessModel.IdleTimeout;
                   // The idle timeout only changes when the new value is longer than the current
                   // one and still shorter than the periodic recycle time. For example, with a
                   // current timeout of 20 minutes and recycling every 1740 minutes, 30 is accepted
                   // and 10 is rejected.
-                  if(nspan>timespan&&ntime>nspan){
-                  i_appPool.ProcessModel.IdleTimeout = nspan;
+                  if(newIdleTimeout>idleTimeout&&recycleTime>newIdleTimeout){
+                  i_appPool.ProcessModel.IdleTimeout = newIdleTimeout;
                   m_server.CommitChanges();
                   ServiceManager.WriteLog(string.Format("Application Pool {0} idelTime chenge succeed.", siteName));
                   ServiceManager.WriteLog(string.Format("idelTime is {0} idelTime chenge.", idelTime));
