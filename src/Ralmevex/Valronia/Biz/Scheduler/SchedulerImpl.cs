@@ -637,7 +637,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 								throw;
 							}
 						}
-						var informComponent = ((Common.Inform.InformFactory) Common.Inform.InformFactory.GetInstance()).GetComponent();
+						var informComponent = Common.Inform.InformFactory.GetInstance().GetComponent();
 						informComponent.RegistSystemErrorHandler();
 						
 						// SecondStart is the only level at which the public action methods work;

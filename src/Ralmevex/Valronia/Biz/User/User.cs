@@ -607,7 +607,7 @@ namespace Ralmevex.Valronia.Biz.User
             var db = UserDataBaseAccesser.GetInstance();
             try
             {
-                var setting = (Biz.Common.Setting.SettingFactory)Biz.Common.Setting.SettingFactory.GetInstance();
+                var setting = Biz.Common.Setting.SettingFactory.GetInstance();
                 // The per-user setting group is removed first. This is not inside the database
                 // transaction, so it is not restored if a later step fails.
                 setting.GetComponent().DeleteNormalSetting("UserSetting", userID.ToString(CultureInfo.InvariantCulture));
@@ -977,7 +977,7 @@ namespace Ralmevex.Valronia.Biz.User
         /// <returns>配置项值</returns>
         public string GetUserSetting(string name)
         {
-            var setting = ((Biz.Common.Setting.SettingFactory)Biz.Common.Setting.SettingFactory.GetInstance()).GetComponent();
+            var setting = Biz.Common.Setting.SettingFactory.GetInstance().GetComponent();
             var settingInfo = setting.GetNormalSetting("UserSetting", userID.ToString(CultureInfo.InvariantCulture));
             if (settingInfo == null)
             {
@@ -999,7 +999,7 @@ namespace Ralmevex.Valronia.Biz.User
         /// <param name="value">配置项值</param>
         public void SetUserSetting(string name, string value)
         {
-            var setting = ((Biz.Common.Setting.SettingFactory)Biz.Common.Setting.SettingFactory.GetInstance()).GetComponent();
+            var setting = Biz.Common.Setting.SettingFactory.GetInstance().GetComponent();
             // The setting is sent as a one-entry dictionary under the user ID key. Whether other
             // entries for this user are kept depends on SetNormalSetting.
             var settingInfo = new Biz.Common.Setting.SettingInfo()
