@@ -645,15 +645,14 @@ namespace Ralmevex.Valronia.Biz.User
                 var user = obj as IUser;
                 if (user != null)
                 {
-                    var tempUser = user;
                     lock(this.userListLock)
                     {
                         // Add and Delete notifications change only the in-memory lists and never
                         // write to the database; an Add that is already present or a Delete that
                         // is absent changes nothing.
-                        if (!userList.Contains(tempUser))
+                        if (!userList.Contains(user))
                         {
-                            userList.Add(tempUser);
+                            userList.Add(user);
                         }
                     }
                 }
@@ -661,12 +660,11 @@ namespace Ralmevex.Valronia.Biz.User
                 var subGroup = obj as IUserGroup;
                 if (subGroup != null)
                 {
-                    var tempSubGroup = subGroup;
                     lock (this.userListLock)
                     {
-                        if (!subGroupList.Contains(tempSubGroup))
+                        if (!subGroupList.Contains(subGroup))
                         {
-                            subGroupList.Add(tempSubGroup);
+                            subGroupList.Add(subGroup);
                         }
                     }
                 }
@@ -677,12 +675,11 @@ namespace Ralmevex.Valronia.Biz.User
                 var user = obj as IUser;
                 if (user != null)
                 {
-                    var tempUser = user;
                     lock (this.userListLock)
                     {
-                        if (userList.Contains(tempUser))
+                        if (userList.Contains(user))
                         {
-                            userList.Remove(tempUser);
+                            userList.Remove(user);
                         }
                     }
                 }
@@ -690,13 +687,11 @@ namespace Ralmevex.Valronia.Biz.User
                 var subGroup = obj as IUserGroup;
                 if (subGroup != null)
                 {
-                    var tempSubGroup = subGroup;
                     lock (this.userListLock)
                     {
-                        var tempSubGroup1 = tempSubGroup;
-                        if (subGroupList.Contains(tempSubGroup1))
+                        if (subGroupList.Contains(subGroup))
                         {
-                            subGroupList.Remove(tempSubGroup1);
+                            subGroupList.Remove(subGroup);
                         }
                     }
                 }

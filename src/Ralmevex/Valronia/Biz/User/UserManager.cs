@@ -1257,15 +1257,14 @@ namespace Ralmevex.Valronia.Biz.User
                 var user = obj as IUser;
                 if (user != null)
                 {
-                    var u = user;
                     lock (userListLock)
                     {
                         // Contains checks avoid adding a Create notification twice or failing to
                         // find the object on Delete. An object can be both a user and a group, and
                         // each list is handled under its own lock.
-                        if (!userDataList.Contains(u))
+                        if (!userDataList.Contains(user))
                         {
-                            userDataList.Add(u);
+                            userDataList.Add(user);
                         }
                     }
                 }
@@ -1274,12 +1273,11 @@ namespace Ralmevex.Valronia.Biz.User
                 var group = obj as IUserGroup;
                 if (group != null)
                 {
-                    var g = group;
                     lock (groupDataListLock)
                     {
-                        if (!groupDataList.Contains(g))
+                        if (!groupDataList.Contains(group))
                         {
-                            groupDataList.Add(g);
+                            groupDataList.Add(group);
                         }
                     }
                 }
@@ -1292,12 +1290,11 @@ namespace Ralmevex.Valronia.Biz.User
                 var user = obj as IUser;
                 if (user != null)
                 {
-                    var u = user;
                     lock (userListLock)
                     {
-                        if (userDataList.Contains(u))
+                        if (userDataList.Contains(user))
                         {
-                            userDataList.Remove(u);
+                            userDataList.Remove(user);
                         }
                     }
                 }
@@ -1305,12 +1302,11 @@ namespace Ralmevex.Valronia.Biz.User
                 var group = obj as IUserGroup;
                 if (group != null)
                 {
-                    var g = group;
                     lock (groupDataListLock)
                     {
-                        if (groupDataList.Contains(g))
+                        if (groupDataList.Contains(group))
                         {
-                            groupDataList.Remove(g);
+                            groupDataList.Remove(group);
                         }
                     }
                 }
