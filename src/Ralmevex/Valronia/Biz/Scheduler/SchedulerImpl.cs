@@ -611,8 +611,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 						foreach (var actionConfig in accessor.DefaultActionList) {
 							ActionImpl act = null;
 							try {
-								var ep = actionConfig.ExecuteClass;
-								act = new ActionImpl(actionConfig.ActionName, (IExecute) ep, actionConfig.Deletable) {
+								act = new ActionImpl(actionConfig.ActionName, (IExecute) actionConfig.ExecuteClass, actionConfig.Deletable) {
 									IsAlive = actionConfig.IsAlive,
 									Schedule = actionConfig.Schedule
 								};
