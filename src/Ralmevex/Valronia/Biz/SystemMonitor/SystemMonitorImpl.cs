@@ -404,9 +404,9 @@ namespace Ralmevex.Valronia.Biz.SystemMonitor
                         Directory.CreateDirectory(logDir);
                     }
 
-                    DateTime tday = DateTime.Now;
-                    string today = logDir + "\\" + tday.Year + "_" + tday.Month + "_" + tday.Day + "_" + logFileName + ".txt";
-                    fs = new FileStream(today, FileMode.OpenOrCreate);
+                    DateTime now = DateTime.Now;
+                    string todayLogPath = logDir + "\\" + now.Year + "_" + now.Month + "_" + now.Day + "_" + logFileName + ".txt";
+                    fs = new FileStream(todayLogPath, FileMode.OpenOrCreate);
 
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
