@@ -1190,7 +1190,7 @@ namespace Ralmevex.Valronia.Biz.User
         {
             // Compares a group's current members with the member records from the directory, using
             // the account name as the key, and finds who to remove and who to add.
-            var adddUsers = new List<ICollectData>();
+            var addUsers = new List<ICollectData>();
             var delUsers = new List<IUser>();
 
             //删除差异
@@ -1200,12 +1200,12 @@ namespace Ralmevex.Valronia.Biz.User
                 // A member is removed when no directory record has its account name.
                 delUsers.AddRange(users.Where(user => collectUserDatas.All(data => data.GetProperty(ADUSERPRIMARYKEY) != user.GetUserName())));
                 // A record is added when no current member has its account name.
-                adddUsers.AddRange(from userData in collectUserDatas let all = users.All(user => user.GetUserName() != userData.GetProperty(ADUSERPRIMARYKEY)) where all select userData);
+                addUsers.AddRange(from userData in collectUserDatas let all = users.All(user => user.GetUserName() != userData.GetProperty(ADUSERPRIMARYKEY)) where all select userData);
             }
             else
             {
                 // A group with no member list takes every record from the directory.
-                adddUsers.AddRange(collectUserDatas);
+                addUsers.AddRange(collectUserDatas);
             }
 
             //del操作
@@ -1222,7 +1222,7 @@ namespace Ralmevex.Valronia.Biz.User
             }
 
             //add操作
-            foreach (var data in adddUsers)
+            foreach (var data in addUsers)
             {
                 // The marker is set before AddADUser so a newly created user records this group as
                 // its owner.
