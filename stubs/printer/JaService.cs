@@ -1,6 +1,6 @@
 // Part of the printer stand-in (see PrinterStandIn.cs): the device's OutputManagementService SOAP service, which
-// 021's ClientAgent (used by JAAccessControl for PIN users) reaches at http://IP:port/OutputManagementService/ over
-// BasicHttpBinding. Only the 13 operations ClientAgent calls are served, with 021's message contracts and SOAP
+// ClientAgent (used by JAAccessControl for PIN users) reaches at http://IP:port/OutputManagementService/ over
+// BasicHttpBinding. Only the 13 operations ClientAgent calls are served, with the JA client's message contracts and SOAP
 // actions; users, roles and the authentication setting are kept here. Errors are the device's
 // e-BridgeServiceException faults. The session token is issued but not checked (Mono drops the header).
 using System;

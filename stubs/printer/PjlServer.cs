@@ -1,5 +1,5 @@
 // Part of the printer stand-in (see PrinterStandIn.cs): the device's PJL port (raw TCP on 127.0.0.1, 9100 on a
-// real printer). A request is UEL + "@PJL ..." lines (+ data) + UEL; the connection stays open, so 008's ECHO and
+// real printer). A request is UEL + "@PJL ..." lines (+ data) + UEL; the connection stays open, so the ComApi ECHO and
 // the real command come on one socket. Each command that has an answer gets: the command line echoed, the data
 // lines, then a form feed. Commands are recognised by the texts of xml/Printer/AccessCommand/CommandString.xml
 // (matched by property name, so the texts may change) and by the job-log commands of xml/PrinterMeta/*.xml
@@ -229,7 +229,7 @@ namespace StandIns
                     }
                     if (replies.Count > 0)
                     {
-                        // A reply of exactly n*256 bytes would leave 008's reader waiting for a shorter chunk.
+                        // A reply of exactly n*256 bytes would leave the ComApi PJL reader waiting for a shorter chunk.
                         if (replies.Count % ReadBuffer == 0 && lastText)
                         {
                             replies.InsertRange(replies.Count - 1, new byte[] { 13, 10 });
@@ -389,7 +389,7 @@ namespace StandIns
         }
 
         /// <summary>
-        /// A command of CommandString.xml; null when the command has no answer (008 sends those without
+        /// A command of CommandString.xml; null when the command has no answer (ComApi sends those without
         /// waiting for one).
         /// </summary>
         private byte[] Named(string name, Match match, string line, byte[] data)
@@ -434,7 +434,7 @@ namespace StandIns
                     state.BootTime = DateTime.Now;
                     return null;
                 case "checkpassword":
-                    // 0x01 0x01, the length, then the password in byte pairs (what 003 sends)
+                    // 0x01 0x01, the length, then the password in byte pairs (what AccessControl sends)
                     bool right = data.Length > 3 && data[0] == 1 && data[1] == 1 && data[2] == data.Length - 3
                         && PairDecode(data.Skip(3).ToArray()) == state.AdminPassword;
                     return Encoding.UTF8.GetBytes(line + "\r\n").Concat(right ? new byte[] { 1, 1 } : new byte[] { 0, 0 }).Concat(new byte[] { 12 }).ToArray();

@@ -1,13 +1,13 @@
 // Stand-in for a network printer of the maker's family on 127.0.0.1 (a device), which no test machine has.
 // It answers what the project sends to a printer: SNMP v1/v2c GET/GETNEXT/SET (SnmpAgent.cs), PJL over raw
 // TCP with the commands of xml/Printer/AccessCommand/CommandString.xml and the job-log command of the printer
-// meta XML (PjlServer.cs), the sXP2 Open-API SOAP service that 003 reaches through 025 at
-// http://IP:port/OutputManagement/ (SxpService.cs) and the JA SOAP service that 021's ClientAgent reaches at
+// meta XML (PjlServer.cs), the sXP2 Open-API SOAP service that AccessControl reaches through SxpSoap at
+// http://IP:port/OutputManagement/ (SxpService.cs) and the JA SOAP service that ClientAgent reaches at
 // http://IP:port/OutputManagementService/ (JaService.cs). Every answer comes from the state below, which the
 // requests change; PrintJob adds a job the way a user printing at the panel would, as does a print job sent to the PJL port.
 // Usage: mono PrinterStandIn.exe [--fx] [snmpPort] [pjlPort] [openApiPort] [jaPort] [siteRoot]
 //        (defaults 161 9100 80 8081, siteRoot = the folder above bin; --fx: a printer of the second family, model RX1
-//        in the LEGACY Open-API mode, whose PINs 013 keeps over JA); tests: new PrinterStandIn(...).Start()/Stop().
+//        in the LEGACY Open-API mode, whose PINs the Printer component keeps over JA); tests: new PrinterStandIn(...).Start()/Stop().
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,9 +1,9 @@
 // Part of the printer stand-in (see PrinterStandIn.cs): the device's SNMP v1/v2c agent on UDP 127.0.0.1.
-// It answers GET, GETNEXT and SET with 008's SnmpBer codec. The MIB is built from the device state on every
+// It answers GET, GETNEXT and SET with the ComApi SnmpBer codec. The MIB is built from the device state on every
 // request: MIB-II system and interface, Host Resources device/printer status, Printer-MIB serial, marker
 // counter and supplies, and the maker's objects that discovery and the filters read. OIDs that the printer
 // meta XML names and the MIB does not have are kept as settable registers. An unknown OID gets the error
-// status noSuchName (also for v2c, which is what 008 maps to "ERRSNMP_NOTSUPPORT"); any community is accepted.
+// status noSuchName (also for v2c, which is what ComApi maps to "ERRSNMP_NOTSUPPORT"); any community is accepted.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,6 @@
-// Part of the printer stand-in (see PrinterStandIn.cs): the device's sXP2 Open-API SOAP service, which 003
-// reaches through 025's OutputManagementPortTypeClient (013 PrinterEx.Soap.cs) at http://IP:port/OutputManagement/
-// over BasicHttpBinding. Only the 31 operations the project calls are served, with 025's message contracts and
+// Part of the printer stand-in (see PrinterStandIn.cs): the device's sXP2 Open-API SOAP service, which AccessControl
+// reaches through SxpSoap's OutputManagementPortTypeClient (PrinterEx.Soap.cs) at http://IP:port/OutputManagement/
+// over BasicHttpBinding. Only the 31 operations the project calls are served, with SxpSoap's message contracts and
 // the same SOAP actions; their answers come from the local users, groups, roles, permissions and LDAP maps kept
 // here. Failures are result=false with an errorReason, as the device gives them.
 using System;
@@ -207,7 +207,7 @@ namespace StandIns
             List<UserInfoType> page = null;
             ErrorReasonType? error = Check(request.sessionId, () =>
             {
-                // Every user here is a local user, which 003 names with the ROLE type where roles are given (its list filter).
+                // Every user here is a local user, which AccessControl names with the ROLE type where roles are given (its list filter).
                 List<UserInfoType> all = s.Users.Select(u => new UserInfoType
                 {
                     userId = new UserIDType { userName = u.Key, userType = UserType.LOCALUSER },

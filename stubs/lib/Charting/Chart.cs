@@ -1,5 +1,5 @@
 // Stand-in for System.Web.UI.DataVisualization.Charting (System.Web.DataVisualization.dll), which Mono
-// does not ship. Only the members that 004 ChartFileFormaterImpl, ChartTransformer, ChartPoint and
+// does not ship. Only the members that ChartFileFormaterImpl, ChartTransformer, ChartPoint and
 // RegexPoint use. Chart.SaveImage draws the chart as PNG with System.Drawing: background, titles,
 // axes with labels, columns (side by side or stacked), bars, lines or a pie, value labels and legend.
 namespace System.Web.UI.DataVisualization.Charting

@@ -1,5 +1,5 @@
 // Stand-in for the outside helper library ConnShareRes (lists the shared folders of a Windows host), which no
-// package registry serves and which needs Windows networking. Only the member that 006 ConnShareResAction calls:
+// package registry serves and which needs Windows networking. Only the member that ConnShareResAction calls:
 // here a share is a folder, so the shares of a path are its subfolders.
 using System.IO;
 using System.Linq;

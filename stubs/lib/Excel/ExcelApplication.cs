@@ -1,6 +1,6 @@
 // Stand-in for Microsoft Office Excel's object model (Microsoft.Office.Interop.Excel: Application,
 // Workbooks, Workbook, Worksheet, Range, Font, Interior, Borders), which needs Excel over COM.
-// Only the members that 004 ExcelFileFormaterImpl calls, early- or late-bound (InvokeMember). 004's own
+// Only the members that ExcelFileFormaterImpl calls, early- or late-bound (InvokeMember). The library's own
 // interfaces Range, Workbooks and _Workbook are implemented by RangeClass, WorkbooksClass and
 // WorkbookClass (Workbook : _Workbook as in Excel). The cells live in memory; Workbook.SaveAs
 // writes the sheet as XML Spreadsheet 2003 (SpreadsheetML) text, with merges, alignment, colours,
@@ -302,7 +302,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>A rectangle of cells; implements 004's Range interface.</summary>
+    /// <summary>A rectangle of cells; implements the library's Range interface.</summary>
     public class RangeClass : Range
     {
         internal const int MaxRow = 1048576;

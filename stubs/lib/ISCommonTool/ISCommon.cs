@@ -1,5 +1,5 @@
 // Stand-in for the outside helper library ISCommonTool, which no package registry serves. Only the member that
-// 006 IsExistIISWebserverPortAction calls: CheckPort tells whether a TCP port on this machine is already taken.
+// IsExistIISWebserverPortAction calls: CheckPort tells whether a TCP port on this machine is already taken.
 using System.Net;
 using System.Net.Sockets;
 

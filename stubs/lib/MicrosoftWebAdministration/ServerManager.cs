@@ -1,6 +1,6 @@
 // Stand-in for Microsoft.Web.Administration (IIS management), which can't be had here: IIS does not run on this
-// machine, so every ServerManager starts with no sites and no application pools and the IIS branches of 002, 018
-// and 006 find nothing to do. Only the members those parts call.
+// machine, so every ServerManager starts with no sites and no application pools and the IIS branches of IISManager,
+// SystemController and the Biz service actions find nothing to do. Only the members those classes call.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 // Stand-in for the native plug-in DLL of the second printer family ("FX"), which ComFXManagerImpl
 // called through P/Invoke (0 = failure with the JA_* code as the thread's last Win32 error, else
-// success). Its PIN calls are 021's JAAccessControl (the managed half of that plug-in), which talks
+// success). Its PIN calls are JAAccessControl (the managed half of that plug-in), which talks
 // SOAP to the device's OutputManagementService at http://IP:port/ (port: system setting "JAPort", 8081
 // as SystemSettingDefault.xml ships it and when unset) as the device administrator, with the password
 // the caller passes. Access control is supported where the device's JA service takes a

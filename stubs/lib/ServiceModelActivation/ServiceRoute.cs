@@ -1,5 +1,5 @@
 // Stand-in for System.ServiceModel.Activation.ServiceRoute (WCF services routed inside IIS/ASP.NET), which Mono's
-// System.ServiceModel.Activation lacks: without it 006 BizService.Init does not even load. Services are self-hosted
+// System.ServiceModel.Activation lacks: without it BizService.Init does not even load. Services are self-hosted
 // here (the route table is empty, so BizService never takes the IIS branch); a route that is added routes nothing.
 using System;
 using System.ServiceModel.Activation;

@@ -3,7 +3,7 @@
 // (stubs/host, GaiaServiceHost.exe) runs: a service is installed when its exe lies in this program's bin folder,
 // running while the host's <name>.pid names a live process, and in the state the host writes to <name>.state.
 // Start runs the host through the sc stand-in beside it; stop, pause and continue send it SIGTERM, SIGUSR1 and SIGUSR2.
-// It shadows the framework's class inside 023's ServiceManager, which imports this namespace.
+// It shadows the framework's class inside the WinService ServiceManager, which imports this namespace.
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -1,5 +1,5 @@
 // Stand-in for System.Data.SqlServerCe (Microsoft SQL Server Compact): commands, parameters and readers over
-// Mono.Data.Sqlite. Before running, the SQL Server Compact dialect that 009 DatabaseAccessorSqlCe emits is mapped to
+// Mono.Data.Sqlite. Before running, the SQL Server Compact dialect that DatabaseAccessorSqlCe emits is mapped to
 // SQLite (see SqlCeDialect). Parameter types (SqlDbType) are ignored: SQLite binds by the value's type.
 using System.Collections;
 using System.Collections.Generic;
@@ -257,7 +257,7 @@ namespace System.Data.SqlServerCe
     }
 
     /// <summary>
-    /// Maps the SQL Server Compact statements that 009 builds to SQLite. Returns null for statements that have no
+    /// Maps the SQL Server Compact statements that DatabaseAccessorSqlCe builds to SQLite. Returns null for statements that have no
     /// SQLite counterpart and nothing to do (IDENTITY_INSERT, identity reseed, dropping a primary key).
     /// </summary>
     internal static class SqlCeDialect

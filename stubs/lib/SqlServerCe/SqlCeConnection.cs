@@ -1,6 +1,6 @@
 // Stand-in for System.Data.SqlServerCe (Microsoft SQL Server Compact), which has no build for Mono or Linux.
-// It keeps the database in a SQLite file through Mono.Data.Sqlite. Only the members that 009 DatabaseAccessorSqlCe
-// and 006 ConfigDatabaseAction call are here. Password and encryption options are accepted and dropped (SQLite here
+// It keeps the database in a SQLite file through Mono.Data.Sqlite. Only the members that DatabaseAccessorSqlCe
+// and ConfigDatabaseAction call are here. Password and encryption options are accepted and dropped (SQLite here
 // has no encryption); Open creates a missing folder and database file. Work on one connection is serialized, and a
 // transaction holds the connection's lock from BeginTransaction until Commit, Rollback or Dispose.
 using System.Data.Common;

@@ -1,5 +1,5 @@
 // Stand-in for System.Data.SqlServerCe (Microsoft SQL Server Compact): the data adapter over SqlCeCommand, raising
-// RowUpdated with the typed arguments that 009 DatabaseAccessorSqlCe reads the identity in.
+// RowUpdated with the typed arguments that DatabaseAccessorSqlCe reads the identity in.
 using System.Data.Common;
 
 namespace System.Data.SqlServerCe
