@@ -23,7 +23,7 @@ namespace Gaia.Tests
 {
     /// <summary>
     /// A printer stand-in on free 127.0.0.1 ports named by the ComApi, Open-API and JA settings, with the components up to
-    /// 013 started as the start chain does and the stand-in discovered; its device password is the one 006
+    /// the Printer component started as the start chain does and the stand-in discovered; its device password is the one
     /// SetPrinterPassWordAction stores.
     /// </summary>
     public static class StandInPrinter
@@ -38,7 +38,7 @@ namespace Gaia.Tests
             }
             int[] tcp = FreeTcpPorts(3);
             var device = new PrinterStandIn(TestSite.Root, FreePort(SocketType.Dgram, ProtocolType.Udp), tcp[0], tcp[1], tcp[2]);
-            // Bit 6 (common service) off and bit 0 (access control) on: the access-control support that 003 checks needs no vendor query.
+            // Bit 6 (common service) off and bit 0 (access control) on: the access-control support that AccessControl checks needs no vendor query.
             device.State.KakinVersion = "3FFFFBF";
             device.Start();
             ISetting setting = SettingFactory.GetInstance().GetComponent();
@@ -92,8 +92,8 @@ namespace Gaia.Tests
     }
 
     /// <summary>
-    /// 003 AccessControl and 011 JobAccount through their components as the start chain creates them, on the printer
-    /// stand-in (SNMP, PJL and both SOAP services on free 127.0.0.1 ports that the settings name), discovered by 013.
+    /// AccessControl and JobAccount through their components as the start chain creates them, on the printer
+    /// stand-in (SNMP, PJL and both SOAP services on free 127.0.0.1 ports that the settings name), discovered by the Printer component.
     /// </summary>
     public class AccessControlTests : IDisposable
     {
@@ -176,7 +176,7 @@ namespace Gaia.Tests
         [Fact]
         public void SyncronizeReadsTheDeviceAndSyncronizeUserPushesGaiaUsersToAStandardModePrinter()
         {
-            // A user goes to the device with the PIN and the login account that 006 saves for it.
+            // A user goes to the device with the PIN and the login account that the Biz service saves for it.
             Func<string, IUser> add = prefix =>
             {
                 IUser u = Users.AddUser(prefix + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
@@ -257,14 +257,14 @@ namespace Gaia.Tests
         public void CardTableIsWrittenFromUserAttributesAndTransmittedToThePrinter()
         {
             string table = Path.Combine(TestSite.Root, "CardTable.csv");
-            // The card-reader program that setup installs next to the server and 003 sends with the table.
+            // The card-reader program that setup installs next to the server and AccessControl sends with the table.
             string program = Path.Combine(TestSite.Root, "xml", "AccessControl", "PJAEIC.bin");
             File.WriteAllBytes(program, new byte[] { 0x50, 0x4A, 0x41, 0x45 });
             IUser first = Users.AddUser("card-" + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
             IUser second = Users.AddUser("card-" + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
             try
             {
-                // Card data are user settings, saved as 006 saves them with the login account 003 sends; a printer without Open-API takes the card table.
+                // Card data are user settings, saved as the Biz service saves them with the login account AccessControl sends; a printer without Open-API takes the card table.
                 first.Save("Pin", "42");
                 first.SetPropertys("description", "0123456789ABCDEF");
                 second.Save("Pin", "43");
@@ -309,7 +309,7 @@ namespace Gaia.Tests
             Directory.CreateDirectory(folder);
             try
             {
-                // The PIN is a user setting, saved as 006 saves it; the quota properties go through 003.
+                // The PIN is a user setting, saved as the Biz service saves it; the quota properties go through AccessControl.
                 user.Save("Pin", "4321");
                 Access.SetUserProperty(user.GetUserID(), new Dictionary<string, string> { { "PaperEnable", "1" }, { "Paper", "100" } });
                 Assert.Equal("100", Access.GetUserProperty(user.GetUserID())["Paper"]);

@@ -32,8 +32,8 @@ namespace Gaia.Tests
     using Pre = Ralmevex.Valronia.Pre.Service;
 
     /// <summary>
-    /// The 14 Biz services of 006 as 006 hosts them on 127.0.0.1 (the service component on the start chain's components),
-    /// each called through 015's WCF client once per purpose.
+    /// The 14 Biz services as BizService hosts them on 127.0.0.1 (the service component on the start chain's components),
+    /// each called through the Pre WCF client once per purpose.
     /// </summary>
     public class BizServiceTests : IDisposable
     {
@@ -79,7 +79,7 @@ namespace Gaia.Tests
             }
         }
 
-        /// <summary>015's client of a service, on the binding and serializer behaviour 015's PreService gives it.</summary>
+        /// <summary>The Pre client of a service, on the binding and serializer behaviour PreService gives it.</summary>
         private static T Client<T>(string service)
         {
             var binding = new WSHttpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max };
@@ -197,7 +197,7 @@ namespace Gaia.Tests
             settings.SetUserGroupSetting(group.GetGroupID(), "LimitValuePriority", "1", SessionId);
             Assert.Equal("1", (string)settings.GetUserGroupSetting(group.GetGroupID(), "LimitValuePriority", SessionId));
             Assert.False(settings.ExistsPinId(Unique("pin")));
-            // 006's IsCommunicateBiz answers false whatever is set.
+            // The Biz service's IsCommunicateBiz answers false whatever is set.
             Assert.False(settings.IsCommunicateBiz());
 
             users.DeleteUserGroup(group.GetGroupID(), SessionId);

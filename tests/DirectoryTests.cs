@@ -15,7 +15,7 @@ using Xunit;
 namespace Gaia.Tests
 {
     /// <summary>
-    /// 019 User against a directory: 019 → 007 Collect → 008 ComAdEntity → System.DirectoryServices (Mono: LDAP) → a
+    /// User against a directory: User → Collect → ComAdEntity → System.DirectoryServices (Mono: LDAP) → a
     /// throwaway slapd on 127.0.0.1 started by tests/ldap/start-slapd.sh (ann and ben in group staff, dan, cid disabled,
     /// lou locked).
     /// </summary>

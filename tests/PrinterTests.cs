@@ -20,7 +20,7 @@ using Xunit;
 namespace Gaia.Tests
 {
     /// <summary>
-    /// 013 Printer, 008 ComApi and 007 Collect through their components as the start chain creates them, against the
+    /// Printer, ComApi and Collect through their components as the start chain creates them, against the
     /// printer stand-in on 127.0.0.1 (SNMP and PJL on free ports that the ComApi settings name).
     /// </summary>
     public class PrinterTests : IDisposable

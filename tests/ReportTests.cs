@@ -33,12 +33,12 @@ namespace Gaia.Tests
     using SchedulerServiceAction = Ralmevex.Valronia.Biz.Service.SchedulerServiceAction;
 
     /// <summary>
-    /// 006 report schedules, reports and option actions (export/import, communication settings, scheduler restart),
+    /// The Biz service's report schedules, reports and option actions (export/import, communication settings, scheduler restart),
     /// through the service action classes as the WCF host calls them, on the components their factories create.
     /// </summary>
     public class ReportTests
     {
-        /// <summary>The data layer, the components 006 and 004 reach, and an admin session.</summary>
+        /// <summary>The data layer, the components the Biz service and Aggregate reach, and an admin session.</summary>
         private static string Login()
         {
             return ServiceTests.Login();
@@ -170,7 +170,7 @@ namespace Gaia.Tests
             server.SmtpPassword = "secret";
             server.Save();
             string handed = null;
-            // 015's client reads the mail server, then has it recovered.
+            // The Pre client reads the mail server, then has it recovered.
             for (int read = 0; read < 2; read++)
             {
                 handed = options.GetMailServer(sessionId).SmtpPassword;

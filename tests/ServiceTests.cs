@@ -30,7 +30,7 @@ namespace Gaia.Tests
     using SchedulerServiceAction = Ralmevex.Valronia.Biz.Service.SchedulerServiceAction;
 
     /// <summary>
-    /// 006 Service (the WCF service action classes, called in-process as the WCF host calls them) and 004 Aggregate
+    /// Biz.Service (the WCF service action classes, called in-process as the WCF host calls them) and Aggregate
     /// (reports), on the components their factories create, as the start chain joins them.
     /// </summary>
     public class ServiceTests
@@ -165,7 +165,7 @@ namespace Gaia.Tests
         }
 
 
-        /// <summary>The binding and address a client of one of 006's services uses: the host's own (BizService).</summary>
+        /// <summary>The binding and address a client of one of the Biz services uses: the host's own (BizService).</summary>
         private class Wcf : BizService
         {
             public Wcf(string name, string port)

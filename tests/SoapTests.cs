@@ -17,8 +17,8 @@ using Xunit;
 namespace Gaia.Tests
 {
     /// <summary>
-    /// The device SOAP clients: 021's JAAccessControl reached through the FX plug-in API (008 IComFXManager), and 025's
-    /// sXP2 client reached through 003 for printers in STANDARD Open-API mode; the device is the printer stand-in.
+    /// The device SOAP clients: JAAccessControl reached through the FX plug-in API (ComApi IComFXManager), and SxpSoap's
+    /// sXP2 client reached through AccessControl for printers in STANDARD Open-API mode; the device is the printer stand-in.
     /// </summary>
     public class SoapTests
     {
@@ -155,7 +155,7 @@ namespace Gaia.Tests
                 Assert.Equal("AlreadyExists", XmlUtility.GetInstance().GetOpenAPIErrorReason(twice.errorReason.Value));
                 Assert.Equal("NotFound", XmlUtility.GetInstance().GetOpenAPIErrorReason(PrinterEx.deleteLocalUser(printer, "nobody").errorReason.Value));
                 PrinterEx.logout(printer);
-                // Without a session a call logs in first (003 opens its PJL and SOAP sessions on one counter).
+                // Without a session a call logs in first (AccessControl opens its PJL and SOAP sessions on one counter).
                 Assert.True(PrinterEx.getRoleInfoList(printer, 1, 100).result);
                 PrinterEx.logout(printer);
                 printer.SetBasicProperty("WebPassword", "wrong");

@@ -13,7 +13,7 @@ using Xunit;
 namespace Gaia.Tests
 {
     /// <summary>
-    /// The service as the service manager runs it: 023's ServiceManager starts valroNiaService.exe through the
+    /// The service as the service manager runs it: the WinService ServiceManager starts valroNiaService.exe through the
     /// service host stand-in, whose OnStart runs the whole component chain, the 14 WCF services and the web GUI.
     /// </summary>
     public class StartTests : IDisposable

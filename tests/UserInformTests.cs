@@ -19,7 +19,7 @@ using Xunit;
 namespace Gaia.Tests
 {
     /// <summary>
-    /// 019 User and 010 Inform through their components, started by their factories as the start chain does, on the
+    /// User and Inform through their components, started by their factories as the start chain does, on the
     /// data layer of DataTests; mail and HTTP go to receivers on 127.0.0.1.
     /// </summary>
     public class UserInformTests
@@ -27,7 +27,7 @@ namespace Gaia.Tests
         private const string UserManagerClass = "Ralmevex.Valronia.Biz.User.UserManager";
 
         /// <summary>
-        /// The data layer (DataLayer), then 008, 010 and 019 as their factories create them.
+        /// The data layer (DataLayer), then ComApi, Inform and User as their factories create them.
         /// </summary>
         private static IUserComponent Start()
         {

@@ -29,8 +29,8 @@ using Xunit;
 namespace Gaia.Tests
 {
     /// <summary>
-    /// The web GUI (020) as a browser reaches it: HTTP with cookies to the embedded web server (024 GaiaWebServer.Server
-    /// on site/), whose controllers call 015's WCF clients, which reach the 14 Biz services of 006 started in this
+    /// The web GUI (Ralmevex.Valronia.Gui) as a browser reaches it: HTTP with cookies to the embedded web server (GaiaWebServer.Server
+    /// on site/), whose controllers call the Pre WCF clients, which reach the 14 Biz services started in this
     /// process by the service component, on the components of the start chain.
     /// </summary>
     public class WebTests
