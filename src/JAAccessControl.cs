@@ -33,18 +33,18 @@ partial class JAAccessControl : IDisposable
     /// </summary>
     void ValidateDeviceSetting()
     {
-        // Compared against IsContainCustomRole, so line 84 continues only when that check returns
+        // Compared against IsContainCustomRole, so the code below continues only when that check returns
         // false, meaning no custom roles are present.
-        const bool kDebug = true;
-        Velrotro.ZenroRix.OutputManagement.Proxy.authenticationSettingType m_security = null;
+        const bool kCustomRoleFound = true;
+        Velrotro.ZenroRix.OutputManagement.Proxy.authenticationSettingType security = null;
 
         try
         {
-            m_security = m_agent.GetSecuritySetting();
+            security = m_agent.GetSecuritySetting();
             // Any other mode, such as server-based authentication, is rejected rather than
             // overwritten, so an external authentication setup is never replaced.
-            if ((m_security.UserAuthenticationMode != Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.MFPLocalAuthentication) &&
-                (m_security.UserAuthenticationMode != Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.None))
+            if ((security.UserAuthenticationMode != Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.MFPLocalAuthentication) &&
+                (security.UserAuthenticationMode != Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.None))
             {
                 throw new JAServerAuthException();
             }
@@ -52,44 +52,44 @@ partial class JAAccessControl : IDisposable
             // Each branch below marks a setting that differs from local PIN authentication with a
             // minimum PIN length of 1. One mismatch is enough to rewrite the whole setting once.
             bool update = false;
-            if (m_security.UserAuthenticationMode == Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.None)
+            if (security.UserAuthenticationMode == Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.None)
             {
                 update = true;
             }
-            else if (m_security.PINAuthenticationModeSpecified == false)
+            else if (security.PINAuthenticationModeSpecified == false)
             {
                 update = true;
             }
-            else if (m_security.PINAuthenticationMode == Velrotro.ZenroRix.OutputManagement.Proxy.pINAuthenticationModeNameType.NONE)
+            else if (security.PINAuthenticationMode == Velrotro.ZenroRix.OutputManagement.Proxy.pINAuthenticationModeNameType.NONE)
             {
                 update = true;
             }
-            else if (m_security.PINAuthentication.MinimumPINLengthSpecified == false)
+            else if (security.PINAuthentication.MinimumPINLengthSpecified == false)
             {
                 update = true;
             }
-            else if (m_security.PINAuthentication.MinimumPINLength != 1)
+            else if (security.PINAuthentication.MinimumPINLength != 1)
             {
                 update = true;
             }
 
             if (update == true)
             {
-                m_security.UserAuthenticationMode = Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.MFPLocalAuthentication;
-                m_security.PINAuthenticationModeSpecified = true;
-                m_security.PINAuthenticationMode = Velrotro.ZenroRix.OutputManagement.Proxy.pINAuthenticationModeNameType.PIN;
+                security.UserAuthenticationMode = Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.MFPLocalAuthentication;
+                security.PINAuthenticationModeSpecified = true;
+                security.PINAuthenticationMode = Velrotro.ZenroRix.OutputManagement.Proxy.pINAuthenticationModeNameType.PIN;
                 // LDAP is switched off together with the mode change, so the device does not keep
                 // an LDAP lookup alongside local authentication.
-                m_security.UserAuthentication.RoleBasedAccess.LDAPServerSpecified = false;
+                security.UserAuthentication.RoleBasedAccess.LDAPServerSpecified = false;
                 // The device may return no PIN block when PIN mode was off; one is created so the
                 // minimum length can be set.
-                if (m_security.PINAuthentication == null)
+                if (security.PINAuthentication == null)
                 {
-                    m_security.PINAuthentication = new Velrotro.ZenroRix.OutputManagement.Proxy.pINAuthenticationSettingType();
+                    security.PINAuthentication = new Velrotro.ZenroRix.OutputManagement.Proxy.pINAuthenticationSettingType();
                 }
-                m_security.PINAuthentication.MinimumPINLength = 1;
+                security.PINAuthentication.MinimumPINLength = 1;
                 // One round trip writes every changed field together.
-                m_agent.SetSecuritySetting(m_security);
+                m_agent.SetSecuritySetting(security);
             }
 
             if (m_buildinrole != null)
@@ -102,7 +102,7 @@ partial class JAAccessControl : IDisposable
             String[] buildinrole = m_agent.GetRoleNames();
             m_buildinrole = buildinrole;
 
-            if ((buildinrole != null) && (IsContainCustomRole(buildinrole) != kDebug))
+            if ((buildinrole != null) && (IsContainCustomRole(buildinrole) != kCustomRoleFound))
             {
                 // m_baserole must be set before the first call (SetMonoModel sets it for mono
                 // devices). If the device lacks any base role, the restriction flags cannot be
@@ -126,9 +126,9 @@ partial class JAAccessControl : IDisposable
         }
         finally
         {
-            if (m_security != null)
+            if (security != null)
             {
-                IDisposable disposable = m_security as IDisposable;
+                IDisposable disposable = security as IDisposable;
                 if (disposable != null)
                 {
                     disposable.Dispose();
@@ -161,7 +161,7 @@ partial class JAAccessControl : IDisposable
                 // user after its PIN.
                 regex = new Regex("^\\d{1,9}$");
 
-                String[] tmpstr = new String[1];
+                String[] userids = new String[1];
 
                 NoPinList = new List<String>();
                 NotNoPinList = new List<String>();
@@ -175,12 +175,12 @@ partial class JAAccessControl : IDisposable
                     {
                         if (user.Name == pin)
                         {
-                            tmpstr = new String[1];
-                            tmpstr.SetValue(user.UserID, 0);
-                            Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] username = m_agent.GetUserInfo(tmpstr);
-                            if ((username != null) && (username.Length == 1))
+                            userids = new String[1];
+                            userids.SetValue(user.UserID, 0);
+                            Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] userinfolist = m_agent.GetUserInfo(userids);
+                            if ((userinfolist != null) && (userinfolist.Length == 1))
                             {
-                                Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType uservalue = username[0];
+                                Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType uservalue = userinfolist[0];
                                 // The same filter is used throughout this class to recognise a PIN
                                 // user: a UserID shorter than 5 characters and a PIN of 1 to 9
                                 // characters that is neither empty nor "0".
@@ -220,8 +220,8 @@ partial class JAAccessControl : IDisposable
                 {
                     if (NoPinList.Count > 0)
                     {
-                        Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] username = m_agent.GetUserInfo(NoPinList.ToArray());
-                        foreach (Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType uservalue in username)
+                        Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] userinfolist = m_agent.GetUserInfo(NoPinList.ToArray());
+                        foreach (Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType uservalue in userinfolist)
                         {
                             if ((uservalue.UserID != null) && (uservalue.UserID.Length < 5))
                             {
@@ -246,8 +246,8 @@ partial class JAAccessControl : IDisposable
                     // the PIN was reassigned after registration.
                     if (NotNoPinList.Count > 0)
                     {
-                        Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] username = m_agent.GetUserInfo(NotNoPinList.ToArray());
-                        foreach (Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType uservalue in username)
+                        Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] userinfolist = m_agent.GetUserInfo(NotNoPinList.ToArray());
+                        foreach (Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType uservalue in userinfolist)
                         {
                             if ((uservalue.UserID != null) && (uservalue.UserID.Length < 5))
                             {
@@ -323,11 +323,11 @@ partial class JAAccessControl : IDisposable
     private Boolean IsEnableLocalAuthentication()
     {
         Boolean ret = false;
-        Velrotro.ZenroRix.OutputManagement.Proxy.authenticationSettingType m_security = null;
+        Velrotro.ZenroRix.OutputManagement.Proxy.authenticationSettingType security = null;
         try
         {
-            m_security = m_agent.GetSecuritySetting();
-            if (m_security.UserAuthenticationMode == Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.MFPLocalAuthentication)
+            security = m_agent.GetSecuritySetting();
+            if (security.UserAuthenticationMode == Velrotro.ZenroRix.OutputManagement.Proxy.userAuthenticationModeNameType.MFPLocalAuthentication)
             {
                 ret = true;
             }
@@ -342,9 +342,9 @@ partial class JAAccessControl : IDisposable
         }
         finally
         {
-            if (m_security != null)
+            if (security != null)
             {
-                IDisposable disposable = m_security as IDisposable;
+                IDisposable disposable = security as IDisposable;
                 if (disposable != null)
                 {
                     disposable.Dispose();
@@ -540,17 +540,17 @@ partial class JAAccessControl : IDisposable
     /// </summary>
     private String[] ReplaceUserRole(String[] prerolelist)
     {
-        Boolean BuildInRoleFlg = true;
+        Boolean CustomRoleFoundFlg = true;
         Boolean matchflg = false;
         Velrotro.ZenroRix.OutputManagement.Proxy.roleSettingType role = null;
-        List<String> roleencode = null;
+        List<String> userpermissions = null;
         List<String> rolelist = null;
         List<String> retrolelist = null;
 
         try
         {
             role = m_agent.GetRole("User");
-            roleencode = new List<String>();
+            userpermissions = new List<String>();
             retrolelist = new List<String>();
             // Collects the names of every permission enabled on the "User" role. These are the
             // permissions a substitute role may use.
@@ -560,7 +560,7 @@ partial class JAAccessControl : IDisposable
                 {
                     if (permission.Enable == true)
                     {
-                        roleencode.Add(permission.Name);
+                        userpermissions.Add(permission.Name);
                     }
                 }
             }
@@ -572,7 +572,7 @@ partial class JAAccessControl : IDisposable
                 String[] buildinrole = m_agent.GetRoleNames();
                 m_buildinrole = buildinrole;
 
-                if ((buildinrole == null) || (IsContainCustomRole(buildinrole) == BuildInRoleFlg))
+                if ((buildinrole == null) || (IsContainCustomRole(buildinrole) == CustomRoleFoundFlg))
                 {
                     throw new JACustomRoleException();
                 }
@@ -593,7 +593,7 @@ partial class JAAccessControl : IDisposable
                             {
                                 // One enabled permission outside User's set disqualifies the
                                 // whole role. matchflg is reset for each role.
-                                if (roleencode.Contains(permission.Name) == true)
+                                if (userpermissions.Contains(permission.Name) == true)
                                 {
                                     matchflg = true;
                                 }
@@ -652,9 +652,9 @@ partial class JAAccessControl : IDisposable
                     disposable.Dispose();
                 }
             }
-            if (roleencode != null)
+            if (userpermissions != null)
             {
-                IDisposable disposable = roleencode as IDisposable;
+                IDisposable disposable = userpermissions as IDisposable;
                 if (disposable != null)
                 {
                     disposable.Dispose();
@@ -858,9 +858,9 @@ partial class JAAccessControl : IDisposable
     /// Releases the agent and drops the cached role arrays. It is safe to call repeatedly, because
     /// each field is null-checked and then cleared.
     /// </summary>
-    protected virtual void Dispose(Boolean disposed)
+    protected virtual void Dispose(Boolean disposing)
     {
-        if (disposed == true)
+        if (disposing == true)
         {
             if (m_buildinrole != null)
             {
@@ -942,9 +942,9 @@ partial class JAAccessControl : IDisposable
                     Velrotro.ZenroRix.OutputManagement.Proxy.basicUserInfoType user = userlist[count];
                     if (user.Name == username)
                     {
-                        String[] tmpstr = new String[1];
-                        tmpstr.SetValue(user.UserID, 0);
-                        deluserinfo = m_agent.GetUserInfo(tmpstr);
+                        String[] userids = new String[1];
+                        userids.SetValue(user.UserID, 0);
+                        deluserinfo = m_agent.GetUserInfo(userids);
                         if ((deluserinfo != null) && (deluserinfo.Length == 1))
                         {
                             deluserinfo[0].PIN = username;
@@ -1961,15 +1961,15 @@ partial class JAAccessControl : IDisposable
             {
                 Velrotro.ZenroRix.OutputManagement.Proxy.basicUserInfoType[] ulist = m_agent.GetUserList();
                 {
-                    String[] username = new String[1];
+                    String[] userids = new String[1];
                     foreach (JAUserInfo user in jauserlist)
                     {
-                        foreach (Velrotro.ZenroRix.OutputManagement.Proxy.basicUserInfoType username2 in ulist)
+                        foreach (Velrotro.ZenroRix.OutputManagement.Proxy.basicUserInfoType listeduser in ulist)
                         {
-                            if (username2.Name == user.UserName)
+                            if (listeduser.Name == user.UserName)
                             {
-                                username.SetValue(username2.UserID, 0);
-                                userinfo = m_agent.GetUserInfo(username);
+                                userids.SetValue(listeduser.UserID, 0);
+                                userinfo = m_agent.GetUserInfo(userids);
                                 // An unexpected reply ends the search for this entry and leaves
                                 // its PIN unchanged.
                                 if ((userinfo == null) || (userinfo.Length != 1)) break;
