@@ -1142,8 +1142,7 @@ partial class JAAccessControl : IDisposable
             ValidateDeviceSetting();
 
             // An empty ID array fetches every user in one call.
-            String[] username = new String[0];
-            userinfo = m_agent.GetUserInfo(username);
+            userinfo = m_agent.GetUserInfo(new String[0]);
 
             for (int count = 0; count < userinfo.Length; count++)
             {
@@ -1222,16 +1221,13 @@ partial class JAAccessControl : IDisposable
             }
 
             // SINGLECOPY対応
-            String[] tmprollist = ConvertACLtoRoleList(attribute, userinfo.RoleList);
-
-            userinfo.RoleList = tmprollist;
+            userinfo.RoleList = ConvertACLtoRoleList(attribute, userinfo.RoleList);
 
             // Group memberships are cleared when writing back, so only the role list determines
             // the user's rights.
             if ((userinfo.GroupList != null) && (userinfo.GroupList.Length > 0))
             {
-                String[] tmp = new String[0];
-                userinfo.GroupList = tmp;
+                userinfo.GroupList = new String[0];
             }
 
             Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] userlist = new Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[1];
@@ -1351,8 +1347,7 @@ partial class JAAccessControl : IDisposable
         {
             ValidateDeviceSetting();
 
-            String[] username = new String[0];
-            Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] serveruserinfo = m_agent.GetUserInfo(username);
+            Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] serveruserinfo = m_agent.GetUserInfo(new String[0]);
 
             userlist = new List<int>();
 
@@ -1590,8 +1585,7 @@ partial class JAAccessControl : IDisposable
         {
             ValidateDeviceSetting();
 
-            String[] username = new String[0];
-            Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] serveruserinfo = m_agent.GetUserInfo(username);
+            Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] serveruserinfo = m_agent.GetUserInfo(new String[0]);
 
             noconvertuserlist = new List<Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType>();
             setuserlist = new List<Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType>();
@@ -1859,8 +1853,7 @@ partial class JAAccessControl : IDisposable
         {
             ValidateDeviceSetting();
 
-            String[] username = new String[0];
-            Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] serveruserinfo = m_agent.GetUserInfo(username);
+            Velrotro.ZenroRix.OutputManagement.Proxy.userInfoType[] serveruserinfo = m_agent.GetUserInfo(new String[0]);
 
             userlist = new List<JAUserInfo>();
 
