@@ -523,8 +523,7 @@ class ClientAgent : IDisposable
 				m_client.Open();
 			}
 
-			string[] ids = new string[0];
-			uir = m_client.getUserInfo(token,ids);
+			uir = m_client.getUserInfo(token,new string[0]);
 
 			return uir.UserInfoList;
 		}
