@@ -5,7 +5,7 @@
 // WorkbookClass (Workbook : _Workbook as in Excel). The cells live in memory; Workbook.SaveAs
 // writes the sheet as XML Spreadsheet 2003 (SpreadsheetML) text, with merges, alignment, colours,
 // borders and column widths. The enums XlHAlign, XlVAlign, XlLineStyle, XlBorderWeight and
-// XlSaveAsAccessMode come from 004_Ralmevex/src/Microsoft/Office/Interop/Excel.
+// XlSaveAsAccessMode come from src/Microsoft/Office/Interop/Excel.
 namespace Microsoft.Office.Interop.Excel
 {
     using System;
