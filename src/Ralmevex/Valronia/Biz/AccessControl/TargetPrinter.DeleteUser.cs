@@ -410,7 +410,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // with no open API mode. No device call is made in it; the affected categories are
             // reported as failed.
             if (this.IsJaVersionbitEnable(15) ||
-                this.IsJaVersionbitEnable(0))
+                this.IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
             {
                 // Calls GetOpenApiMode() here, while the sections below read the OpenApiMode
                 // property.
@@ -478,7 +478,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     }
 
                     // pins
-                    if (!this.IsJaVersionbitEnable(0))
+                    if (!this.IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
                     {
                         goto EndPoint;
                     }
@@ -652,7 +652,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             }
 
             // pins
-            if (this.IsJaVersionbitEnable(0) &&
+            if (this.IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL) &&
                     this.OpenApiMode != string.Empty &&
                         this.OpenApiMode != Properties.Resources.STR_XML_STANDARD)
             {

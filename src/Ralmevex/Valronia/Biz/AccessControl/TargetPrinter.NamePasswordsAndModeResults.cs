@@ -533,7 +533,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             // No device call is made here: the requested policy is only checked against what the
             // version bits allow. Bit 0 alone allows only the PIN policy, bits 0 and 13 allow
             // login or PIN, and without bit 0 every value fails.
-            if ( !IsJaVersionbitEnable(13) && IsJaVersionbitEnable(0))
+            if ( !IsJaVersionbitEnable(13) && IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
             {
                 if (item.InnerText != Resources.STR_XML_POLICYPIN)
                 {
@@ -541,7 +541,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     succeeded = false;
                 }
             }
-            else if(IsJaVersionbitEnable(13) && IsJaVersionbitEnable(0))
+            else if(IsJaVersionbitEnable(13) && IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
             {
                 if (item.InnerText != Resources.STR_XML_POLICYLOGIN && item.InnerText != Resources.STR_XML_POLICYPIN)
                 {
@@ -793,7 +793,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                         return Supportaccesscontrol;
                     }
                 }
-                else if (IsJaVersionbitEnable(0))
+                else if (IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
                 {
                     result = true;
                 }

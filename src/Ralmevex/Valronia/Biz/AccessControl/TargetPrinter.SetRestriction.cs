@@ -127,7 +127,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                     if (comparejaxmldata == null || node.InnerText != comparejaxmldata.InnerText)
                     {
                         //check scc version
-                        if(IsJaVersionbitEnable(0))
+                        if(IsJaVersionbitEnable((int)JaVersionBit.BIT_ACCESS_CONTROL))
                         {
                             //try to connect to kakin
                             string connectResultMessage = Connect();
