@@ -50,7 +50,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             {
                 ISystemObserver systemObserver = (ISystemObserver)observer;
                 GaiaException exception = new GaiaException("Finalize Successful", 0x000, GaiaLevel.Level_Info);
-                AccessControlFactory accessControlFactory = (AccessControlFactory)AccessControlFactory.GetInstance();
+                AccessControlFactory accessControlFactory = AccessControlFactory.GetInstance();
                 // Cleared before the event is raised, so a listener reacting to the finalize event
                 // already sees the factory cleared.
                 accessControlFactory.ClearInstance();

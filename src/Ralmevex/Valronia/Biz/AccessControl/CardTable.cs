@@ -407,7 +407,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 
 						//If recordtable is defined user, should update cardid of database
 						IUser user = null;
-						List<IUser> userList = ((UserFactory)(UserFactory.GetInstance())).GetComponent().GetUserNoReserved();
+						List<IUser> userList = UserFactory.GetInstance().GetComponent().GetUserNoReserved();
 						if (userList != null)
 						{
 							string userPin = null;
@@ -483,7 +483,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 				string installFolder;
 				try
 				{
-					installFolder = ((SettingFactory)(SettingFactory.GetInstance())).GetComponent().GetSystemSetting(Resources.STR_GAIAABSPATH);
+					installFolder = SettingFactory.GetInstance().GetComponent().GetSystemSetting(Resources.STR_GAIAABSPATH);
 				}
 				catch
 				{

@@ -160,7 +160,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                         try
                         {
                             // get GAIA server ID
-                            SettingFactory factory = (SettingFactory)SettingFactory.GetInstance();
+                            SettingFactory factory = SettingFactory.GetInstance();
                             ISettingComponent component = factory.GetComponent();
 
                             systemServerId = component.GetSystemSetting(Resources.STR_SERVERID);

@@ -204,7 +204,7 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             string path;
             try
             {
-                path = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting(Properties.Resources.STR_GAIAABSPATH);
+                path = SettingFactory.GetInstance().GetComponent().GetSystemSetting(Properties.Resources.STR_GAIAABSPATH);
             }
             catch
             {

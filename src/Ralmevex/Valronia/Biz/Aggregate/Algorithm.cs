@@ -307,7 +307,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         /// <returns>匹配结果</returns>
         public static string ResolveXml(string printerId)
         {
-            IPrinterComponent components = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent components = PrinterFactory.GetInstance().GetComponent();
             IPrinter printer = components.GetPrinter(int.Parse(printerId));
             string setResult = PrinterEx.GetPrinterSetting(printer, "jobaccountmode");
             if (string.IsNullOrEmpty(setResult))
@@ -348,7 +348,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 return "3_uiop1234";
             }
 
-            IUserComponent component = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent component = UserFactory.GetInstance().GetComponent();
 
             // IDs starting with "g." get "-" without a lookup. Any other ID must parse as an int
             // or int.Parse throws.
@@ -381,7 +381,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         /// <returns>链接地址</returns>
         public static string GetURL(string userID, string authIdentity)
         {
-            IUserComponent component = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent component = UserFactory.GetInstance().GetComponent();
 
             // The check uses "g" and "u" with no dot, and Replace removes every occurrence of that
             // letter before the remaining digits are parsed. The display name is HTML-encoded,
@@ -409,7 +409,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         /// </summary>
         public static  string GetUserAD(string UserName, string DiscoveryType)
         {
-            IUserComponent component = ((UserFactory)UserFactory.GetInstance()).GetComponent();
+            IUserComponent component = UserFactory.GetInstance().GetComponent();
 
             if (DiscoveryType.Equals(UserKind.ADUser.ToString()))
             {
@@ -442,7 +442,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         public static string GetPrinterStatus(string typeString, string printerId, string status)
         {
             string finalResult = string.Empty;
-            IPrinterComponent components = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent components = PrinterFactory.GetInstance().GetComponent();
             IPrinter printer = components.GetPrinter(int.Parse(printerId));
             string setResult = PrinterEx.GetPrinterSetting(printer, "printerStatus");
             if (!string.IsNullOrEmpty(setResult))
@@ -468,7 +468,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         public static string StatusForLanguage(string typeString, string printerId, string status)
         {
             string finalResult = string.Empty;
-            IPrinterComponent components = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent components = PrinterFactory.GetInstance().GetComponent();
             // The printer is fetched but not used in the result; the status text comes only from
             // the codes.
             IPrinter printer = components.GetPrinter(int.Parse(printerId));
@@ -484,7 +484,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         /// <returns>发现状态</returns>
         public static string DiscoveryStatus(string printerId)
         {
-            IPrinterComponent components = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent components = PrinterFactory.GetInstance().GetComponent();
             IPrinter printer = components.GetPrinter(int.Parse(printerId));
             string setResult = PrinterEx.GetPrinterSetting(printer, "printerStatus");
             // The printer is "new" when it has no stored "printerStatus" yet, and "old" otherwise.
@@ -507,7 +507,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         public static string GetPrinterSettingStatus(string printerId, string status)
         {
             string finalResult = string.Empty;
-            IPrinterComponent components = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent components = PrinterFactory.GetInstance().GetComponent();
             IPrinter printer = components.GetPrinter(int.Parse(printerId));
             string setResult = PrinterEx.GetPrinterSetting(printer, "printerStatus");
             if (!string.IsNullOrEmpty(setResult))
@@ -571,7 +571,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             string finalResult = isLevel? "OnLine":string.Empty;
             
             #region 加载服务器xml文件
-            ISettingComponent component = ((SettingFactory)SettingFactory.GetInstance()).GetComponent();
+            ISettingComponent component = SettingFactory.GetInstance().GetComponent();
             string assemblyPath = component.GetSystemSetting("Assembly");
             Assembly assembly = Assembly.Load(assemblyPath);
             Type[] types = assembly.GetTypes();

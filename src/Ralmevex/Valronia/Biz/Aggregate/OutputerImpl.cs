@@ -293,7 +293,7 @@ using Ralmevex.Valronia.Biz.Common.Setting;
 
             // The mapping file always lives at xml\Aggregate\FileMapping.xml under the
             // "Gaia.AbsPath" system setting.
-            string mappingFilePath = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\Aggregate\\FileMapping.xml");
+            string mappingFilePath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\Aggregate\\FileMapping.xml");
             if (string.IsNullOrEmpty(mappingFilePath))
             {
                 throw new GaiaException("The path of file is null", GaiaError.NULL_ERROR, GaiaLevel.ERROR);
@@ -337,7 +337,7 @@ using Ralmevex.Valronia.Biz.Common.Setting;
                                 else
                                 {
                                     // 得到绝对路径
-                                    string prefixPath = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"), node.Attributes[type].Value);
+                                    string prefixPath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), node.Attributes[type].Value);
                                     // The attribute value is resolved against Gaia.AbsPath. If the
                                     // value is already rooted, Path.Combine returns it unchanged.
                                     return prefixPath;

@@ -39,7 +39,7 @@ namespace Ralmevex.Valronia.Biz.Authentication
                     return AuthenticateResult.AuthenticateFailed;
                 }
                 UserFactory userFactory = null;
-                userFactory = (UserFactory)UserFactory.GetInstance();
+                userFactory = UserFactory.GetInstance();
                 IUserComponent userComponent = null;
                 userComponent = userFactory.GetComponent();
 

@@ -161,7 +161,7 @@ namespace Ralmevex.Valronia.Biz.Authentication
                 var systemObserver = (ISystemObserver)observer;
                 var finalizedEvent = new GaiaException("Finalize Successful", GaiaError.Succeeded, GaiaLevel.Log);
 
-                var authenticationFactory = (AuthenticationFactory)AuthenticationFactory.GetInstance();
+                var authenticationFactory = AuthenticationFactory.GetInstance();
 
                 authenticationFactory.ClearInstance();
 

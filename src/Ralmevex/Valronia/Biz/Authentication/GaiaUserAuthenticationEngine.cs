@@ -21,7 +21,7 @@ namespace Ralmevex.Valronia.Biz.Authentication
 
             user = null;
 
-            userFactory = (UserFactory)UserFactory.GetInstance();
+            userFactory = UserFactory.GetInstance();
             userComponent = userFactory.GetComponent();
             authenticateAccount = (AuthenticateAccount)authenticateObject.AuthenticateIdentity;
             users = userComponent.GetUser(LoginType.GaiaUserLogin, authenticateAccount.UserName);

@@ -115,7 +115,7 @@ namespace Ralmevex.Valronia.Biz.Collect
 
         private IEnumerable<ICollectData> GetADUser()
         {
-            ComApiFactory factory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory factory = ComApiFactory.GetInstance();
             IComApiComponent component = factory.GetComponent();
             IComAdManager manager = component.GetAdManager();
             string testAD = string.Format("LDAP://{0}:{1}", serviceEntry.DomainName, serviceEntry.Port);
@@ -143,7 +143,7 @@ namespace Ralmevex.Valronia.Biz.Collect
         #region Get User by Names
         private IEnumerable<ICollectData> GetADUserByNames()
         {
-            ComApiFactory factory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory factory = ComApiFactory.GetInstance();
             IComApiComponent component = factory.GetComponent();
             IComAdManager manager = component.GetAdManager();
             string testAD = string.Format("LDAP://{0}:{1}", serviceEntry.DomainName, serviceEntry.Port);
@@ -167,7 +167,7 @@ namespace Ralmevex.Valronia.Biz.Collect
         #endregion
         private IEnumerable<ICollectData> GetADGroup()
         {
-            ComApiFactory factory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory factory = ComApiFactory.GetInstance();
             IComApiComponent component = factory.GetComponent();
             IComAdManager manager = component.GetAdManager();
             string testAD = string.Format("LDAP://{0}:{1}", serviceEntry.DomainName, serviceEntry.Port);
@@ -215,7 +215,7 @@ namespace Ralmevex.Valronia.Biz.Collect
         #region Get Group by Names
         private IEnumerable<ICollectData> GetADGroupByNames()
         {
-            ComApiFactory factory = (ComApiFactory)ComApiFactory.GetInstance();
+            ComApiFactory factory = ComApiFactory.GetInstance();
             IComApiComponent component = factory.GetComponent();
             IComAdManager manager = component.GetAdManager();
             string testAD = string.Format("LDAP://{0}:{1}", serviceEntry.DomainName, serviceEntry.Port);

@@ -41,7 +41,7 @@ namespace Ralmevex.Valronia.Biz.Collect
                 this.collectName = putCollectName;
                 //parse the xml
                CollectMetaParser collectMetaParser = new CollectMetaParser();
-               string filePath = Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"),
+               string filePath = Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"),
                     String.Format("xml\\CollectComponent\\Conditions\\{0}.xml", putCollectName));
 
                //store the parsed xml in propertyInfoIntanceList

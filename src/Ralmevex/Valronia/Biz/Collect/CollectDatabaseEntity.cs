@@ -27,13 +27,13 @@ namespace Ralmevex.Valronia.Biz.Collect
         {
              columList = new List<string>();
             DatabaseAccessFactory databaseAccess = 
-                (DatabaseAccessFactory)DatabaseAccessFactory.GetInstance();
+                DatabaseAccessFactory.GetInstance();
             databaseAccessImpl = databaseAccess.DatabaseAccess;
             this.tableName = tableName;
             // Generated schema files go under
             // <Gaia.AbsPath>\xml\CollectComponent\Tables\<tableName>.
             metaPath = Path.Combine(
-                      ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"),
+                      SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"),
                       "xml\\CollectComponent\\Tables", tableName);
         }
 

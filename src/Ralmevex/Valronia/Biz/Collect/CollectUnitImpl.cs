@@ -107,7 +107,7 @@ namespace Ralmevex.Valronia.Biz.Collect
         /// </summary>
         public List<ICollectData> ExecuteADCollection(RequestType requestType, Dictionary<string, string> conditions)
         {
-            SettingFactory settingFactory = (SettingFactory)SettingFactory.GetInstance();
+            SettingFactory settingFactory = SettingFactory.GetInstance();
             ISetting setting = settingFactory.GetComponent();
 
             string domain = setting.GetSystemSetting("Collect.DomainName");
@@ -153,7 +153,7 @@ namespace Ralmevex.Valronia.Biz.Collect
         /// </summary>
         public List<ICollectData> ExecuteADCollectionByNames(RequestType requestType, Dictionary<string, List<string>> conditions)
         {
-            SettingFactory settingFactory = (SettingFactory)SettingFactory.GetInstance();
+            SettingFactory settingFactory = SettingFactory.GetInstance();
             ISetting setting = settingFactory.GetComponent();
 
             string domain = setting.GetSystemSetting("Collect.DomainName");

@@ -34,7 +34,7 @@ namespace Ralmevex.Valronia.Biz.Collect
                 // Range mode expects at least two entries; only the first two are used.
                 string beginIP = ipList[0];
                 string endIP = ipList[1];
-                IPrinterComponent printerCollect = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+                IPrinterComponent printerCollect = PrinterFactory.GetInstance().GetComponent();
                 discoveryResult = printerCollect.Discovery(beginIP, endIP);
                 
                 CollectDataImpl ret = new CollectDataImpl();
@@ -73,7 +73,7 @@ namespace Ralmevex.Valronia.Biz.Collect
         private void DiscoveryEntity(object ip)
         {
 
-            IPrinterComponent printerCollect = ((PrinterFactory)PrinterFactory.GetInstance()).GetComponent();
+            IPrinterComponent printerCollect = PrinterFactory.GetInstance().GetComponent();
             List<IPrinter> printerList = printerCollect.Discovery(ip.ToString());
             // Tasks append concurrently, so both the lazy creation of the list and AddRange are
             // done under the lock.

@@ -176,7 +176,7 @@ namespace Ralmevex.Valronia.Biz.ComApi {
                 }
                 //設定環境變數
                 string path = ";";
-                path += System.IO.Path.Combine(((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting("Gaia.AbsPath"),@"xml\ComApi");
+                path += System.IO.Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"),@"xml\ComApi");
                 Log.WriteLog("ComApi", "environment config", path);
                 string paths = System.Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Machine);
                 paths += path;
@@ -283,7 +283,7 @@ namespace Ralmevex.Valronia.Biz.ComApi {
             }
             finally
             {
-              ComApiFactory comApiFactory = (ComApiFactory)ComApiFactory.GetInstance();
+              ComApiFactory comApiFactory = ComApiFactory.GetInstance();
               comApiFactory.StopServer();                 
             }
         }

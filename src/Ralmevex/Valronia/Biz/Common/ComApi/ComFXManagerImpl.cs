@@ -220,7 +220,7 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
         {
             //"1" Remained log in rawlog and move to the backup log directory ;
             //"0"or"" delete all log
-            string ComStateValue = ((SettingFactory)SettingFactory.GetInstance()).GetComponent().GetSystemSetting(UNDELETERAWLOG);
+            string ComStateValue = SettingFactory.GetInstance().GetComponent().GetSystemSetting(UNDELETERAWLOG);
             // Only the exact string "1" keeps the file. "0", an empty value or anything else takes
             // the delete branch.
             if (ComStateValue == "1")

@@ -27,7 +27,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         #region Action implementation
         public override void DoExecute(Action act)
         {
-            CollectFactory factory = CollectFactory.GetInstance() as CollectFactory;
+            CollectFactory factory = CollectFactory.GetInstance();
             ICollectComponent component = factory.GetComponent();
             IDiscoveryCollect collect = component.GetDiscoveryCollect();
             ICollectData result;

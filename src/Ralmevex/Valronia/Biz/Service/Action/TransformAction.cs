@@ -208,7 +208,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
             string value = string.Empty;
 
-            SystemMonitorFactory factory = SystemMonitorFactory.GetInstance() as SystemMonitorFactory;
+            SystemMonitorFactory factory = SystemMonitorFactory.GetInstance();
             ISystemMonitorComponent component = factory.GetSystemMonitorComponent();
 
             ISystemEditor editor = component.GetSystemEditor();
