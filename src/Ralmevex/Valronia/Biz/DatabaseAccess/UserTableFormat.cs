@@ -204,8 +204,7 @@ namespace Ralmevex.Valronia.Biz.DatabaseAccess
                         }
                     }
                 }
-                ColumnFormat result = new ColumnFormat(inColumnID);
-                return result;
+                return new ColumnFormat(inColumnID);
                 #endregion
 
             }

@@ -71,8 +71,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
                     foreach (ActionConfig action in defaultActions.Values) {
                         actionlist.Add(action);
                     }
-                    ReadOnlyCollection<ActionConfig> readonlylist = new ReadOnlyCollection<ActionConfig>(actionlist);
-                    return readonlylist;
+                    return new ReadOnlyCollection<ActionConfig>(actionlist);
                 }
             }
         }
@@ -470,8 +469,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
                 System.Text.UTF8Encoding utf = new System.Text.UTF8Encoding();
                 byte[] buffer = utf.GetBytes(inputString);
                 using (MemoryStream stream = new MemoryStream(buffer)) {
-                    IExecuteInfo output = (IExecuteInfo)deserializer.ReadObject(stream);
-                    return output;
+                    return (IExecuteInfo)deserializer.ReadObject(stream);
                 }
             }
             catch {

@@ -97,8 +97,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler
                 ds.WriteDBDataSet(utb);
                 ds.AlterTableAddColumn(utb);
                 ds.ReadDBDataSet(utb);
-                IDataRecordList drl = ds.GetDataRecordList(utb);
-                return drl;
+                return ds.GetDataRecordList(utb);
             }
             catch (Exception ex)
             {

@@ -75,8 +75,7 @@ namespace Ralmevex.Valronia.Biz.Scheduler {
 			if (level != InitializeLevel.SecondStart){
 				throw new GaiaException("InitializeLevel is mismatch, current=" + level, GaiaError.KERNEL_ILLEGALCALL);
 			}
-			DateTimeConfig sched = new DateTimeConfig();
-			return sched;
+			return new DateTimeConfig();
 		}
 
 		/// <summary>

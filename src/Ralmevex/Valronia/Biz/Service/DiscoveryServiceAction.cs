@@ -38,8 +38,7 @@ namespace Ralmevex.Valronia.Biz.Service
 		{
 			var action = new DiscoveryAction(CollectType.IP, ipList, sessionID);
 			action.Run();
-			var ret = action.GetResult<string>();
-			return ret;
+			return action.GetResult<string>();
 		}
 
 		[OperationContract(Name = "DiscoveryIPRange")]
@@ -48,8 +47,7 @@ namespace Ralmevex.Valronia.Biz.Service
 		{
 			var action = new DiscoveryAction(CollectType.DiscoveryRange, fromIP, toIP, sessionID);
 			action.Run();
-			var ret = action.GetResult<string>();
-			return ret;
+			return action.GetResult<string>();
 		}
 
         [OperationContract(Name = "DiscoveryList")]
@@ -58,8 +56,7 @@ namespace Ralmevex.Valronia.Biz.Service
         {
             var action = new DiscoveryListActionBaseSerNum(searchList, excludeList, name, usbType, condition, sessionID);
             action.Run();
-            var ret = action.GetResult<string>();
-            return ret;
+            return action.GetResult<string>();
         }
 	}
 }

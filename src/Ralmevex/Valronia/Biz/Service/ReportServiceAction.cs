@@ -204,8 +204,7 @@ namespace Ralmevex.Valronia.Biz.Service
                 new Action.GetMngDataReportAction(xmlID, printerList, viewFormat, sessionID);
             getMngDataReportAction.Run();
 
-            string retVal = getMngDataReportAction.GetResult<string>();
-            return retVal;
+            return getMngDataReportAction.GetResult<string>();
         }
 
         #endregion

@@ -245,8 +245,7 @@ namespace Ralmevex.Valronia.Biz.Setting
                 }
                 _userTableFormat = _dataStore.CreateUserTableFormat(tableName, tableFormatDict[tableName]);
                 //得到列的集合
-                List<string> keyList = _userTableFormat.GetColumnList().Select(col => col.ColumnID).ToList();
-                return keyList;
+                return _userTableFormat.GetColumnList().Select(col => col.ColumnID).ToList();
             }
             catch
             {

@@ -235,8 +235,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
 
             var filePath = System.IO.Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"),"xml\\"+key);
-            var finded = DoFindFolder(folderName, filePath);
-            return finded;
+            return DoFindFolder(folderName, filePath);
         }
 
         static string DoFindFolder(string folderName, string path)
@@ -282,8 +281,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         internal static string  GetTablePath(string comName,string fileName)
         {
             var filePath = System.IO.Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\" + comName);
-            var finded = DoFind(fileName, filePath);
-            return finded;
+            return DoFind(fileName, filePath);
         }
         private static string DoFind(string fileName, string path)
         {

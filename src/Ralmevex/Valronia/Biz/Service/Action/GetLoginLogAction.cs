@@ -218,8 +218,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 			var HostModuleGroupMap = new Dictionary<string, string>();
 			var aggregateComponent = AggregateFactory.GetInstance().GetComponent();
 			var tranformer = aggregateComponent.CreateXslTransformer(ReportId + ReportFormat);
-			string outputFile = tranformer.TransformStringNum(table, HostModuleGroupMap, Language);
-			return outputFile;
+			return tranformer.TransformStringNum(table, HostModuleGroupMap, Language);
 
 		}
 

@@ -297,8 +297,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 {
                     parameters[i] = paramValue[i];
                 }
-                string str = methodInfo.Invoke(null, parameters).ToString();
-                return str;
+                return methodInfo.Invoke(null, parameters).ToString();
             }
             catch (Exception)
             {
