@@ -86,9 +86,15 @@ namespace Ralmevex.Valronia.Biz.User
         {
             lock (observersLock)
             {
+                // Nothing to notify if no observer was ever attached.
+                if (observers == null)
+                {
+                    return;
+                }
+
                 // Observers run in attach order while the lock is held, so an observer that
                 // attaches or detaches on another thread during its callback blocks until the loop
-                // ends. Calling this before any attach throws because the list is still null.
+                // ends.
                 foreach (IObserver observer in observers)
                 {
                     observer.Notified(this, action);
