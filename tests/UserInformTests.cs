@@ -150,8 +150,10 @@ namespace Gaia.Tests
 
             IMail test = inform.GetMailManager().CreateTestMail();
             test.SetMailTitle("test");
+            test.SetMailCC(dora);
+            test.SetMailBCC(carol);
             Assert.Equal(1, test.Send());
-            Assert.Contains(mails, m => m.Contains("tester@127.0.0.1"));
+            Assert.Contains(mails, m => m.Contains("tester@127.0.0.1") && m.Contains("Cc: dora@127.0.0.1") && m.Contains("RCPT TO:<carol@127.0.0.1>"));
             readers.Delete();
             dora.Delete();
             File.Delete(small);

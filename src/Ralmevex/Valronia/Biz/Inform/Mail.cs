@@ -569,6 +569,23 @@ namespace Ralmevex.Valronia.Biz.Inform
                     comMail.MailTo.Add(SingleMailAddress);
                 }
                 
+                // Copy and blind copy users are read by the same e-mail property as the To users.
+                foreach (IUser user in cc ?? new List<IUser>())
+                {
+                    string val;
+                    if (user.GetPropertys() != null && user.GetPropertys().TryGetValue(USERPROPERTYEMAIL, out val) && !string.IsNullOrEmpty(val))
+                    {
+                        comMail.MailCC.Add(val);
+                    }
+                }
+                foreach (IUser user in bcc ?? new List<IUser>())
+                {
+                    string val;
+                    if (user.GetPropertys() != null && user.GetPropertys().TryGetValue(USERPROPERTYEMAIL, out val) && !string.IsNullOrEmpty(val))
+                    {
+                        comMail.MailBCC.Add(val);
+                    }
+                }
             }
             // A mail with no resolvable address is rejected instead of being sent to nobody.
             if (comMail.MailTo.Count == 0)

@@ -120,6 +120,8 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
         private uint timeOut;
         private string mailFrom;
         private List<string> mailTo;
+        private List<string> mailCC = new List<string>();
+        private List<string> mailBCC = new List<string>();
         private string friendly;
         private string subject;
         private int priority;
@@ -202,6 +204,30 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
             set
             {
                 mailTo = value;
+            }
+        }
+
+        public List<string> MailCC
+        {
+            get
+            {
+                return mailCC;
+            }
+            set
+            {
+                mailCC = value;
+            }
+        }
+
+        public List<string> MailBCC
+        {
+            get
+            {
+                return mailBCC;
+            }
+            set
+            {
+                mailBCC = value;
             }
         }
 
@@ -352,6 +378,28 @@ namespace Ralmevex.Valronia.Biz.Common.ComApi
                     // Every address is added as a To recipient. One rejected address aborts the
                     // whole mail.
                     iRet = NetworkAPI.ESmtpAddHeaderItem(mailaddress, null, TYPETO);
+                    if (iRet != SMTPNOERROR)
+                    {
+                        NetworkAPI.ESmtpDestroyMail();
+                        NetworkAPI.SmtpUnlockFunction();
+                        return SMTPFAIL;
+                    }
+                }
+
+                //add the cc and bcc mail addresses
+                foreach (string mailaddress in mailCC)
+                {
+                    iRet = NetworkAPI.ESmtpAddHeaderItem(mailaddress, null, TYPECC);
+                    if (iRet != SMTPNOERROR)
+                    {
+                        NetworkAPI.ESmtpDestroyMail();
+                        NetworkAPI.SmtpUnlockFunction();
+                        return SMTPFAIL;
+                    }
+                }
+                foreach (string mailaddress in mailBCC)
+                {
+                    iRet = NetworkAPI.ESmtpAddHeaderItem(mailaddress, null, TYPEBCC);
                     if (iRet != SMTPNOERROR)
                     {
                         NetworkAPI.ESmtpDestroyMail();
