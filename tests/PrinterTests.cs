@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using Ralmevex.Valronia.Biz.ComApi;
 using Ralmevex.Valronia.Biz.Common.Collect;
 using Ralmevex.Valronia.Biz.Common.ComApi;
 using Ralmevex.Valronia.Biz.Common.DatabaseAccess;
@@ -179,6 +180,22 @@ namespace Gaia.Tests
             device.Stop();
             printer.Refresh("Status");
             Assert.Equal("CantConnection", printer.GetConnectStatus());
+        }
+
+        [Fact]
+        public void RefreshAsksTheSecondInterfaceWhenTheFirstAnswersADefaultMac()
+        {
+            IPrinter printer = Discover();
+            // The stand-in has no second interface: give it one that answers the MAC that discovery stored.
+            object agent = typeof(PrinterStandIn).GetField("snmp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(device);
+            var registers = (Dictionary<string, SnmpVarBind>)agent.GetType().GetField("registers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(agent);
+            registers["1.3.6.1.2.1.2.2.1.6.2"] = SnmpBer.Value("1.3.6.1.2.1.2.2.1.6.2", Ralmevex.Valronia.Biz.ComApi.ValueType.TYPE_OCTET_PRIM_STRING, device.State.Mac);
+            device.State.Mac = new byte[] { 0xab, 0x00, 0x00, 0x02, 0x06, 0x00 };
+            printer.Refresh("Status");
+            Assert.Equal(string.Empty, printer.GetConnectStatus());
+            device.State.Mac = new byte[] { 0x00, 0x99, 0x00, 0x02, 0x06, 0x00 };
+            printer.Refresh("Status");
+            Assert.Equal(string.Empty, printer.GetConnectStatus());
         }
 
         [Fact]

@@ -419,26 +419,9 @@ namespace Ralmevex.Valronia.Biz.Printer
         /// <returns></returns>
         private static bool IsDefaultMacEx(MibInfo mibInfo)
         {
-            string[] mac = (mibInfo.ReturnValue.ToString()).Split(' ');
-            for (int i = 0; i < mac.Length; i++)
-            {
-                if (i == 1)
-                {
-                    if (mac[i] != "00")
-                    {
-                        return false;
-                    }
-                    continue;
-                }
-                if (i > 1)
-                {
-                    if (mac[i] != "ab")
-                    {
-                        return false;
-                    }
-                }
-            }
-            return true;
+            // The reply reads like "ab 00 00 02 06 00"; case 1 leaves its last byte open.
+            string mac = mibInfo.ReturnValue.ToString();
+            return (mac.Length == 17 && mac.StartsWith("ab 00 00 02 06 ", System.StringComparison.Ordinal)) || mac == "00 99 00 02 06 00";
         }
 
     }
