@@ -14,6 +14,7 @@ using Ralmevex.Valronia.Biz.Common.Printer;
 using Ralmevex.Valronia.Biz.Common.Setting;
 using Ralmevex.Valronia.Biz.Common.SystemMonitor;
 using Ralmevex.Valronia.Biz.DatabaseAccess;
+using Ralmevex.Valronia.Biz.Printer;
 using Ralmevex.Valronia.Biz.SystemMonitor;
 using StandIns;
 using Xunit;
@@ -208,6 +209,24 @@ namespace Gaia.Tests
             Assert.Empty(printer.GetJobLog(true));
             device.State.PrintJob("erin", "6666", 1, true);
             Assert.Equal(new[] { "erin" }, printer.GetJobLog(true).Select(log => log.GetProperty("USERID").ToString()));
+        }
+
+        [Fact]
+        public void MetaNamingOnlyTheFxJobLogControllerKeepsTheDefaultCommonOne()
+        {
+            string meta = Path.Combine(Path.GetTempPath(), "meta-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(meta, File.ReadAllText(Path.Combine(TestSite.Root, "xml", "PrinterMeta", "valroNiaCommon.xml"))
+                .Replace("Ralmevex.Valronia.Biz.Printer.JobLogController", "Ralmevex.Valronia.Biz.Printer.FxJobLogController"));
+            try
+            {
+                PrinterType type = new PrinterMetaUtil(meta, new[] { meta }).PrinterParser(true);
+                Assert.IsType<JobLogController>(type.JobLogControlerExecutor);
+                Assert.IsType<FxJobLogController>(type.FxJobLogControlerExecutor);
+            }
+            finally
+            {
+                File.Delete(meta);
+            }
         }
 
         [Fact]

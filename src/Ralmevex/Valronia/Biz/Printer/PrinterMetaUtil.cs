@@ -284,9 +284,8 @@ namespace Ralmevex.Valronia.Biz.Printer
                     var jobLogControlerExecutors = this.CreateJobLogControlerExecutors(xmlPropertyInfoxmlPropertyInfo);
                     if (jobLogControlerExecutors != null)
                     {
-                        // Unlike the access controllers, any resolved job log controller is first
-                        // placed in the common slot, so an Fx controller ends up in both slots.
-                        printerType.JobLogControlerExecutor = jobLogControlerExecutors;
+                        // Classified by type name as the access controllers are: any other class
+                        // fills neither slot; if several nodes match, the last one wins.
                         if (jobLogControlerExecutors.ToString() == typeJobLogController)
                         {
                             printerType.JobLogControlerExecutor = jobLogControlerExecutors;
