@@ -151,9 +151,8 @@ namespace Ralmevex.Valronia.Gui.Models
                 // zero-row array, not null.
                 this.PrinterAccessControlModel.RoleInfoListArray = new string[this.PrinterAccessControlModel.RoleAccessControlModels.Count, 5];
 
-                // The row index advances only inside the permission-list branch. A role whose
-                // PermissionModelList is null therefore gets no row of its own, and the next role
-                // reuses that index.
+                // Every role fills its own row; a null PermissionModelList leaves the three
+                // permission strings empty.
                 int i = 0;
                 if (this.PrinterAccessControlModel.RoleAccessControlModels != null)
                 {
@@ -185,41 +184,41 @@ namespace Ralmevex.Valronia.Gui.Models
                                 PermissionCodestring += strSplitSign;
                               
                             }
-                            //增加时，数组为空时会报错，需要进行非空check
-                            if (!string.IsNullOrEmpty(item.RoleId))
-                            {
-                                //角色名RoleID                         
-                                this.PrinterAccessControlModel.RoleInfoListArray[i, 0] = item.RoleId.Replace("\\", "\\\\").Replace("'", "\\'"); ;
-                            }
-                            // Fields that are null or empty leave their cell null rather than
-                            // holding an empty string. Consumers must treat a null cell as "no
-                            // value".
-                            if (!string.IsNullOrEmpty(item.Description))
-                            {
-                                //角色备注Description
-                                this.PrinterAccessControlModel.RoleInfoListArray[i, 1] = item.Description.Replace("\\", "\\\\").Replace("'", "\\'"); ;                           
-                            }
-                            // Backslashes are doubled before quotes are escaped. If the order were
-                            // reversed, the backslash added in front of each quote would itself be
-                            // doubled. For example, a'b\ becomes a\'b\\.
-                            if (!string.IsNullOrEmpty(PermissionNamestring))
-                            {
-                                //权限名PermissionName
-                                this.PrinterAccessControlModel.RoleInfoListArray[i, 2] = PermissionNamestring.Replace("\\", "\\\\").Replace("'", "\\'"); ;
-                            }
-                           
-                            //权限值PermissionValue
-                            this.PrinterAccessControlModel.RoleInfoListArray[i, 3] = PermissionValuestring;
-                            // A role whose permission list exists but is empty keeps null in
-                            // columns 2 and 4. Column 3 still receives an empty string, because it
-                            // is assigned without the emptiness check.
-                            if (!string.IsNullOrEmpty(PermissionCodestring))
-                            {
-                                //权限代码PermissionCode
-                                this.PrinterAccessControlModel.RoleInfoListArray[i, 4] = PermissionCodestring.Replace("\\", "\\\\").Replace("'", "\\'"); ;
-                            }
-                            i++;
                         }
+                        //增加时，数组为空时会报错，需要进行非空check
+                        if (!string.IsNullOrEmpty(item.RoleId))
+                        {
+                            //角色名RoleID                         
+                            this.PrinterAccessControlModel.RoleInfoListArray[i, 0] = item.RoleId.Replace("\\", "\\\\").Replace("'", "\\'"); ;
+                        }
+                        // Fields that are null or empty leave their cell null rather than
+                        // holding an empty string. Consumers must treat a null cell as "no
+                        // value".
+                        if (!string.IsNullOrEmpty(item.Description))
+                        {
+                            //角色备注Description
+                            this.PrinterAccessControlModel.RoleInfoListArray[i, 1] = item.Description.Replace("\\", "\\\\").Replace("'", "\\'"); ;                           
+                        }
+                        // Backslashes are doubled before quotes are escaped. If the order were
+                        // reversed, the backslash added in front of each quote would itself be
+                        // doubled. For example, a'b\ becomes a\'b\\.
+                        if (!string.IsNullOrEmpty(PermissionNamestring))
+                        {
+                            //权限名PermissionName
+                            this.PrinterAccessControlModel.RoleInfoListArray[i, 2] = PermissionNamestring.Replace("\\", "\\\\").Replace("'", "\\'"); ;
+                        }
+                       
+                        //权限值PermissionValue
+                        this.PrinterAccessControlModel.RoleInfoListArray[i, 3] = PermissionValuestring;
+                        // A role whose permission list is empty or null keeps null in
+                        // columns 2 and 4. Column 3 still receives an empty string, because it
+                        // is assigned without the emptiness check.
+                        if (!string.IsNullOrEmpty(PermissionCodestring))
+                        {
+                            //权限代码PermissionCode
+                            this.PrinterAccessControlModel.RoleInfoListArray[i, 4] = PermissionCodestring.Replace("\\", "\\\\").Replace("'", "\\'"); ;
+                        }
+                        i++;
                     }
                 }
             }

@@ -531,9 +531,8 @@ namespace Ralmevex.Valronia.Gui.Models
                         var RolePermissionValue = string.Empty;
                         var RolePermissionCode = string.Empty;
 
-                        // A role with a null permission list gets no row filled and does not
-                        // advance the row index, so its row and the array's trailing rows stay
-                        // null.
+                        // A null permission list leaves the three permission strings empty; the
+                        // role still fills its row.
                         if (permissionModelList != null)
                         {
                             foreach (var feature in permissionModelList)
@@ -545,33 +544,33 @@ namespace Ralmevex.Valronia.Gui.Models
                                 RolePermissionCode += feature.PermissionCode;
                                 RolePermissionCode += strListSplitSign;
                             }
-
-                            if (!string.IsNullOrEmpty(roleAccessControlModel.RoleId))
-                            {
-                                // Backslashes are doubled before quotes are escaped so the escape
-                                // added for a quote is not itself doubled; e.g. a'b\c becomes
-                                // a\'b\\c for use inside a single-quoted script string.
-                                this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 0] = roleAccessControlModel.RoleId.Replace("\\", "\\\\").Replace("'", "\\'");
-                            }
-                            if (!string.IsNullOrEmpty(roleAccessControlModel.Description))
-                            {
-                                this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 1] = roleAccessControlModel.Description.Replace("\\", "\\\\").Replace("'", "\\'");
-                            }
-                            if (!string.IsNullOrEmpty(RolePermissionName))
-                            {
-                                this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 2] = RolePermissionName.Replace("\\", "\\\\").Replace("'", "\\'");
-                            }
-
-                            // Permission values are stored without quote or backslash escaping,
-                            // unlike the other columns.
-                            this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 3] = RolePermissionValue;
-                            if (!string.IsNullOrEmpty(RolePermissionCode))
-                            {
-                                this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 4] = RolePermissionCode.Replace("\\", "\\\\").Replace("'", "\\'");
-                            }
-
-                            roleindex++;
                         }
+
+                        if (!string.IsNullOrEmpty(roleAccessControlModel.RoleId))
+                        {
+                            // Backslashes are doubled before quotes are escaped so the escape
+                            // added for a quote is not itself doubled; e.g. a'b\c becomes
+                            // a\'b\\c for use inside a single-quoted script string.
+                            this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 0] = roleAccessControlModel.RoleId.Replace("\\", "\\\\").Replace("'", "\\'");
+                        }
+                        if (!string.IsNullOrEmpty(roleAccessControlModel.Description))
+                        {
+                            this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 1] = roleAccessControlModel.Description.Replace("\\", "\\\\").Replace("'", "\\'");
+                        }
+                        if (!string.IsNullOrEmpty(RolePermissionName))
+                        {
+                            this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 2] = RolePermissionName.Replace("\\", "\\\\").Replace("'", "\\'");
+                        }
+
+                        // Permission values are stored without quote or backslash escaping,
+                        // unlike the other columns.
+                        this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 3] = RolePermissionValue;
+                        if (!string.IsNullOrEmpty(RolePermissionCode))
+                        {
+                            this.PrinterAccessControlModel.RoleInfoListArray[roleindex, 4] = RolePermissionCode.Replace("\\", "\\\\").Replace("'", "\\'");
+                        }
+
+                        roleindex++;
                     }
                 }
             }
