@@ -314,6 +314,11 @@ namespace Gaia.Tests
 
                 var jobs = Client<Pre.JobAccountServiceActionClient>("JobAccountService");
                 string cost = Unique("cost");
+                var spec = new XmlDocument();
+                spec.LoadXml("<spec><colortonervalue>120</colortonervalue><colortonerlimit>6000</colortonerlimit></spec>");
+                Ralmevex.Valronia.Biz.Models.FormulaModel created = jobs.CreateFormula(cost, 0, spec.DocumentElement, SessionId);
+                Assert.Equal(cost, created.CostName);
+                Assert.True(created.Properties.ContainsKey("COLORTONERLEVEL0"));
                 Ralmevex.Valronia.Biz.Models.FormulaModel formula = jobs.GetPrinterFormula(id, SessionId);
                 Assert.NotNull(formula);
                 formula.CostName = cost;

@@ -1,5 +1,5 @@
-using System.Collections.Generic;
 using System.Xml;
+using Ralmevex.Valronia.Biz.Common;
 using Ralmevex.Valronia.Biz.Common.JobAccount;
 using Ralmevex.Valronia.Biz.Models;
 
@@ -20,20 +20,19 @@ namespace Ralmevex.Valronia.Biz.Service.Action.JobAccountAction
         }
 
         /// <summary>
-        /// Creates a cost formula for the printer. The child elements of the returned XML are
-        /// collected into dic, but the result handed back is a new, empty FormulaModel.
+        /// Creates a cost formula for the printer and hands back its cost element as a model; with
+        /// no cost element returned, the model is a new, empty FormulaModel.
         /// </summary>
         public override void DoExecute(Action act) 
         {
             IJobAccountComponent jb = JobAccountFactory.GetInstance().GetComponent();
             XmlElement element = jb.CreateFormula(this._costName, this._printerId, this._spec);
             FormulaModel res = new FormulaModel();
-            Dictionary<string, string> dic = new Dictionary<string, string>();
             if (element != null)
             {
                 foreach (XmlElement item in element.ChildNodes)
                 {
-                    dic[item.Name] = item.InnerText;
+                    res = item.ParseToFormulaModel();
                 }
             }
             act.SetResult(res);
