@@ -222,6 +222,28 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void MailSettingsWithANewTemplateNameSaveTheTemplateUnderThatName()
+        {
+            string sessionId = Login();
+            MailServer server = InformFactory.GetInstance().GetComponent().GetMailManager().GetMailServer();
+            string name = "Template" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string file = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate", name + ".xml");
+            try
+            {
+                new OptionServiceAction().SaveSendMailConfig(new SendMailModel
+                {
+                    TemplateName = name, Title = "Saved title", IsAttachmentLimit = server.FileLimitedEnabled,
+                    MaxAttachmentSize = server.MaxFileSize.ToString(), MaxAttachmentCount = server.MaxFileNumber.ToString()
+                }, sessionId);
+                Assert.Contains("name=\"" + name + "\"", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void SettingsAreExportedAndABrokenImportFileIsRefused()
         {
             string sessionId = Login();

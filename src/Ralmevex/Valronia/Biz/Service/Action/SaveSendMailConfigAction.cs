@@ -44,12 +44,13 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             if (!string.IsNullOrEmpty(sendMailConfigInfo.TemplateName))
             {
                 IMailTemplate mailTemplateInfo = mm.GetMailTemplate((sendMailConfigInfo.TemplateName));
-                // An unknown template name gets a new template; the name is not set on it here.
+                // An unknown template name gets a new template under that name.
                 if (mailTemplateInfo == null)
                     mailTemplateInfo = new MailTemplate();
                 mailTemplateInfo.Title = sendMailConfigInfo.Title;
                 mailTemplateInfo.Header = sendMailConfigInfo.HeadContent;
                 mailTemplateInfo.Footer = sendMailConfigInfo.Footer;
+                mailTemplateInfo.TemplateName = sendMailConfigInfo.TemplateName;
 
                 mailTemplateInfo.Save();
             }
