@@ -376,6 +376,24 @@ namespace Gaia.Tests
 );
         }
 
+        [Fact]
+        public void AListConditionWithOutputOptionsIsTransformed()
+        {
+            var condition = new Dictionary<string, List<string>>
+            {
+                { "startTime", new List<string> { DateTime.Now.AddHours(-1).ToString("O") } }, { "endTime", new List<string> { DateTime.Now.AddHours(1).ToString("O") } }
+            };
+            var options = new Dictionary<string, string> { { "user", string.Empty }, { "language", "en" } };
+            string session = SessionId;
+            string xml = Local(() =>
+            {
+                var action = new Ralmevex.Valronia.Biz.Service.Action.TransformAction("LoginLog", condition, null, session, options);
+                action.Run();
+                return action.GetResult<string>();
+            });
+            Assert.Contains("LocalUser", xml);
+        }
+
         /// <summary>The text of a report file the aggregate folder holds, which is then removed.</summary>
         private static string Output(string file)
         {

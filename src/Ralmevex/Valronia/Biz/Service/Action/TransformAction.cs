@@ -106,11 +106,17 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             // 出力する表示言語リソースを集計条件に登録する
             if (this.dic != null)
             {
-                // This requires the dictionary-of-strings form of the condition; with the
-                // list-based constructor and a non-null dic, condition is null here and Add
-                // throws.
-                this.condition.Add("user", dic["user"]);
-                this.condition.Add("lang", dic["language"]);
+                // Each goes into whichever condition form the constructor set.
+                if (this.condition != null)
+                {
+                    this.condition.Add("user", dic["user"]);
+                    this.condition.Add("lang", dic["language"]);
+                }
+                else
+                {
+                    this.conditions.Add("user", new List<string>() { dic["user"] });
+                    this.conditions.Add("lang", new List<string>() { dic["language"] });
+                }
             }
 
             if (this.condition != null)
