@@ -891,17 +891,17 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                 }
 
                             }
-
-                            // Add the UserMembers to AccessRestriction
-                            if (xeUserMembers.ChildNodes.Count != 0)
-                            {
-                                arGroup.Attributes.Add(Resources.STR_XML_USERMEMBERS, xeUserMembers.OuterXml);
-                            }
-
-                            // The group entry is added after its members, so the members are
-                            // already in the list.
-                            newAccessRestriction.Add(arGroup);
                         }
+
+                        // Add the UserMembers to AccessRestriction
+                        if (xeUserMembers.ChildNodes.Count != 0)
+                        {
+                            arGroup.Attributes.Add(Resources.STR_XML_USERMEMBERS, xeUserMembers.OuterXml);
+                        }
+
+                        // The group entry is added after its members, so the members are
+                        // already in the list.
+                        newAccessRestriction.Add(arGroup);
 
                     }
                 }

@@ -350,8 +350,6 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                 {
                                     return Result;
                                 }
-                                // If users is null, nothing is added for this matched group, so it
-                                // drops out of AccessRestrictionList.
                                 if (users != null)
                                 {
                                     // The admin-type account names are skipped so they never show
@@ -367,39 +365,39 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                         localUserSubuser.SetAttribute(Resources.STR_XML_ID, user.GetUserName());
                                         localUserSubusers.AppendChild(localUserSubuser);
                                     }
+                                }
 
-                                    XmlElement localUserSubusersFromRestriction = null;
-                                    if (ar.Attributes.ContainsKey(Resources.STR_XML_LOCALUSERMEMBERS) == true)
-                                    {
-                                        localUserSubusersFromRestriction = XmlUtility.GetInstance().ConvertStringToXmlElement(ar.Attributes[Resources.STR_XML_LOCALUSERMEMBERS]);
-                                    }
+                                XmlElement localUserSubusersFromRestriction = null;
+                                if (ar.Attributes.ContainsKey(Resources.STR_XML_LOCALUSERMEMBERS) == true)
+                                {
+                                    localUserSubusersFromRestriction = XmlUtility.GetInstance().ConvertStringToXmlElement(ar.Attributes[Resources.STR_XML_LOCALUSERMEMBERS]);
+                                }
 
-                                    // Members already stored on the record are appended after the
-                                    // live members, so an entry found in both places appears
-                                    // twice.
-                                    if (localUserSubusersFromRestriction != null)
+                                // Members already stored on the record are appended after the
+                                // live members, so an entry found in both places appears
+                                // twice.
+                                if (localUserSubusersFromRestriction != null)
+                                {
+                                    foreach (XmlElement xe in localUserSubusersFromRestriction)
                                     {
-                                        foreach (XmlElement xe in localUserSubusersFromRestriction)
-                                        {
-                                            localUserSubusers.AppendChild(doc.ImportNode(xe, true));
-                                        }
+                                        localUserSubusers.AppendChild(doc.ImportNode(xe, true));
                                     }
+                                }
 
-                                    ar3.Attributes.Add(Resources.STR_XML_LOCALUSERMEMBERS, localUserSubusers.OuterXml);
+                                ar3.Attributes.Add(Resources.STR_XML_LOCALUSERMEMBERS, localUserSubusers.OuterXml);
 
-                                    //DBに格納されているアクセス制限情報と、取得したアクセス制限情報を比較して
-                                    //差分があれば更新を行う
-                                    if (XmlUtility.GetInstance().IsUpdateMember(ar2, ar3, Resources.STR_XML_LOCALUSERMEMBERS))
-                                    {
-                                        ar2.Attributes.Add(Resources.STR_XML_PROCESS, Resources.STR_XML_NOP);
-                                        AccessRestrictionList.Add((AccessRestriction)ar2.Clone());
-                                    }
-                                    else
-                                    {
-                                        //更新の必要なし
-                                        ar.Attributes.Add(Resources.STR_XML_PROCESS, Resources.STR_XML_NOP);
-                                        AccessRestrictionList.Add((AccessRestriction)ar.Clone());
-                                    }
+                                //DBに格納されているアクセス制限情報と、取得したアクセス制限情報を比較して
+                                //差分があれば更新を行う
+                                if (XmlUtility.GetInstance().IsUpdateMember(ar2, ar3, Resources.STR_XML_LOCALUSERMEMBERS))
+                                {
+                                    ar2.Attributes.Add(Resources.STR_XML_PROCESS, Resources.STR_XML_NOP);
+                                    AccessRestrictionList.Add((AccessRestriction)ar2.Clone());
+                                }
+                                else
+                                {
+                                    //更新の必要なし
+                                    ar.Attributes.Add(Resources.STR_XML_PROCESS, Resources.STR_XML_NOP);
+                                    AccessRestrictionList.Add((AccessRestriction)ar.Clone());
                                 }
                             }
 

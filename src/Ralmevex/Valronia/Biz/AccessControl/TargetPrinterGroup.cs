@@ -1039,16 +1039,16 @@ namespace Ralmevex.Valronia.Biz.AccessControl
 									}
 								}
 							}
-
-							if (xdMembers.ChildNodes.Count != 0)
-							{
-								acres.Attributes.Add(Resources.STR_XML_USERMEMBERS, xdMembers.OuterXml);
-							}
-
-							// The group entry is added only after all its members. A failure on
-							// any member ends the method before the group is listed.
-							arListFromSpec.Add(acres);
 						}
+
+						if (xdMembers.ChildNodes.Count != 0)
+						{
+							acres.Attributes.Add(Resources.STR_XML_USERMEMBERS, xdMembers.OuterXml);
+						}
+
+						// The group entry is added only after all its members. A failure on
+						// any member ends the method before the group is listed.
+						arListFromSpec.Add(acres);
 					}
 				}
 
