@@ -174,6 +174,37 @@ namespace Gaia.Tests
         }
 
         [Fact]
+        public void PinsThePrinterLostAreAddedAgainAndOneWithoutRoomFails()
+        {
+            // A Gaia user in the restriction keeps the LEGACY printer from being read back before the change.
+            device.State.Variables["OPENAPIMODE"] = "LEGACY";
+            printer.RefreshOpenAPIMode();
+            IUser user = Users.AddUser("pins-" + Guid.NewGuid().ToString("N").Substring(0, 6), UserType.GeneralUser);
+            user.Save("Pin", "2468");
+            user.AddLoginAccount(new GaiaAccount { AuthIdentity = user.GetUserName(), AuthKey = "secret" });
+            try
+            {
+                Func<string, XmlElement> spec = copy => Request("<devicepassword>admin</devicepassword>" + Settings + "<restrictions><user id=\"" + user.GetUserID()
+                    + "\"><acl item=\"PRINT\">ON</acl></user><pin id=\"1234\"><acl item=\"COPY\">" + copy + "</acl></pin><pin id=\"5678\"><acl item=\"COPY\">" + copy
+                    + "</acl></pin></restrictions>" + Panel);
+                NoFailure(Access.SetRestriction(spec("OFF")));
+                // The panel deleted both PINs, and the printer has room for one of them again.
+                device.State.Lists["PIN"].Remove("1234");
+                device.State.Lists["PIN"].Remove("5678");
+                device.State.Variables["PINMAXCOUNT"] = (device.State.Lists["PIN"].Count + 1).ToString();
+                XmlElement result = Access.SetRestriction(spec("ON"));
+                Assert.Equal("ON", device.State.Lists["PIN"]["1234"].Attributes["SCANTOPRN"]);
+                Assert.Equal("FAILED", ((XmlElement)result.SelectSingleNode("//pin[@id='5678']/result")).InnerText);
+            }
+            finally
+            {
+                user.Delete();
+                device.State.Variables["OPENAPIMODE"] = "STANDARD";
+                printer.RefreshOpenAPIMode();
+            }
+        }
+
+        [Fact]
         public void SyncronizeReadsTheDeviceAndSyncronizeUserPushesGaiaUsersToAStandardModePrinter()
         {
             // A user goes to the device with the PIN and the login account that the Biz service saves for it.

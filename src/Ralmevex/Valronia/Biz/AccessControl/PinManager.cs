@@ -1369,35 +1369,35 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                                                 }
                                             }
                                         }
+                                    }
 
-                                        // The pins which the device did not add are failed.
-                                        foreach (string nameAdd in retryNames)
+                                    // The pins which the device did not add are failed.
+                                    foreach (string nameAdd in retryNames)
+                                    {
+                                        Pin pin = null;
+                                        try
                                         {
-                                            Pin pin = null;
+                                            pin = retryPins.Find(clnParam => clnParam.GetId() == nameAdd);
+                                        }
+                                        catch
+                                        {
+                                            pin = null;
+                                        }
+
+                                        if (pin == null)
+                                        {
+                                            AccessRestriction ar = null;
                                             try
                                             {
-                                                pin = retryPins.Find(clnParam => clnParam.GetId() == nameAdd);
+                                                ar = arList.Find(arParam => arParam.Attributes[Properties.Resources.STR_XML_PIN_MODIFY] == nameAdd);
                                             }
                                             catch
                                             {
-                                                pin = null;
+                                                ar = null;
                                             }
-
-                                            if (pin == null)
+                                            if (ar != null)
                                             {
-                                                AccessRestriction ar = null;
-                                                try
-                                                {
-                                                    ar = arList.Find(arParam => arParam.Attributes[Properties.Resources.STR_XML_PIN_MODIFY] == nameAdd);
-                                                }
-                                                catch
-                                                {
-                                                    ar = null;
-                                                }
-                                                if (ar != null)
-                                                {
-                                                    CreateResult(ar.Attributes, Properties.Resources.STR_XML_RESULT_PIN_MODIFY, Properties.Resources.STR_XML_FAILED, Properties.Resources.STR_XML_EXCEPTION_PIN_MODIFY, addErrorMsg);
-                                                }
+                                                CreateResult(ar.Attributes, Properties.Resources.STR_XML_RESULT_PIN_MODIFY, Properties.Resources.STR_XML_FAILED, Properties.Resources.STR_XML_EXCEPTION_PIN_MODIFY, addErrorMsg);
                                             }
                                         }
                                     }
