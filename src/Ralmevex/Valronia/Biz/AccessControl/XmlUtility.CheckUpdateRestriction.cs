@@ -28,11 +28,11 @@ namespace Ralmevex.Valronia.Biz.AccessControl
                 existState = false;
                 // Entries of other categories are skipped entirely, so they are neither added nor
                 // compared.
-                if (arSpec.Attributes[Properties.Resources.STR_XML_CATEGORY] == category)
+                if (arSpec.Attributes.ContainsKey(Properties.Resources.STR_XML_CATEGORY) && arSpec.Attributes[Properties.Resources.STR_XML_CATEGORY] == category)
                 {
                     foreach (AccessRestriction arDB in arDBList)
                     {
-                        if (arDB.Attributes[Properties.Resources.STR_XML_CATEGORY] == category)
+                        if (arDB.Attributes.ContainsKey(Properties.Resources.STR_XML_CATEGORY) && arDB.Attributes[Properties.Resources.STR_XML_CATEGORY] == category)
                         {
                             // Entries are matched by their id attribute only. If the stored list
                             // holds the same id twice, this entry is marked and cloned once per
@@ -101,11 +101,11 @@ namespace Ralmevex.Valronia.Biz.AccessControl
             {
                 //Check arSpecList has STR_XML_ID
                 exists = false;
-                if (arDB.Attributes[Properties.Resources.STR_XML_CATEGORY] == category)
+                if (arDB.Attributes.ContainsKey(Properties.Resources.STR_XML_CATEGORY) && arDB.Attributes[Properties.Resources.STR_XML_CATEGORY] == category)
                 {
                     foreach (AccessRestriction arSpec in arSpecList)
                     {
-                        if (arSpec.Attributes[Properties.Resources.STR_XML_CATEGORY] == category)
+                        if (arSpec.Attributes.ContainsKey(Properties.Resources.STR_XML_CATEGORY) && arSpec.Attributes[Properties.Resources.STR_XML_CATEGORY] == category)
                         {
                             if (arDB.Attributes[Properties.Resources.STR_XML_ID] == arSpec.Attributes[Properties.Resources.STR_XML_ID])
                             {

@@ -996,16 +996,16 @@ namespace Ralmevex.Valronia.Biz.AccessControl
         foreach (AccessRestriction ar in arSpecList)
         {
           bool isFound = false;
-          // The category is read without a ContainsKey check, so in standard mode every spec entry
-          // must carry a category key.
-          if ((ar.Attributes[Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_CATEGORY] == Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_LDAPAUTHSETUP))
+          if (ar.Attributes.ContainsKey(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_CATEGORY)
+            && ar.Attributes[Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_CATEGORY] == Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_LDAPAUTHSETUP)
           {
             foreach (AccessRestriction db in arDBList)
             {
               // Every stored directory setup entry matches regardless of ID, so this category is
               // treated as a single setup. More than one stored entry would compare the same spec
               // entry more than once.
-              if ((db.Attributes[Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_CATEGORY] == Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_LDAPAUTHSETUP))
+              if (db.Attributes.ContainsKey(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_CATEGORY)
+                && db.Attributes[Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_CATEGORY] == Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_LDAPAUTHSETUP)
               {
                 bool IsModify = false;
                 if (ar.Attributes.ContainsKey(Ralmevex.Valronia.Biz.AccessControl.Properties.Resources.STR_XML_DISPLAYNAME)
