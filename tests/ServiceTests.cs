@@ -59,7 +59,11 @@ namespace Gaia.Tests
                 { "startTime", DateTime.Now.AddHours(-1).ToString("O") }, { "endTime", DateTime.Now.AddHours(1).ToString("O") }
             };
             var reports = new AggregateServiceAction();
-            Assert.Contains("<pre>Login</pre>", reports.ExecuteAggregate("LoginLog", new Dictionary<string, string>(condition), "Table", sessionId));
+            string table = reports.ExecuteAggregate("LoginLog", new Dictionary<string, string>(condition), "Table", sessionId);
+            Assert.Contains("<pre>Login</pre>", table);
+            // A stored value is encoded in the cell and in its realValue attribute.
+            Assert.Contains("realValue='Login, Logout &amp; Login'", table);
+            Assert.Contains("<pre>Login, Logout &amp; Login</pre>", table);
             string chart = reports.ExecuteAggregate("LoginLog", new Dictionary<string, string>(condition), "Chart", sessionId);
             string png = Path.Combine(AggregateFolder, "AggImg", Path.GetFileName(Regex.Match(chart, "src='([^']+)'").Groups[1].Value));
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png).Take(4));

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Data;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Web;
 using Ralmevex.Valronia.Biz.Common.Aggregate;
 
 
@@ -139,7 +140,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 }
                 if((this.status & 1) != 0)
                 {
-                    inner = dataRow[this.Data].ToString();
+                    inner = HttpUtility.HtmlEncode(dataRow[this.Data].ToString());
                 }
                 if((this.status & 4) != 0)
                 {
@@ -157,7 +158,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 // if DataArrange != "{0}" , means exit "{0}", like '{0}hhhh' , 所以要格式化
                 if(!string.IsNullOrEmpty(this.DataArrange))
                 {
-                    inner = string.Format(inner, dataRow[this.DataArrange]);
+                    inner = string.Format(inner, HttpUtility.HtmlEncode(dataRow[this.DataArrange].ToString()));
                 }
                 if(!inner.StartsWith("<"))
                 {
@@ -275,7 +276,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 }
                 if((this.status & 1) != 0)
                 {
-                    inner = dataRow[this.Data].ToString();
+                    inner = HttpUtility.HtmlEncode(dataRow[this.Data].ToString());
                 }
                 if((this.status & 4) != 0)
                 {
