@@ -562,9 +562,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
         /// <summary>
         /// Folds a comma-separated list of status codes into one result by loading the type named
         /// typeString from the assembly in the "Assembly" system setting. The first code the type
-        /// rates "error" or "warning" wins, in list order, so an earlier warning masks a later
-        /// error. With isLevel true the result is "Error", "Warning" or the default "OnLine"; with
-        /// isLevel false it is that code's own text, or empty when no code rates error or warning.
+        /// rates "error" wins, else the first it rates "warning", so an earlier warning does not
+        /// mask a later error. With isLevel true the result is "Error", "Warning" or the default
+        /// "OnLine"; with isLevel false it is that code's own text, or empty when no code rates
+        /// error or warning.
         /// </summary>
         private string getStatus(string typeString, string status, bool isLevel)
         {
@@ -598,6 +599,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 // return it without a second lookup when isLevel is false.
                 bundle.Add(new KeyValuePair<string, string>(statusCode, objInstance.GetPrinterStatusUtil(statusCode, false)));
             }
+            bool warned = false;
             foreach (KeyValuePair<string, string> coupleString in bundle)
             {
                 // Only the level (flag true) decides the result, and it is compared without regard
@@ -608,10 +610,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                     finalResult = isLevel ? "Error" : coupleString.Value;
                     break;
                 }
-                if (tmp.Equals("warning"))
+                if (tmp.Equals("warning") && !warned)
                 {
                     finalResult = isLevel ? "Warning" : coupleString.Value;
-                    break;
+                    warned = true;
                 }
             }
             #endregion
