@@ -209,11 +209,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                                                         string colname = c.Name;
                                                         if (!string.IsNullOrEmpty(c.Data))
                                                         {
-                                                            string tmpColumnData = string.Empty;
-                                                            // Only a Data that contains "column.{date}" gets a
-                                                            // real key, with the placeholder replaced by the
-                                                            // current date. Otherwise tmpColumnData stays empty
-                                                            // and the lookup is made with an empty key.
+                                                            string tmpColumnData = c.Data;
+                                                            // A Data that contains "column.{date}" gets the
+                                                            // placeholder replaced by the current date; any
+                                                            // other Data is looked up as it is.
                                                             if (c.Data.Contains("column.{date}"))
                                                             {
                                                                 tmpColumnData = c.Data.Replace("column.{date}", date);
