@@ -70,6 +70,11 @@ namespace Gaia.Tests
             File.Delete(png);
             foreach (string format in new[] { "CSV", "Txt", "Xml", "dat", "Excel" })
             {
+                // The Excel export makes the aggregate folder under the web root when it is not there yet.
+                if (format == "Excel")
+                {
+                    Directory.Delete(AggregateFolder, true);
+                }
                 string file = Path.Combine(AggregateFolder, reports.ExecuteAggregate("LoginLog", new Dictionary<string, string>(condition), format, sessionId));
                 try
                 {

@@ -47,10 +47,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
 #if DEBUG
             Trace.TraceInformation("==========Excel formating文件中==========");
 #endif
-            if (!File.Exists(virtualPath))
+            if (!Directory.Exists(Path.GetDirectoryName(filePath)))
             {
                 //创建路径
-                Directory.CreateDirectory(virtualPath);
+                Directory.CreateDirectory(Path.GetDirectoryName(filePath));
             }
             GC.Collect();
             Application excel = new Application();
@@ -354,10 +354,10 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             Trace.TraceInformation("==========Excel formating文件中==========");
 #endif
 
-            if (!File.Exists(virtualPath))
+            if (!Directory.Exists(Path.GetDirectoryName(filePath)))
             {
                 //创建路径
-                Directory.CreateDirectory(virtualPath);
+                Directory.CreateDirectory(Path.GetDirectoryName(filePath));
             }
 
             GC.Collect();
