@@ -79,12 +79,12 @@ namespace Gaia.Tests
                 try
                 {
                     Assert.Contains("LocalUser", File.ReadAllText(file));
-                    // A value with a comma is one quoted CSV cell, and an ampersand leaves the Xml file well-formed.
+                    // A value with a comma is one quoted CSV cell, and an ampersand leaves the Xml and Excel files well-formed.
                     if (format == "CSV")
                     {
                         Assert.Contains(",\"Login, Logout & Login\",", File.ReadAllText(file));
                     }
-                    if (format == "Xml")
+                    if (format == "Xml" || format == "Excel")
                     {
                         new System.Xml.XmlDocument().Load(file);
                     }

@@ -376,7 +376,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 dataRowsXml += "<Row>\r\n";
                 foreach (FileColumn item in cols)
                 {
-                    dataRowsXml += "<Cell ss:StyleID=\"Default\"><Data ss:Type=\"String\">" + item.ToHtml(dataRow, langDic) + "</Data></Cell>\r\n";
+                    dataRowsXml += "<Cell ss:StyleID=\"Default\"><Data ss:Type=\"String\">" + System.Security.SecurityElement.Escape(item.ToHtml(dataRow, langDic)) + "</Data></Cell>\r\n";
                 }
                 dataRowsXml += "</Row>\r\n";
             }
