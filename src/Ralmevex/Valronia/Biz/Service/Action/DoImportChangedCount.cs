@@ -93,6 +93,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteWithoutS()
         {
+            if (xmlImportChangedCount.DocumentElement == null) return;
             var tempXmlDoc = new XmlDocument();
             tempXmlDoc.LoadXml(xmlImportChangedCount.InnerXml);
             var nodes = tempXmlDoc.SelectNodes("/ChangedCount/ChangedCount");
@@ -163,6 +164,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         public override void Dosave(string path)
         {
 
+            if (this.xmlImportChangedCountNodeList != null)
             foreach (XmlNode importNode in this.xmlImportChangedCountNodeList)
             {
                 bool isExistImportDataInSynch = false;
@@ -231,9 +233,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            this.xmlSynchChangedCount.Save(Path.Combine(path, "ChangedCount_X.xml"));            
+            if (this.xmlSynchChangedCount.DocumentElement != null)
+                this.xmlSynchChangedCount.Save(Path.Combine(path, "ChangedCount_X.xml"));            
 
-            this.xmlSynchChangedCountTheNew.Save(Path.Combine(path, "ChangedCountTheNew_X.xml"));
+            if (this.xmlSynchChangedCountTheNew.DocumentElement != null)
+                this.xmlSynchChangedCountTheNew.Save(Path.Combine(path, "ChangedCountTheNew_X.xml"));
         }
     }
 }

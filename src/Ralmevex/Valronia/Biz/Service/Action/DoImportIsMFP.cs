@@ -54,6 +54,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         public override void MergeID(string importPrinterId, string synchPrinterId)
         {
 
+            if (xmlImportIsMFPNodeList != null)
             foreach (XmlElement xe in xmlImportIsMFPNodeList)
             {
                 if (xe.SelectSingleNode("PrinterId").InnerText == importPrinterId)
@@ -74,6 +75,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DeleteWithoutS()
         {
+            if (string.IsNullOrEmpty(xmlImportIsMFP.InnerXml))
+                return;
             XmlDocument tempXmlDoc = new XmlDocument();
             tempXmlDoc.LoadXml(xmlImportIsMFP.InnerXml);
             XmlNodeList nodes = tempXmlDoc.SelectNodes("/IsMFP/IsMFP");
@@ -107,6 +110,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         public override void DeleteS()
         {
+            if (xmlImportIsMFPNodeList != null)
             foreach (XmlElement xe in xmlImportIsMFPNodeList)
             {
                 string temp = xe.SelectSingleNode("PrinterId").InnerText;
@@ -131,6 +135,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
             #region IsMFP
 
+            if (xmlImportIsMFPNodeList != null)
             foreach (XmlNode xn in xmlImportIsMFPNodeList)
             {
                 bool isExsit = false;
@@ -181,8 +186,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
             #endregion
 
-            xmlSynchIsMFP.Save(Path.Combine(path, "IsMFP_X.xml"));
-            xmlSynchIsMFPTheNew.Save(Path.Combine(path, "IsMFPTheNew_X.xml"));
+            if (xmlSynchIsMFP.DocumentElement != null)
+                xmlSynchIsMFP.Save(Path.Combine(path, "IsMFP_X.xml"));
+            if (xmlSynchIsMFPTheNew.DocumentElement != null)
+                xmlSynchIsMFPTheNew.Save(Path.Combine(path, "IsMFPTheNew_X.xml"));
         }
     }
 }

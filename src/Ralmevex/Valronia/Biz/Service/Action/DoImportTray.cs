@@ -25,7 +25,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
             // The file name minus "_X.xml" has to equal "Tray" exactly. "Tray_X.xml" matches, but
             // "TrayTheNew_X.xml" does not. When no file matches, the node list stays null and the
-            // loops in the later methods throw.
+            // later methods skip it.
             string importFileTray = importFiles.Find(file => Regex.Replace(new System.IO.FileInfo(file).Name, "[_]X[.]xml", string.Empty) == "Tray");
             xmlImportTray = new XmlDocument();
             // Setting the resolver to null stops external entities and DTDs from being fetched
@@ -73,6 +73,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void MergeID(string importPrinterId, string synchPrinterId)
         {
+            if (xmlImportTrayNodeList != null)
             foreach (XmlElement xmlImportTrayNode in xmlImportTrayNodeList)
             {
                 if (xmlImportTrayNode.SelectSingleNode("PrinterId").InnerText == importPrinterId)
@@ -81,6 +82,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
+            if (xmlImportTrayTheNewNodeList != null)
             foreach (XmlElement xmlImportTrayTheNewNode in xmlImportTrayTheNewNodeList)
             {
                 if (xmlImportTrayTheNewNode.SelectSingleNode("PrinterId").InnerText == importPrinterId)
@@ -96,6 +98,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteWithoutS()
         {
+            if (xmlImportTray.DocumentElement == null) return;
             XmlDocument tempXmlImportTray = new XmlDocument();
             // Removal happens on a copy rebuilt from text, and the result is written back
             // afterwards. Because of this, every node held in the old node list goes stale.
@@ -119,6 +122,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             // would edit nodes that are no longer part of xmlImportTray.
             xmlImportTrayNodeList = xmlImportTray.SelectNodes("/Tray/Tray");
 
+            if (xmlImportTrayTheNew.DocumentElement == null) return;
             XmlDocument tempXmlImportTrayTheNew = new XmlDocument();
             tempXmlImportTrayTheNew.LoadXml(xmlImportTrayTheNew.InnerXml);
             XmlNodeList importTrayTheNewNodeList = tempXmlImportTrayTheNew.SelectNodes("/TrayTheNew/TrayTheNew");
@@ -143,6 +147,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteS()
         {
+            if (xmlImportTrayNodeList != null)
             foreach (XmlElement xmlImportTrayNode in xmlImportTrayNodeList)
             {
                 string PrinterId = xmlImportTrayNode.SelectSingleNode("PrinterId").InnerText;
@@ -151,6 +156,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
 
             }
+            if (xmlImportTrayTheNewNodeList != null)
             foreach (XmlElement xmlImportTrayTheNewNode in xmlImportTrayTheNewNodeList)
             {
                 string PrinterId = xmlImportTrayTheNewNode.SelectSingleNode("PrinterId").InnerText;
@@ -177,6 +183,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void Dosave(string path)
         {
+            if (xmlImportTrayNodeList != null)
             foreach (XmlNode xmlImportTrayNode in xmlImportTrayNodeList)
             {
                 bool isExist = false;
@@ -225,7 +232,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                             xmlSynchTrayElement.InnerXml = xmlImportTrayNode.InnerXml;
                             XmlNode synchTrayRootNode = xmlSynchTray.SelectSingleNode("/Tray");
                             // If the sync file was missing, or has no Tray root, nothing is
-                            // appended, yet the save below still writes the document.
+                            // appended.
                             if (synchTrayRootNode != null)
                             {
                                 synchTrayRootNode.AppendChild(xmlSynchTrayElement);
@@ -235,10 +242,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
 
             }
-            xmlSynchTray.Save(Path.Combine(path, "Tray_X.xml"));
+            if (xmlSynchTray.DocumentElement != null)
+                xmlSynchTray.Save(Path.Combine(path, "Tray_X.xml"));
             // The TrayTheNew data is saved exactly as loaded from the sync file. No import rows
             // are merged into it.
-            xmlSynchTrayTheNew.Save(Path.Combine(path, "TrayTheNew_X.xml"));
+            if (xmlSynchTrayTheNew.DocumentElement != null)
+                xmlSynchTrayTheNew.Save(Path.Combine(path, "TrayTheNew_X.xml"));
         }
 
     }
