@@ -253,6 +253,8 @@ namespace Gaia.Tests
             var files = new MemoryStream();
             new System.IO.Compression.GZipStream(new MemoryStream(export), System.IO.Compression.CompressionMode.Decompress).CopyTo(files);
             Assert.Contains("SystemSetting_X.xml", Encoding.ASCII.GetString(files.ToArray()));
+            // The printer table, not the printer meta file of the same name.
+            Assert.Contains("PrinterInfo_X.xml", Encoding.ASCII.GetString(files.ToArray()));
             Assert.False(options.ImportConfigSettings(new byte[] { 1, 2, 3 }, sessionId));
         }
 
@@ -266,6 +268,9 @@ namespace Gaia.Tests
             string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
             Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
             string timeout = setting.GetSystemSetting("SendTimeout");
+            // A printer, whose rows the import pairs with the current ones by its MAC address.
+            IPrinter printer;
+            StandIns.PrinterStandIn device = StandInPrinter.Start(out printer);
             // The service start stores the database version; an export without it counts as older, and its passwords are encrypted again.
             setting.SetSystemSetting("DBversion", setting.GetSystemSettingObj().GetXmlDBVersion());
             // One column of a table's rows (matching a filter), as the database holds them.
@@ -300,6 +305,7 @@ namespace Gaia.Tests
             }
             finally
             {
+                device.Stop();
                 setting.SetSystemSetting("SendTimeout", timeout);
                 foreach (KeyValuePair<string, byte[]> file in shipped)
                 {

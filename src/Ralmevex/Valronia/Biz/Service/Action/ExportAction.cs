@@ -281,7 +281,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         internal static string  GetTablePath(string comName,string fileName)
         {
             var filePath = System.IO.Path.Combine(SettingFactory.GetInstance().GetComponent().GetSystemSetting("Gaia.AbsPath"), "xml\\" + comName);
-            return DoFind(fileName, filePath);
+            return DoFind(fileName + "_S", filePath) ?? DoFind(fileName, filePath);
         }
         private static string DoFind(string fileName, string path)
         {
