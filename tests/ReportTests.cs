@@ -255,6 +255,19 @@ namespace Gaia.Tests
             Assert.Contains("SystemSetting_X.xml", Encoding.ASCII.GetString(files.ToArray()));
             // The printer table, not the printer meta file of the same name.
             Assert.Contains("PrinterInfo_X.xml", Encoding.ASCII.GetString(files.ToArray()));
+            // A table that cannot be written fails the export instead of being left out of it.
+            ISetting setting = SettingFactory.GetInstance().GetComponent();
+            string blocked = Path.Combine(setting.GetSystemSetting("Gaia.AbsPath"), setting.GetSystemSetting("Biz.TempFiles.Path"), "ScheduleLog_X.xml");
+            File.Delete(blocked);
+            Directory.CreateDirectory(blocked);
+            try
+            {
+                Assert.Throws<System.ServiceModel.FaultException>(() => options.ExportConfigSettings(sessionId));
+            }
+            finally
+            {
+                Directory.Delete(blocked);
+            }
             Assert.False(options.ImportConfigSettings(new byte[] { 1, 2, 3 }, sessionId));
         }
 

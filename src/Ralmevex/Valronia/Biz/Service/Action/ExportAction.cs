@@ -260,22 +260,18 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         {
             foreach (var tableName in table.Value)
             {
-                try
+                var tablePath = GetTablePath(table.Key, tableName);
+                if (tablePath == null)
                 {
-                    var tablePath = GetTablePath(table.Key, tableName);
-                    if (tablePath == null)
-                    {
-                        continue;
-                    }
-                    var dbAccess =
-                        DatabaseAccessFactory.GetInstance().DatabaseAccess;
-                    IDataStore serverStore = dbAccess.CreateDataStore();
-                    var format =
-                        serverStore.CreateUserTableFormat(tableName, tablePath);
-                    serverStore.ReadDBDataSet(format);
-                    serverStore.GetXmlFile(format, targetDir);
+                    continue;
                 }
-                catch { }
+                var dbAccess =
+                    DatabaseAccessFactory.GetInstance().DatabaseAccess;
+                IDataStore serverStore = dbAccess.CreateDataStore();
+                var format =
+                    serverStore.CreateUserTableFormat(tableName, tablePath);
+                serverStore.ReadDBDataSet(format);
+                serverStore.GetXmlFile(format, targetDir);
             }
         }
         internal static string  GetTablePath(string comName,string fileName)
