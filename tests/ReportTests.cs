@@ -291,7 +291,7 @@ namespace Gaia.Tests
             {
                 IDataStore store = DatabaseAccessFactory.Instance.DatabaseAccess.CreateDataStore();
                 string file = table == "ActionInfo" ? Path.Combine("Scheduler", "ActionInfo", table + ".xml")
-                    : table == "DiscoveryTheNew" ? Path.Combine("Printer", "Tables", "Discovery", table + "_S.xml") : Path.Combine("SettingTablePath", table + ".xml");
+                    : table.EndsWith("TheNew") ? Path.Combine("Printer", "Tables", table.Replace("TheNew", string.Empty), table + "_S.xml") : Path.Combine("SettingTablePath", table + ".xml");
                 AbstractUserTableFormat format = store.CreateUserTableFormat(table, Path.Combine(TestSite.Root, "xml", file));
                 store.ReadDBDataSet(format);
                 List<string> values = store.GetDataRecordList(format).GetDataRecordCollection(filter).Select(r => r.GetDataObject(column).ToString()).OrderBy(v => v).ToList();
@@ -311,16 +311,16 @@ namespace Gaia.Tests
                 setting.SetSystemSetting("SendTimeout", "11");
                 List<string> schedules = rows("ActionInfo", string.Empty, "ActionName");
                 string ofPrinter = "PrinterId=" + printer.GetPrinterID();
-                List<string> newest = rows("DiscoveryTheNew", ofPrinter, "PrinterId");
+                string[] newest = { "DiscoveryTheNew", "NumberTheNew", "VariablesTheNew" };
+                Assert.All(newest, table => Assert.NotEmpty(rows(table, ofPrinter, "PrinterId")));
                 byte[] export = options.ExportConfigSettings(sessionId);
                 setting.SetSystemSetting("SendTimeout", "12");
-                // The printer's newest discovery row, gone since the export, comes back with the import, though the printer is
-                // off and the refresh after the import cannot read it anew.
-                printer.DeleteListPropertiesTheNew("Discovery");
+                // The printer's newest rows, gone since the export, come back with the import, though the printer is off and the
+                // refresh after the import cannot read them anew.
+                printer.DeleteListPropertiesTheNew(null);
                 device.Stop();
                 Assert.True(options.ImportConfigSettings(export, sessionId));
-                Assert.NotEmpty(newest);
-                Assert.Equal(newest, rows("DiscoveryTheNew", ofPrinter, "PrinterId"));
+                Assert.All(newest, table => Assert.NotEmpty(rows(table, ofPrinter, "PrinterId")));
                 // The import writes the tables; the running components take them up at the service restart that follows.
                 Assert.Equal(schedules, rows("ActionInfo", string.Empty, "ActionName"));
                 Assert.Equal("11", rows("SystemSetting", "SettingKey='SendTimeout'", "SettingValue").Single());

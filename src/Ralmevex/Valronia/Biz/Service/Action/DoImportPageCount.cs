@@ -8,8 +8,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 {
     /// <summary>
     /// Merges the page count pair of files (PageCount and PageCountTheNew) from an import set into
-    /// the synchronized set; only the PageCount records are appended, while PageCountTheNew is
-    /// saved as it was loaded from the synchronized set.
+    /// the synchronized set; the records of each are appended to their synchronized counterpart.
     /// </summary>
     public class DoImportPageCount : DoImport
     {
@@ -212,9 +211,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         }
 
         /// <summary>
-        /// Appends each imported PageCount record to the synchronized document unless one with the
-        /// same PrinterId and an equal parsed UpdateTime already exists, then saves both files into
-        /// path.
+        /// Appends each imported PageCount and PageCountTheNew record to its synchronized document
+        /// unless one with the same PrinterId and an equal parsed UpdateTime already exists, then
+        /// saves both files into path.
         /// </summary>
         public override void Dosave(string path)
         {
@@ -275,6 +274,65 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                                 XmlNode synchRoot = xmlSynchPageCount.SelectSingleNode("/PageCount");
                                 // With no PageCount root in the synchronized document, nothing is
                                 // appended and the record is lost without notice.
+                                if (synchRoot != null)
+                                {
+                                    synchRoot.AppendChild(copyNew);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            if (xmlImportPageCountTheNewNodeList != null)
+            foreach (XmlNode importNameElement in xmlImportPageCountTheNewNodeList)
+            {
+                bool itemExist = false;
+                XmlNode importPrinterIdEl = importNameElement.SelectSingleNode("PrinterId");
+                XmlNode importUpdateTimeEl = importNameElement.SelectSingleNode("UpdateTime");
+
+                if (importPrinterIdEl != null && importUpdateTimeEl != null)
+                {
+                    string importPrinterId = importPrinterIdEl.InnerText;
+                    string importUpdateTime = importUpdateTimeEl.InnerText;
+
+                    if (!string.IsNullOrEmpty(importUpdateTime) && !string.IsNullOrEmpty(importPrinterId))
+                    {
+                        DateTime importUpdateDateTime;
+                        if (DateTime.TryParse(importUpdateTime, out importUpdateDateTime))
+                        {
+                            XmlNodeList synchNameNodeList = xmlSynchPageCountTheNew.SelectNodes("/PageCountTheNew/PageCountTheNew");
+                            if (synchNameNodeList != null)
+                            {
+                                foreach (XmlNode synchNameElement in synchNameNodeList)
+                                {
+                                    XmlNode synchPrinterIdEl = synchNameElement.SelectSingleNode("PrinterId");
+                                    XmlNode synchUpdateTimeEl = synchNameElement.SelectSingleNode("UpdateTime");
+                                    
+                                    if (synchPrinterIdEl != null && synchUpdateTimeEl != null)
+                                    {
+                                        string synchPrinterId = synchPrinterIdEl.InnerText;
+                                        string synchUpdateTime = synchUpdateTimeEl.InnerText;
+                                        DateTime synchUpdateDateTime;
+                                        if (DateTime.TryParse(synchUpdateTime, out synchUpdateDateTime))
+                                        {
+                                            if (importPrinterId == synchPrinterId)
+                                            {
+                                                if (importUpdateDateTime.Equals(synchUpdateDateTime))
+                                                {
+                                                    itemExist = true;
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            if (!itemExist)
+                            {
+                                XmlElement copyNew = xmlSynchPageCountTheNew.CreateElement(importNameElement.Name);
+                                copyNew.InnerXml = importNameElement.InnerXml;
+                                XmlNode synchRoot = xmlSynchPageCountTheNew.SelectSingleNode("/PageCountTheNew");
                                 if (synchRoot != null)
                                 {
                                     synchRoot.AppendChild(copyNew);

@@ -8,7 +8,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 {
     /// <summary>
     /// Merges the device status pair of files (Status and StatusTheNew) into the synchronized set;
-    /// only Status records are appended, and StatusTheNew is saved as it was loaded.
+    /// the records of each are appended to their synchronized counterpart.
     /// </summary>
     public class DoImportStatus : DoImport
     {
@@ -202,9 +202,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         }
 
         /// <summary>
-        /// Appends imported Status records not already present by PrinterId and parsed UpdateTime,
-        /// renames every child named "Status" in the synchronized records, appended ones included, to
-        /// "StatusC", patches the schema to match, and saves.
+        /// Appends imported Status and StatusTheNew records not already present by PrinterId and
+        /// parsed UpdateTime, renames every child named "Status" in the synchronized Status records,
+        /// appended ones included, to "StatusC", patches the schema to match, and saves.
         /// </summary>
         public override void Dosave(string path)
         {
@@ -260,6 +260,65 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                                 XmlElement copyNew = xmlSynchStatus.CreateElement(importNameElement.Name);
                                 copyNew.InnerXml = importNameElement.InnerXml;
                                 XmlNode synchRoot = xmlSynchStatus.SelectSingleNode("/Status");
+                                if (synchRoot != null)
+                                {
+                                    synchRoot.AppendChild(copyNew);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            if (xmlImportStatusTheNewNodeList != null)
+            foreach (XmlNode importNameElement in xmlImportStatusTheNewNodeList)
+            {
+                bool itemExist = false;
+                XmlNode importPrinterIdEl = importNameElement.SelectSingleNode("PrinterId");
+                XmlNode importUpdateTimeEl = importNameElement.SelectSingleNode("UpdateTime");
+
+                if (importPrinterIdEl != null && importUpdateTimeEl != null)
+                {
+                    string importPrinterId = importPrinterIdEl.InnerText;
+                    string importUpdateTime = importUpdateTimeEl.InnerText;
+
+                    if (!string.IsNullOrEmpty(importUpdateTime) && !string.IsNullOrEmpty(importPrinterId))
+                    {
+                        DateTime importUpdateDateTime;
+                        if (DateTime.TryParse(importUpdateTime, out importUpdateDateTime))
+                        {
+                            XmlNodeList synchNameNodeList = xmlSynchStatusTheNew.SelectNodes("/StatusTheNew/StatusTheNew");
+                            if (synchNameNodeList != null)
+                            {
+                                foreach (XmlNode synchNameElement in synchNameNodeList)
+                                {
+                                    XmlNode synchPrinterIdEl = synchNameElement.SelectSingleNode("PrinterId");
+                                    XmlNode synchUpdateTimeEl = synchNameElement.SelectSingleNode("UpdateTime");
+
+                                    if (synchPrinterIdEl != null && synchUpdateTimeEl != null)
+                                    {
+                                        string synchPrinterId = synchPrinterIdEl.InnerText;
+                                        string synchUpdateTime = synchUpdateTimeEl.InnerText;
+                                        DateTime synchUpdateDateTime;
+                                        if (DateTime.TryParse(synchUpdateTime, out synchUpdateDateTime))
+                                        {
+                                            if (importPrinterId == synchPrinterId)
+                                            {
+                                                if (importUpdateDateTime.Equals(synchUpdateDateTime))
+                                                {
+                                                    itemExist = true;
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            if (!itemExist)
+                            {
+                                XmlElement copyNew = xmlSynchStatusTheNew.CreateElement(importNameElement.Name);
+                                copyNew.InnerXml = importNameElement.InnerXml;
+                                XmlNode synchRoot = xmlSynchStatusTheNew.SelectSingleNode("/StatusTheNew");
                                 if (synchRoot != null)
                                 {
                                     synchRoot.AppendChild(copyNew);

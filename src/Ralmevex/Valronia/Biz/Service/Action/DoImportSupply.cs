@@ -8,7 +8,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 {
     /// <summary>
     /// Merges the supply settings pair of files (Supply and SupplyTheNew) into the synchronized
-    /// set; only Supply records are appended, and SupplyTheNew is saved as it was loaded.
+    /// set; the records of each are appended to their synchronized counterpart.
     /// </summary>
     public class DoImportSupply : DoImport
     {
@@ -190,8 +190,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         }
 
         /// <summary>
-        /// Appends imported Supply records with no synchronized match on PrinterId and parsed
-        /// UpdateTime, then saves both files into path.
+        /// Appends imported Supply and SupplyTheNew records with no synchronized match on PrinterId
+        /// and parsed UpdateTime, then saves both files into path.
         /// </summary>
         public override void Dosave(string path)
         {
@@ -248,6 +248,65 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                                 copyNew.InnerXml = importNameElement.InnerXml;
                                 XmlNode synchRoot = xmlSynchSupply.SelectSingleNode("/Supply");
                                 // With no Supply root, the record is dropped without notice.
+                                if (synchRoot != null)
+                                {
+                                    synchRoot.AppendChild(copyNew);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            if (xmlImportSupplyTheNewNodeList != null)
+            foreach (XmlNode importNameElement in xmlImportSupplyTheNewNodeList)
+            {
+                bool itemExist = false;
+                XmlNode importPrinterIdEl = importNameElement.SelectSingleNode("PrinterId");
+                XmlNode importUpdateTimeEl = importNameElement.SelectSingleNode("UpdateTime");
+
+                if (importPrinterIdEl != null && importUpdateTimeEl != null)
+                {
+                    string importPrinterId = importPrinterIdEl.InnerText;
+                    string importUpdateTime = importUpdateTimeEl.InnerText;
+
+                    if (!string.IsNullOrEmpty(importUpdateTime) && !string.IsNullOrEmpty(importPrinterId))
+                    {
+                        DateTime importUpdateDateTime;
+                        if (DateTime.TryParse(importUpdateTime, out importUpdateDateTime))
+                        {
+                            XmlNodeList synchNameNodeList = xmlSynchSupplyTheNew.SelectNodes("/SupplyTheNew/SupplyTheNew");
+                            if (synchNameNodeList != null)
+                            {
+                                foreach (XmlNode synchNameElement in synchNameNodeList)
+                                {
+                                    XmlNode synchPrinterIdEl = synchNameElement.SelectSingleNode("PrinterId");
+                                    XmlNode synchUpdateTimeEl = synchNameElement.SelectSingleNode("UpdateTime");
+
+                                    if (synchPrinterIdEl != null && synchUpdateTimeEl != null)
+                                    {
+                                        string synchPrinterId = synchPrinterIdEl.InnerText;
+                                        string synchUpdateTime = synchUpdateTimeEl.InnerText;
+                                        DateTime synchUpdateDateTime;
+                                        if (DateTime.TryParse(synchUpdateTime, out synchUpdateDateTime))
+                                        {
+                                            if (importPrinterId == synchPrinterId)
+                                            {
+                                                if (importUpdateDateTime.Equals(synchUpdateDateTime))
+                                                {
+                                                    itemExist = true;
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            if (!itemExist)
+                            {
+                                XmlElement copyNew = xmlSynchSupplyTheNew.CreateElement(importNameElement.Name);
+                                copyNew.InnerXml = importNameElement.InnerXml;
+                                XmlNode synchRoot = xmlSynchSupplyTheNew.SelectSingleNode("/SupplyTheNew");
                                 if (synchRoot != null)
                                 {
                                     synchRoot.AppendChild(copyNew);

@@ -177,9 +177,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
 
         /// <summary>
-        /// Appends each import tray row to the sync document unless a sync row already has the same
-        /// PrinterId and an equal parsed UpdateTime. Rows with a missing or empty PrinterId or
-        /// UpdateTime, or an unparsable time, are skipped.
+        /// Appends each import tray and TrayTheNew row to its sync document unless a sync row already
+        /// has the same PrinterId and an equal parsed UpdateTime. Rows with a missing or empty
+        /// PrinterId or UpdateTime, or an unparsable time, are skipped.
         /// </summary>
         public override void Dosave(string path)
         {
@@ -242,10 +242,57 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
 
             }
+            if (xmlImportTrayTheNewNodeList != null)
+            foreach (XmlNode xmlImportTrayNode in xmlImportTrayTheNewNodeList)
+            {
+                bool isExist = false;
+                XmlNode xmlImportTrayPrinterIdNode = xmlImportTrayNode.SelectSingleNode("PrinterId");
+                XmlNode xmlImportTrayUpdateTimeNode = xmlImportTrayNode.SelectSingleNode("UpdateTime");
+                if (xmlImportTrayPrinterIdNode != null && xmlImportTrayUpdateTimeNode != null)
+                {
+                    string xmlImportTrayPrinterId = xmlImportTrayPrinterIdNode.InnerText;
+                    string xmlImportTrayUpdateTime = xmlImportTrayUpdateTimeNode.InnerText;
+
+                    DateTime xmlImportTrayDateTime;
+                    if (!string.IsNullOrEmpty(xmlImportTrayUpdateTime) && !string.IsNullOrEmpty(xmlImportTrayPrinterId) && DateTime.TryParse(xmlImportTrayUpdateTime, out xmlImportTrayDateTime))
+                    {
+                        XmlNodeList synchTrayNodeList = xmlSynchTrayTheNew.SelectNodes("/TrayTheNew/TrayTheNew");
+                        if (synchTrayNodeList != null)
+                        {
+                            foreach (XmlNode synchTrayNode in synchTrayNodeList)
+                            {
+                                XmlNode xmlSynchTrayPrinterIdNode = synchTrayNode.SelectSingleNode("PrinterId");
+                                XmlNode xmlSynchTrayUpdateTimeNode = synchTrayNode.SelectSingleNode("UpdateTime");
+                                if (xmlSynchTrayPrinterIdNode != null && xmlSynchTrayUpdateTimeNode != null)
+                                {
+                                    string xmlSynchTrayPrinterId = xmlSynchTrayPrinterIdNode.InnerText;
+                                    string xmlSynchTrayUpdateTime = xmlSynchTrayUpdateTimeNode.InnerText;
+
+                                    DateTime xmlSynchTrayDateTime;
+                                    if (DateTime.TryParse(xmlSynchTrayUpdateTime, out xmlSynchTrayDateTime) && xmlImportTrayPrinterId == xmlSynchTrayPrinterId && xmlImportTrayDateTime.Equals(xmlSynchTrayDateTime))
+                                    {
+                                        isExist = true;
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                        if (!isExist)
+                        {
+                            XmlElement xmlSynchTrayElement = xmlSynchTrayTheNew.CreateElement(xmlImportTrayNode.Name);
+                            xmlSynchTrayElement.InnerXml = xmlImportTrayNode.InnerXml;
+                            XmlNode synchTrayRootNode = xmlSynchTrayTheNew.SelectSingleNode("/TrayTheNew");
+                            if (synchTrayRootNode != null)
+                            {
+                                synchTrayRootNode.AppendChild(xmlSynchTrayElement);
+                            }
+                        }
+                    }
+                }
+
+            }
             if (xmlSynchTray.DocumentElement != null)
                 xmlSynchTray.Save(Path.Combine(path, "Tray_X.xml"));
-            // The TrayTheNew data is saved exactly as loaded from the sync file. No import rows
-            // are merged into it.
             if (xmlSynchTrayTheNew.DocumentElement != null)
                 xmlSynchTrayTheNew.Save(Path.Combine(path, "TrayTheNew_X.xml"));
         }

@@ -164,9 +164,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         }
 
         /// <summary>
-        /// Appends each import variable row whose PrinterId and parsed UpdateTime pair is not
-        /// already in the sync document. A row is skipped if either value is missing or empty, or
-        /// if the time does not parse.
+        /// Appends each import variable and VariablesTheNew row whose PrinterId and parsed
+        /// UpdateTime pair is not already in its sync document. A row is skipped if either value is
+        /// missing or empty, or if the time does not parse.
         /// </summary>
         public override void Dosave(string path)
         {
@@ -227,9 +227,56 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
 
             }
+            if (xmlImportVariablesTheNewNodeList != null)
+            foreach (XmlNode xmlImportVariablesNode in xmlImportVariablesTheNewNodeList)
+            {
+                bool isExist = false;
+                XmlNode xmlImportVariablesPrinterIdNode = xmlImportVariablesNode.SelectSingleNode("PrinterId");
+                XmlNode xmlImportVariablesUpdateTimeNode = xmlImportVariablesNode.SelectSingleNode("UpdateTime");
+                if (xmlImportVariablesPrinterIdNode != null && xmlImportVariablesUpdateTimeNode != null)
+                {
+                    string xmlImportVariablesPrinterId = xmlImportVariablesPrinterIdNode.InnerText;
+                    string xmlImportVariablesUpdateTime = xmlImportVariablesUpdateTimeNode.InnerText;
+
+                    DateTime xmlImportVariablesDateTime;
+                    if (!string.IsNullOrEmpty(xmlImportVariablesUpdateTime) && !string.IsNullOrEmpty(xmlImportVariablesPrinterId) && DateTime.TryParse(xmlImportVariablesUpdateTime, out xmlImportVariablesDateTime))
+                    {
+                        XmlNodeList synchVariablesNodeList = xmlSynchVariablesTheNew.SelectNodes("/VariablesTheNew/VariablesTheNew");
+                        if (synchVariablesNodeList != null)
+                        {
+                            foreach (XmlNode synchVariablesNode in synchVariablesNodeList)
+                            {
+                                XmlNode xmlSynchVariablesPrinterIdNode = synchVariablesNode.SelectSingleNode("PrinterId");
+                                XmlNode xmlSynchVariablesUpdateTimeNode = synchVariablesNode.SelectSingleNode("UpdateTime");
+                                if (xmlSynchVariablesPrinterIdNode != null && xmlSynchVariablesUpdateTimeNode != null)
+                                {
+                                    string xmlSynchVariablesPrinterId = xmlSynchVariablesPrinterIdNode.InnerText;
+                                    string xmlSynchVariablesUpdateTime = xmlSynchVariablesUpdateTimeNode.InnerText;
+
+                                    DateTime xmlSynchVariablesDateTime;
+                                    if (DateTime.TryParse(xmlSynchVariablesUpdateTime, out xmlSynchVariablesDateTime) && xmlImportVariablesPrinterId == xmlSynchVariablesPrinterId && xmlImportVariablesDateTime.Equals(xmlSynchVariablesDateTime))
+                                    {
+                                        isExist = true;
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                        if (!isExist)
+                        {
+                            XmlElement xmlSynchVariablesElement = xmlSynchVariablesTheNew.CreateElement(xmlImportVariablesNode.Name);
+                            xmlSynchVariablesElement.InnerXml = xmlImportVariablesNode.InnerXml;
+                            XmlNode synchVariablesRootNode = xmlSynchVariablesTheNew.SelectSingleNode("/VariablesTheNew");
+                            if (synchVariablesRootNode != null)
+                            {
+                                synchVariablesRootNode.AppendChild(xmlSynchVariablesElement);
+                            }
+                        }
+                    }
+                }
+
+            }
             xmlSynchVariables.Save(Path.Combine(path, "Variables_X.xml"));
-            // VariablesTheNew is written back unchanged from the sync file. Imported
-            // VariablesTheNew rows are not merged.
             xmlSynchVariablesTheNew.Save(Path.Combine(path, "VariablesTheNew_X.xml"));
         }
 
