@@ -86,11 +86,12 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 XmlNode node = _xmlImportPrinterKakinLogNodeList[i];
                 XmlNode printerIdNode = node.SelectSingleNode("PrinterId");
                 if (printerIdNode != null && (printerIdNode.InnerText.Contains("_D")
-                    && printerIdNode.ParentNode != null))
+                    && node.ParentNode != null))
                 {
-                    printerIdNode.ParentNode.RemoveChild(printerIdNode);
+                    node.ParentNode.RemoveChild(node);
                 }
             }
+            _xmlImportPrinterKakinLogNodeList = xmlImportPrinterKakinLog.SelectNodes("/PrinterKakinLog/PrinterKakinLog");
         }
 
         /// <summary>
