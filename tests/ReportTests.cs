@@ -271,6 +271,17 @@ namespace Gaia.Tests
             Assert.False(options.ImportConfigSettings(new byte[] { 1, 2, 3 }, sessionId));
         }
 
+        /// <summary>The setting component started anew, as at the service restart that follows an import: it takes up the imported tables.</summary>
+        private static void RestartSettings()
+        {
+            var running = (IBasicComponentProcess)SettingFactory.GetInstance().GetComponent();
+            DataLayer.Check(running.FirstRelease);
+            DataLayer.Check(running.SecondRelease);
+            IBasicComponentProcess restarted = SettingFactory.GetInstance().GetBasicComponent("Ralmevex.Valronia.Biz.Setting.SettingComponent");
+            DataLayer.Check(restarted.FirstInitialize);
+            DataLayer.Check(restarted.SecondInitialize);
+        }
+
         [Fact]
         public void AnImportOfTheOwnExportKeepsItsSchedulesAndSettings()
         {
@@ -337,6 +348,7 @@ namespace Gaia.Tests
                 {
                     scheduler.Unregister(synch);
                 }
+                RestartSettings();
             }
         }
 
@@ -385,6 +397,7 @@ namespace Gaia.Tests
                 {
                     File.WriteAllBytes(file.Key, file.Value);
                 }
+                RestartSettings();
             }
         }
 
