@@ -273,8 +273,8 @@ namespace Gaia.Tests
             setting.SetNormalSetting("UserSetting", new SettingInfo { Key = "9002", Info = new Dictionary<string, string> { { "Pin", "1234" } } });
             setting.DeleteNormalSetting("UserSetting", "9002");
 
-            DataLayer.Check(DataLayer.Setting.FirstRelease);
-            DataLayer.Check(DataLayer.Setting.SecondRelease);
+            DataLayer.Check(((IBasicComponentProcess)setting).FirstRelease);
+            DataLayer.Check(((IBasicComponentProcess)setting).SecondRelease);
             IBasicComponentProcess restarted = SettingFactory.GetInstance().GetBasicComponent("Ralmevex.Valronia.Biz.Setting.SettingComponent");
             DataLayer.Check(restarted.FirstInitialize);
             DataLayer.Check(restarted.SecondInitialize);
@@ -370,7 +370,7 @@ namespace Gaia.Tests
         public void ScheduledActionRunsIsSuspendedResumedStoredAndDeleted()
         {
             // The scheduler's second start registers Inform's error handlers, which reach AccessControl.
-            try { InformFactory.GetInstance().GetComponent(); } catch (GaiaException) { InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"); }
+            DataLayer.Component(() => InformFactory.GetInstance().GetComponent(), () => InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"));
             try { AccessControlFactory.GetInstance().GetComponent(); } catch (GaiaException) { AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"); }
             IBasicComponentProcess scheduler;
             try
@@ -487,7 +487,7 @@ namespace Gaia.Tests
 
         private static IScheduler StartedScheduler()
         {
-            try { InformFactory.GetInstance().GetComponent(); } catch (GaiaException) { InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"); }
+            DataLayer.Component(() => InformFactory.GetInstance().GetComponent(), () => InformFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.Inform.InformComponent"));
             try { AccessControlFactory.GetInstance().GetComponent(); } catch (GaiaException) { AccessControlFactory.GetInstance().GetComponent("Ralmevex.Valronia.Biz.AccessControl.AccessControlComponent"); }
             try
             {
