@@ -291,6 +291,9 @@ namespace Gaia.Tests
             IScheduler scheduler = SchedulerFactory.GetInstance().GetComponent();
             string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
             Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
+            // The import's merge step rewrites the shipped printer event alert file.
+            string alert = Path.Combine(TestSite.Root, "Temp", "Merge", "PrinterEventAlert_X.xml");
+            shipped[alert] = File.ReadAllBytes(alert);
             string timeout = setting.GetSystemSetting("SendTimeout");
             // A printer, whose rows the import pairs with the current ones by its MAC address.
             IPrinter printer;
@@ -365,6 +368,9 @@ namespace Gaia.Tests
             string serverVersion = editor.GetValue("DBversion").GetSystemConfigValue();
             string templates = Path.Combine(TestSite.Root, "xml", "Inform", "MailTemplate");
             Dictionary<string, byte[]> shipped = Directory.GetFiles(templates).ToDictionary(f => f, File.ReadAllBytes);
+            // The import's merge step rewrites the shipped printer event alert file.
+            string alert = Path.Combine(TestSite.Root, "Temp", "Merge", "PrinterEventAlert_X.xml");
+            shipped[alert] = File.ReadAllBytes(alert);
             string version = setting.GetSystemSettingObj().GetSystemSetting("DBversion");
             string password = setting.GetSystemSetting("Collect.Password");
             Func<string> stored = () =>
