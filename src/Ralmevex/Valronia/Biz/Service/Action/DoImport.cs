@@ -1,6 +1,7 @@
 using System.Security.Cryptography;
 using System.Linq;
 using System;
+using System.Xml;
 
 namespace Ralmevex.Valronia.Biz.Service.Action
 {
@@ -11,6 +12,44 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         public abstract void DeleteWithoutS();
         public abstract void MergeData(string PrinterId);
         public abstract void Dosave(string path);
+
+        /// <summary>
+        /// Appends each imported record under the root of the synch document unless a synch record already has the same
+        /// PrinterId and an equal parsed UpdateTime. A record with a missing or empty PrinterId, or an UpdateTime that does
+        /// not parse, is skipped.
+        /// </summary>
+        protected static void MergeByPrinterIdAndUpdateTime(XmlNodeList importNodes, XmlDocument synch, string rootName)
+        {
+            XmlNode root = synch.SelectSingleNode("/" + rootName);
+            if (importNodes == null || root == null)
+            {
+                return;
+            }
+            foreach (XmlNode importNode in importNodes)
+            {
+                XmlNode printerId = importNode.SelectSingleNode("PrinterId");
+                XmlNode updateTime = importNode.SelectSingleNode("UpdateTime");
+                DateTime importTime;
+                if (printerId == null || string.IsNullOrEmpty(printerId.InnerText) || updateTime == null || !DateTime.TryParse(updateTime.InnerText, out importTime))
+                {
+                    continue;
+                }
+                bool exists = synch.SelectNodes("/" + rootName + "/" + rootName).Cast<XmlNode>().Any(synchNode =>
+                {
+                    XmlNode synchPrinterId = synchNode.SelectSingleNode("PrinterId");
+                    XmlNode synchUpdateTime = synchNode.SelectSingleNode("UpdateTime");
+                    DateTime synchTime;
+                    return synchPrinterId != null && synchPrinterId.InnerText == printerId.InnerText && synchUpdateTime != null
+                        && DateTime.TryParse(synchUpdateTime.InnerText, out synchTime) && synchTime.Equals(importTime);
+                });
+                if (!exists)
+                {
+                    XmlElement record = synch.CreateElement(importNode.Name);
+                    record.InnerXml = importNode.InnerXml;
+                    root.AppendChild(record);
+                }
+            }
+        }
 
         public static bool VerCompare(string DBgetVer, string newVer)
         {

@@ -233,71 +233,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            if (this.xmlImportChangedCountTheNewNodeList != null)
-            foreach (XmlNode importNode in this.xmlImportChangedCountTheNewNodeList)
-            {
-                bool isExistImportDataInSynch = false;
-                var importPrinterIdNode = importNode.SelectSingleNode("PrinterId");
-                var importUpdateTimeNode = importNode.SelectSingleNode("UpdateTime");
-                if (!(importPrinterIdNode == null || importUpdateTimeNode == null))
-                {
-                    string importPrinterId;
-                    string importUpdateTime;
-
-                    importPrinterId = importPrinterIdNode.InnerText;
-                    importUpdateTime = importUpdateTimeNode.InnerText;
-
-                    DateTime updDateTime;
-
-                    if (!string.IsNullOrEmpty(importPrinterId) && (!string.IsNullOrEmpty(importUpdateTime)) && DateTime.TryParse(importUpdateTime, out updDateTime))
-                    {
-                        var nodes = this.xmlSynchChangedCountTheNew.SelectNodes("/ChangedCountTheNew/ChangedCountTheNew");
-                        if (nodes != null) 
-                        {
-                            foreach (XmlNode node in nodes)
-                            {
-                                string printerId = string.Empty;
-                                string updateTime = string.Empty;
-
-                                var printerIdNode = node.SelectSingleNode("PrinterId");
-                                if (printerIdNode != null)
-                                {
-                                    printerId = printerIdNode.InnerText;
-                                }
-
-                                var updateTimeNode = node.SelectSingleNode("UpdateTime");
-                                if (updateTimeNode != null)
-                                {
-                                    updateTime = updateTimeNode.InnerText;
-                                }
-                                
-                                if (!string.IsNullOrEmpty(printerId) && !string.IsNullOrEmpty(updateTime))
-                                {
-                                    DateTime synchDateTime;
-                                    var isCompare = DateTime.TryParse(updateTime, out synchDateTime);
-
-                                    if (isCompare && (importPrinterIdNode.InnerText == printerId && synchDateTime.Equals(updDateTime)))
-                                    {
-                                        isExistImportDataInSynch = true;
-                                        break;
-                                    }
-                                }
-                            }
-                        }
-
-                        if (!isExistImportDataInSynch)
-                        {
-                            XmlElement xml = this.xmlSynchChangedCountTheNew.CreateElement(importNode.Name);
-                            xml.InnerXml = importNode.InnerXml;
-                            var root = this.xmlSynchChangedCountTheNew.SelectSingleNode("/ChangedCountTheNew");
-                            if (root != null)
-                            {
-                                root.AppendChild(xml);
-                            }
-                        }
-                    }
-                }
-            }
+            MergeByPrinterIdAndUpdateTime(this.xmlImportChangedCountTheNewNodeList, this.xmlSynchChangedCountTheNew, "ChangedCountTheNew");
 
             if (this.xmlSynchChangedCount.DocumentElement != null)
                 this.xmlSynchChangedCount.Save(Path.Combine(path, "ChangedCount_X.xml"));            

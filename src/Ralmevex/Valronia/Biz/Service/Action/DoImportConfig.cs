@@ -226,65 +226,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }            
 
-            if (xmlImportConfigTheNewNodeList != null)
-            foreach (XmlNode importNode in xmlImportConfigTheNewNodeList)
-            {
-                bool isExistPrinterInfoName = false;
-                var printerIdNode = importNode.SelectSingleNode("PrinterId");
-                if (printerIdNode != null)
-                {
-                    var printerId = printerIdNode.InnerText;
-
-                    if (!string.IsNullOrEmpty(printerId))
-                    {
-                        var updateTimeNode = importNode.SelectSingleNode("UpdateTime");
-                        if (updateTimeNode != null)
-                        {
-                            var importUpdateTime = updateTimeNode.InnerText;
-                            DateTime updDateTime;
-
-                            if (!string.IsNullOrEmpty(importUpdateTime) && DateTime.TryParse(importUpdateTime, out updDateTime))
-                            {
-                                var nodes = this.xmlSynchConfigTheNew.SelectNodes("/ConfigTheNew/ConfigTheNew");
-                                if (nodes != null)
-                                {
-                                    foreach (XmlNode node in nodes)
-                                    {
-                                        var nodePrinterIdNode = node.SelectSingleNode("PrinterId");
-                                        if (nodePrinterIdNode != null)
-                                        {
-                                            var nodeUpdateTimeNode = node.SelectSingleNode("UpdateTime");
-                                            if (nodeUpdateTimeNode != null)
-                                            {
-                                                var nodePrinterId = nodePrinterIdNode.InnerText;
-                                                var nodeUpdateTime = nodeUpdateTimeNode.InnerText;
-                                                DateTime nodeDateTime;
-                                                if (!string.IsNullOrEmpty(nodeUpdateTime) && DateTime.TryParse(nodeUpdateTime, out nodeDateTime)
-                                                    && (printerId == nodePrinterId && updDateTime.Equals(nodeDateTime)))
-                                                {
-                                                    isExistPrinterInfoName = true;
-                                                    break;
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-
-                                if (!isExistPrinterInfoName)
-                                {
-                                    XmlElement xml = this.xmlSynchConfigTheNew.CreateElement(importNode.Name);
-                                    xml.InnerXml = importNode.InnerXml;
-                                    var root = this.xmlSynchConfigTheNew.SelectSingleNode("/ConfigTheNew");
-                                    if (root != null)
-                                    {
-                                        root.AppendChild(xml);
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
-            }            
+            MergeByPrinterIdAndUpdateTime(xmlImportConfigTheNewNodeList, this.xmlSynchConfigTheNew, "ConfigTheNew");
 
             xmlSynchConfig.Save(Path.Combine(path, "Config_X.xml"));
 

@@ -199,58 +199,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
             #endregion
 
-            #region DiscoveryTheNew
-
-            if (xmlImportDiscoveryTheNewNodeList != null)
-            foreach (XmlNode xn in xmlImportDiscoveryTheNewNodeList)
-            {
-                bool isExsit = false;
-                XmlNode printId = xn.SelectSingleNode("PrinterId");
-                XmlNode updateTime = xn.SelectSingleNode("UpdateTime");
-                if (printId != null && updateTime != null)
-                {
-                    string printId_ = printId.InnerText;
-                    string updateTime_ = updateTime.InnerText;
-                    DateTime updateTime__;
-                    if (DateTime.TryParse(updateTime_, out updateTime__))
-                    {
-                        XmlNodeList synchDiscoveryTheNewNodeList = xmlSynchDiscoveryTheNew.SelectNodes("/DiscoveryTheNew/DiscoveryTheNew");
-                        if (synchDiscoveryTheNewNodeList != null)
-                        {
-                            foreach (XmlNode xnodeDiscovery in synchDiscoveryTheNewNodeList)
-                            {
-                                XmlNode printId1 = xnodeDiscovery.SelectSingleNode("PrinterId");
-                                XmlNode updateTime1 = xnodeDiscovery.SelectSingleNode("UpdateTime");
-                                if (printId1 != null && updateTime1 != null)
-                                {
-                                    string printId_1 = printId1.InnerText;
-                                    string updateTime_1 = updateTime1.InnerText;
-                                    DateTime updateTime__1;
-                                    if (DateTime.TryParse(updateTime_1, out updateTime__1))
-                                    {
-                                        if (printId_ == printId_1 && updateTime__.Equals(updateTime__1))
-                                        {
-                                            isExsit = true;
-                                            break;
-                                        }
-                                    }
-                                }
-                            }
-                        }
-
-                        if (!isExsit)
-                        {
-                            XmlElement xelement = xmlSynchDiscoveryTheNew.CreateElement(xn.Name);
-                            xelement.InnerXml = xn.InnerXml;
-                            XmlNode node = xmlSynchDiscoveryTheNew.SelectSingleNode("/DiscoveryTheNew");
-                            if (node != null)
-                                node.AppendChild(xelement);
-                        }
-                    }
-
-                }
-            }
-            #endregion
+            MergeByPrinterIdAndUpdateTime(xmlImportDiscoveryTheNewNodeList, xmlSynchDiscoveryTheNew, "DiscoveryTheNew");
 
             xmlSynchDiscovery.Save(Path.Combine(path, "Discovery_X.xml"));
             xmlSynchDiscoveryTheNew.Save(Path.Combine(path, "DiscoveryTheNew_X.xml"));

@@ -186,58 +186,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
             #endregion
 
-            #region IsMFPTheNew
-
-            if (xmlImportIsMFPTheNewNodeList != null)
-            foreach (XmlNode xn in xmlImportIsMFPTheNewNodeList)
-            {
-                bool isExsit = false;
-                XmlNode printId = xn.SelectSingleNode("PrinterId");
-                XmlNode updateTime = xn.SelectSingleNode("UpdateTime");
-                if (printId != null && updateTime != null)
-                {
-                    string printId_ = printId.InnerText;
-                    string updateTime_ = updateTime.InnerText;
-                    DateTime updateTime__;
-                    if (!string.IsNullOrEmpty(updateTime_) && !string.IsNullOrEmpty(printId_) &&
-                        DateTime.TryParse(updateTime_, out updateTime__))
-                    {
-                        XmlNodeList synchIsMFPTheNewNodeList = xmlSynchIsMFPTheNew.SelectNodes("/IsMFPTheNew/IsMFPTheNew");
-                        if (synchIsMFPTheNewNodeList != null)
-                        {
-                            foreach (XmlNode xnodeIsMFP in synchIsMFPTheNewNodeList)
-                            {
-                                XmlNode printId1 = xnodeIsMFP.SelectSingleNode("PrinterId");
-                                XmlNode updateTime1 = xnodeIsMFP.SelectSingleNode("UpdateTime");
-                                if (printId1 != null && updateTime1 != null)
-                                {
-                                    string printId_1 = printId1.InnerText;
-                                    string updateTime_1 = updateTime1.InnerText;
-                                    DateTime updateTime__1;
-                                    if (DateTime.TryParse(updateTime_1, out updateTime__1))
-                                    {
-                                        if (printId_ == printId_1 && updateTime__.Equals(updateTime__1))
-                                        {
-                                            isExsit = true;
-                                            break;
-                                        }
-                                    }
-                                }
-                            }
-                        }
-
-                        if (!isExsit)
-                        {
-                            XmlElement xelement = xmlSynchIsMFPTheNew.CreateElement(xn.Name);
-                            xelement.InnerXml = xn.InnerXml;
-                            XmlNode node = xmlSynchIsMFPTheNew.SelectSingleNode("/IsMFPTheNew");
-                            if (node != null)
-                                node.AppendChild(xelement);
-                        }
-                    }
-                }
-            }
-            #endregion
+            MergeByPrinterIdAndUpdateTime(xmlImportIsMFPTheNewNodeList, xmlSynchIsMFPTheNew, "IsMFPTheNew");
 
             if (xmlSynchIsMFP.DocumentElement != null)
                 xmlSynchIsMFP.Save(Path.Combine(path, "IsMFP_X.xml"));

@@ -192,58 +192,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
             }
             #endregion
 
-            #region NumberTheNew
-
-            if (xmlImportNumberTheNewNodeList != null)
-            foreach (XmlNode xn in xmlImportNumberTheNewNodeList)
-            {
-                bool isExsit = false;
-                XmlNode printId = xn.SelectSingleNode("PrinterId");
-                XmlNode updateTime = xn.SelectSingleNode("UpdateTime");
-                if (printId != null && updateTime != null)
-                {
-                    string printId_ = printId.InnerText;
-                    string updateTime_ = updateTime.InnerText;
-                    DateTime updateTime__;
-                    if (!string.IsNullOrEmpty(updateTime_) && !string.IsNullOrEmpty(printId_) &&
-                        DateTime.TryParse(updateTime_, out updateTime__))
-                    {
-                        XmlNodeList synchNumberTheNewNodeList = xmlSynchNumberTheNew.SelectNodes("/NumberTheNew/NumberTheNew");
-                        if (synchNumberTheNewNodeList != null)
-                        {
-                            foreach (XmlNode xnodeNumber in synchNumberTheNewNodeList)
-                            {
-                                XmlNode printId1 = xnodeNumber.SelectSingleNode("PrinterId");
-                                XmlNode updateTime1 = xnodeNumber.SelectSingleNode("UpdateTime");
-                                if (printId1 != null && updateTime1 != null)
-                                {
-                                    string printId_1 = printId1.InnerText;
-                                    string updateTime_1 = updateTime1.InnerText;
-                                    DateTime updateTime__1;
-                                    if (DateTime.TryParse(updateTime_1, out updateTime__1))
-                                    {
-                                        if (printId_ == printId_1 && updateTime__.Equals(updateTime__1))
-                                        {
-                                            isExsit = true;
-                                            break;
-                                        }
-                                    }
-                                }
-                            }
-                        }
-
-                        if (!isExsit)
-                        {
-                            XmlElement xelement = xmlSynchNumberTheNew.CreateElement(xn.Name);
-                            xelement.InnerXml = xn.InnerXml;
-                            XmlNode node = xmlSynchNumberTheNew.SelectSingleNode("/NumberTheNew");
-                            if (node != null)
-                                node.AppendChild(xelement);
-                        }
-                    }
-                }
-            }
-            #endregion
+            MergeByPrinterIdAndUpdateTime(xmlImportNumberTheNewNodeList, xmlSynchNumberTheNew, "NumberTheNew");
 
             xmlSynchNumber.Save(Path.Combine(path, "Number_X.xml"));
             xmlSynchNumberTheNew.Save(Path.Combine(path, "NumberTheNew_X.xml"));

@@ -284,64 +284,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            if (xmlImportPageCountTheNewNodeList != null)
-            foreach (XmlNode importNameElement in xmlImportPageCountTheNewNodeList)
-            {
-                bool itemExist = false;
-                XmlNode importPrinterIdEl = importNameElement.SelectSingleNode("PrinterId");
-                XmlNode importUpdateTimeEl = importNameElement.SelectSingleNode("UpdateTime");
-
-                if (importPrinterIdEl != null && importUpdateTimeEl != null)
-                {
-                    string importPrinterId = importPrinterIdEl.InnerText;
-                    string importUpdateTime = importUpdateTimeEl.InnerText;
-
-                    if (!string.IsNullOrEmpty(importUpdateTime) && !string.IsNullOrEmpty(importPrinterId))
-                    {
-                        DateTime importUpdateDateTime;
-                        if (DateTime.TryParse(importUpdateTime, out importUpdateDateTime))
-                        {
-                            XmlNodeList synchNameNodeList = xmlSynchPageCountTheNew.SelectNodes("/PageCountTheNew/PageCountTheNew");
-                            if (synchNameNodeList != null)
-                            {
-                                foreach (XmlNode synchNameElement in synchNameNodeList)
-                                {
-                                    XmlNode synchPrinterIdEl = synchNameElement.SelectSingleNode("PrinterId");
-                                    XmlNode synchUpdateTimeEl = synchNameElement.SelectSingleNode("UpdateTime");
-                                    
-                                    if (synchPrinterIdEl != null && synchUpdateTimeEl != null)
-                                    {
-                                        string synchPrinterId = synchPrinterIdEl.InnerText;
-                                        string synchUpdateTime = synchUpdateTimeEl.InnerText;
-                                        DateTime synchUpdateDateTime;
-                                        if (DateTime.TryParse(synchUpdateTime, out synchUpdateDateTime))
-                                        {
-                                            if (importPrinterId == synchPrinterId)
-                                            {
-                                                if (importUpdateDateTime.Equals(synchUpdateDateTime))
-                                                {
-                                                    itemExist = true;
-                                                    break;
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                            if (!itemExist)
-                            {
-                                XmlElement copyNew = xmlSynchPageCountTheNew.CreateElement(importNameElement.Name);
-                                copyNew.InnerXml = importNameElement.InnerXml;
-                                XmlNode synchRoot = xmlSynchPageCountTheNew.SelectSingleNode("/PageCountTheNew");
-                                if (synchRoot != null)
-                                {
-                                    synchRoot.AppendChild(copyNew);
-                                }
-                            }
-                        }
-                    }
-                }
-            }
+            MergeByPrinterIdAndUpdateTime(xmlImportPageCountTheNewNodeList, xmlSynchPageCountTheNew, "PageCountTheNew");
 
             // The saved names follow the "_X.xml" form that the constructor looks for.
             xmlSynchPageCount.Save(Path.Combine(path, "PageCount_X.xml"));

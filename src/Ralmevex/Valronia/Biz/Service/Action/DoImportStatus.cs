@@ -270,64 +270,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            if (xmlImportStatusTheNewNodeList != null)
-            foreach (XmlNode importNameElement in xmlImportStatusTheNewNodeList)
-            {
-                bool itemExist = false;
-                XmlNode importPrinterIdEl = importNameElement.SelectSingleNode("PrinterId");
-                XmlNode importUpdateTimeEl = importNameElement.SelectSingleNode("UpdateTime");
-
-                if (importPrinterIdEl != null && importUpdateTimeEl != null)
-                {
-                    string importPrinterId = importPrinterIdEl.InnerText;
-                    string importUpdateTime = importUpdateTimeEl.InnerText;
-
-                    if (!string.IsNullOrEmpty(importUpdateTime) && !string.IsNullOrEmpty(importPrinterId))
-                    {
-                        DateTime importUpdateDateTime;
-                        if (DateTime.TryParse(importUpdateTime, out importUpdateDateTime))
-                        {
-                            XmlNodeList synchNameNodeList = xmlSynchStatusTheNew.SelectNodes("/StatusTheNew/StatusTheNew");
-                            if (synchNameNodeList != null)
-                            {
-                                foreach (XmlNode synchNameElement in synchNameNodeList)
-                                {
-                                    XmlNode synchPrinterIdEl = synchNameElement.SelectSingleNode("PrinterId");
-                                    XmlNode synchUpdateTimeEl = synchNameElement.SelectSingleNode("UpdateTime");
-
-                                    if (synchPrinterIdEl != null && synchUpdateTimeEl != null)
-                                    {
-                                        string synchPrinterId = synchPrinterIdEl.InnerText;
-                                        string synchUpdateTime = synchUpdateTimeEl.InnerText;
-                                        DateTime synchUpdateDateTime;
-                                        if (DateTime.TryParse(synchUpdateTime, out synchUpdateDateTime))
-                                        {
-                                            if (importPrinterId == synchPrinterId)
-                                            {
-                                                if (importUpdateDateTime.Equals(synchUpdateDateTime))
-                                                {
-                                                    itemExist = true;
-                                                    break;
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                            if (!itemExist)
-                            {
-                                XmlElement copyNew = xmlSynchStatusTheNew.CreateElement(importNameElement.Name);
-                                copyNew.InnerXml = importNameElement.InnerXml;
-                                XmlNode synchRoot = xmlSynchStatusTheNew.SelectSingleNode("/StatusTheNew");
-                                if (synchRoot != null)
-                                {
-                                    synchRoot.AppendChild(copyNew);
-                                }
-                            }
-                        }
-                    }
-                }
-            }
+            MergeByPrinterIdAndUpdateTime(xmlImportStatusTheNewNodeList, xmlSynchStatusTheNew, "StatusTheNew");
 
             // The list is selected again here, so records appended above are renamed as well.
             foreach (XmlNode itemXmlSynchStatusNodeList in xmlSynchStatus.SelectNodes("/Status/Status"))

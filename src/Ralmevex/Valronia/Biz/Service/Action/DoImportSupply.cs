@@ -258,64 +258,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
 
-            if (xmlImportSupplyTheNewNodeList != null)
-            foreach (XmlNode importNameElement in xmlImportSupplyTheNewNodeList)
-            {
-                bool itemExist = false;
-                XmlNode importPrinterIdEl = importNameElement.SelectSingleNode("PrinterId");
-                XmlNode importUpdateTimeEl = importNameElement.SelectSingleNode("UpdateTime");
-
-                if (importPrinterIdEl != null && importUpdateTimeEl != null)
-                {
-                    string importPrinterId = importPrinterIdEl.InnerText;
-                    string importUpdateTime = importUpdateTimeEl.InnerText;
-
-                    if (!string.IsNullOrEmpty(importUpdateTime) && !string.IsNullOrEmpty(importPrinterId))
-                    {
-                        DateTime importUpdateDateTime;
-                        if (DateTime.TryParse(importUpdateTime, out importUpdateDateTime))
-                        {
-                            XmlNodeList synchNameNodeList = xmlSynchSupplyTheNew.SelectNodes("/SupplyTheNew/SupplyTheNew");
-                            if (synchNameNodeList != null)
-                            {
-                                foreach (XmlNode synchNameElement in synchNameNodeList)
-                                {
-                                    XmlNode synchPrinterIdEl = synchNameElement.SelectSingleNode("PrinterId");
-                                    XmlNode synchUpdateTimeEl = synchNameElement.SelectSingleNode("UpdateTime");
-
-                                    if (synchPrinterIdEl != null && synchUpdateTimeEl != null)
-                                    {
-                                        string synchPrinterId = synchPrinterIdEl.InnerText;
-                                        string synchUpdateTime = synchUpdateTimeEl.InnerText;
-                                        DateTime synchUpdateDateTime;
-                                        if (DateTime.TryParse(synchUpdateTime, out synchUpdateDateTime))
-                                        {
-                                            if (importPrinterId == synchPrinterId)
-                                            {
-                                                if (importUpdateDateTime.Equals(synchUpdateDateTime))
-                                                {
-                                                    itemExist = true;
-                                                    break;
-                                                }
-                                            }
-                                        }
-                                    }
-                                }
-                            }
-                            if (!itemExist)
-                            {
-                                XmlElement copyNew = xmlSynchSupplyTheNew.CreateElement(importNameElement.Name);
-                                copyNew.InnerXml = importNameElement.InnerXml;
-                                XmlNode synchRoot = xmlSynchSupplyTheNew.SelectSingleNode("/SupplyTheNew");
-                                if (synchRoot != null)
-                                {
-                                    synchRoot.AppendChild(copyNew);
-                                }
-                            }
-                        }
-                    }
-                }
-            }
+            MergeByPrinterIdAndUpdateTime(xmlImportSupplyTheNewNodeList, xmlSynchSupplyTheNew, "SupplyTheNew");
 
             xmlSynchSupply.Save(Path.Combine(path, "Supply_X.xml"));
             xmlSynchSupplyTheNew.Save(Path.Combine(path, "SupplyTheNew_X.xml"));

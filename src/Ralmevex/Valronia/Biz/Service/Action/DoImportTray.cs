@@ -242,55 +242,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
 
             }
-            if (xmlImportTrayTheNewNodeList != null)
-            foreach (XmlNode xmlImportTrayNode in xmlImportTrayTheNewNodeList)
-            {
-                bool isExist = false;
-                XmlNode xmlImportTrayPrinterIdNode = xmlImportTrayNode.SelectSingleNode("PrinterId");
-                XmlNode xmlImportTrayUpdateTimeNode = xmlImportTrayNode.SelectSingleNode("UpdateTime");
-                if (xmlImportTrayPrinterIdNode != null && xmlImportTrayUpdateTimeNode != null)
-                {
-                    string xmlImportTrayPrinterId = xmlImportTrayPrinterIdNode.InnerText;
-                    string xmlImportTrayUpdateTime = xmlImportTrayUpdateTimeNode.InnerText;
-
-                    DateTime xmlImportTrayDateTime;
-                    if (!string.IsNullOrEmpty(xmlImportTrayUpdateTime) && !string.IsNullOrEmpty(xmlImportTrayPrinterId) && DateTime.TryParse(xmlImportTrayUpdateTime, out xmlImportTrayDateTime))
-                    {
-                        XmlNodeList synchTrayNodeList = xmlSynchTrayTheNew.SelectNodes("/TrayTheNew/TrayTheNew");
-                        if (synchTrayNodeList != null)
-                        {
-                            foreach (XmlNode synchTrayNode in synchTrayNodeList)
-                            {
-                                XmlNode xmlSynchTrayPrinterIdNode = synchTrayNode.SelectSingleNode("PrinterId");
-                                XmlNode xmlSynchTrayUpdateTimeNode = synchTrayNode.SelectSingleNode("UpdateTime");
-                                if (xmlSynchTrayPrinterIdNode != null && xmlSynchTrayUpdateTimeNode != null)
-                                {
-                                    string xmlSynchTrayPrinterId = xmlSynchTrayPrinterIdNode.InnerText;
-                                    string xmlSynchTrayUpdateTime = xmlSynchTrayUpdateTimeNode.InnerText;
-
-                                    DateTime xmlSynchTrayDateTime;
-                                    if (DateTime.TryParse(xmlSynchTrayUpdateTime, out xmlSynchTrayDateTime) && xmlImportTrayPrinterId == xmlSynchTrayPrinterId && xmlImportTrayDateTime.Equals(xmlSynchTrayDateTime))
-                                    {
-                                        isExist = true;
-                                        break;
-                                    }
-                                }
-                            }
-                        }
-                        if (!isExist)
-                        {
-                            XmlElement xmlSynchTrayElement = xmlSynchTrayTheNew.CreateElement(xmlImportTrayNode.Name);
-                            xmlSynchTrayElement.InnerXml = xmlImportTrayNode.InnerXml;
-                            XmlNode synchTrayRootNode = xmlSynchTrayTheNew.SelectSingleNode("/TrayTheNew");
-                            if (synchTrayRootNode != null)
-                            {
-                                synchTrayRootNode.AppendChild(xmlSynchTrayElement);
-                            }
-                        }
-                    }
-                }
-
-            }
+            MergeByPrinterIdAndUpdateTime(xmlImportTrayTheNewNodeList, xmlSynchTrayTheNew, "TrayTheNew");
             if (xmlSynchTray.DocumentElement != null)
                 xmlSynchTray.Save(Path.Combine(path, "Tray_X.xml"));
             if (xmlSynchTrayTheNew.DocumentElement != null)

@@ -227,55 +227,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
 
             }
-            if (xmlImportVariablesTheNewNodeList != null)
-            foreach (XmlNode xmlImportVariablesNode in xmlImportVariablesTheNewNodeList)
-            {
-                bool isExist = false;
-                XmlNode xmlImportVariablesPrinterIdNode = xmlImportVariablesNode.SelectSingleNode("PrinterId");
-                XmlNode xmlImportVariablesUpdateTimeNode = xmlImportVariablesNode.SelectSingleNode("UpdateTime");
-                if (xmlImportVariablesPrinterIdNode != null && xmlImportVariablesUpdateTimeNode != null)
-                {
-                    string xmlImportVariablesPrinterId = xmlImportVariablesPrinterIdNode.InnerText;
-                    string xmlImportVariablesUpdateTime = xmlImportVariablesUpdateTimeNode.InnerText;
-
-                    DateTime xmlImportVariablesDateTime;
-                    if (!string.IsNullOrEmpty(xmlImportVariablesUpdateTime) && !string.IsNullOrEmpty(xmlImportVariablesPrinterId) && DateTime.TryParse(xmlImportVariablesUpdateTime, out xmlImportVariablesDateTime))
-                    {
-                        XmlNodeList synchVariablesNodeList = xmlSynchVariablesTheNew.SelectNodes("/VariablesTheNew/VariablesTheNew");
-                        if (synchVariablesNodeList != null)
-                        {
-                            foreach (XmlNode synchVariablesNode in synchVariablesNodeList)
-                            {
-                                XmlNode xmlSynchVariablesPrinterIdNode = synchVariablesNode.SelectSingleNode("PrinterId");
-                                XmlNode xmlSynchVariablesUpdateTimeNode = synchVariablesNode.SelectSingleNode("UpdateTime");
-                                if (xmlSynchVariablesPrinterIdNode != null && xmlSynchVariablesUpdateTimeNode != null)
-                                {
-                                    string xmlSynchVariablesPrinterId = xmlSynchVariablesPrinterIdNode.InnerText;
-                                    string xmlSynchVariablesUpdateTime = xmlSynchVariablesUpdateTimeNode.InnerText;
-
-                                    DateTime xmlSynchVariablesDateTime;
-                                    if (DateTime.TryParse(xmlSynchVariablesUpdateTime, out xmlSynchVariablesDateTime) && xmlImportVariablesPrinterId == xmlSynchVariablesPrinterId && xmlImportVariablesDateTime.Equals(xmlSynchVariablesDateTime))
-                                    {
-                                        isExist = true;
-                                        break;
-                                    }
-                                }
-                            }
-                        }
-                        if (!isExist)
-                        {
-                            XmlElement xmlSynchVariablesElement = xmlSynchVariablesTheNew.CreateElement(xmlImportVariablesNode.Name);
-                            xmlSynchVariablesElement.InnerXml = xmlImportVariablesNode.InnerXml;
-                            XmlNode synchVariablesRootNode = xmlSynchVariablesTheNew.SelectSingleNode("/VariablesTheNew");
-                            if (synchVariablesRootNode != null)
-                            {
-                                synchVariablesRootNode.AppendChild(xmlSynchVariablesElement);
-                            }
-                        }
-                    }
-                }
-
-            }
+            MergeByPrinterIdAndUpdateTime(xmlImportVariablesTheNewNodeList, xmlSynchVariablesTheNew, "VariablesTheNew");
             xmlSynchVariables.Save(Path.Combine(path, "Variables_X.xml"));
             xmlSynchVariablesTheNew.Save(Path.Combine(path, "VariablesTheNew_X.xml"));
         }
