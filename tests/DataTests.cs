@@ -336,6 +336,16 @@ namespace Gaia.Tests
             }
             Assert.True(File.Exists(Path.Combine(folder, "Debug")));
             Assert.True(File.Exists(Path.Combine(folder, "Debug1")));
+            // A system log folder over the total debug cap is left alone; only the debug folder counts.
+            string systemLog = Path.Combine(TestSite.Root, editor.GetValue("SystemMonitor.Log.Path").GetSystemConfigValue(), "DataTest.log");
+            Directory.CreateDirectory(Path.GetDirectoryName(systemLog));
+            using (FileStream big = File.Create(systemLog))
+            {
+                big.SetLength(long.Parse(editor.GetValue("TotalDebugLogFileMaxSize").GetSystemConfigValue()) + 1);
+            }
+            debug.AddDebugLog("DataTest over the total cap");
+            Assert.True(File.Exists(systemLog));
+            File.Delete(systemLog);
         }
 
         [DataContract]

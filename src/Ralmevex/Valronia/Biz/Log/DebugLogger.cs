@@ -333,8 +333,7 @@ namespace Ralmevex.Valronia.Biz.Log
         }
 
         /// <summary>
-        /// Same as the named overload but for the default "Debug" file; here the size check and the
-        /// purge act on absPath.
+        /// Same as the named overload but for the default "Debug" file.
         /// </summary>
         private string GetLogFile()
         {
@@ -366,11 +365,11 @@ namespace Ralmevex.Valronia.Biz.Log
             {
                 dirSize = 10485760;
             }
-            // Deleting absPath also removes filePath when it lies inside it, hence the second
-            // existence check.
-            if (Directory.Exists(absPath) && FileSize(absPath) > dirSize)
+            // absPath is only tested for existence; the size measured and the folder deleted are
+            // both filePath, which is recreated just after.
+            if (Directory.Exists(absPath) && FileSize(filePath) > dirSize)
             {
-                var dir = new DirectoryInfo(absPath);
+                var dir = new DirectoryInfo(filePath);
                 dir.Delete(true);
             }
 
