@@ -601,6 +601,11 @@ namespace Gaia.Tests
                     File.Delete(file);
                     Assert.True(text.Contains(run.Shows), run.Report + ": " + text);
                 }
+                // A single-table query that fails reaches the caller instead of reading as an empty table.
+                string broken = Path.Combine(TestSite.Root, "Aggregate", "ReportTests.xml");
+                File.WriteAllText(broken, "<aggregate><tablename>LoginLog</tablename><columns><column><data>LoginLog.NoSuchColumn</data></column></columns></aggregate>");
+                Assert.ThrowsAny<Exception>(() => new Ralmevex.Valronia.Biz.Aggregate.DataRequesterImpl().RequesterData(broken, new Ralmevex.Valronia.Biz.Aggregate.AggregateCondition()));
+                File.Delete(broken);
             }
             finally
             {

@@ -200,7 +200,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
             }
             catch
             {
-                return new DataTable();
+                throw;
             }
         }
 
@@ -521,8 +521,7 @@ namespace Ralmevex.Valronia.Biz.Aggregate
                 if (data.DataType != null)
                 {
                     // Keyed by the full "Table.Column" string. A second entry with the same key
-                    // makes Dictionary.Add throw, and the caller's catch then returns an empty
-                    // table.
+                    // makes Dictionary.Add throw, and the query fails with that error.
                     dict.Add(data.Data, data.DataType.ToString());
                 }
             }
