@@ -298,7 +298,9 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     }
                 }
                 catch
-                { }
+                {
+                    throw;
+                }
             }
         }
 
