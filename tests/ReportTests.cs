@@ -338,6 +338,16 @@ namespace Gaia.Tests
                 // The import writes the tables; the running components take them up at the service restart that follows.
                 Assert.Equal(schedules, rows("ActionInfo", string.Empty, "ActionName"));
                 Assert.Equal("11", rows("SystemSetting", "SettingKey='SendTimeout'", "SettingValue").Single());
+                // An export without the printers' Config table: the import passes over the table.
+                var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                var files = (System.Collections.IList)formatter.Deserialize(new System.IO.Compression.GZipStream(new MemoryStream(export), System.IO.Compression.CompressionMode.Decompress));
+                files.Remove(files.Cast<object>().Single(f => Path.GetFileName((string)f.GetType().GetProperty("FileName").GetValue(f, null)) == "Config_X.xml"));
+                var withoutConfig = new MemoryStream();
+                using (var gzip = new System.IO.Compression.GZipStream(withoutConfig, System.IO.Compression.CompressionMode.Compress))
+                {
+                    formatter.Serialize(gzip, files);
+                }
+                Assert.True(options.ImportConfigSettings(withoutConfig.ToArray(), sessionId));
             }
             finally
             {

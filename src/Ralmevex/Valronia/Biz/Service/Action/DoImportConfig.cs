@@ -65,6 +65,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// <param name="synchPrinterId"></param>
         public override void MergeID(string importPrinterId, string synchPrinterId)
         {
+            if (xmlImportConfigNodeList != null)
             foreach (XmlElement node in xmlImportConfigNodeList)
             {
                 var printerIdNode = node.SelectSingleNode("PrinterId");
@@ -90,6 +91,8 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteWithoutS()
         {
+            if (xmlImportConfig.DocumentElement != null)
+            {
             var tempXmlDoc = new XmlDocument();
             tempXmlDoc.LoadXml(xmlImportConfig.InnerXml);
             var nodes = tempXmlDoc.SelectNodes("/Config/Config");
@@ -102,6 +105,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 }
             }
             xmlImportConfig.InnerXml = tempXmlDoc.InnerXml;
+            }
             xmlImportConfigNodeList = xmlImportConfig.SelectNodes("/Config/Config");
 
             if (xmlImportConfigTheNew.DocumentElement != null)
@@ -127,6 +131,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// </summary>
         public override void DeleteS()
         {
+            if (xmlImportConfigNodeList != null)
             foreach (XmlElement node in xmlImportConfigNodeList)
             {
                 XmlNode printerIdNode = node.SelectSingleNode("PrinterId");
@@ -167,6 +172,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         public override void Dosave(string path)
         {
 
+            if (xmlImportConfigNodeList != null)
             foreach (XmlNode importNode in xmlImportConfigNodeList)
             {
                 bool isExistPrinterInfoName = false;
