@@ -1462,10 +1462,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                 // write to it.
                 synchUserInfoDocument.Save(System.IO.Path.Combine(this.mergeDir, "UserInfo_X.xml"));
             }
-            catch (Exception ex)
+            catch
             {
-                // Any failure in the user import is swallowed, and the remaining steps still run.
-                ex.ToString();
+                // Any failure in the user import fails the import, as a failure of the other steps does.
+                throw;
             }
         }
 
