@@ -385,13 +385,19 @@ namespace Gaia.Tests
             };
             var options = new Dictionary<string, string> { { "user", string.Empty }, { "language", "en" } };
             string session = SessionId;
+            // A function column with a literal argument beside a column reference gets the literal.
+            string view = Path.Combine(TestSite.Root, "xml", "Aggregate", "View", "LoginLog.xml");
+            byte[] saved = File.ReadAllBytes(view);
+            File.WriteAllText(view, File.ReadAllText(view).Replace("</columns>",
+                "<column><name>Full</name><data>#Function:FullName(@LoginType, 2)</data><visible>true</visible><order>5</order></column></columns>"));
             string xml = Local(() =>
             {
                 var action = new Ralmevex.Valronia.Biz.Service.Action.TransformAction("LoginLog", condition, null, session, options);
-                action.Run();
+                try { action.Run(); } finally { File.WriteAllBytes(view, saved); }
                 return action.GetResult<string>();
             });
             Assert.Contains("LocalUser", xml);
+            Assert.Contains("LocalUser 2", xml);
         }
 
         /// <summary>The text of a report file the aggregate folder holds, which is then removed.</summary>

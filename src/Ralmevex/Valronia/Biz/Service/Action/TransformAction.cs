@@ -320,11 +320,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// <returns>変換された文字列を返す</returns>
         private string ChangeParam(string paramName, DataRow dataRow)
         {
-            string changeParam = string.Empty;
+            string changeParam = paramName;
             try
             {
-                // An argument with no "@" yields an empty string, because changeParam starts empty
-                // and only replacements set it.
+                // An argument with no "@" passes as it is; each "@name" is replaced by its column
+                // value.
                 MatchCollection candidates = Regex.Matches(paramName, @"[@]\w+");
                 foreach (Match match in candidates)
                 {
@@ -332,9 +332,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     string str1 = str.Substring(1, (str.Length - 1));
                     try
                     {
-                        // Each replacement starts again from the original text, so with several
-                        // references only the last substitution survives.
-                        changeParam = paramName.Replace(str, dataRow[str1].ToString());
+                        changeParam = changeParam.Replace(str, dataRow[str1].ToString());
                     }
                     catch (Exception)
                     {
