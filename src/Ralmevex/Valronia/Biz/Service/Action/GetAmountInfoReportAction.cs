@@ -295,11 +295,11 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
         private static string ChangeParam(string paramName, DataRow dataRow)
         {
-            var returnStr = string.Empty;
+            var returnStr = paramName;
             try
             {
-                // Only the last "@field" in an argument is substituted, since each pass restarts
-                // from paramName; an argument with no "@field" becomes an empty string.
+                // Every "@field" in an argument is substituted; an argument with no "@field" passes
+                // as it is.
                 MatchCollection matchs = Regex.Matches(paramName, @"[@]\w+");
                 foreach (var name in matchs)
                 {
@@ -309,7 +309,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     string removeSymStr = filedname.Substring(1, filedname.Length - 1);
                     try
                     {
-                        returnStr = paramName.Replace(filedname, dataRow[removeSymStr].ToString());
+                        returnStr = returnStr.Replace(filedname, dataRow[removeSymStr].ToString());
                     }
                     catch (Exception)
                     {

@@ -294,7 +294,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 
 		string ChangeParam(string paramName, DataRow dataRow)
 		{
-			string reParam = string.Empty;
+			string reParam = paramName;
 			MatchCollection paramNames;
 			try
 			{
@@ -308,7 +308,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
 					string columnName = pName.Substring(1, pName.Length - 1);
 					try
 					{
-						reParam = paramName.Replace(pName, dataRow[columnName].ToString());
+						reParam = reParam.Replace(pName, dataRow[columnName].ToString());
 					}
 					catch (Exception)
 					{

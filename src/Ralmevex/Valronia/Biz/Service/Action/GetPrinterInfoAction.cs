@@ -281,11 +281,10 @@ namespace Ralmevex.Valronia.Biz.Service.Action
         /// <returns>替换数据后的参数</returns>
         private string ChangeParam(string paramName, DataRow dataRow)
         {
-            string result = string.Empty;
+            string result = paramName;
             try
             {
-                // A parameter with no @ token returns an empty string and not the literal text,
-                // because result is set only inside the loop.
+                // A parameter with no @ token returns the literal text.
                 MatchCollection matchs = Regex.Matches(paramName, @"[@]\w+");
                 foreach (Match match in matchs)
                 {
@@ -293,9 +292,7 @@ namespace Ralmevex.Valronia.Biz.Service.Action
                     string columnName = column.Substring(1, column.Length - 1);
                     try
                     {
-                        // Each replacement starts again from paramName, so with more than one
-                        // token only the last one is replaced in the result.
-                        result = paramName.Replace(column, dataRow[columnName].ToString());
+                        result = result.Replace(column, dataRow[columnName].ToString());
                     }
                     catch (Exception)
                     {
