@@ -379,6 +379,9 @@ namespace Gaia.Tests
                     "Printer/UserAuthentication?printerID=" + id, "Printer/LDAPauthset", "Printer/GuestPermisionSet?printerId=" + id + "&type=0",
                     "POST Printer/PrinterInfoSelcet SelectPrinterID=" + id, "Printer/AccessControlResult");
 
+                // The open-API serializer takes a model without a user list, as a client of the Biz service may send it.
+                Assert.NotNull(Ralmevex.Valronia.Biz.Models.ModelEx.ToXmlElementOpenAPIStandard(new Ralmevex.Valronia.Biz.Models.PrinterAccessControlModel { ObjectType = "Printer", ObjectID = id }));
+
                 // A printer in the LEGACY Open-API mode keeps PINs in its PJL lists; the page posts every function of an entry.
                 device.State.Variables["OPENAPIMODE"] = "LEGACY";
                 printer.RefreshOpenAPIMode();

@@ -350,7 +350,7 @@ namespace Ralmevex.Valronia.Biz.Models
         {
             // This must run before the user entries are serialized, because it rewrites local
             // group member lists into user IDs and appends user entries for members not already
-            // listed. The model's UserAccessControlModels must be non-null.
+            // listed. A null UserAccessControlModels is left null.
             WebGroupUserToMode(model);
             XmlDocument xmlDoc = new XmlDocument();
             XmlElement resultDoc = Tools.ParseToElement("printers", null, xmlDoc);
@@ -468,6 +468,8 @@ namespace Ralmevex.Valronia.Biz.Models
         /// </summary>
         public static void WebGroupUserToMode(PrinterAccessControlModel model)
         {
+            if (model.UserAccessControlModels == null)
+                return;
             IUserComponent userComponent = UserFactory.GetInstance().GetComponent();
             List<string> memberList = new List<string>();
             List<string> userList = new List<string>();
