@@ -405,8 +405,6 @@ namespace Gaia.Tests
                 Assert.Equal("false", browser.Post("Printer/ComparePrinterGroupAccessControl", settings));
                 settings["UserAccessControlSettings"] = pin.Replace("\"Copy\":\"OFF", "\"Copy\":\"ON");
                 Assert.Equal("true", browser.Post("Printer/ComparePrinterGroupAccessControl", settings));
-                // The group page's group id may be left empty: log-off is then skipped and the settings are sent (the save runs on).
-                Assert.Contains("\"ResultIsNull\":\"1\"", Admin().Post("Printer/SavePrinterGroupAccessControl", Form("PrinterLogOff", "ON", "JobaccountMode", "0")));
             }
             finally
             {

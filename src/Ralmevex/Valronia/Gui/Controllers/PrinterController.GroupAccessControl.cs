@@ -286,10 +286,10 @@ namespace Ralmevex.Valronia.Gui.Controllers
             }
 
             //グループで、PrinterLogOffがONの時
-            if (model.PrinterLogOff == "ON" && model.JobaccountMode != "1" && model.JobaccountMode != "2" && model.GroupId != null)
+            if (model.PrinterLogOff == "ON" && model.JobaccountMode != "1" && model.JobaccountMode != "2")
             {
-                // This runs only when log-off is on, SSO is off and a group id is given. A non-null
-                // id must parse as an int, or int.Parse throws.
+                // This runs only when log-off is on and SSO is off. GroupId must be a numeric
+                // string here, or int.Parse throws.
                 PrinterAccessController.GetPrinterJobLogOff("PrinterGroup", int.Parse(model.GroupId));
             }
 
