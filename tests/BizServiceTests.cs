@@ -247,11 +247,12 @@ namespace Gaia.Tests
 
                 var refresh = Client<RefreshServiceActionClient>("RefreshService");
                 refresh.PrinterRefreshStart(0, SessionId);
-                List<IPrinter> refreshed = null;
-                for (int i = 0; i < 100 && (refreshed == null || refreshed.Count == 0); i++)
+                // Each printer is handed over once, as its refresh ends.
+                var refreshed = new List<IPrinter>();
+                for (int i = 0; i < 300 && !refreshed.Any(p => p.GetPrinterID() == id); i++)
                 {
                     System.Threading.Thread.Sleep(100);
-                    refreshed = refresh.GetPrinterRefreshResult(SessionId);
+                    refreshed.AddRange(refresh.GetPrinterRefreshResult(SessionId));
                 }
                 Assert.Contains(refreshed, p => p.GetPrinterID() == id);
 
